@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members beyond an empty constructor.
+/// </summary>
+public class GameNetBattleManager  
+{
+	public GameNetBattleManager()
+	{
+	}
+}

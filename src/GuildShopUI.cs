@@ -1,0 +1,9 @@
+/// <summary>
+/// Behaves exactly like ShopUI.
+/// </summary>
+public class GuildShopUI : ShopUI
+{
+    public GuildShopUI()
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace UnityJson{
+	/// <summary>
+	/// Implicit values run from 0 to 4, and InArray is the default.
+	/// </summary>
+	internal enum Condition
+	{
+		InArray,
+		InObject,
+		NotAProperty,
+		Property,
+		Value
+	}
+}

@@ -1,0 +1,6 @@
+namespace UnityJson{
+	/// <summary>
+	/// Parameterless factory that yields an IJsonWrapper.
+	/// </summary>
+	public delegate IJsonWrapper WrapperFactory ();
+}

@@ -1,0 +1,101 @@
+namespace ZaldaTra{
+	
+	/// <summary>
+	/// エラーコード
+	/// </summary>
+	public enum ZaldaTraError 
+	{
+		// 	Line login
+		
+		// LINE アクセストークン有効期限切れ
+		ZALDATRA_ERROR_EXPIRED_ACCESS_TOKEN 							= 131584,
+		
+		// 購入
+		ZALDATRA_ERROR_PURCHASE_INVALID_PARAMETER     		= 101,
+		ZALDATRA_ERROR_PURCHASE_ALREADY_IN_PROGRESS   		= 102,
+		// 購入の代行
+		ZALDATRA_ERROR_PURCHASE_CAN_NOT_USE_MARKET    		= 121,
+		
+		/// <summary>
+		/// Within each purchase stage, codes stay in that stage's hundred. For example, reservation
+		/// runs from 201 to 299.
+		/// </summary>
+		ZALDATRA_ERROR_PURCHASE_NETWORK_ERROR         		= 191,
+		ZALDATRA_ERROR_PURCHASE_UNKNOWN               		= 199,
+		
+		// Reservation
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_FAIL      		= 201,
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_REFUSAL   		= 202,
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_NETWORK   		= 291,
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_SERVER    		= 292,
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_AUTHORIZATION 	= 293,
+		ZALDATRA_ERROR_PURCHASE_RESERVATION_UNEXPECTED_RESPONSE = 299,
+		
+		// App Store
+		ZALDATRA_ERROR_PURCHASE_APP_STORE_FAIL               = 301,
+		ZALDATRA_ERROR_PURCHASE_APP_STORE_CANCEL             = 302,
+		ZALDATRA_ERROR_PURCHASE_APP_STORE_UNEXPECTED_RESPONSE = 399,
+		
+		// Verification
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_FAIL = 401,
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_REFUSAL = 402,
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_NETWORK = 491,
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_SERVER = 492,
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_AUTHORIZATION = 493,
+		ZALDATRA_ERROR_PURCHASE_VERIFICATION_UNEXPECTED_RESPONSE = 499,
+		
+		
+		
+		// LINE login
+		ZALDATRA_ERROR_LINE_NOT_FOUND_ACCESS_TOKEN 			= 100,
+		/// <summary>
+		/// These share 101 and 102 with the purchase codes above, so a switch cannot list both
+		/// names and ToString may return either.
+		/// </summary>
+		ZALDATRA_ERROR_LINE_SERVER_ERROR           			= 101,
+		ZALDATRA_ERROR_LINE_ILLEGAL_RESPONSE       			= 102,
+		ZALDATRA_ERROR_LINE_NOT_FOUND_URL_TYPE     			= 103,
+		
+		//Launch error
+		
+		ZALDATRA_ERROR_INTERNAL      					    = 131072,
+		/// <summary>
+		/// Launch codes from 131072 up step by 16 per group, and sub-codes add 1. For example, LAN
+		/// is 131168 and its network failure is 131169.
+		/// </summary>
+		ZALDATRA_ERROR_INIT                    			    = 131088,
+		ZALDATRA_ERROR_INVALID_PARAM                         = 131089,
+		ZALDATRA_ERROR_NOT_FOUND_GAME_TOKEN                  = 131094,
+		ZALDATRA_ERROR_PREPAREPURCHASE_LITMUS                = 131136,
+
+		ZALDATRA_ERROR_PURCHASE		=	131152,
+
+		ZALDATRA_ERROR_LAN		=	131168,
+		ZALDATRA_ERROR_LAN_NETWORK_FAIL	=	131169,
+		ZALDATRA_ERROR_LAN_WHITELIST		=	131170,
+
+
+		ZALDATRA_ERROR_LITMUS		        =	131184,
+		ZALDATRA_ERROR_LITMUS_DISAGREE_GETTING_LOG  =    131185,
+		
+		ZALDATRA_ERROR_LOGIN		=	131200,
+		ZALDATRA_ERROR_LOGIN_LITMUS		    =	131201,
+		ZALDATRA_ERROR_LOGIN_LITMUS_DISAGREE_GETTING_LOG  =  131202,
+		ZALDATRA_ERROR_LEAD_LINE_LOGIN       =   131203,
+		/// <summary>
+		/// This starts a new 16-step group at 131216 rather than following 131203 as 131204.
+		/// </summary>
+		ZALDATRA_ERROR_LEAD_LINE_LOGIN_1     =   131216,
+		ZALDATRA_ERROR_LEAD_LINE_LOGIN_2     =   131217,
+		
+		ZALDATRA_ERROR_NELO              =	131328,
+		
+		ZALDATRA_ERROR_GET_UESR_DEFAULT_DATA	=	131344,
+		
+		/// <summary>
+		/// Lies outside every positive range above.
+		/// </summary>
+		ZALDATRA_ERROR_LINE_UNKNOWN = -1,
+	}
+		
+}

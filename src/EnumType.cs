@@ -1,4 +1,3 @@
-using SimpleJson;
 
 /// <summary>
 /// Codes are grouped in numeric blocks by area, such as 100s for account and login, 200s for items,

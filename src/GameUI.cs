@@ -1,7 +1,5 @@
-using JCsTools;
 
 
-using dr;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using Network;
 
 /// <summary>
 /// Story screen state machine: fades each page's background in, shows its captions in turn, fades

@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using Network;
 
 /// <summary>
 /// Popup that reveals the broken items one per 0.2 seconds, growing the list and the gauge until

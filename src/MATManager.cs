@@ -1,4 +1,3 @@
-using TsLibs;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using LitJson;
 
-public delegate void PopupCallBack( bool bOK );
-
 /// <summary>
 /// Modal confirmation popup. The popup type decides whether OK goes to a shop page
 /// (ePopup_EnoughMoney) or checks the balance for a payment (ePopup_Payment).

@@ -1,7 +1,4 @@
 using UnityEngine;
-using SGPacket;
-using UnityEngine.SocialPlatforms;
-using GameEvent;
 
 /// <summary>
 /// Holds one group button's widgets together with the group type and number it was set up for.

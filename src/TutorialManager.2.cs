@@ -3,30 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 public delegate void TutorialCallback();
-public enum ETutorialType
-{
-    ETutorialType_Newbie,
-    ETutorialType_FirstRandomBox,
-    ETutorialType_Stage0,
-    ETutorialType_Stage1,
-    ETutorialType_Stage2,
-    ETutorialType_Stage3,
-    ETutorialType_GetHero,
-    ETutorialType_Upgrade,
-    ETutorialType_Arena,
-    ETutorialType_Skill,
-    ETutorialType_Dungeon,
-    ETutorialType_Equip,
-    ETutorialType_Reinforce,
-    ETutorialType_Conquest,
-    ETutorialType_Raid,
-    ETutorialType_Evolve,
-    ETutorialType_UseExp,
-    ETutorialType_UseTime,
-    ETutorialType_SkyTower,
-    ETutorialType_Season2,
-    ETutorialType_Max,
-}
 
 
 public class TBTutorialBase

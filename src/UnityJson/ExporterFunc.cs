@@ -1,4 +1,5 @@
 namespace UnityJson{
+	using LitJson;
 	/// <summary>
 	/// Typed public form. The internal form below takes a plain object.
 	/// </summary>

@@ -1,4 +1,5 @@
 namespace UnityJson{
+	using LitJson;
 	/// <summary>
 	/// Parameterless factory that yields an IJsonWrapper.
 	/// </summary>

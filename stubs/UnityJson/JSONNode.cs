@@ -1,0 +1,8 @@
+// Stand-in for SimpleJSON's JSONNode, the type of ZaldaTraResponseModel.RstMsg; the game
+// reads none of its members.
+namespace UnityJson
+{
+    public class JSONNode
+    {
+    }
+}

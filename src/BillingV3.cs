@@ -10,6 +10,7 @@ public class GuildBuff
     public static int MYTEAM;
     public static int ENEMYTEAM = 1;
     public static int TEAMCOUNT = 2;
+    public const int MAXTEAM = 2;
 
     /// <summary>
     /// One slot per guild passive; every method assumes exactly seven entries.
@@ -47,12 +48,12 @@ public class GuildBuff
 
     public int GetGuildPassiveID(int iIndex)
     {
-        if (DataManager.Instance().m_iGuildPassiveID == null)
+        if (DataManager.Instance().m_iGuildPassiveIDs == null)
             return 0;
 
         // Only null is guarded here; an iIndex outside the loaded ID array throws
         // IndexOutOfRangeException.
-        return DataManager.Instance().m_iGuildPassiveID[iIndex];
+        return DataManager.Instance().m_iGuildPassiveIDs[iIndex];
     }
 
     public void SetLevel(int iIndex, int iLevel)

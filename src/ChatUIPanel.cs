@@ -14,7 +14,18 @@ public enum EChatType
     eChatType_Friend, // 타인의 친구요청
     eChatType_Guild, // 길드채팅
     eChatType_Max, // 최대 퍼블릭 타입 채팅
-    eChatType_System // 에러, 관리자 , 기타 메시지.채팅이 불가능하며 라인이 틀림
+    eChatType_System, // 에러, 관리자 , 기타 메시지.채팅이 불가능하며 라인이 틀림
+
+    EChatType_Talk = 0,         // 일반 채팅
+    EChatType_System,           // 시스템 메시지
+    EChatType_Notice,           // 공지
+    EChatType_GetItem,          // 아이템 획득 알림
+    EChatType_Guild,            // 길드 채팅
+    EChatType_Guild_Master,     // 길드장 채팅
+    EChatType_Guild_Member,     // 길드원 채팅
+    EChatType_Guild_Login,      // 길드원 접속
+    EChatType_Guild_Logout,     // 길드원 접속 종료
+    EChatType_Guild_Notice,     // 길드 공지
 }
 
 public class ChatInfo

@@ -1188,8 +1188,10 @@ public partial class DataManager : MonoBehaviour
 		pDSDataFile.SetWrite();
 		long		iUID = 0;
 
-		// The file holds four count-prefixed UID sections: normal mail, paid mail, give-point
-		// friends, help-point friends. AccessMailUID reads them in this same order.
+		// An 8-byte header comes first: AccessMailUID reads the file through SetData, which skips
+		// it. Then four count-prefixed UID sections: normal mail, paid mail, give-point friends,
+		// help-point friends, read back in this same order.
+		pDSDataFile.WriteNumber(iUID);
 		pDSDataFile.WriteNumber(JCNetworkManager.Instance.m_NormalMailList.Count);
 		for(int i=0; i<JCNetworkManager.Instance.m_NormalMailList.Count; i++)
 		{

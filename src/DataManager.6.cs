@@ -1232,40 +1232,40 @@ public partial class DataManager : MonoBehaviour
 	{
 		// These checks rely on the EPlaySlotType values for each group staying consecutive between
 		// the two named bounds. Reordering the enum changes which slots are included.
-		if( EPlaySlotType.EPlaySlotType_FindRaid <= eType
-			&& EPlaySlotType.EPlaySlotType_ConquestRaid >= eType )
+		if( EPlaySlotType.EPlaySlotType_Raid1 <= eType
+			&& EPlaySlotType.EPlaySlotType_Raid3 >= eType )
 			return true;
 		return false;
 	}
 
 	public bool IsDungeonType( EPlaySlotType eType )
 	{
-		if( EPlaySlotType.EPlaySlotType_PlunderWorldDungeon <= eType
-			&& EPlaySlotType.EPlaySlotType_AnglarWorldDungeon >= eType )
+		if( EPlaySlotType.EPlaySlotType_Dungeon1 <= eType
+			&& EPlaySlotType.EPlaySlotType_Dungeon3 >= eType )
 			return true;
 		return false;
 	}
 
 	public bool IsDailyDungeonType( EPlaySlotType eType )
 	{
-		if( EPlaySlotType.EPlaySlotType_BossEliteDungeon <= eType
-			&& EPlaySlotType.EPlaySlotType_DevilDayDungeon >= eType )
+		if( EPlaySlotType.EPlaySlotType_DailyDungeon1 <= eType
+			&& EPlaySlotType.EPlaySlotType_DailyDungeon5 >= eType )
 			return true;
 		return false;
 	}
 
 	public bool IsGuildWarType( EPlaySlotType eType )
 	{
-		if( EPlaySlotType.EPlaySlotType_Guild_War <= eType
-			&& EPlaySlotType.EPlaySlotType_Guild_BossRaid >= eType )
+		if( EPlaySlotType.EPlaySlotType_GuildWar1 <= eType
+			&& EPlaySlotType.EPlaySlotType_GuildWar2 >= eType )
 			return true;
 		return false;
 	}
 
 	public bool IsExploreType( EPlaySlotType eType )
 	{
-		if( EPlaySlotType.EPlaySlotType_Mine <= eType
-			&& EPlaySlotType.EPlaySlotType_WorldBoss >= eType )
+		if( EPlaySlotType.EPlaySlotType_Explore1 <= eType
+			&& EPlaySlotType.EPlaySlotType_Mine >= eType )
 			return true;
 		return false;
 	}

@@ -310,6 +310,14 @@ public class LimitItemInfo
     public BillingInfo m_pBillingInfo;
     // 구매처리되었는지 체크
     public bool m_bBuy;
+    // 한정 판매 종류 (ELimitType)
+    public int m_iType;
+    public int m_iID;
+    // 노출 레벨 범위 (m_iMaxLevel 이 0 이하이면 제한 없음)
+    public int m_iMinLevel;
+    public int m_iMaxLevel;
+    // 아직 구매 가능한지 (구매하면 false)
+    public bool m_bOk = true;
 }
 public class UpgradeCharacterRequirement		// 레벨업 재료.
 {

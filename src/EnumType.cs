@@ -16,6 +16,18 @@ public enum EErrorType
 	/// separate case, not as success.
 	/// </summary>
 	EErrorType_None_WaitHttpCallback = 1,
+	/// <summary>
+	/// Login server answers (JCLoginNetworkManager.OnResult). Ok is success, 0 like None.
+	/// </summary>
+	Ok = 0,
+	AppUpdate = 30,
+	NoClient = 31,
+	DisableClient = 32,
+	PasswordError = 33,
+	DataBase = 34,
+	NoEvent = 35,
+	Login = 36,
+	CertifyFail = 37,
 	EErrorType_Check = 10,
 	EErrorType_Reconnect = 11,
 	EErrorType_Packet = 20,
@@ -423,9 +435,11 @@ public enum EPlaySlotType
 	EPlaySlotType_Leader,			// 리더
 	EPlaySlotType_Stage	= 1,		// 스테이지
 	EPlaySlotType_Raid1	= 2,		// 레이드1
+	PlaySlotType_Raid1	= EPlaySlotType_Raid1,
 	EPlaySlotType_Raid2	= 3,		// 레이드2
 	EPlaySlotType_Raid3	= 4,		// 레이드3
 	EPlaySlotType_Dungeon1	= 5,	// 던전1
+	EStage_System	= EPlaySlotType_Dungeon1,	// 던전 그룹 0 의 슬롯 (그룹 번호를 더한다)
 	EPlaySlotType_Dungeon2	= 6,	// 던전2
 	EPlaySlotType_Dungeon3	= 7,	// 던전3
 	EPlaySlotType_Conquest = 8,		// 정복
@@ -440,6 +454,7 @@ public enum EPlaySlotType
 	EPlaySlotType_GuildWar1 = 17,	// 길드 레이드 CS
 	EPlaySlotType_GuildWar2 = 18,	// 길드 레이드 CS
 	EPlaySlotType_DailyDungeon1		= 19,	// 8종족 던전1
+	EPartLimit_System	= EPlaySlotType_DailyDungeon1,	// 8종족 던전 그룹 0 의 슬롯
 	EPlaySlotType_DailyDungeon2		= 20,	// 8종족 던전2
 	EPlaySlotType_DailyDungeon3		= 21,	// 8종족 던전3
 	EPlaySlotType_DailyDungeon4		= 22,	// 8종족 던전4
@@ -466,6 +481,7 @@ public enum EPlaySlotType
 	EPlaySlotType_GuildWarSP1		= 57,	// 길드레이드 SP회복
 	EPlaySlotType_GuildWarSP2		= 58,	// 길드레이드 SP회복
 	EPlaySlotType_EventDungeon = 80,	// 이벤트 던전
+	EPlaySlotType_EditMode = 90,		// 캐릭터 툴
 	EPlaySlotType_Tutorial = 100,		// 튜토리얼
 }
 
@@ -480,6 +496,7 @@ public enum EItemGroup
 	EItemGroup_Equipment,
 	EItemGroup_UpradeRequirement,		//!< 강화 요구재료
 	EItemGroup_Costume,					//!< 코스튬
+	EIG_REQUITE_ITEM = EItemGroup_UpradeRequirement,
 };
 
 public enum EItemMarkType
@@ -760,6 +777,7 @@ public enum EGuildNone
 	E_GuildNoneCnt				= 3,
 	E_OTHER_GuildMasterPanel	= 4, //!< 타 길드 길마보기
 	E_OTHER_GuildMemberPanel	= 5, //!< 타길드 길원보기
+	E_SortApplyUserList			= 6, //!< 가입 신청 목록
 }
 
 /// <summary>
@@ -772,6 +790,8 @@ public enum EGUILDMEMBER
 	E_INVITEUSER		= 2,
 	E_SERCHUSER			= 3,
 	E_MAXCNT			= 4,
+	MAX					= 4,
+	NONE				= -1,
 };
 
 /// <summary>
@@ -797,6 +817,12 @@ public enum EGUILDSUMMARY
 	E_SEARCH					= 5,
 	E_RECORD					= 6,
 	E_MAXCNT					= 7,
+	E_MEMBERINVITE				= 7,	//!< 길드 초대할 유저 검색
+	E_CHALLENGE					= 8,	//!< 길드전 순위
+	E_CHALLENGE_HISTORY			= 9,	//!< 길드전 기록
+	MAX							= 10,
+	MY							= E_MYGUILD,	//!< 요약 응답을 m_pMyGuild 로
+	NONE						= -1,
 };
 
 /// <summary>
@@ -827,6 +853,8 @@ public enum EItemRankType
 	EItemRankType_S = 14,
 	EItemRankType_R = 17,
 	EItemRankType_SR = 22,
+	ePerfect = EItemRankType_A,		//!< 옵션 변경권 1 을 쓰는 마지막 등급
+	eMirac = EItemRankType_S,		//!< 옵션 변경권 2 를 쓰는 첫 등급
 };
 
 /// <summary>

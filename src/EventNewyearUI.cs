@@ -1428,7 +1428,7 @@ public class EventNewyearUI : UIBase
 		{
 			allBG.SetActive(true);
 			allBG.SetPlayCoinLabel(E_PLAYCOINKIND.E_PLAYCOIN_ENERGY);
-			allBG.ChangePoint((int)ITEMTYPE.ITEM_ENERGY, JCNetworkManager.Instance.GetEnergy(), true);
+			allBG.ChangePoint((int)AllBGUI.ePointType.PLAYCOIN, JCNetworkManager.Instance.GetEnergy(), true);
 			allBG.TipSetting(JCNetworkManager.Instance.m_bMineMapMode);
 		}
 		SetActive(m_pLobbyEff, true);

@@ -56,6 +56,7 @@ public enum EShopType
     EShopType_Raid,
     EShopType_Conquest,
     EShopType_Guild,
+    EShopType_VIP,
 }
 
 /// <summary>
@@ -296,16 +297,19 @@ public enum EUserBenefitType
 public enum EVIPBenefitType
 {
     EVIPBenefitType_IgnoreTimeScroll,
+    Start = EVIPBenefitType_IgnoreTimeScroll,
     EVIPBenefitType_AreanCoolTime,
     EVIPBenefitType_RaidCoolTime,
     EVIPBenefitType_SkillPointMax,
     EVIPBenefitType_ConquestReset,
     EVIPBenefitType_DungeonCoolTime,
     EVIPBenefitType_InventoryMax,
+    EquipmentMax = EVIPBenefitType_InventoryMax,
     EVIPBenefitType_ShipCount,
     EVIPBenefitType_EnergyRecharge,
     EVIPBenefitType_GamePointRecharge,
     EVIPBenefitType_StageBossRecharge,
+    EVIPBenefitType_StagePlayCount = EVIPBenefitType_StageBossRecharge,
     EVIPBenefitType_ArenaEnterTicket,
     EVIPBenefitType_RaidRecharge,
     EVIPBenefitType_SkillPointRecharge,
@@ -423,6 +427,7 @@ public enum LIMITEDADDUIID
 {
     E_NORMAL,
     E_PACKAGESHOP,
+    E_LOBBY,
 }
 
 public struct LOG_ITEM_DATA
@@ -466,6 +471,14 @@ public enum PurchaseUIType
     MINEPOINT,
     WORLDARENAPOINT,
     MAXCNT,
+
+    ePurchase_Energy = ENERGY,
+    ePurchase_Challenge = BOSSATTACK,
+    ePurchase_MineCoin = MINEPOINT,
+    eArenaTimeReset = VSDELAYRESET,
+    eArenaCountReset = VSPOINT,
+    ePurchaseUIType_RaidCoolTime = RAIDDELAYRESET,
+    ePurchaseUIType_LevelTicket = RAIDPOINT,
 }
 
 public enum SANCTION_TYPE
@@ -478,6 +491,7 @@ public enum SANCTION_TYPE
 public enum SaveHaveListType
 {
     UNIT,
+    HERO = UNIT,
     TOTALMISSION,
     DAILYMISSION,
     GUILDMISSION,
@@ -572,6 +586,9 @@ public enum eAniGroupType
 {
     eAni_GroupBasic,
     eAni_GroupMax,
+    eAniGroup_Basic = eAni_GroupBasic,
+    eAniGroup_Max = eAni_GroupMax,
+    eAni_End = eAni_GroupMax,
 }
 
 /// <summary>
@@ -584,6 +601,7 @@ public enum eAniType
     eAni_Idle2,
     eAni_Idle3,
     eAni_AttackIdle,
+    eAni_FightIdle = eAni_AttackIdle,
     eAni_Walk,
     eAni_Attack1,
     eAni_Attack2,
@@ -596,6 +614,14 @@ public enum eAniType
     eAni_Skill2Cast,
     eAni_Skill3Cast,
     eAni_Skill4Cast,
+    eAni_Skill1r = eAni_Skill1Ready,
+    eAni_Skill2r = eAni_Skill2Ready,
+    eAni_Skill3r = eAni_Skill3Ready,
+    eAni_Skill4r = eAni_Skill4Ready,
+    eAni_Skill1c = eAni_Skill1Cast,
+    eAni_Skill2c = eAni_Skill2Cast,
+    eAni_Skill3c = eAni_Skill3Cast,
+    eAni_Skill4c = eAni_Skill4Cast,
     eAni_Skill1,
     eAni_Skill2,
     eAni_Skill3,
@@ -608,6 +634,12 @@ public enum eAniType
     /// eAni_Max is 24, the number of animation slots.
     /// </summary>
     eAni_Max,
+    eAnimMax = eAni_Max,
+    /// <summary>
+    /// Extra clips outside the 24 animation slots.
+    /// </summary>
+    eAni_DeathWait1 = 25,
+    eAni_Back_Step = 26,
 }
 
 public enum eChainElementType
@@ -669,6 +701,7 @@ public enum eModelPartType
     eModelPartShoes,
     eModelPartShoulder,
     eModelPart_Max,
+    eModelPartEnd = eModelPart_Max,
 }
 
 public enum eMoveTargetType
@@ -702,6 +735,7 @@ public enum eNowPlayStyle
 public enum ePatchStep
 {
     eReadReady,
+    eNone = eReadReady,
     eReadClientConnectConfig,
     eReadClientFileVersion,
     eReadServerFileVersion,
@@ -729,6 +763,8 @@ public enum ePopupType
     ePopup_EnoughMoney,
     ePopup_EquipFull,
     ePopup_MAX,
+    ePopup_None = ePopup_Basic,
+    ePopup_Max = ePopup_MAX,
 }
 
 public enum eProjectileType
@@ -740,6 +776,7 @@ public enum eProjectileType
 public enum eSelStageType
 {
     NormalStage,
+    MainStage = NormalStage,
     MineStage,
     EventStage,
 }

@@ -685,7 +685,7 @@ public class GameUnitInfo
 				long num3 = GetHP();
 				if (num3 > 0 && iDmg < 0 && hP != num3)
 				{
-					m_pSkillTrigger.Setting_HPPerDown(hP, num3, pActor.m_iUID);
+					m_pSkillTrigger.Setting_HPPerDown(hP, num3, (pActor != null) ? pActor.m_iUID : -1);
 				}
 				// The Setting_HPPerDown call may change HP, so zero is written again to lock in
 				// the death.
@@ -728,7 +728,7 @@ public class GameUnitInfo
 						// again.
 						if (hP > 0)
 						{
-							m_pSkillTrigger.Setting_Dead(pActor.m_iUID);
+							m_pSkillTrigger.Setting_Dead((pActor != null) ? pActor.m_iUID : -1);
 							if (pActor != null && pActor.m_iUnitState != 5)
 							{
 								pActor.m_pSkillTrigger.Setting_Kill(m_iUID);
@@ -771,7 +771,7 @@ public class GameUnitInfo
 				{
 					if (iDmg < 0)
 					{
-						if (!m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID))
+						if (pActor != null && !m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID))
 						{
 							// Threat is the damage as a whole-number percent of max HP. For
 							// example, 250 damage against 5000 max gives 5.
@@ -1091,7 +1091,7 @@ public class GameUnitInfo
 		{
 			return;
 		}
-		byte byAbnormalType = pSkill.byAbnormalType;
+		byte byAbnormalType = (byte)pSkill.byAbnormalType;
 		switch (byAbnormalType)
 		{
 		case 24:

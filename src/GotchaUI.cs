@@ -28,6 +28,13 @@ public class GotchaUI : UIBase
 	/// or the result window closing sets it to 2 and AllPanel fades back in. Reaching alpha 1
 	/// resets it to 0.
 	/// </summary>
+	public static class eGotchaResultState
+	{
+		public const int GOTCHA_RESULT_STATE_NONE	= 0;
+		public const int GOTCHA_RESULT_STATE_PLAY	= 1;
+		public const int GOTCHA_RESULT_STATE_END	= 2;
+	}
+
 	private int m_iGotchaResultState			= 0;//파티클이 튀어나오는 시점을 캐치하기 위함														//현재 뽑기가 진행 중인지를 체크	1번이면 진행 중 2번이면 진행 끝
 
 	/// <summary>

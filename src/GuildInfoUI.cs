@@ -161,14 +161,14 @@ public class GuildInfoUI : UIBase
 						{
 							case "GuildMaster": 
 							{
-								if( pMemberInfo.m_MemberType == (short)EGuildGrade.E_Master ) obj.gameObject.SetActive(true);
+								if( pMemberInfo.m_MemberType == (short)EGuildMemberType.eGuildMemberType_Master ) obj.gameObject.SetActive(true);
 								else obj.gameObject.SetActive(false);
 							}
 							break;
 							
 							case "GuildManager":
 							{
-								if( pMemberInfo.m_MemberType == (short)EGuildGrade.E_SubMaster ) obj.gameObject.SetActive(true);
+								if( pMemberInfo.m_MemberType == (short)EGuildMemberType.eGuildMemberType_SubMaster ) obj.gameObject.SetActive(true);
 								else obj.gameObject.SetActive(false);
 							}
 							break;

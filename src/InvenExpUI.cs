@@ -387,7 +387,7 @@ class InvenExpUI : UIBase
                     return false;
                 }
 
-                int iLevel = pUserLevelData.Benefit[eBenefitUserLevel.UnitMaxLevel];
+                int iLevel = pUserLevelData.Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax];
                 bool bCanViewMax = false;
                 bool bMaxLevel = false;
                 // The "Max" label and dimmed sprite show when the unit is above the user's unit
@@ -517,7 +517,7 @@ class InvenExpUI : UIBase
 		UserExpData pUserLevelData = DataManager.Instance().GetUserExpData(JCNetworkManager.Instance.m_UserLevel);
 		if (pUserLevelData != null)
 		{
-			iMaxLevel = pUserLevelData.Benefit[eBenefitUserLevel.UnitMaxLevel];
+			iMaxLevel = pUserLevelData.Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax];
 		}
 		
 		if (m_pUnitData.pServerData.m_Level > iMaxLevel)

@@ -300,7 +300,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         HaienBlessUI pHeian = UIManager.Instance().GetUI("HaienBlessUI") as HaienBlessUI;
         if (pHeian != null)
         {
-            pHeian.Refresh();
+            pHeian.Refresh(false);
         }
 
         // The popup callback reads m_pMissionPackageReward, which is filled in below; this works

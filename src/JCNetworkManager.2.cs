@@ -102,14 +102,14 @@ public partial class JCNetworkManager : JCNetworkSocket
 	protected	List<int>			m_pCombineReqCount = new List<int>();
 	//////////////////////////////////////////////////////////////////////////
 	// 길드 리스트
-	public	int[]				m_nGuildInfoMaxPage		=	new int[(int)EGUILD_JOIN_TYPE.EGUILD_JOIN_TYPE_MAX];
-	public	int[]				m_nGuildInfoPage		=	new int[(int)EGUILD_JOIN_TYPE.EGUILD_JOIN_TYPE_MAX];
-	public	List<GuildData>[]	m_lstGuildInfo			=	new List<GuildData>[(int)EGUILD_JOIN_TYPE.EGUILD_JOIN_TYPE_MAX];
+	public	int[]				m_nGuildInfoMaxPage		=	new int[(int)EGUILDSUMMARY.MAX];
+	public	int[]				m_nGuildInfoPage		=	new int[(int)EGUILDSUMMARY.MAX];
+	public	List<GuildData>[]	m_lstGuildInfo			=	new List<GuildData>[(int)EGUILDSUMMARY.MAX];
 	
 	/// <summary>
 	/// One member list per management type. The lists start out null until filled.
 	/// </summary>
-	public	List<GuildMemberData>[]	m_lstGuildUserData	=	new List<GuildMemberData>[(int)EGUILD_MANAGEMENT_TYPE.EGUILD_MANAGEMENT_TYPE_MAX];
+	public	List<GuildMemberData>[]	m_lstGuildUserData	=	new List<GuildMemberData>[(int)EGUILDMEMBER.MAX];
 	/// <summary>
 	/// Member summaries are kept here because the first member-detail reply leaves some fields
 	/// empty. The guild manager reads from this list instead.
@@ -143,7 +143,6 @@ public partial class JCNetworkManager : JCNetworkSocket
 
 	//////////////////////////////////////////////////////////////////////////
 	// 길드 버프 관련
-	public	GuildBuff[]					m_GuildBuff				= new GuildBuff[GuildBuff.TEAMCOUNT];
 	
 	public	List<EVENT_ITEM_DATA>		m_pEventItemDataList	= new List<EVENT_ITEM_DATA>();
 	

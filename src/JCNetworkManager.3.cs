@@ -3,52 +3,8 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-public class JCNetworkManager : JCNetworkSocket
+public partial class JCNetworkManager : JCNetworkSocket
 {
-  private string m_ServerIP;
-  private int m_ServerPort;
-  private int m_InputLockCount;
-  private string m_DeviceID;
-  public int m_UserLevel;
-  public int m_UserEXP;
-  private int m_iBeforeLVEXP;
-  private int m_iNextLVEXP;
-  public int m_VIPLevel;
-  public int m_GamePointRechargeCount;
-  public int m_Energy;
-  public long m_EnergyRecoveryTime;
-  public int m_EnergyRechargeCount;
-  public int m_SkillPoint;
-  public long m_SkillPointRecoveryTime;
-  public int m_SkillPointRechargeCount;
-  public eSelStageType m_eStagePlayType;
-  public bool m_bMineMapMode;
-  public bool m_bMineInstantMode;
-  public int m_iMineTID;
-  public long m_RaidHP;
-  public long m_RaidHPMax;
-  public JCStagePlayInfo[] m_StageData;
-  private string m_ErrorMessage;
-  private string m_AccountToken;
-  private string m_AccessToken;
-  private string m_AccountID;
-  private string m_PlatformUserID;
-  private string m_NickName;
-  public WorldArenaInfo m_pWorldArenaInfo;
-    public JCDungeonData m_DungeonData;
-    public JCDailyDungeonData m_DailyDungeonData;
-    private Dictionary<int, JCItemCharacter> m_ItemCharacterDic;
-    private Dictionary<int, JCItemEquip> m_ItemEquipmentDic;
-    private Dictionary<int, JCItemMaterial> m_ItemMaterialDic;
-  public short m_StageID;
-  public ExploreMyData m_pExploreMyData;
-  public static JCNetworkManager Instance
-  {
-    get
-    {
-      return Singletone<JCNetworkManager>.GetInstance();
-    }
-  }
 
   /// <summary>
   /// Sent as soon as the socket connects, and OnLogin receives the reply. base.OnConnect runs only
@@ -59,12 +15,12 @@ public class JCNetworkManager : JCNetworkSocket
     JPPacketPlayerLoginReq jpPacketPlayerLoginReq = new JPPacketPlayerLoginReq();
     jpPacketPlayerLoginReq.m_AccountToken = this.m_AccountToken;
     jpPacketPlayerLoginReq.m_AccessToken = this.m_AccessToken;
-    jpPacketPlayerLoginReq.m_ServiceType = (sbyte) 1;
+    jpPacketPlayerLoginReq.m_ServiceType = (byte) 1;
     jpPacketPlayerLoginReq.m_Country = LineManager.Instance().m_sCountryCode;
     if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
     {
-      jpPacketPlayerLoginReq.m_DeviceType = (sbyte) 5;
-      jpPacketPlayerLoginReq.m_DeviceType = (sbyte) 5;
+      jpPacketPlayerLoginReq.m_DeviceType = (byte) 5;
+      jpPacketPlayerLoginReq.m_DeviceType = (byte) 5;
       this.m_DeviceID = "android";
     }
     DataManager.Log("SendPlayerLoginReq() " + (object) jpPacketPlayerLoginReq.m_DeviceType + ", " + (object) jpPacketPlayerLoginReq.m_ServiceType + ", " + jpPacketPlayerLoginReq.m_DeviceID + ", " + jpPacketPlayerLoginReq.m_Country);
@@ -186,7 +142,7 @@ public class JCNetworkManager : JCNetworkSocket
     switch (Error)
     {
       case (short) 21:
-        UIManager.Instance().OpenPopup(new PopupCallBack(JCNetworkSocket.AppUpdateFunc), (object) null, DataManager.Instance().GetGameText("AppUpdate_Req"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
+        UIManager.Instance().OpenPopup(new PopupCallBack(JCNetworkSocket.AppUpdateFunc), (UICallback) null, DataManager.Instance().GetGameText("AppUpdate_Req"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
         return;
       case (short) 0:
         break;
@@ -215,7 +171,7 @@ public class JCNetworkManager : JCNetworkSocket
         string gameText1 = DataManager.Instance().GetGameText(text1);
         if (string.IsNullOrEmpty(gameText1))
           gameText1 = text1;
-        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), (object) null, gameText1, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), (UICallback) null, gameText1, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         return;
       default:
         // Code 201 produces no popup and leaves the input lock untouched.
@@ -232,7 +188,7 @@ public class JCNetworkManager : JCNetworkSocket
         string gameText2 = DataManager.Instance().GetGameText(text2);
         if (string.IsNullOrEmpty(gameText2))
           gameText2 = text2;
-        UIManager.Instance().OpenPopup((PopupCallBack) null, (object) null, gameText2, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        UIManager.Instance().OpenPopup((PopupCallBack) null, (UICallback) null, gameText2, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         break;
     }
     base.OnResult(Error);
@@ -1249,11 +1205,11 @@ public class JCNetworkManager : JCNetworkSocket
     {
       ItemEquipData itemEquipData = DataManager.Instance().GetItemEquipData(characterItemTid.m_Equipment[index].m_TID);
       if (itemEquipData != null)
-        DataManager.Instance().AddItemOptionStat(stat2, characterItemTid.m_Equipment[index], (int) characterItemTid.m_Equipment[index].m_Level, (ST_ITEM_OPTION_POINT_INFO) null);
+        DataManager.Instance().AddItemOptionStat(stat2, characterItemTid.m_Equipment[index], (int) characterItemTid.m_Equipment[index].m_Level, (int[]) null);
     }
     ItemCostumeData itemCostumeData = DataManager.Instance().GetItemCostumeData(characterItemTid.m_CostumeTID);
     if (itemCostumeData != null)
-      DataManager.Instance().AddItemStat(stat2, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, (ST_ITEM_OPTION_POINT_INFO) null, 1, (UserItemLimit) null);
+      DataManager.Instance().AddItemStat(stat2, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, (int[]) null, 1, (int[]) null);
     iHP = stat1[0] + stat2[0];
     iAttack = stat1[1] + stat1[3] + stat2[1] + stat2[3];
     iDefense = stat1[2] + stat1[4] + stat2[2] + stat2[4];

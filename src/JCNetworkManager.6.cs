@@ -249,16 +249,16 @@ public partial class JCNetworkManager : JCNetworkSocket
 
 		// Party 0 and party 1 map to the two guild play slot groups. Any other value leaves
 		// m_SlotType unset.
-		if( iParty == 0 )	SetGuildWarSlotReq.m_SlotType = ( int )ItemSlot.PlayslotGroup1_guild;
-		else if( iParty == 1 ) SetGuildWarSlotReq.m_SlotType = ( int )ItemSlot.PlayslotGroup2_guild;
+		if( iParty == 0 )	SetGuildWarSlotReq.m_SlotType = ( int )EPlaySlotType.EPlaySlotType_GuildWar1;
+		else if( iParty == 1 ) SetGuildWarSlotReq.m_SlotType = ( int )EPlaySlotType.EPlaySlotType_GuildWar2;
 
 		// For any party other than 0 or 1, index stays 0, so every character is skipped and the
 		// slot array is sent as it was created.
 		int index = 0;
 		foreach (JCItemCharacter item in this.m_ItemCharacterDic.Values)
 		{
-			if( iParty == 0 ) index = item.m_PlaySlot[ ( int )ItemSlot.PlayslotGroup1_guild ];
-			else if( iParty == 1 ) index = item.m_PlaySlot[ ( int )ItemSlot.PlayslotGroup2_guild ];
+			if( iParty == 0 ) index = item.m_PlaySlot[ ( int )EPlaySlotType.EPlaySlotType_GuildWar1 ];
+			else if( iParty == 1 ) index = item.m_PlaySlot[ ( int )EPlaySlotType.EPlaySlotType_GuildWar2 ];
 			// m_PlaySlot holds a 1-based position, and 0 means the character is not in this party.
 			if (index == 0) continue;
 			// Only positions 1 to 5 are kept. They map to m_Slot[0..4], e.g. play slot 3 goes to

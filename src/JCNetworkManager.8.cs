@@ -300,7 +300,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
         // The time the record list was received is stored with it, so the screen can judge how old
         // the list is.
-        m_pArenaInfo.m_iRecordRecvTime = JCNetworkManager.GetNowTicks();
+        m_pArenaInfo.m_iRecordRecvTime = JCNetworkManager.Instance.GetNowTicks();
     }
 
     public void SendArenaRecordDetailReq(JCCallbackFunc Func, int iIndex)
@@ -370,7 +370,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         m_pArenaInfo.m_MyData.m_ArenaCount = pPacket.m_ArenaCount;
         // The server sends a time that is relative to now. It is turned into an absolute tick
         // value so it can be compared with GetNowTicks later.
-        m_pArenaInfo.m_MyData.m_ArenaEnterNextTime = JCNetworkManager.GetNowTicks() + pPacket.m_ArenaEnterNextTime;
+        m_pArenaInfo.m_MyData.m_ArenaEnterNextTime = JCNetworkManager.Instance.GetNowTicks() + pPacket.m_ArenaEnterNextTime;
     }
 
     public void SendArenaPaymentInfoReq(JCCallbackFunc Func)
@@ -912,7 +912,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
         m_EventStageID = (Int16)pPacket.m_EventDungeonStage;
         // The remaining time becomes an absolute tick deadline at the moment of receipt.
-        m_EventStageLeaveTime = JCNetworkManager.GetNowTicks() + pPacket.m_EventDungeonTime;
+        m_EventStageLeaveTime = JCNetworkManager.Instance.GetNowTicks() + pPacket.m_EventDungeonTime;
     }
 
     public void SendEventDungeonStartReq(JCCallbackFunc pFunc)

@@ -191,10 +191,8 @@ public partial class JCNetworkManager : JCNetworkSocket
 	public int m_iEndGameScore;
 	
 	// 길드 정보 간이 데이터 -> 로비나 다른 화면에서 빠르게 쓰기 위함
-	EGUILDSUMMARY m_eGuildSummary;
 	
 	// 길드 멤버권한 관련 데이터
-	EGUILDMEMBER  m_eGuildMember;
 
 	// 길드 정보
 	public GuildData m_pMyGuild;

@@ -106,6 +106,22 @@ public class LimitedEdition : UIBase
 		m_bTextureLoad = false;		// 텍스쳐 다시 로드하도록
 	}
 	
+	/// <summary>
+	/// Shows one offer; null means the offer list ran out and closes the popup.
+	/// </summary>
+	public void SetData(LimitItemInfo pInfo)
+	{
+		if (pInfo == null)
+		{
+			CloseUI();
+			return;
+		}
+
+		LimitItemData pItem = new LimitItemData();
+		pItem.pData = pInfo;
+		AddLimitItemInfo(new LimitItemData[] { pItem }, null);
+	}
+
 	public void SetPanelAlpha(float fAlpha)
 	{
 		for (int i = 0; i < 2; i++)

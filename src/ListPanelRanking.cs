@@ -7,6 +7,22 @@ using System.Collections.Generic;
 /// </summary>
 public class ListPanelRanking : DragPanel
 {
+	/// <summary>
+	/// Height of one row of the list grid.
+	/// </summary>
+	public float GetCellHeight()
+	{
+		return m_pOwnerGrid != null ? m_pOwnerGrid.cellHeight : 0.0f;
+	}
+
+	/// <summary>
+	/// Height of the visible (clipped) area of the list.
+	/// </summary>
+	public float GetClipHeight()
+	{
+		return m_pOwnerPanel != null ? m_pOwnerPanel.clipRange.w : 0.0f;
+	}
+
 	protected int m_iRow = 0;
 	protected int m_iNumber = 0;
 

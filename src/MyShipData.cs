@@ -32,7 +32,7 @@ public class ExploreMyData
 	public MyShipData[] m_ExploreShipDesc = new MyShipData[5];
 	public bool[] m_bExploreUseParty = new bool[5];
 
-	public EXPLORE_BATTLERECORD_DETAIL m_RecordDetail = null;
+	public EXPLORE_BATTLERECORD_DETAIL m_RecordDetail;
 }
 
 public class ExploreRecord

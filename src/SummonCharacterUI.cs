@@ -448,11 +448,11 @@ public class SummonCharacterUI : UIBase
             if (pSprites[i].name == "CharacterClass")
             {
                 // Job types outside these five keep the previous sprite name.
-                if (m_pClientData.iJobType == (int)eCharacterType.Warrior)                  pSprites[i].spriteName = "NameClassWarrior";
-                else if (m_pClientData.iJobType == (int)eCharacterType.Knight)              pSprites[i].spriteName = "NameClassCrusader";
-                else if (m_pClientData.iJobType == (int)eCharacterType.Assasin)             pSprites[i].spriteName = "NameClassAssassin";
-                else if (m_pClientData.iJobType == (int)eCharacterType.Wizard)              pSprites[i].spriteName = "NameClassSorcerer";
-                else if (m_pClientData.iJobType == (int)eCharacterType.Priest)              pSprites[i].spriteName = "NameClassPriest";
+                if (m_pClientData.iJobType == (int)ECharacterJob.ECharacter_Warrior)                  pSprites[i].spriteName = "NameClassWarrior";
+                else if (m_pClientData.iJobType == (int)ECharacterJob.ECharacter_Paladin)              pSprites[i].spriteName = "NameClassCrusader";
+                else if (m_pClientData.iJobType == (int)ECharacterJob.ECharacter_Assassin)             pSprites[i].spriteName = "NameClassAssassin";
+                else if (m_pClientData.iJobType == (int)ECharacterJob.ECharacter_Mage)              pSprites[i].spriteName = "NameClassSorcerer";
+                else if (m_pClientData.iJobType == (int)ECharacterJob.ECharacter_Priest)              pSprites[i].spriteName = "NameClassPriest";
 
                 pSprites[i].bMakePixelPerfect = true;
                 pSprites[i].MakePixelPerfect();

@@ -830,6 +830,28 @@ public class TutorialManager
 	/// hero's EXP, slots, skills and equipment rather than adding a second copy. It returns false,
 	/// with no change made, when the character data or the list is missing.
 	/// </summary>
+	/// <summary>
+	/// Number of heroes placed in the stage party, the squad size of a tutorial battle.
+	/// </summary>
+	public static int GetUnitCount()
+	{
+		Dictionary<int, JCItemCharacter> pList = JCNetworkManager.Instance.GetItemCharacterDic();
+		if( pList == null )
+		{
+			return 0;
+		}
+
+		int iCount = 0;
+		foreach( JCItemCharacter cServerData in pList.Values )
+		{
+			if( cServerData.m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] > 0 )
+			{
+				iCount++;
+			}
+		}
+		return iCount;
+	}
+
 	public static bool AddCharacterUnit( int iUnitID, int iExp, int iStageSlotCount, bool bLeader = false)
 	{
 		CharacterData pCharacterData = DataManager.Instance().GetCharacterData(iUnitID);

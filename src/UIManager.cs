@@ -1198,7 +1198,7 @@ public class UIManager : MonoBehaviour
         return null;
     }
 
-	public UIAssetNode AddUI(string strPanelName, UICallback pCallback, int nSel = 0)
+	public UIAssetNode AddUI(string strPanelName, UICallback pCallback = null, int nSel = 0)
 	{
 		// When the panel already exists, the callback runs immediately and null is returned.
 		// Callers such as OpenPopup must handle null, and no popup info gets attached in that

@@ -169,8 +169,8 @@ public class UserLevelUpUI : UIBase
                         if (string.IsNullOrEmpty(strMaxHero))
                             strMaxHero = "MaxHeroLevel [ffffff]{0:0}▶{1:0}";
                         pLabel.text = string.Format(strMaxHero,
-                                                    m_PrvLvExpData.Benefit[(int)EUserBenefitType.EUserBenefitType_HeroLevelMax],
-                                                    m_NowLvExpData.Benefit[(int)EUserBenefitType.EUserBenefitType_HeroLevelMax]);
+                                                    m_PrvLvExpData.Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax],
+                                                    m_NowLvExpData.Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax]);
                     }
                     
                 }

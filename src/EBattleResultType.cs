@@ -1,0 +1,7 @@
+
+public enum EBattleResultType
+{
+	EBattleResultType_None,
+	EBattleResultType_Win,
+	EBattleResultType_Lose,
+}

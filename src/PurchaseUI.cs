@@ -1,0 +1,240 @@
+using UnityEngine;
+
+/// <summary>
+/// Top-up popup for one resource (gold, energy, skill points, arena tickets and cool time, raid
+/// retries and cool time, explore points, mine coins, world arena coins): shows what is bought and
+/// its price, and on "PopupOKButton" checks the balance and sends the matching recharge request.
+/// A short balance opens the not-enough popup instead. "PopupCancelButton"/"CloseButton" close it.
+/// </summary>
+public class PurchaseUI : UIBase
+{
+	protected PurchaseUIType m_eType = PurchaseUIType.GAMEPOINT;
+	protected JCRaid m_pRaid = null;
+	protected PriceData m_pPrice = null;
+
+	protected UILabel m_pTitleLabel = null;
+	protected UILabel m_pTextLabel = null;
+	protected UILabel m_pPriceLabel = null;
+	protected UILabel m_pCountLabel = null;
+
+	public PurchaseUI()
+	{
+	}
+
+	public override void Create()
+	{
+		base.Create();
+		if (m_pParent == null)
+		{
+			return;
+		}
+		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < pLabels.Length; i++)
+		{
+			switch (pLabels[i].name)
+			{
+			case "TitleLabel":
+				m_pTitleLabel = pLabels[i];
+				break;
+			case "TextLabel":
+				m_pTextLabel = pLabels[i];
+				break;
+			case "PriceLabel":
+				m_pPriceLabel = pLabels[i];
+				break;
+			case "CountLabel":
+				m_pCountLabel = pLabels[i];
+				break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The first VIP level above iVip that raises the given benefit, or null.
+	/// </summary>
+	public static VIPExpData GetNextVipData(int iVip, EVIPBenefitType eType)
+	{
+		VIPExpData pNow = DataManager.Instance().GetVIPExpData(iVip);
+		int iNowValue = (pNow != null) ? pNow.Benefit[(int)eType] : 0;
+		for (int i = iVip + 1; ; i++)
+		{
+			VIPExpData pData = DataManager.Instance().GetVIPExpData(i);
+			if (pData == null)
+			{
+				return null;
+			}
+			if (pData.Benefit[(int)eType] > iNowValue)
+			{
+				return pData;
+			}
+		}
+	}
+
+	public void SetRaidData(JCRaid pRaid)
+	{
+		m_pRaid = pRaid;
+	}
+
+	public void RefreshPurchase(PurchaseUIType eType)
+	{
+		m_eType = eType;
+		Refresh();
+	}
+
+	protected EUserActionType GetAction()
+	{
+		switch (m_eType)
+		{
+		case PurchaseUIType.GAMEPOINT: return EUserActionType.EUserActionType_GamePointRecharge;
+		case PurchaseUIType.ENERGY: return EUserActionType.EUserActionType_EnergyRecharge;
+		case PurchaseUIType.SKILLREFRESH: return EUserActionType.EUserActionType_SkillPointRecharge;
+		case PurchaseUIType.BOSSATTACK: return EUserActionType.EUserActionType_StageBossCountReset;
+		case PurchaseUIType.VSDELAYRESET: return EUserActionType.EUserActionType_ArenaCoolTime;
+		case PurchaseUIType.VSPOINT: return EUserActionType.EUserActionType_ArenaLimitEnter;
+		case PurchaseUIType.RAIDDELAYRESET: return EUserActionType.EUserActionType_RaidTimeReset;
+		case PurchaseUIType.RAIDPOINT: return EUserActionType.EUserActionType_RaidCountReset;
+		case PurchaseUIType.SHOPREFRESH: return EUserActionType.EUserActionType_ShopLobbyRefresh;
+		case PurchaseUIType.EXPLOREPOINT: return EUserActionType.EUserActionType_RechargeExplorePoint;
+		case PurchaseUIType.MINEPOINT: return EUserActionType.EUserActionType_MineRecharge;
+		case PurchaseUIType.WORLDARENAPOINT: return EUserActionType.EUserActionType_WorldArenaCoinRecharge;
+		}
+		return EUserActionType.EUserActionType_None;
+	}
+
+	/// <summary>
+	/// Recharges already bought today pick the price step (the price table has one per count).
+	/// </summary>
+	protected int GetBuyCount()
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		switch (m_eType)
+		{
+		case PurchaseUIType.GAMEPOINT: return pNet.m_GamePointRechargeCount;
+		case PurchaseUIType.ENERGY: return pNet.m_EnergyRechargeCount;
+		case PurchaseUIType.SKILLREFRESH: return pNet.m_SkillPointRechargeCount;
+		case PurchaseUIType.MINEPOINT: return pNet.m_iMineCoinRechargeCount;
+		case PurchaseUIType.RAIDPOINT: return (m_pRaid != null) ? m_pRaid.m_RaidRechargeCount : 0;
+		}
+		return 0;
+	}
+
+	public void Refresh()
+	{
+		int iCount = GetBuyCount();
+		m_pPrice = DataManager.Instance().GetUserActionPrice(GetAction(), iCount);
+		if (m_pTitleLabel != null)
+		{
+			m_pTitleLabel.text = DataManager.Instance().GetGameText("PurchaseTitle_" + m_eType.ToString());
+		}
+		if (m_pTextLabel != null)
+		{
+			m_pTextLabel.text = DataManager.Instance().GetGameText("PurchaseText_" + m_eType.ToString());
+		}
+		if (m_pPriceLabel != null)
+		{
+			m_pPriceLabel.text = (m_pPrice != null) ? (string.Empty + m_pPrice.m_Amount) : string.Empty;
+		}
+		if (m_pCountLabel != null)
+		{
+			m_pCountLabel.text = string.Empty + iCount;
+		}
+	}
+
+	protected bool CheckMoney()
+	{
+		if (m_pPrice == null)
+		{
+			return true;
+		}
+		if (m_pPrice.m_Type == ePriceType.PRICE_GOLD)
+		{
+			if (GameMoney.Instance().GamePoint < m_pPrice.m_Amount)
+			{
+				UIManager.Instance().OpenPopup(null, null, string.Empty, ePopupType.ePopup_EnoughMoney, ePopupButtonType.eOKCancel, 2004);
+				return false;
+			}
+		}
+		else if (GameMoney.Instance().CashPoint < m_pPrice.m_Amount)
+		{
+			UIManager.Instance().OpenPopup(null, null, string.Empty, ePopupType.ePopup_EnoughMoney, ePopupButtonType.eOKCancel, 2005);
+			return false;
+		}
+		return true;
+	}
+
+	protected void SendPurchase()
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		int iRaidTID = (m_pRaid != null) ? m_pRaid.pData.m_RaidTID : 0;
+		m_bWaitServer = true;
+		switch (m_eType)
+		{
+		case PurchaseUIType.GAMEPOINT: pNet.SendGamePointRechargeReq(OnPurchase); break;
+		case PurchaseUIType.ENERGY: pNet.SendEnergyRechargeReq(OnPurchase); break;
+		case PurchaseUIType.SKILLREFRESH: pNet.SendSkillPointRechargeReq(OnPurchase); break;
+		case PurchaseUIType.VSDELAYRESET: pNet.SendBuyBuyArenaCoolTimeReq(OnPurchase); break;
+		case PurchaseUIType.VSPOINT: pNet.SendBuyArenaEnterTicketReq(OnPurchase); break;
+		case PurchaseUIType.RAIDDELAYRESET: pNet.SendRaidTimeResetReq(OnPurchase, iRaidTID); break;
+		case PurchaseUIType.RAIDPOINT: pNet.SendRaidRechargeReq(OnPurchase, iRaidTID); break;
+		case PurchaseUIType.EXPLOREPOINT: pNet.SendRechargeExplorePointReq(OnPurchase); break;
+		case PurchaseUIType.MINEPOINT: pNet.SendMineRechargeReq(OnPurchase); break;
+		case PurchaseUIType.WORLDARENAPOINT: pNet.SendWorldArenaRechargeReq(OnPurchase); break;
+		case PurchaseUIType.SHOPREFRESH:
+			{
+				ShopUI pShop = UIManager.Instance().GetUI("ShopUI") as ShopUI;
+				m_bWaitServer = false;
+				if (pShop != null)
+				{
+					pShop.SendRefresh();
+				}
+				UIManager.Instance().RemoveUI(m_strUIPanelName);
+			}
+			break;
+		default:
+			// Anything else has no request of its own here.
+			m_bWaitServer = false;
+			UIManager.Instance().RemoveUI(m_strUIPanelName);
+			break;
+		}
+	}
+
+	public void OnPurchase(short sError)
+	{
+		m_bWaitServer = false;
+		if (sError != 0)
+		{
+			return;
+		}
+		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
+		if (pBG != null)
+		{
+			pBG.RefreshPoint();
+		}
+		UIManager.Instance().RemoveUI(m_strUIPanelName);
+	}
+
+	public override void OnClick(GameObject gs)
+	{
+		if (gs == null || m_bWaitServer)
+		{
+			return;
+		}
+		if (gs.name == "PopupOKButton")
+		{
+			if (CheckMoney())
+			{
+				SendPurchase();
+			}
+		}
+		else if (gs.name == "PopupCancelButton" || gs.name == "PopupCloseButton" || gs.name == "CloseButton")
+		{
+			CloseUI();
+		}
+	}
+
+	public override bool CloseUI()
+	{
+		UIManager.Instance().RemoveUI(m_strUIPanelName);
+		return false;
+	}
+}

@@ -1,0 +1,220 @@
+using UnityEngine;
+
+/// <summary>
+/// Content shop (lobby/VIP, arena, raid, conquest, guild). AllBGUI opens it together with the
+/// shop-enter request and shows it once the reply is in and the shop keeper's model is loaded.
+/// Buying goes through ShopItemUI (SendBuy), a paid restock through ShopRefreshUI (SendRefresh).
+/// </summary>
+public class ShopUI : UIBase
+{
+	protected EShopType m_eShopType = EShopType.EShopType_Lobby;
+	protected UILabel m_pRefreshTimeLabel = null;
+	protected UILabel m_pRefreshCountLabel = null;
+
+	public ShopUI()
+	{
+	}
+
+	public override void Create()
+	{
+		base.Create();
+		if (m_pParent == null)
+		{
+			return;
+		}
+		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < pLabels.Length; i++)
+		{
+			if (pLabels[i].name == "RefreshTimeLabel")
+			{
+				m_pRefreshTimeLabel = pLabels[i];
+			}
+			else if (pLabels[i].name == "RefreshCountLabel")
+			{
+				m_pRefreshCountLabel = pLabels[i];
+			}
+		}
+	}
+
+	/// <summary>
+	/// The shop keeper's model must be loaded before the shop is shown.
+	/// </summary>
+	public bool IsLoadCheckModel()
+	{
+		return ModelManager.Instance() == null || ModelManager.Instance().IsLoadComplete();
+	}
+
+	public void RefreshShop(EShopType eType, object o)
+	{
+		m_eShopType = eType;
+		RefreshTime();
+	}
+
+	protected int GetShopDataIndex()
+	{
+		DB_SHOP_LIST_DATA[] pData = JCNetworkManager.Instance.m_ShopData;
+		for (int i = 0; i < pData.Length; i++)
+		{
+			if (pData[i].m_ShopType == (byte)m_eShopType)
+			{
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	protected void RefreshTime()
+	{
+		int iIndex = GetShopDataIndex();
+		if (iIndex < 0)
+		{
+			return;
+		}
+		DB_SHOP_LIST_DATA pData = JCNetworkManager.Instance.m_ShopData[iIndex];
+		if (m_pRefreshCountLabel != null)
+		{
+			m_pRefreshCountLabel.text = string.Empty + pData.m_RefreshCount;
+		}
+		if (m_pRefreshTimeLabel != null)
+		{
+			long lRemain = pData.m_RefreshTime - JCNetworkManager.Instance.GetNowTicks();
+			if (lRemain < 0)
+			{
+				lRemain = 0;
+			}
+			System.TimeSpan pSpan = new System.TimeSpan(lRemain);
+			m_pRefreshTimeLabel.text = string.Format("{0:00}:{1:00}:{2:00}", (int)pSpan.TotalHours, pSpan.Minutes, pSpan.Seconds);
+		}
+	}
+
+	public void SendBuy(int iIndex)
+	{
+		m_bWaitServer = true;
+		JCNetworkManager.Instance.SendShopBuyReq(OnBuy, m_eShopType, iIndex);
+	}
+
+	public void OnBuy(short sError)
+	{
+		m_bWaitServer = false;
+		UIManager.Instance().RemoveUI("ShopItemUI");
+		if (sError != 0)
+		{
+			return;
+		}
+		RefreshReward();
+		ITEM_BASE_DATA[] pItems = JCNetworkManager.Instance.m_ShopBuyItemData;
+		if (pItems != null && pItems.Length > 0)
+		{
+			UIManager.Instance().AddUI("AcceptAllUI", OnBuyResultUI);
+		}
+	}
+
+	public void OnBuyResultUI(UIBase pUI, int iSel)
+	{
+		AcceptAllUI pAccept = pUI as AcceptAllUI;
+		ITEM_BASE_DATA[] pItems = JCNetworkManager.Instance.m_ShopBuyItemData;
+		if (pAccept == null || pItems == null)
+		{
+			return;
+		}
+		pAccept.SetRewardAllCount(pItems.Length, DataManager.Instance().GetGameText("ClaimReward"), DataManager.Instance().GetGameText("AcceptRewardInfo"), null);
+		for (int i = 0; i < pItems.Length; i++)
+		{
+			RewardInfo pInfo = new RewardInfo();
+			pInfo.m_TID = pItems[i].m_ItemTID;
+			pInfo.m_Count = pItems[i].m_ItemCount;
+			pAccept.AddItem(pInfo, false, i == pItems.Length - 1);
+		}
+	}
+
+	public void SendRefresh()
+	{
+		m_bWaitServer = true;
+		JCNetworkManager.Instance.SendShopRefreshReq(OnRefresh, m_eShopType);
+	}
+
+	public void OnRefresh(short sError)
+	{
+		m_bWaitServer = false;
+		UIManager.Instance().RemoveUI("ShopRefreshUI");
+		if (sError != 0)
+		{
+			return;
+		}
+		RefreshReward();
+		RefreshShop(m_eShopType, null);
+	}
+
+	protected void RefreshReward()
+	{
+		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
+		if (pBG != null)
+		{
+			pBG.RefreshPoint();
+		}
+	}
+
+	protected EUserActionType GetRefreshAction()
+	{
+		switch (m_eShopType)
+		{
+		case EShopType.EShopType_Arena:
+			return EUserActionType.EUserActionType_ShopArenaRefresh;
+		case EShopType.EShopType_Raid:
+			return EUserActionType.EUserActionType_ShopRaidRefresh;
+		case EShopType.EShopType_Conquest:
+			return EUserActionType.EUserActionType_ShopConquestRefresh;
+		case EShopType.EShopType_Guild:
+			return EUserActionType.EUserActionType_ShopGuildRefresh;
+		}
+		return EUserActionType.EUserActionType_ShopLobbyRefresh;
+	}
+
+	public void OnRefreshUI(UIBase pUI, int iSel)
+	{
+		ShopRefreshUI pRefresh = pUI as ShopRefreshUI;
+		if (pRefresh == null)
+		{
+			return;
+		}
+		PriceData pPrice = DataManager.Instance().GetUserActionPrice(GetRefreshAction());
+		if (pPrice != null)
+		{
+			// The price type is the paying item: gold (2004) or gems (2005).
+			pRefresh.SetRefreshInfo(pPrice.m_Amount, pPrice.m_Type);
+		}
+	}
+
+	public override void OnClick(GameObject gs)
+	{
+		if (gs == null || m_bWaitServer)
+		{
+			return;
+		}
+		if (gs.name == "CloseButton")
+		{
+			CloseUI();
+		}
+		else if (gs.name == "RefreshButton")
+		{
+			UIManager.Instance().AddUI("ShopRefreshUI", OnRefreshUI);
+		}
+	}
+
+	public override bool Update()
+	{
+		RefreshTime();
+		return true;
+	}
+
+	public override bool CloseUI()
+	{
+		UIManager.Instance().RemoveUI(m_strUIPanelName);
+		LobbyUI pLobby = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
+		if (pLobby != null && pLobby.GetActive() == false)
+		{
+			pLobby.SetActive(true);
+		}
+		return false;
+	}
+}

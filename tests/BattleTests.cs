@@ -1,0 +1,244 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle rules: damage of a skill from the stats, misses, death, the summoner's hold at 1 HP,
+/// and a fight run frame by frame until one side is out of fighters.
+/// </summary>
+[Collection("Battle")]
+public class BattleTests
+{
+	static readonly object s_Lock = new object();
+	static bool s_bReady;
+
+	/// <summary>
+	/// The managers the rules reach for (UI lookups, data rows, config) on a bare engine.
+	/// </summary>
+	static void Setup()
+	{
+		lock (s_Lock)
+		{
+			if (s_bReady)
+			{
+				return;
+			}
+			string strDir = AppContext.BaseDirectory;
+			while (strDir != null && !Directory.Exists(Path.Combine(strDir, "Assets")))
+			{
+				strDir = Path.GetDirectoryName(strDir);
+			}
+			string strAssets = (strDir != null) ? Path.Combine(strDir, "Assets") : AppContext.BaseDirectory;
+			EngineLoop.Init(strAssets, Path.Combine(Path.GetTempPath(), "battle-tests"));
+			if (UIManager.Instance() == null || DataManager.Instance() == null)
+			{
+				GameObject pObj = new GameObject("BattleTestManagers");
+				pObj.AddComponent<UIManager>();
+				pObj.AddComponent<DataManager>();
+				EngineLoop.RunFrame(0.02f);
+			}
+			s_bReady = true;
+		}
+	}
+
+	static CharacterData MakeCharacter(int iID, params int[] iSkills)
+	{
+		CharacterData pData = new CharacterData();
+		pData.iID = iID;
+		pData.iTear = 1;
+		pData.iStartRare = 1;
+		pData.iMoveTime = 500;
+		pData.iBodySize = 100;
+		pData.pResoureceFileName = "test" + iID;
+		for (int i = 0; i < iSkills.Length && i < pData.aiSkillTID.Length; ++i)
+		{
+			pData.aiSkillTID[i] = iSkills[i];
+		}
+		return pData;
+	}
+
+	static SkillData MakeSkill(int iID, int iSkillType, int iAbnormalType, int iRate)
+	{
+		SkillData pSkill = new SkillData();
+		pSkill.iID = iID;
+		pSkill.iFamilyID = iID;
+		pSkill.bySkillType = iSkillType;
+		pSkill.byAbnormalType = iAbnormalType;
+		pSkill.byIdentityType = 2;
+		pSkill.byUseType = 0;
+		pSkill.iUseDistance = 150;
+		pSkill.iAnimationTime = 600;
+		pSkill.iDelayTime = 200;
+		pSkill.iMaxTarget = 1;
+		pSkill.SetActionBaseParam(iRate);
+		pSkill.pHitEffectName = string.Empty;
+		DataManager.Instance().m_SkillDic[iID] = pSkill;
+		return pSkill;
+	}
+
+	/// <summary>
+	/// A unit with fixed stats (HP, physical power, physical defence; hit 10000, no dodge or
+	/// critical, so every blow lands as a normal hit) and its view.
+	/// </summary>
+	static GameUnitInfo MakeUnit(GameBattleManager pMgr, int iTeam, CharacterData pData, int iHP, int iPower, int iDefence, float fX)
+	{
+		GameUnitInfo pUnit = pMgr.CreateUnit(iTeam, pData, 1, 1, 1, null, null, 0, 0, 0);
+		int[] iStats = { iHP, iPower, iDefence, iPower, iDefence, 0, 0, 10000, 0 };
+		for (int i = 0; i < 9; ++i)
+		{
+			pUnit.SetOriginStatus(i + 1, iStats[i]);
+		}
+		pUnit.SetMaxHP(iHP);
+		pUnit.SetStartHP();
+		GameUnit pView = new GameUnit();
+		pView.Create();
+		pView.SetUnitInfo(pUnit, iTeam != GameBattleManager.PLAYER_TEAM);
+		pMgr.AddUnit(pUnit, fX, 0f);
+		return pUnit;
+	}
+
+	static SkillDmgInfo Aim(SkillData pSkill, GameUnitInfo pTarget)
+	{
+		SkillDmgInfo pInfo = new SkillDmgInfo();
+		pInfo.pSkill = pSkill;
+		pInfo.iSkillLevel = 1;
+		pInfo.SkillTarget = pTarget.m_iUID;
+		pInfo.SkillTargetX = pTarget.m_fPosX;
+		pInfo.SkillTargetZ = pTarget.m_fPosZ;
+		return pInfo;
+	}
+
+	static GameBattleManager NewBattle()
+	{
+		Setup();
+		GameBattleManager pMgr = new GameBattleManager();
+		pMgr.Create(EPlaySlotType.EPlaySlotType_Stage);
+		return pMgr;
+	}
+
+	[Fact]
+	public void SkillDamageIsPowerTimesRateScaledByDefence()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pSkill = MakeSkill(900101, 2, 1, 15000);
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9001), 1000, 200, 50, -1f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9002), 1000, 100, 100, 1f);
+		pMgr.StartGame();
+
+		SkillDmgInfo pInfo = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pInfo, false);
+
+		// 200 power x 1.5 rate x 200 / (200 + 100 defence) = 200.
+		Assert.Equal(1, pInfo.iTargetCount);
+		Assert.Equal(pEnemy.m_iUID, pInfo.iTargetIDs[0]);
+		Assert.Equal(-200, pInfo.iTargetDmgs[0]);
+		Assert.Equal((byte)0, pInfo.byTargetDmgTypes[0]);
+
+		pHero.m_pControlGameUnit.ProcSkill(pInfo, string.Empty, string.Empty, 0, 0);
+		Assert.Equal(800L, pEnemy.GetHP());
+		Assert.Equal(-200, pMgr.GetTeam(2).m_iTotalDmg);
+
+		// Split over two hits, each carries half.
+		SkillDmgInfo pTwice = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pTwice, false);
+		pHero.m_pControlGameUnit.ProcSkill(pTwice, string.Empty, string.Empty, 1, 2);
+		Assert.Equal(700L, pEnemy.GetHP());
+	}
+
+	[Fact]
+	public void DodgedBlowMissesAndHealStopsAtMaxHP()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pSkill = MakeSkill(900201, 2, 1, 10000);
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9003), 1000, 200, 50, -1f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9004), 1000, 100, 100, 1f);
+		pHero.SetOriginStatus(8, 0);
+		pEnemy.SetOriginStatus(9, 10000);
+		pMgr.StartGame();
+
+		SkillDmgInfo pInfo = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pInfo, false);
+		Assert.Equal((byte)1, pInfo.byTargetDmgTypes[0]);
+		Assert.Equal(0, pInfo.iTargetDmgs[0]);
+		pHero.m_pControlGameUnit.ProcSkill(pInfo, string.Empty, string.Empty, 0, 0);
+		Assert.Equal(1000L, pEnemy.GetHP());
+
+		SkillData pHeal = MakeSkill(900202, 2, 6, 10000);
+		pHeal.byIdentityType = 1;
+		pHero.AddHP(-100);
+		SkillDmgInfo pHealInfo = Aim(pHeal, pHero);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pHealInfo, false);
+		Assert.Equal(200, pHealInfo.iTargetDmgs[0]);
+		pHero.m_pControlGameUnit.ProcSkill(pHealInfo, string.Empty, string.Empty, 0, 0);
+		Assert.Equal(1000L, pHero.GetHP());
+	}
+
+	[Fact]
+	public void FighterDiesWhenHPRunsOutUnlessCastingSummonerSkill()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pSkill = MakeSkill(900301, 2, 1, 10000);
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9005), 1000, 300, 50, -1f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9006), 150, 100, 0, 1f);
+		GameUnitInfo pCaster = MakeUnit(pMgr, 2, MakeCharacter(9007), 150, 100, 0, 2f);
+		pMgr.StartGame();
+
+		// The unit running the summoner skill is held at 1 HP.
+		pMgr.m_iUseSummonerID = pCaster.m_iUID;
+		SkillDmgInfo pHold = Aim(pSkill, pCaster);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pHold, false);
+		pHero.m_pControlGameUnit.ProcSkill(pHold, string.Empty, string.Empty, 0, 0);
+		Assert.Equal(1L, pCaster.GetHP());
+		Assert.NotEqual(5, pCaster.m_iUnitState);
+		pMgr.m_iUseSummonerID = 0;
+
+		SkillDmgInfo pInfo = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pInfo, false);
+		pHero.m_pControlGameUnit.ProcSkill(pInfo, string.Empty, string.Empty, 0, 0);
+		Assert.Equal(0L, pEnemy.GetHP());
+		Assert.Equal(5, pEnemy.m_iUnitState);
+		Assert.True(pEnemy.m_pControlGameUnit.IsDead());
+		Assert.True(pEnemy.m_bMakeReward);
+		Assert.True(pMgr.IsTeamAlive(2));
+
+		// A dead unit is no longer a target.
+		SkillDmgInfo pAgain = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pAgain, false);
+		Assert.Equal(0, pAgain.iTargetCount);
+		Assert.Same(pCaster, pMgr.GetNearUnit(pSkill, pHero, 0, false));
+
+		SkillDmgInfo pLast = Aim(pSkill, pCaster);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pLast, false);
+		pHero.m_pControlGameUnit.ProcSkill(pLast, string.Empty, string.Empty, 0, 0);
+		Assert.False(pMgr.IsTeamAlive(2));
+		Assert.True(pMgr.IsTeamAlive(1));
+	}
+
+	[Fact]
+	public void FightRunFrameByFrameEndsWithOneSideOut()
+	{
+		GameBattleManager pMgr = NewBattle();
+		MakeSkill(900401, 1, 1, 10000);
+		MakeSkill(900402, 1, 1, 10000);
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9008, 900401), 2000, 300, 100, -3f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9009, 900402), 900, 100, 100, 3f);
+		pMgr.StartGame();
+
+		int iFrame = 0;
+		while (pMgr.IsTeamAlive(1) && pMgr.IsTeamAlive(2) && iFrame < 2000)
+		{
+			EngineLoop.RunFrame(0.05f);
+			pMgr.Update(true);
+			pHero.m_pControlGameUnit.Update();
+			pEnemy.m_pControlGameUnit.Update();
+			iFrame++;
+		}
+
+		// 300 power against 100 defence hits for 225: the hero, walking in, wins in four blows.
+		Assert.False(pMgr.IsTeamAlive(2));
+		Assert.True(pMgr.IsTeamAlive(1));
+		Assert.True(pHero.GetHP() < 2000L);
+		Assert.True(Vector2.Distance(new Vector2(pHero.m_fPosX, pHero.m_fPosZ), new Vector2(pEnemy.m_fPosX, pEnemy.m_fPosZ)) < 3f);
+	}
+}

@@ -859,7 +859,7 @@ public class ModelInfo
 		}
 	}
 
-	public void PrepareLoadAniData( bool bLoadBasicModel )
+	public void PrepareLoadAniData( bool bLoadBasicModel = false )
 	{
 		// 어떤모델이냐에 따라, Asset이 갈려야 한다..
 		m_bBasicAniLoad = bLoadBasicModel;

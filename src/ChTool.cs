@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Character tool helper of the character edit screen: the preview camera (framing, shake, dark
+/// Tool side of the character edit screen: the preview camera (framing, shake, dark
 /// background for summon skills) and a file picker over the asset folder whose choice goes back
 /// to the screen's OpenFile.
 /// </summary>

@@ -1096,7 +1096,7 @@ public class ConquestUI : UIBase
             if (m_iCloseCount == 0)
             {
                 ReleaseUnit();
-                UIManager.Instance().RemoveUI("ConquestUI");
+                UIManager.Instance().RemoveUI(m_strUIPanelName);
                 EffectManager.Instance().DestroyEffect(m_pEffectActiveStage);
                 for (int i = 0; i < m_pEffectBox.Length; i++)
                 {
@@ -1328,7 +1328,7 @@ public class ConquestUI : UIBase
             EffectManager.Instance().DestroyEffect(m_pEffectBox[i]);
         }
 
-        UIManager.Instance().RemoveUI("ConquestUI");
+        UIManager.Instance().RemoveUI(m_strUIPanelName);
         UIManager.Instance().SetUIInteractiveEnable(true);
     }
 

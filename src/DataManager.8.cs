@@ -414,8 +414,13 @@ public partial class DataManager : MonoBehaviour
 			m_bRequestDSFiles = true;
 			for (int i = m_iNowReadDSFile; i < (int)DSFiles.DS_Max; i++)
 			{
-				if (i == (int)DSFiles.DS_Text && m_bDisregardGameText && m_bReadGameText)
+				// The text sheet is read again only when the patch may have changed it.
+				if (i == (int)DSFiles.DS_Text)
+				{
+					if (m_bDisregardGameText == false || m_bReadGameText == false)
+						ReReadGameText();
 					continue;
+				}
 
 				RequestDSFile(i);
 			}
@@ -423,8 +428,11 @@ public partial class DataManager : MonoBehaviour
 
 		while (m_iNowReadDSFile < (int)DSFiles.DS_Max)
 		{
-			if (m_iNowReadDSFile == (int)DSFiles.DS_Text && m_bDisregardGameText && m_bReadGameText)
+			if (m_iNowReadDSFile == (int)DSFiles.DS_Text)
 			{
+				if (CheckReadGameText() == false)
+					return;
+
 				m_iNowReadDSFile++;
 				continue;
 			}
@@ -434,9 +442,6 @@ public partial class DataManager : MonoBehaviour
 				return;
 
 			ReadDS();
-			if (m_iNowReadDSFile == (int)DSFiles.DS_Text)
-				m_bReadGameText = true;
-
 			m_iNowReadDSFile++;
 		}
 	}

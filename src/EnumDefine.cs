@@ -194,10 +194,13 @@ public enum LOBBYUI_NEW_TYPE
 	TYPE_SPECIALQUESTUI	= 2,
 };
 
-public enum EMenuButtonType
+/// <summary>
+/// Lobby menu buttons with a new-mark (LobbyUI.CheckNewUI).
+/// </summary>
+public static class EMenuButtonType
 {
-	EMenuButtonType_GiftTut	= 3,
-};
+	public const int EMenuButtonType_GiftTut = 3;
+}
 
 /// <summary>
 /// Currencies and tickets by item TID.

@@ -791,7 +791,7 @@ public enum EGUILDMEMBER
 	E_SERCHUSER			= 3,
 	E_MAXCNT			= 4,
 	MAX					= 4,
-	NONE				= -1,
+	NONE				= E_MYGUILDMEMBER,	//!< 요청 없이 온 멤버 정보는 내 길드 것
 };
 
 /// <summary>
@@ -822,7 +822,7 @@ public enum EGUILDSUMMARY
 	E_CHALLENGE_HISTORY			= 9,	//!< 길드전 기록
 	MAX							= 10,
 	MY							= E_MYGUILD,	//!< 요약 응답을 m_pMyGuild 로
-	NONE						= -1,
+	NONE						= E_MYGUILD,	//!< 요청 없이 온 요약은 내 길드 것
 };
 
 /// <summary>

@@ -1067,7 +1067,7 @@ public class ForgeUI : UIBase
 			m_plstLabelExpand0.Clear();
 		}
 	}
-	public void Creat(bool FixedOption, bool UseCashPoint)
+	public void Creat(bool FixedOption, bool UseCashPoint = false)
 	{
 		m_bServerWait = true;
 		m_bCreateMode = true;

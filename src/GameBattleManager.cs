@@ -77,6 +77,46 @@ public class GameBattleManager
 		m_pTeams.Add(new GameTeamInfo(ENEMY_TEAM));
 	}
 
+	/// <summary>
+	/// Moves every stored stat to fresh keys (new memory for HP and base stats).
+	/// </summary>
+	public void ChangeXorKeys()
+	{
+		int[] iBefore = (int[])m_iXorKeys.Clone();
+		int[] iChange = new int[m_iXorKeys.Length];
+		int iBase = UnityEngine.Random.Range(1, 1000);
+		for (int i = 0; i < iChange.Length; ++i)
+		{
+			iChange[i] = iBase + UnityEngine.Random.Range(1, 100000);
+		}
+		for (int i = 0; i < m_pTeams.Count; ++i)
+		{
+			for (int j = 0; j < m_pTeams[i].m_lstUnits.Count; ++j)
+			{
+				m_pTeams[i].m_lstUnits[j].ChangeXorStat(iBefore, iChange, true);
+			}
+		}
+		for (int i = 0; i < m_iXorKeys.Length; ++i)
+		{
+			m_iXorKeys[i] = iChange[i];
+		}
+	}
+
+	/// <summary>
+	/// False when some unit's base stats differ from the snapshot taken when it entered the fight.
+	/// </summary>
+	public bool IsSameStatAll()
+	{
+		for (int i = 0; i < m_lstUnits.Count; ++i)
+		{
+			if (!m_lstUnits[i].IsCheckGameEndSameStat())
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
 	public GameTeamInfo GetTeam(int iTeamID)
 	{
 		for (int i = 0; i < m_pTeams.Count; ++i)
@@ -354,12 +394,13 @@ public class GameBattleManager
 	}
 
 	/// <summary>
-	/// Facing (degrees about Y, 0 = +Z) from vFrom toward vTarget.
+	/// Facing (degrees about Y, 0 = +Z) of something at vFrom turned toward vTo. The rules call it
+	/// with the target first, to find the side of the target the mover comes from.
 	/// </summary>
-	public float RotateTowardsPosition(Vector3 vTarget, Vector3 vFrom)
+	public float RotateTowardsPosition(Vector3 vFrom, Vector3 vTo)
 	{
-		float fX = vTarget.x - vFrom.x;
-		float fZ = vTarget.z - vFrom.z;
+		float fX = vTo.x - vFrom.x;
+		float fZ = vTo.z - vFrom.z;
 		if (fX == 0f && fZ == 0f)
 		{
 			return 0f;
@@ -673,7 +714,7 @@ public class GameBattleManager
 	/// <summary>
 	/// Fills lstOut with the units an aimed skill of pCaster would hit at (fX, fZ): every unit of the
 	/// skill's side within its range (fRadius when the skill has none), or all of them for a skill
-	/// that covers the whole field; at most the skill's target count.
+	/// that covers the whole field (use_range.ALL); at most the skill's target count.
 	/// </summary>
 	public void FindSkillInUnit(GameUnitInfo pCaster, GameUnitInfo pTarget, float fX, float fZ, float fRadius, SkillData pSkill, int iTargetType, List<GameUnitInfo> lstOut)
 	{
@@ -691,7 +732,7 @@ public class GameBattleManager
 		{
 			fRange = fRadius;
 		}
-		bool bAll = (pSkill.byUseType == TABLE.skill.use_range.ALL || pSkill.byUseType == TABLE.skill.use_range.MAIN_TEAM);
+		bool bAll = (pSkill.byUseType == TABLE.skill.use_range.ALL);
 		int iMax = (pSkill.iMaxTarget > 0) ? pSkill.iMaxTarget : 10;
 		List<GameUnitInfo> lst = GetCandidates(pSkill, pCaster, pCaster.IsFriendAttack(), false);
 		lst.Sort((a, b) => Vector2.Distance(new Vector2(a.m_fPosX, a.m_fPosZ), new Vector2(fX, fZ)).CompareTo(Vector2.Distance(new Vector2(b.m_fPosX, b.m_fPosZ), new Vector2(fX, fZ))));

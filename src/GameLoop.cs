@@ -39,6 +39,11 @@ public class GameLoop : MonoBehaviour
 		if(UIManager.Instance() == null)
 			return;
 
+		// The sockets connect, send and dispatch replies only from their Update.
+		if(JCLoginNetworkManager.Instance != null)
+			JCLoginNetworkManager.Instance.Update();
+		JCNetworkManager.Instance.Update();
+
 		SceneManager.Instance().Update();
 		UIManager.Instance().UpdateUI();
 	}

@@ -51,6 +51,8 @@ public class GameScene : SceneBase
 	protected int m_iPhaseEndSkill;
 
 	protected bool m_bAutoSkill;
+	// The player's own auto choice, which an arena fight (always on auto) leaves as it was.
+	protected bool m_bPlayerAutoSkill;
 	protected bool m_b2XGameSpeed;
 	protected bool m_bPause;
 	protected bool m_bPauseBattle;
@@ -60,6 +62,11 @@ public class GameScene : SceneBase
 	protected float m_fEndWaitTime;
 	protected bool m_bEndRequestSent;
 	protected bool m_bResultOpen;
+
+	// Raid boss rage: passive skills the enemy gains at set play times (ms).
+	protected List<SkillData> m_lstRaidPassives = new List<SkillData>();
+	protected List<float> m_lstRaidPassiveTimes = new List<float>();
+	protected int m_iNextRaidPassive;
 
 	protected bool m_bFriendSpawned;
 	protected DB_CHARACTER_DATA m_FriendSlot;
@@ -111,10 +118,12 @@ public class GameScene : SceneBase
 		return UIManager.Instance().GetUI("GameUI") != null && UIManager.Instance().GetUI("DropItemUI") != null;
 	}
 
+	/// <summary>
+	/// The HUD went with the scene's UI; the chest handler goes with it.
+	/// </summary>
 	public override void DestroySceneUI()
 	{
-		UIManager.Instance().RemoveUI("GameUI");
-		UIManager.Instance().RemoveUI("DropItemUI");
+		m_pTreasureBoxMgr = null;
 	}
 
 	/// <summary>
@@ -163,6 +172,7 @@ public class GameScene : SceneBase
 		m_bSceneStart = true;
 
 		// The arena modes fight on auto; the enemy side always uses its summoner skills.
+		m_bPlayerAutoSkill = m_bAutoSkill;
 		if (m_NowStageType == EPlaySlotType.EPlaySlotType_Arena || m_NowStageType == EPlaySlotType.EPlaySlotType_WorldArena)
 		{
 			SetAutoSkill(true);
@@ -193,6 +203,11 @@ public class GameScene : SceneBase
 		m_lstSlotUnits.Clear();
 		m_bIsSummonerSkillUse = false;
 		m_pSummonerSkillUnit = null;
+		m_pBattleMgr = null;
+		if (m_NowStageType == EPlaySlotType.EPlaySlotType_Arena || m_NowStageType == EPlaySlotType.EPlaySlotType_WorldArena)
+		{
+			m_bAutoSkill = m_bPlayerAutoSkill;
+		}
 		Time.timeScale = 1f;
 	}
 
@@ -222,6 +237,9 @@ public class GameScene : SceneBase
 		m_pSummonerSkillUnit = null;
 		m_bFriendSpawned = false;
 		m_bHaveFriend = false;
+		m_lstRaidPassives.Clear();
+		m_lstRaidPassiveTimes.Clear();
+		m_iNextRaidPassive = 0;
 		m_fPlayTime = 0f;
 		m_iResultExp = 0;
 		m_GameSpeedDefualt = 1f;
@@ -547,6 +565,42 @@ public class GameScene : SceneBase
 	}
 
 	/// <summary>
+	/// A summon skill (abnormal type 51) landed: its creature joins the caster's side at (fX, fZ),
+	/// built at the caster's level with the skill's attack, defence and HP rates, lives for the
+	/// skill's holding time (ms) and falls with its summoner.
+	/// </summary>
+	public GameUnitInfo SummonUnit(GameUnitInfo pActor, SkillData pSkill, int iSkillLevel, float fX, float fZ)
+	{
+		if (pActor == null || pSkill == null || pSkill.pSummonChar == null || m_pBattleMgr == null || m_bGameEnd)
+		{
+			return null;
+		}
+		SummonCharacterData pSummon = pSkill.pSummonData;
+		int iAttack = (pSummon != null) ? pSummon.GetATK(iSkillLevel) : 0;
+		int iDefence = (pSummon != null) ? pSummon.GetDEF(iSkillLevel) : 0;
+		int iHP = (pSummon != null) ? pSummon.GetHP(iSkillLevel) : 0;
+		GameUnit pUnit = SpawnUnit(pActor.m_iTeamID, pSkill.pSummonChar, pActor.m_iLV, pActor.m_iGrade, pActor.m_iRare, null, null, null, 0, iAttack, iDefence, iHP, 1, 1f, 0);
+		if (pUnit == null)
+		{
+			return null;
+		}
+		GameUnitInfo pInfo = pUnit.m_pUnitInfo;
+		pInfo.m_fPosX = Mathf.Clamp(fX, m_pBattleMgr.fLowX, m_pBattleMgr.fHighX);
+		pInfo.m_fPosZ = Mathf.Clamp(fZ, m_pBattleMgr.fLowZ, m_pBattleMgr.fHighZ);
+		pUnit.SetPosition(pInfo.m_fPosX, 0f, pInfo.m_fPosZ);
+		pInfo.SetParentUnit(pActor);
+		pInfo.m_fSummerTime = pSkill.GetHoldingTime(iSkillLevel);
+		m_pBattleMgr.ApplyGlobalSkills(pInfo);
+		m_pBattleMgr.RefreshPassiveSkill();
+		GameUI pGameUI = UIManager.Instance().GetUI("GameUI") as GameUI;
+		if (pGameUI != null)
+		{
+			pUnit.SetHPView(pGameUI.CreateChViewUI(pUnit));
+		}
+		return pInfo;
+	}
+
+	/// <summary>
 	/// Brings the borrowed friend into the fight (once), for ClientConfig.m_fFriendUnitRemainTime
 	/// seconds.
 	/// </summary>
@@ -626,6 +680,7 @@ public class GameScene : SceneBase
 			if (pRaid != null)
 			{
 				lstSpawn = pRaid.m_SpawnList;
+				SetRaidPassives(pRaid.m_AdditionalPassive, pRaid.m_AdditionalPassiveTime);
 			}
 		}
 		else if (pData.IsDungeonType(m_NowStageType) || pData.IsDailyDungeonType(m_NowStageType))
@@ -654,6 +709,7 @@ public class GameScene : SceneBase
 			if (pConquestRaid != null)
 			{
 				lstSpawn = pConquestRaid.m_SpawnList;
+				SetRaidPassives(pConquestRaid.m_AdditionalPassive, pConquestRaid.m_AdditionalPassiveTime);
 			}
 		}
 		else if (m_NowStageType == EPlaySlotType.EPlaySlotType_Arena)
@@ -745,6 +801,55 @@ public class GameScene : SceneBase
 		m_iMaxPhase = Mathf.Max(1, m_lstPhaseSpawns.Count);
 	}
 
+	protected void SetRaidPassives(int[] iSkills, int[] iTimes)
+	{
+		for (int i = 0; iSkills != null && i < iSkills.Length && i < iTimes.Length; ++i)
+		{
+			SkillData pSkill = DataManager.Instance().GetSkillData(iSkills[i]);
+			if (pSkill != null && iTimes[i] > 0)
+			{
+				m_lstRaidPassives.Add(pSkill);
+				m_lstRaidPassiveTimes.Add(iTimes[i] * 0.001f);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Fills the boss's rage gauge toward its next passive skill and, when the time comes, gives the
+	/// skill to the enemy side and announces it.
+	/// </summary>
+	protected void UpdateRaidPassive()
+	{
+		if (m_iNextRaidPassive >= m_lstRaidPassives.Count)
+		{
+			m_pBattleMgr.m_fNextRaidPassiveSkillPercent = 0f;
+			return;
+		}
+		float fBegin = (m_iNextRaidPassive > 0) ? m_lstRaidPassiveTimes[m_iNextRaidPassive - 1] : 0f;
+		float fEnd = m_lstRaidPassiveTimes[m_iNextRaidPassive];
+		m_pBattleMgr.m_fNextRaidPassiveSkillPercent = (fEnd > fBegin) ? Mathf.Clamp01((m_fPlayTime - fBegin) / (fEnd - fBegin)) : 1f;
+		if (m_fPlayTime < fEnd)
+		{
+			return;
+		}
+		SkillData pSkill = m_lstRaidPassives[m_iNextRaidPassive];
+		m_iNextRaidPassive++;
+		List<GameUnitInfo> lstUnits = m_pBattleMgr.GetUnits();
+		for (int i = 0; i < lstUnits.Count; ++i)
+		{
+			if (lstUnits[i].m_iTeamID != GameBattleManager.PLAYER_TEAM && lstUnits[i].m_iUnitState != 5)
+			{
+				lstUnits[i].AddBuff(lstUnits[i], pSkill, 1);
+				lstUnits[i].AddLinkPassiveBuff(pSkill, 1, lstUnits[i]);
+			}
+		}
+		GameUI pGameUI = UIManager.Instance().GetUI("GameUI") as GameUI;
+		if (pGameUI != null)
+		{
+			pGameUI.PlayRaidPassiveEnable(pSkill);
+		}
+	}
+
 	/// <summary>
 	/// Global skills of the mode: the arena and conquest buffs from the client config.
 	/// </summary>
@@ -816,6 +921,7 @@ public class GameScene : SceneBase
 		// The first wave gets its passives and global skills when the battle starts.
 		if (iPhase > 1)
 		{
+			m_pBattleMgr.ChangeXorKeys();
 			for (int i = 0; i < lstNew.Count; ++i)
 			{
 				m_pBattleMgr.ApplyGlobalSkills(lstNew[i].m_pUnitInfo);
@@ -939,6 +1045,7 @@ public class GameScene : SceneBase
 		}
 
 		m_fPlayTime += Time.deltaTime;
+		UpdateRaidPassive();
 		UpdatePhase();
 		m_pBattleMgr.Update(true);
 		CheckGameEnd();
@@ -987,11 +1094,13 @@ public class GameScene : SceneBase
 		if (m_iNowPhase < m_iMaxPhase && !m_pBattleMgr.IsTeamAlive(GameBattleManager.ENEMY_TEAM) && m_pBattleMgr.m_iUseSummonerID == 0)
 		{
 			bool bPhaseSkill = false;
+			SkillData pPhaseEndSkill = DataManager.Instance().GetSkillData(m_iPhaseEndSkill);
 			List<GameUnitInfo> lstUnits = m_pBattleMgr.GetUnits();
 			for (int i = 0; i < lstUnits.Count; ++i)
 			{
 				if (lstUnits[i].m_iTeamID == GameBattleManager.PLAYER_TEAM && lstUnits[i].m_iUnitState != 5)
 				{
+					ApplyPhaseEndSkill(lstUnits[i], pPhaseEndSkill);
 					lstUnits[i].SetPossiblePhaseSkill();
 					if (lstUnits[i].m_bHavePhaseSkill)
 					{
@@ -1008,6 +1117,33 @@ public class GameScene : SceneBase
 			{
 				BeginNextPhaseMove();
 			}
+		}
+	}
+
+	/// <summary>
+	/// The stage's phase-end skill: a phase skill (type 7) joins the hero's skills for the phase
+	/// skill time; any other skill (a heal or a buff) takes effect on the hero at once.
+	/// </summary>
+	protected void ApplyPhaseEndSkill(GameUnitInfo pUnit, SkillData pSkill)
+	{
+		if (pSkill == null)
+		{
+			return;
+		}
+		if (pSkill.bySkillType == (int)eSKILL.eSKILL_Phase)
+		{
+			if (!pUnit.m_pUseSkill.Contains(pSkill))
+			{
+				m_pBattleMgr.AddUnitSkill(pUnit, pSkill, 1);
+			}
+			return;
+		}
+		// Only its heal and effects land on the party; a damage value is not turned on them.
+		int iValue = Mathf.Max(0, m_pBattleMgr.ProcSkillDmgValue(pUnit, pUnit, pSkill, 1, 0));
+		iValue = pUnit.PlayDmg(iValue, pUnit, pSkill, 1, 0, true);
+		if (iValue != 0 && pUnit.m_pControlGameUnit != null)
+		{
+			pUnit.m_pControlGameUnit.PlayDmg(iValue, pSkill, 0, false);
 		}
 	}
 
@@ -1059,13 +1195,18 @@ public class GameScene : SceneBase
 	}
 
 	/// <summary>
-	/// Stops the fight with its result. The end request goes out END_WAIT_TIME later.
+	/// Stops the fight with its result; a win with base stats changed during the fight counts as a
+	/// loss. The end request goes out END_WAIT_TIME later.
 	/// </summary>
 	public void EndGame(bool bWin)
 	{
 		if (m_bGameEnd)
 		{
 			return;
+		}
+		if (bWin && !m_pBattleMgr.IsSameStatAll())
+		{
+			bWin = false;
 		}
 		m_bGameEnd = true;
 		m_bGameWin = bWin;
@@ -1376,7 +1517,7 @@ public class GameScene : SceneBase
 	public void PlaySummonerSkill(int iUnitUID, SkillData pSkill, int iSkillLevel, int iTargetID, float fX, float fZ)
 	{
 		m_bIsSummonerSkillUse = true;
-		m_pSummonerSkillUnit = m_pBattleMgr.GetUnit(iUnitUID);
+		m_pSummonerSkillUnit = (m_pBattleMgr != null) ? m_pBattleMgr.GetUnit(iUnitUID) : null;
 		if (pSkill != null && m_pSummonerSkillUnit != null && m_pSummonerSkillUnit.m_pTeam.IsFriend(GameBattleManager.PLAYER_TEAM))
 		{
 			LogManager.m_pPlayEndData.AddSkill(pSkill.iID);

@@ -396,6 +396,14 @@ public class GameUnit
 			{
 				continue;
 			}
+			if (pHit.pInfo.pSkill.byAbnormalType == (int)eAbnormalType.Summon && pHit.pInfo.pSkill.pSummonChar != null)
+			{
+				if (pHit.iHitIndex == 0 && m_pUnitInfo.m_pNowGameScene != null)
+				{
+					m_pUnitInfo.m_pNowGameScene.SummonUnit(m_pUnitInfo, pHit.pInfo.pSkill, pHit.pInfo.iSkillLevel, pHit.pInfo.SkillTargetX, pHit.pInfo.SkillTargetZ);
+				}
+				continue;
+			}
 			pMgr.CalcSkillDmg(m_pUnitInfo.m_iUID, pHit.pInfo, false);
 			ProcSkill(pHit.pInfo, pHit.pInfo.pSkill.pHitEffectName, string.Empty, pHit.iHitIndex, pHit.iHitCount);
 		}

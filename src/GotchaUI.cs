@@ -143,7 +143,7 @@ public class GotchaUI : UIBase
 
 		// The results are unused; each call only makes sure the named effect data is fetched
 		// before the purchase animation needs it.
-		EffectData.ResourceData tRDEffData = EffectManager.Instance().GetEffectData("NPC0999_ITEMLIGHT");
+		EffectData tRDEffData = EffectManager.Instance().GetEffectData("NPC0999_ITEMLIGHT");
 		tRDEffData = EffectManager.Instance().GetEffectData("NPC0999_ITEMLIGHT_SPARK");
 		tRDEffData = EffectManager.Instance().GetEffectData("NPC0999_ITEMLIGHT2");
 		tRDEffData = EffectManager.Instance().GetEffectData("NPC0999_ITEMLIGHT_SPARK2");

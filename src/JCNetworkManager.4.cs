@@ -699,7 +699,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
 		LogManager.m_pCharData.End();
 	}
-	public void SendCharacterRareReq(JCCallbackFunc Func, int CharacterTID, ITEM_BASE_DATA pEvolutionStone)
+	public void SendCharacterRareReq(JCCallbackFunc Func, int CharacterTID, ITEM_BASE_DATA pEvolutionStone = default(ITEM_BASE_DATA))
 	{
 		JPPacketCharacterRareReq Send = new JPPacketCharacterRareReq();
 		Send.m_CharacterTID = CharacterTID;

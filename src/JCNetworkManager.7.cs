@@ -871,7 +871,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		
 	}
 
-	public void SendConquestSlotReq( JCCallbackFunc Func )
+	public void SendConquestSlotReq( JCCallbackFunc Func = null )
 	{
 		
 		JPPacketConquestSlotReq kPacket = new JPPacketConquestSlotReq();

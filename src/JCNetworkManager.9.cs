@@ -44,7 +44,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     }
 
     //-------------------------- Character Slot 동기화
-    public JCItemCharacter FindSlotCharacter(EPlaySlotType eSlotType, int iSlotNum)
+    public JCItemCharacter FindSlotCharacter(EPlaySlotType eSlotType, int iSlotNum = 0)
     {
         int maxSlot = GetSlotCount(eSlotType);
         if ( iSlotNum < 0 || iSlotNum >= maxSlot) return null;

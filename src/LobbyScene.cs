@@ -928,7 +928,7 @@ public class LobbyScene : SceneBase
 			SoundManager.Instance().PlayBGM("LOBBY");
 		}
 
-		print("Lobby Scene Start");
+		Debug.Log("Lobby Scene Start");
 
 		LobbyUI pLobbyUI = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
 		AllBGUI pAllBGUI = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
@@ -1024,7 +1024,7 @@ public class LobbyScene : SceneBase
 	
 	public override void SceneEnd(SceneType eChangeScene)
 	{
-		print("Lobby Scene End");
+		Debug.Log("Lobby Scene End");
 		// On transitions other than to login or game, the lobby map object is hidden and kept in
 		// m_pCurMap for reuse.
 		if( eChangeScene != SceneType.EScene_Login && eChangeScene != SceneType.EScene_Game )

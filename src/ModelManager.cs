@@ -386,7 +386,7 @@ class ModelManager : MonoBehaviour
 		return GetModelData(strView, strFolder, eLoadType.eLoadSkillCamera, false, pInfo, 2);
 	}
 
-	public ModelLoadData GetModelData(string strFile, string strFolder, eLoadType eLType, bool bLoadNow, ModelInfo pRefInfo, int iRefCount)
+	public ModelLoadData GetModelData(string strFile, string strFolder, eLoadType eLType, bool bLoadNow, ModelInfo pRefInfo, int iRefCount = 0)
 	{
 		if(pRefInfo == null)
 			return null;

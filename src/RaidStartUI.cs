@@ -196,11 +196,11 @@ public class RaidStartUI : UIBase
     {
         if (JCNetworkManager.Instance.IsAllEmptyPlaySlot( JCNetworkManager.Instance.m_PlayStageType ) )
         {
-            UIManager.Instance().OpenPopup(null, (object)null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+            UIManager.Instance().OpenPopup(null, (UICallback)null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
         }
         else if (JCNetworkManager.Instance.IsEmptyPlaySlot(JCNetworkManager.Instance.m_PlayStageType))
         {
-            UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), (object)null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel);
+            UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), (UICallback)null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel);
         }
         else if (!SendStartRaid())
         {

@@ -121,4 +121,104 @@ public class ResultUI : UIBase
 			pGrid.transform.localPosition = new Vector3(fTarget, vPos.y, vPos.z);
 		}
 	}
+
+	/// <summary>
+	/// The battle's rewards (random and fixed, the same item summed) as one icon each under the
+	/// reward template, and "NoneRewardLabel" when there are none.
+	/// </summary>
+	protected void MakeBattleRewardList(GameObject pTemplate)
+	{
+		int[] iRewardID = new int[100];
+		int[] iRewardCount = new int[100];
+		int iCount = 0;
+		ITEM_BASE_DATA[][] pLists = { JCNetworkManager.Instance.m_RandomReward, JCNetworkManager.Instance.m_FixedReward };
+		for (int l = 0; l < pLists.Length; l++)
+		{
+			ITEM_BASE_DATA[] pList = pLists[l];
+			for (int i = 0; pList != null && i < pList.Length; i++)
+			{
+				if (pList[i].m_ItemTID == 0)
+				{
+					continue;
+				}
+				int iIndex = System.Array.IndexOf(iRewardID, pList[i].m_ItemTID, 0, iCount);
+				if (iIndex < 0)
+				{
+					iIndex = iCount++;
+					iRewardID[iIndex] = pList[i].m_ItemTID;
+				}
+				iRewardCount[iIndex] += pList[i].m_ItemCount;
+			}
+		}
+		if (pTemplate != null)
+		{
+			m_pGridScroll = (pTemplate.transform.parent != null) ? pTemplate.transform.parent.GetComponent<UIGrid>() : null;
+			SetScrollList(iRewardID, iRewardCount, m_pScrollList, UIManager.Instance().m_pReplayInfo.iSelItem, pTemplate);
+			if (m_pGridScroll != null)
+			{
+				m_pGridScroll.Reposition();
+			}
+		}
+		if (m_pParent != null)
+		{
+			UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+			for (int i = 0; i < pLabels.Length; i++)
+			{
+				if (pLabels[i].name == "NoneRewardLabel")
+				{
+					SetActive(pLabels[i], iCount == 0);
+				}
+			}
+		}
+		RefreshReward();
+	}
+
+	/// <summary>
+	/// "Victory" or "Defeat" of the result and the child named strTemplate used as the reward
+	/// template.
+	/// </summary>
+	protected void ShowBattleResult(string strTemplate)
+	{
+		if (m_pParent == null)
+		{
+			return;
+		}
+		GameObject pTemplate = null;
+		Transform[] pTrans = m_pParent.GetComponentsInChildren<Transform>(true);
+		for (int i = 0; i < pTrans.Length; i++)
+		{
+			if (pTrans[i].name == "Victory")
+			{
+				SetActive(pTrans[i], m_eResult == EBattleResultType.EBattleResultType_Win);
+			}
+			else if (pTrans[i].name == "Defeat")
+			{
+				SetActive(pTrans[i], m_eResult != EBattleResultType.EBattleResultType_Win);
+			}
+			else if (pTrans[i].name == strTemplate && pTemplate == null)
+			{
+				pTemplate = pTrans[i].gameObject;
+			}
+		}
+		MakeBattleRewardList(pTemplate);
+	}
+
+	public EBattleResultType GetResultType()
+	{
+		return m_eResult;
+	}
+
+	/// <summary>
+	/// Back to the lobby, which reopens the content eReplay names.
+	/// </summary>
+	protected void GoLobby(EPlaySlotType eReplay)
+	{
+		SceneManager pSceneManager = SceneManager.Instance();
+		pSceneManager.ChangeScene(SceneType.EScene_Lobby);
+		LobbyScene pLobbyScene = pSceneManager.GetScene(SceneType.EScene_Lobby) as LobbyScene;
+		if (pLobbyScene != null)
+		{
+			pLobbyScene.m_iReplayStageType = eReplay;
+		}
+	}
 }

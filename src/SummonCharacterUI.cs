@@ -257,7 +257,7 @@ public class SummonCharacterUI : UIBase
     }
 
     //	뽑기로 얻은 단일 캐릭터
-    public void UnitIDSetting(int nID, bool bInfo)
+    public void UnitIDSetting(int nID, bool bInfo = false)
     {
         // Wraps a single ID into one-element arrays so NextHero and ViewSettingUnit treat both
         // overloads alike.

@@ -363,7 +363,7 @@ public class UIManager : MonoBehaviour
         pPopUI.SetPaymentInfo(pPopupInfo.iPayType, pPopupInfo.iPay);
     }
 
-    public void OpenPopup(PopupCallBack pCall, UICallback pAssetCall, string sText, ePopupType eType, ePopupButtonType eButtonType = ePopupButtonType.eOKCancel, int iPayType = 0, int iPay = 0, string sTitle = "")
+    public void OpenPopup(PopupCallBack pCall, UICallback pAssetCall, string sText, ePopupType eType = ePopupType.ePopup_Basic, ePopupButtonType eButtonType = ePopupButtonType.eOKCancel, int iPayType = 0, int iPay = 0, string sTitle = "")
     {
         UIAssetNode pAssetNode = UIManager.Instance().AddUI("PopupUI", pAssetCall, 0);
         if (pAssetNode == null)
@@ -2281,7 +2281,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public void SetTutorialUIEnable(GameObject pCheckUI, bool bEnable)
+    public void SetTutorialUIEnable(GameObject pCheckUI, bool bEnable = true)
     {
         int i = 0;
         int j = 0;

@@ -1,9 +1,10 @@
 
 /// <summary>
-/// Skill use types (SkillData.byUseType) that aim a trigger skill at its own caster.
+/// Skill use types (SkillData.byUseType) that aim a trigger skill at its own caster: the team-wide
+/// use (4) and the self use (1).
 /// </summary>
 public enum eAUTOSKILLUSETYPE
 {
-	eUseA = 0,
 	eUseSelf = 1,
+	eUseA = 4,
 }

@@ -67,6 +67,7 @@ public class BattleTests
 		pSkill.byAbnormalType = iAbnormalType;
 		pSkill.byIdentityType = 2;
 		pSkill.byUseType = 0;
+		pSkill.bySeachType = 1;
 		pSkill.iUseDistance = 150;
 		pSkill.iAnimationTime = 600;
 		pSkill.iDelayTime = 200;
@@ -240,5 +241,58 @@ public class BattleTests
 		Assert.True(pMgr.IsTeamAlive(1));
 		Assert.True(pHero.GetHP() < 2000L);
 		Assert.True(Vector2.Distance(new Vector2(pHero.m_fPosX, pHero.m_fPosZ), new Vector2(pEnemy.m_fPosX, pEnemy.m_fPosZ)) < 3f);
+	}
+	[Fact]
+	public void ReservedSummonerSkillFiresThenCoolsDown()
+	{
+		GameBattleManager pMgr = NewBattle();
+		MakeSkill(900501, 1, 1, 10000);
+		SkillData pSummon = MakeSkill(900502, 3, 1, 20000);
+		pSummon.iCoolingTime = 10000;
+		MakeSkill(900503, 1, 1, 10000);
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9010, 900501, 900502), 2000, 300, 100, -1.5f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9011, 900503), 5000, 100, 100, 1.5f);
+		pMgr.StartGame();
+		Assert.Equal(ESKILLUSEWARNING.E_USE, pHero.IsSummonerSkillUse());
+
+		ReserveInfo pReserve = new ReserveInfo();
+		pReserve.bActive = true;
+		pReserve.m_iSkillID = 1;
+		pMgr.UseSummonerSkill(pHero.m_iUID, pReserve);
+		Assert.Equal(ESKILLUSEWARNING.E_RESERVED, pHero.IsSummonerSkillUse());
+
+		for (int i = 0; i < 100; ++i)
+		{
+			EngineLoop.RunFrame(0.05f);
+			pMgr.Update(true);
+			pHero.m_pControlGameUnit.Update();
+			pEnemy.m_pControlGameUnit.Update();
+		}
+
+		// Fired once (2.0 rate: 450 a hit against basic blows of 225), the lock is released and
+		// the skill is on its cooldown.
+		Assert.Equal(0, pMgr.m_iUseSummonerID);
+		Assert.Equal(ESKILLUSEWARNING.E_RESOURCE, pHero.IsSummonerSkillUse());
+		Assert.True(pEnemy.GetHP() <= 5000 - 450 - 225);
+	}
+
+	[Fact]
+	public void HitTriggerSkillStrikesBack()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pSkill = MakeSkill(900801, 2, 1, 10000);
+		SkillData pCounter = MakeSkill(900802, (int)eSKILL.eSKILL_Trigger, 1, 10000);
+		pCounter.byTriggerType = (int)EAutoSkillTriggerType.eAST_Hit;
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9018), 2000, 300, 100, -1f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9019, 900802), 2000, 200, 100, 1f);
+		pMgr.StartGame();
+
+		SkillDmgInfo pInfo = Aim(pSkill, pEnemy);
+		pMgr.CalcSkillDmg(pHero.m_iUID, pInfo, false);
+		pHero.m_pControlGameUnit.ProcSkill(pInfo, string.Empty, string.Empty, 0, 0);
+
+		// 300 x 300 / 400 = 225 in; 200 x 200 / 300 = 133 back.
+		Assert.Equal(2000L - 225, pEnemy.GetHP());
+		Assert.Equal(2000L - 133, pHero.GetHP());
 	}
 }

@@ -177,8 +177,8 @@ public class DataTests
 		}));
 
 		Assert.False(pFile.m_ReadSuccess);
-		Assert.False(pFile.CheckLoadComplete());
 		Assert.Equal("row", pData.GetGameText("Only"));
+		Assert.Single(pData.m_TextDic);
 	}
 
 	[Fact]

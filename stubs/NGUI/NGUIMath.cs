@@ -1,4 +1,4 @@
-// Replacement for NGUI 2.x (NGUIMath): colour/hex helpers, spring interpolation and the widget
+// Replacement for NGUI 2.x (NGUIMath): colour and hex conversions, spring interpolation and the widget
 // bounds and rectangle constraint that scrolling panels use.
 using UnityEngine;
 

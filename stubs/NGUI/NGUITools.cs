@@ -1,4 +1,4 @@
-// Replacement for NGUI 2.x (NGUITools): the hierarchy helpers the code calls.
+// Replacement for NGUI 2.x (NGUITools): the hierarchy functions the code calls.
 using UnityEngine;
 
 public static class NGUITools

@@ -25,8 +25,8 @@ public class UICheckbox : MonoBehaviour
 	public string functionName = "OnActivate";
 	public OnStateChange onStateChange;
 
-	// Set in a layout to make the parent object the radio group root on Awake.
-	public bool option = false;
+	// When set, the parent object becomes the radio group root on Awake.
+	[SerializeField] bool option = false;
 
 	bool mChecked = true;
 	bool mStarted = false;

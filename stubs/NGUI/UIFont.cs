@@ -3,8 +3,7 @@ using UnityEngine;
 
 public class UIFont : MonoBehaviour
 {
-	// Serialized state, public so that a font layout file can set it.
-	public int mSize = 20;
+	[SerializeField] int mSize = 20;
 
 	/// <summary>
 	/// Pixel height of one line of the font.

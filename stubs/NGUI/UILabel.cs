@@ -19,14 +19,13 @@ public class UILabel : UIWidget
 	// Which of UIManager's shared fonts this label uses; the font follows it when re-localised.
 	public eFontRefType eRefType = eFontRefType.SmallFont;
 
-	// Serialized state, public so that prefab layout files can set it.
-	public UIFont mFont;
-	public string mText = "";
-	public int mMaxLineWidth = 0;
-	public int mLineHeight = 0;
-	public bool mEncoding = true;
-	public bool mPassword = false;
-	public bool mShowLastChar = false;
+	[SerializeField] UIFont mFont;
+	[SerializeField] string mText = "";
+	[SerializeField] int mMaxLineWidth = 0;
+	[SerializeField] int mLineHeight = 0;
+	[SerializeField] bool mEncoding = true;
+	[SerializeField] bool mPassword = false;
+	[SerializeField] bool mShowLastChar = false;
 
 	bool mShouldBeProcessed = true;
 	string mProcessedText = null;

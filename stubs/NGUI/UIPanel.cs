@@ -4,11 +4,10 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	// Serialized state, public so that prefab layout files can set it.
-	public float mAlpha = 1f;
-	public UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-	public Vector4 mClipRange = Vector4.zero;
-	public Vector2 mClipSoftness = new Vector2(40f, 40f);
+	[SerializeField] float mAlpha = 1f;
+	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+	[SerializeField] Vector4 mClipRange = Vector4.zero;
+	[SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
 
 	public float alpha
 	{

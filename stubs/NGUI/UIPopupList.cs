@@ -19,8 +19,7 @@ public class UIPopupList : MonoBehaviour
 	public string functionName = "OnSelectionChange";
 	public OnSelectionChange onSelectionChange;
 
-	// Serialized selection, public so that layout files can set it.
-	public string mSelectedItem;
+	[SerializeField] string mSelectedItem;
 
 	bool mOpen = false;
 

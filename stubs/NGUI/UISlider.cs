@@ -15,8 +15,7 @@ public class UISlider : MonoBehaviour
 	// 0 or 1 for a continuous slider, otherwise the number of positions.
 	public int numberOfSteps = 0;
 
-	// Serialized value, public so that layout files can set it.
-	public float rawValue = 1f;
+	[SerializeField] float rawValue = 1f;
 
 	public float sliderValue
 	{

@@ -12,11 +12,10 @@ public class UISprite : UIWidget
 		Filled,
 	}
 
-	// Serialized state, public so that prefab layout files can set it.
-	public UIAtlas mAtlas;
-	public string mSpriteName;
-	public Type mType = Type.Simple;
-	public float mFillAmount = 1.0f;
+	[SerializeField] UIAtlas mAtlas;
+	[SerializeField] string mSpriteName;
+	[SerializeField] Type mType = Type.Simple;
+	[SerializeField] float mFillAmount = 1.0f;
 
 	/// <summary>
 	/// The game's addition: when set, the sprite resizes itself to its atlas image whenever its

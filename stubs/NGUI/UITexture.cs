@@ -4,8 +4,7 @@ using UnityEngine;
 
 public class UITexture : UIWidget
 {
-	// Serialized state, public so that prefab layout files can set it.
-	public Shader mShader;
+	[SerializeField] Shader mShader;
 
 	/// <summary>
 	/// The game's addition: the colour the texture shows once its custom texture is in place.

@@ -17,12 +17,11 @@ public abstract class UIWidget : MonoBehaviour
 		BottomRight,
 	}
 
-	// Serialized state, public so that prefab layout files can set it.
-	public Color mColor = Color.white;
-	public Pivot mPivot = Pivot.Center;
-	public int mDepth = 0;
-	public Material mMat;
-	public Texture mTex;
+	[SerializeField] protected Color mColor = Color.white;
+	[SerializeField] protected Pivot mPivot = Pivot.Center;
+	[SerializeField] protected int mDepth = 0;
+	[SerializeField] protected Material mMat;
+	[SerializeField] protected Texture mTex;
 
 	protected bool mChanged = true;
 	protected Transform mTrans;
@@ -195,13 +194,6 @@ public abstract class UIWidget : MonoBehaviour
 	{
 		mChanged = true;
 	}
-
-	protected virtual void Start()
-	{
-		OnStart();
-	}
-
-	protected virtual void OnStart() { }
 
 	/// <summary>
 	/// Per-frame update; public as in NGUI 2.x, where callers force a refresh by calling it.

@@ -128,7 +128,7 @@ namespace UnityEngine
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(Flags))
 				{
-					if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+					if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
 						continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
 						continue;
@@ -157,8 +157,8 @@ namespace UnityEngine
 			if (t.IsGenericType || t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t))
 				return false;
 			if (t.IsValueType)
-				return t.Assembly == typeof(Object).Assembly || t.IsSerializable;
-			return t.IsSerializable;
+				return t.Assembly == typeof(Object).Assembly || t.IsDefined(typeof(SerializableAttribute), false);
+			return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
@@ -200,7 +200,7 @@ namespace UnityEngine
 					copy.Add(CopyValue(item, map, depth + 1));
 				return copy;
 			}
-			if (!t.IsSerializable)
+			if (!t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(object).Assembly)
 				return value;
 			object obj;
 			try
@@ -215,7 +215,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in bt.GetFields(Flags))
 				{
-					if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized)
+					if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
 						continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
 						continue;

@@ -1,0 +1,350 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Hero detail: the hero's card, level, grade, rarity and stats ("InfoTab"), its skills with
+/// their level-up buttons ("SkillTab", "SkillUpButton1".."SkillUpButton4"), its equipment
+/// ("EquipTab", "EquipSlot1".."EquipSlot4" open the inventory on that slot) and its costumes
+/// ("SkinTab", "CostumeShopButton"). "GradeUpButton" raises the grade, "LeaderButton" makes it
+/// the leader, "NextButton"/"PrevButton" step through the hero list, and "CloseButton" goes back
+/// to the hero list a few frames later.
+/// </summary>
+public class CharacterInfoUI : UIBase
+{
+	public int m_iCloseCount = 0;
+	public int m_iTabIndex = 0;
+	public int[] m_iNowStat = new int[9];
+	public int[] m_iOptionalStat = new int[9];
+	public List<ItemCostumeData> m_pPrevCostumeList = new List<ItemCostumeData>();
+
+	protected JCItemCharacter m_pServerData = null;
+	protected CharacterData m_pClientData = null;
+	protected GameObject[] m_pTabPanels = new GameObject[4];
+	protected static readonly string[] TAB_PANELS = { "InfoPanel", "SkillPanel", "EquipPanel", "SkinPanel" };
+	protected static readonly string[] TAB_BUTTONS = { "InfoTab", "SkillTab", "EquipTab", "SkinTab" };
+	protected UILabel m_pNameLabel = null;
+	protected UILabel m_pLevelLabel = null;
+	protected UILabel[] m_pStatLabels = new UILabel[9];
+	protected UILabel[] m_pSkillLabels = new UILabel[4];
+	protected GameObject m_pCard = null;
+	protected GameObject m_pSkinNew = null;
+	protected bool m_bWait = false;
+
+	public CharacterInfoUI()
+	{
+	}
+
+	public override void Create()
+	{
+		base.Create();
+		if (m_pParent == null)
+		{
+			return;
+		}
+		Transform[] pTrans = m_pParent.GetComponentsInChildren<Transform>(true);
+		for (int i = 0; i < pTrans.Length; i++)
+		{
+			for (int j = 0; j < TAB_PANELS.Length; j++)
+			{
+				if (pTrans[i].name == TAB_PANELS[j])
+				{
+					m_pTabPanels[j] = pTrans[i].gameObject;
+				}
+			}
+			if (pTrans[i].name == "HeroCard")
+			{
+				m_pCard = pTrans[i].gameObject;
+			}
+			else if (pTrans[i].name == "SkinNew")
+			{
+				m_pSkinNew = pTrans[i].gameObject;
+			}
+		}
+		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < pLabels.Length; i++)
+		{
+			string strName = pLabels[i].name;
+			if (strName == "NameLabel")
+			{
+				m_pNameLabel = pLabels[i];
+			}
+			else if (strName == "LevelLabel")
+			{
+				m_pLevelLabel = pLabels[i];
+			}
+			for (int j = 0; j < m_pStatLabels.Length; j++)
+			{
+				if (strName == "StatLabel" + (j + 1))
+				{
+					m_pStatLabels[j] = pLabels[i];
+				}
+			}
+			for (int j = 0; j < m_pSkillLabels.Length; j++)
+			{
+				if (strName == "SkillLabel" + (j + 1))
+				{
+					m_pSkillLabels[j] = pLabels[i];
+				}
+			}
+		}
+		SetTab(0);
+	}
+
+	protected void SetTab(int iTab)
+	{
+		m_iTabIndex = iTab;
+		for (int i = 0; i < m_pTabPanels.Length; i++)
+		{
+			SetActive(m_pTabPanels[i], i == iTab);
+		}
+	}
+
+	/// <summary>
+	/// Shows pServer/pClient (pServer null for a hero not owned).
+	/// </summary>
+	public void ChangeUnit(JCItemCharacter pServer, CharacterData pClient)
+	{
+		m_pServerData = pServer;
+		m_pClientData = pClient;
+		m_pPrevCostumeList.Clear();
+		if (pClient != null)
+		{
+			foreach (ItemCostumeData pCostume in DataManager.Instance().GetItemCostumeDic().Values)
+			{
+				if (pCostume.iItemDefID == pClient.iID && JCNetworkManager.Instance.GetItemMaterialInfo(pCostume.iID) != null)
+				{
+					m_pPrevCostumeList.Add(pCostume);
+				}
+			}
+		}
+		RefreshNowChInfo(true);
+	}
+
+	public void RefreshNowChInfo(bool bAll)
+	{
+		if (m_pClientData == null)
+		{
+			return;
+		}
+		if (m_pServerData == null)
+		{
+			m_pServerData = JCNetworkManager.Instance.GetCharacterItemTID(m_pClientData.iID);
+		}
+		if (m_pNameLabel != null)
+		{
+			m_pNameLabel.text = m_pClientData.GetItemColorName();
+		}
+		int iLevel = (m_pServerData != null) ? m_pServerData.m_Level : 1;
+		if (m_pLevelLabel != null)
+		{
+			m_pLevelLabel.text = "Lv." + iLevel;
+		}
+		if (m_pCard != null)
+		{
+			if (m_pServerData != null)
+			{
+				SetUnitSlot(EPlaySlotType.EPlaySlotType_Stage, m_pCard, m_pServerData);
+			}
+			else
+			{
+				SetUnitIcon(m_pCard, m_pClientData.iID, 1, 0, m_pClientData.iStartRare, 0);
+			}
+		}
+
+		for (int i = 0; i < m_iNowStat.Length; i++)
+		{
+			m_iNowStat[i] = 0;
+			m_iOptionalStat[i] = 0;
+		}
+		if (m_pServerData != null)
+		{
+			DataManager.Instance().SetOriginStat(m_iNowStat, m_pClientData, m_pServerData.m_Requirement, m_pServerData.m_Grade, m_pServerData.m_Rare, m_pServerData.m_Level, 0, 0, 0);
+			for (int i = 0; i < 4 && i < m_pServerData.m_Equipment.Length; i++)
+			{
+				if (DataManager.Instance().GetItemEquipData(m_pServerData.m_Equipment[i].m_TID) != null)
+				{
+					DataManager.Instance().AddItemOptionStat(m_iOptionalStat, m_pServerData.m_Equipment[i], m_pServerData.m_Equipment[i].m_Level);
+				}
+			}
+		}
+		for (int i = 0; i < m_pStatLabels.Length; i++)
+		{
+			if (m_pStatLabels[i] == null)
+			{
+				continue;
+			}
+			m_pStatLabels[i].text = (m_iOptionalStat[i] > 0) ? (m_iNowStat[i] + " (+" + m_iOptionalStat[i] + ")") : (string.Empty + m_iNowStat[i]);
+		}
+		for (int i = 0; i < m_pSkillLabels.Length; i++)
+		{
+			if (m_pSkillLabels[i] == null)
+			{
+				continue;
+			}
+			SkillData pSkill = DataManager.Instance().GetSkillData(m_pClientData.aiSkillTID[i]);
+			int iSkillLevel = (m_pServerData != null) ? m_pServerData.m_SkillLevel[i] : 0;
+			m_pSkillLabels[i].text = (pSkill != null) ? (pSkill.pSkillName + " Lv." + iSkillLevel) : string.Empty;
+		}
+	}
+
+	public void RefreshCostumePanel(bool bReset)
+	{
+		RefreshNowChInfo(bReset);
+	}
+
+	public void ChangeCostume(ItemCostumeData pCostume)
+	{
+		if (pCostume == null || m_pClientData == null)
+		{
+			return;
+		}
+		m_bWait = true;
+		JCNetworkManager.Instance.SendCharacterCostumeReq(OnChangeResult, m_pClientData.iID, pCostume.iID);
+	}
+
+	public void SetSkinNew(bool bNew)
+	{
+		SetActive(m_pSkinNew, bNew);
+	}
+
+	public void GoSkinMenu()
+	{
+		SetTab(3);
+		RefreshCostumePanel(true);
+	}
+
+	/// <summary>
+	/// Back from the costume shop: the skin tab again.
+	/// </summary>
+	public void BackCostumeShopUI()
+	{
+		GoSkinMenu();
+	}
+
+	public void OnChangeResult(short sError)
+	{
+		m_bWait = false;
+		if (sError != 0)
+		{
+			return;
+		}
+		m_pServerData = null;
+		RefreshNowChInfo(true);
+		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
+		if (pBG != null)
+		{
+			pBG.RefreshPoint();
+		}
+	}
+
+	public override bool Update()
+	{
+		if (m_iCloseCount > 0)
+		{
+			m_iCloseCount--;
+			if (m_iCloseCount == 0)
+			{
+				UIManager.Instance().RemoveUI(m_strUIPanelName);
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public override void OnClick(GameObject gs)
+	{
+		if (gs == null || m_bWait || m_iCloseCount > 0 || IsTip())
+		{
+			return;
+		}
+		for (int i = 0; i < TAB_BUTTONS.Length; i++)
+		{
+			if (gs.name == TAB_BUTTONS[i])
+			{
+				SetTab(i);
+				RefreshNowChInfo(true);
+				return;
+			}
+		}
+		if (m_pClientData == null)
+		{
+			if (gs.name == "CloseButton")
+			{
+				CloseUI();
+			}
+			return;
+		}
+		int iTID = m_pClientData.iID;
+		switch (gs.name)
+		{
+		case "CloseButton":
+			CloseUI();
+			return;
+		case "GradeUpButton":
+			if (m_pServerData != null)
+			{
+				m_bWait = true;
+				JCNetworkManager.Instance.SendCharacterGradeReq(OnChangeResult, iTID);
+			}
+			return;
+		case "LeaderButton":
+			if (m_pServerData != null)
+			{
+				m_bWait = true;
+				JCNetworkManager.Instance.SendCharacterLeaderReq(iTID, OnChangeResult);
+			}
+			return;
+		case "CostumeShopButton":
+			SetActive(false);
+			UIManager.Instance().AddUI("CostumeShopUI");
+			return;
+		case "NextButton":
+		case "PrevButton":
+			{
+				HeroUI pHeroUI = UIManager.Instance().GetUI("HeroUI") as HeroUI;
+				if (pHeroUI != null)
+				{
+					CharacterData pClient;
+					JCItemCharacter pServer;
+					pHeroUI.GetBesideUnit(gs.name == "NextButton", iTID, out pClient, out pServer);
+					if (pClient != null)
+					{
+						ChangeUnit(pServer, pClient);
+					}
+				}
+			}
+			return;
+		}
+		for (int i = 0; i < 4; i++)
+		{
+			if (gs.name == "SkillUpButton" + (i + 1) && m_pServerData != null)
+			{
+				m_bWait = true;
+				JCNetworkManager.Instance.SendCharacterSkillLevelReq(OnChangeResult, iTID, i);
+				return;
+			}
+			if (gs.name == "EquipSlot" + (i + 1) && m_pServerData != null)
+			{
+				UIManager.Instance().m_pReplayInfo.iSelUnit = iTID;
+				UIManager.Instance().AddUI("InvenUI", null, i);
+				return;
+			}
+		}
+	}
+
+	public override bool CloseUI()
+	{
+		if (m_iCloseCount > 0)
+		{
+			return true;
+		}
+		m_iCloseCount = 5;
+		HeroUI pHeroUI = UIManager.Instance().GetUI("HeroUI") as HeroUI;
+		if (pHeroUI != null)
+		{
+			pHeroUI.SetActive(true);
+			pHeroUI.Refresh(false);
+		}
+		return false;
+	}
+}

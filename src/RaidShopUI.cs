@@ -1,0 +1,11 @@
+using UnityEngine;
+/// <summary>
+/// All behaviour comes from ShopUI.
+/// </summary>
+public class RaidShopUI : ShopUI
+{
+    public RaidShopUI()
+        : base()
+    {
+    }
+}

@@ -75,11 +75,12 @@ public class ConquestResultUI : ResultUI
             m_pScoreLabel.text = string.Empty + m_iScore;
         }
 
-        // Random and fixed rewards are merged by item, random ones first.
         int[] iRewardID = new int[100];
         int[] iRewardCount = new int[100];
         int nCount = 0;
-        ITEM_BASE_DATA[][] pLists = new ITEM_BASE_DATA[][] { JCNetworkManager.Instance.m_RandomReward, JCNetworkManager.Instance.m_FixedReward };
+        // A floor's payout comes with the conquest end reply, a raid's with the random rewards.
+        ITEM_BASE_DATA[] pFloorReward = m_ePlaySlotType == EPlaySlotType.EPlaySlotType_Conquest ? JCNetworkManager.Instance.m_ConquestReward : JCNetworkManager.Instance.m_RandomReward;
+        ITEM_BASE_DATA[][] pLists = new ITEM_BASE_DATA[][] { pFloorReward };
         for (int l = 0; l < pLists.Length; l++)
         {
             for (int i = 0; pLists[l] != null && i < pLists[l].Length; i++)
@@ -151,10 +152,6 @@ public class ConquestResultUI : ResultUI
             if (m_ePlaySlotType == EPlaySlotType.EPlaySlotType_ConquestRaid)
             {
                 JCNetworkManager.Instance.m_ConquestData.m_bReplayRaid = true;
-            }
-            else
-            {
-                JCNetworkManager.Instance.m_ConquestData.m_bReplayConquest = true;
             }
         }
         pSceneManager.ChangeScene(SceneType.EScene_Lobby);

@@ -210,7 +210,9 @@ public class DragPanel
 
 		if (m_iIconCnt > 0 && !string.IsNullOrEmpty(m_strIconName))
 		{
-			// One icon per button when the buttons carry them; otherwise the row's icons in order.
+			// One icon per button when there are as many icons as buttons; otherwise the row's
+			// icons in order.
+			bool bPerButton = (m_iIconCnt == pInfo.pButtons.Length);
 			List<UITexture> pRowIcons = new List<UITexture>();
 			UITexture[] pAllTex = pRow.GetComponentsInChildren<UITexture>(true);
 			for (int j = 0; j < pAllTex.Length; j++)
@@ -223,7 +225,7 @@ public class DragPanel
 			for (int i = 0; i < m_iIconCnt; i++)
 			{
 				UITexture pFound = null;
-				if (i < pInfo.pButtons.Length && pInfo.pButtons[i] != null)
+				if (bPerButton && pInfo.pButtons[i] != null)
 				{
 					UITexture[] pBtnTex = pInfo.pButtons[i].GetComponentsInChildren<UITexture>(true);
 					for (int j = 0; j < pBtnTex.Length; j++)

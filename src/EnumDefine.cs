@@ -407,45 +407,6 @@ public static class Defines
 	public const int ITEM_GROUP_COST	= (int)EItemGroup.EItemGroup_Costume;
 }
 
-public static class PROTOCOL
-{
-	public enum eExpendables
-	{
-		CASH			= 1,		//!< 현금 결제
-		GOLD			= 2004,
-		GEM				= 2005,
-		ARENA_POINT		= 2007,
-		RAID_POINT		= 2008,
-		CONQUEST_POINT	= 2009,
-		TICKET			= 2010,
-		COSTUMETOKEN	= 2012,
-		GUILD_POINT		= 3349,
-		GUILD_GOLD		= 3350,
-	};
-
-	public enum eItemCostumeType
-	{
-		Normal			= 0,
-		Limited			= 1,
-		EvolveFourth	= 2,
-	};
-
-	public enum BillingInfoViewType
-	{
-		None	= 0,
-		New		= 1,
-		Sale	= 2,
-	};
-}
-
-public static class GlobalDefine
-{
-	public enum RetrunSC
-	{
-		RS_Success	= 0,
-	};
-}
-
 public static class ModelBasicInfo
 {
 	public enum eBasicComponent

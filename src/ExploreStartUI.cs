@@ -126,12 +126,7 @@ public class ExploreStartUI : UIBase
                 return;
         }
 
-        if (m_pButtonFriend != null && gs == m_pButtonFriend.gameObject)
-        {
-            m_pModeStart.OnClickFriend();
-            return;
-        }
-
+        // The party slots, the friend slot ("HeroIcon6") and "PartyEditButton" belong to ModeStart.
         m_pModeStart.OnClick(gs);
     }
 

@@ -204,6 +204,10 @@ public class GameScene : SceneBase
 		m_bIsSummonerSkillUse = false;
 		m_pSummonerSkillUnit = null;
 		m_pBattleMgr = null;
+		m_pMainCamera = null;
+		m_pEffectCamera = null;
+		m_pMapObj = null;
+		m_pSummonScreenObj = null;
 		if (m_NowStageType == EPlaySlotType.EPlaySlotType_Arena || m_NowStageType == EPlaySlotType.EPlaySlotType_WorldArena)
 		{
 			m_bAutoSkill = m_bPlayerAutoSkill;

@@ -525,4 +525,17 @@ public class GotchaUI : UIBase
 		m_pSpeechBoxUI.SetSpeech (SpeechBoxUI.ESPEECH.E_BUY);
 		m_iGotchaResultState++;
 	}
+
+	//월드좌표계 -> 원점 좌상단 UI좌표계로 변환 (the point as pCamera sees it, on the 1280x720 UI).
+	Vector3 D2DPoint(Camera pCamera, Vector3 pVec)
+	{
+		Vector3 vScenePt = pCamera.WorldToScreenPoint(pVec);
+
+		float x_Rate = 1280f / (float)Screen.width;
+		float y_Rate = 720f / (float)Screen.height;
+		float x = vScenePt.x * x_Rate;
+		float y = -(Screen.height - vScenePt.y) * y_Rate;
+
+		return new Vector3(x, y, vScenePt.z);
+	}
 }

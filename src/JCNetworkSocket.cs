@@ -249,7 +249,8 @@ public class JCNetworkSocket
         {
             if (m_Socket != null)
             {
-                m_Socket.ConnectAsync(m_SendEventArgs);
+                // An operation that finishes at once returns false and raises no Completed event.
+                if (!m_Socket.ConnectAsync(m_SendEventArgs)) Process(m_Socket, m_SendEventArgs);
             }
 
             m_RecvTime = Time.realtimeSinceStartup + 45.0f;
@@ -419,7 +420,7 @@ public class JCNetworkSocket
 
         try
         {
-            m_Socket.SendAsync(m_SendEventArgs);
+            if (!m_Socket.SendAsync(m_SendEventArgs)) Process(m_Socket, m_SendEventArgs);
             m_SendTime = Time.realtimeSinceStartup + 15.0f;
         }
         catch (System.Exception e)
@@ -460,7 +461,7 @@ public class JCNetworkSocket
         m_RecvEventArgs.UserToken = EIOState.Work;
         try
         {
-            m_Socket.ReceiveAsync(m_RecvEventArgs);
+            if (!m_Socket.ReceiveAsync(m_RecvEventArgs)) Process(m_Socket, m_RecvEventArgs);
             m_RecvTime = Time.realtimeSinceStartup + 45.0f;
         }
         catch (System.Exception e)

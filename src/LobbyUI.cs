@@ -68,6 +68,7 @@ public class LobbyUI : UIBase
 	public Transform[] m_pUnitUIInfos = new Transform[5];
 	public ChUIUnitInfo[] m_pChUIUnitInfo = new ChUIUnitInfo[5];
 	public GotchaUI m_pGotchaUI = null;
+	protected CostumeShopUI m_pCostumeShopUI = null;
 	public bool m_bShowLimitedUICall = false;
 
 	protected UILabel m_pNickNameLabel = null;
@@ -562,7 +563,7 @@ public class LobbyUI : UIBase
 		case UI_OPTION: OpenContent("OptionUI", iID); break;
 		case UI_MYINFO: OpenContent("MyInfoUI", iID); break;
 		case UI_FORGE: OpenContent("ForgeUI", iID); break;
-		case UI_COSTUMESHOP: OpenContent("CostumeShopUI", iID); break;
+		case UI_COSTUMESHOP: UIManager.Instance().AddUI("CostumeShopUI", OnCostumeShopUI); break;
 		case UI_EVENT: OpenContent("EventUI", iID); break;
 		case UI_PURCHASEGEM: UIManager.Instance().AddUI("PurchaseGemUI", null, 0); break;
 		case UI_CHAT: UIManager.Instance().AddUI("ChatUI"); break;
@@ -666,6 +667,11 @@ public class LobbyUI : UIBase
 		m_pGotchaUI = pUI as GotchaUI;
 	}
 
+	public void OnCostumeShopUI(UIBase pUI, int iSel)
+	{
+		m_pCostumeShopUI = pUI as CostumeShopUI;
+	}
+
 	public void OnClickFriend()
 	{
 		OpenContent("FriendUI", UI_FRIEND);
@@ -756,9 +762,22 @@ public class LobbyUI : UIBase
 		OpenContent("RaidUI", UI_RAID);
 	}
 
+	/// <summary>
+	/// The ships' state comes first; the sea screen opens on the reply.
+	/// </summary>
 	public void OnClickExploreUI()
 	{
-		OpenContent("ExploreUI", UI_EXPLORE);
+		WaitUI(UI_EXPLORE);
+		JCNetworkManager.Instance.SendExploreStatusReq(OnExploreStatus);
+	}
+
+	public void OnExploreStatus(short sError)
+	{
+		EndWaitUI(UI_EXPLORE);
+		if (sError == 0)
+		{
+			OpenContent("ExploreUI", UI_EXPLORE);
+		}
 	}
 
 	public void OnClickGuild()
@@ -790,8 +809,27 @@ public class LobbyUI : UIBase
 		}
 	}
 
+	/// <summary>
+	/// The gacha and costume shop screens open hidden and wait for their models; while the lobby
+	/// is shown it asks them each frame whether they can come up (they then hide the lobby).
+	/// </summary>
 	public override bool Update()
 	{
+		if (m_pGotchaUI != null)
+		{
+			m_pGotchaUI.CheckLoadModelPossible();
+		}
+		if (m_pCostumeShopUI != null)
+		{
+			if (UIManager.Instance().GetUI("CostumeShopUI") != m_pCostumeShopUI || m_pCostumeShopUI.GetActive())
+			{
+				m_pCostumeShopUI = null;
+			}
+			else
+			{
+				m_pCostumeShopUI.CheckLoadModelPossible();
+			}
+		}
 		return true;
 	}
 }

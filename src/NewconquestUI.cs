@@ -1,22 +1,24 @@
+using UnityEngine;
+
 /// <summary>
-/// The conquest screen under the panel name the program gives it ("NewconquestUI"): everything is
-/// ConquestUI's. m_bBlock holds its input while the recovery-dice popup is over it.
+/// The sky tower screen is ConquestUI; this is the name the screen list and its callers use.
+/// m_bBlock holds clicks while the recovery dice popup (ConquestPopupUI) is up.
 /// </summary>
 public class NewconquestUI : ConquestUI
 {
-	public bool m_bBlock = false;
+    public bool m_bBlock = false;
 
-	public NewconquestUI()
-		: base()
-	{
-	}
+    public NewconquestUI()
+        : base()
+    {
+    }
 
-	public override void OnClick(UnityEngine.GameObject gs)
-	{
-		if (m_bBlock)
-		{
-			return;
-		}
-		base.OnClick(gs);
-	}
+    public override void OnClick(GameObject gs)
+    {
+        if (m_bBlock)
+        {
+            return;
+        }
+        base.OnClick(gs);
+    }
 }

@@ -12,7 +12,6 @@ public class PurchaseUI : UIBase
 	protected JCRaid m_pRaid = null;
 	protected PriceData m_pPrice = null;
 
-	protected UILabel m_pTitleLabel = null;
 	protected UILabel m_pTextLabel = null;
 	protected UILabel m_pPriceLabel = null;
 	protected UILabel m_pCountLabel = null;
@@ -33,9 +32,6 @@ public class PurchaseUI : UIBase
 		{
 			switch (pLabels[i].name)
 			{
-			case "TitleLabel":
-				m_pTitleLabel = pLabels[i];
-				break;
 			case "TextLabel":
 				m_pTextLabel = pLabels[i];
 				break;
@@ -93,7 +89,11 @@ public class PurchaseUI : UIBase
 		case PurchaseUIType.VSPOINT: return EUserActionType.EUserActionType_ArenaLimitEnter;
 		case PurchaseUIType.RAIDDELAYRESET: return EUserActionType.EUserActionType_RaidTimeReset;
 		case PurchaseUIType.RAIDPOINT: return EUserActionType.EUserActionType_RaidCountReset;
-		case PurchaseUIType.SHOPREFRESH: return EUserActionType.EUserActionType_ShopLobbyRefresh;
+		case PurchaseUIType.SHOPREFRESH:
+			{
+				ShopUI pShop = ShopUI.GetOpenShop();
+				return (pShop != null) ? pShop.GetRefreshAction() : EUserActionType.EUserActionType_ShopLobbyRefresh;
+			}
 		case PurchaseUIType.EXPLOREPOINT: return EUserActionType.EUserActionType_RechargeExplorePoint;
 		case PurchaseUIType.MINEPOINT: return EUserActionType.EUserActionType_MineRecharge;
 		case PurchaseUIType.WORLDARENAPOINT: return EUserActionType.EUserActionType_WorldArenaCoinRecharge;
@@ -118,17 +118,32 @@ public class PurchaseUI : UIBase
 		return 0;
 	}
 
+	/// <summary>
+	/// Item of the resource bought: gold 2004, energy 2011, explore points 2012, mine coins 3799
+	/// (0 when it is no item).
+	/// </summary>
+	protected int GetBuyItemTID()
+	{
+		switch (m_eType)
+		{
+		case PurchaseUIType.GAMEPOINT: return 2004;
+		case PurchaseUIType.ENERGY: return 2011;
+		case PurchaseUIType.EXPLOREPOINT: return 2012;
+		case PurchaseUIType.MINEPOINT: return 3799;
+		}
+		return 0;
+	}
+
 	public void Refresh()
 	{
 		int iCount = GetBuyCount();
 		m_pPrice = DataManager.Instance().GetUserActionPrice(GetAction(), iCount);
-		if (m_pTitleLabel != null)
-		{
-			m_pTitleLabel.text = DataManager.Instance().GetGameText("PurchaseTitle_" + m_eType.ToString());
-		}
 		if (m_pTextLabel != null)
 		{
-			m_pTextLabel.text = DataManager.Instance().GetGameText("PurchaseText_" + m_eType.ToString());
+			// "Buy {0}?" with the bought resource's item name, where the resource is an item.
+			ItemBase pItem = DataManager.Instance().GetItemData(GetBuyItemTID());
+			string strFormat = DataManager.Instance().GetGameText("PurchasePopup");
+			m_pTextLabel.text = (pItem != null && !string.IsNullOrEmpty(strFormat)) ? string.Format(strFormat, pItem.pItemName) : string.Empty;
 		}
 		if (m_pPriceLabel != null)
 		{
@@ -181,13 +196,17 @@ public class PurchaseUI : UIBase
 		case PurchaseUIType.WORLDARENAPOINT: pNet.SendWorldArenaRechargeReq(OnPurchase); break;
 		case PurchaseUIType.SHOPREFRESH:
 			{
-				ShopUI pShop = UIManager.Instance().GetUI("ShopUI") as ShopUI;
+				// The shop sends the restock and closes this popup on the reply.
+				ShopUI pShop = ShopUI.GetOpenShop();
 				m_bWaitServer = false;
 				if (pShop != null)
 				{
 					pShop.SendRefresh();
 				}
-				UIManager.Instance().RemoveUI(m_strUIPanelName);
+				else
+				{
+					UIManager.Instance().RemoveUI(m_strUIPanelName);
+				}
 			}
 			break;
 		default:

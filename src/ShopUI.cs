@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Content shop (lobby/VIP, arena, raid, conquest, guild). AllBGUI opens it together with the
 /// shop-enter request and shows it once the reply is in and the shop keeper's model is loaded.
-/// Buying goes through ShopItemUI (SendBuy), a paid restock through ShopRefreshUI (SendRefresh).
+/// Buying goes through ShopItemUI (SendBuy), a paid restock through PurchaseUI (SendRefresh).
 /// </summary>
 public class ShopUI : UIBase
 {
@@ -136,7 +136,7 @@ public class ShopUI : UIBase
 	public void OnRefresh(short sError)
 	{
 		m_bWaitServer = false;
-		UIManager.Instance().RemoveUI("ShopRefreshUI");
+		UIManager.Instance().RemoveUI("PurchaseUI");
 		if (sError != 0)
 		{
 			return;
@@ -154,7 +154,7 @@ public class ShopUI : UIBase
 		}
 	}
 
-	protected EUserActionType GetRefreshAction()
+	public EUserActionType GetRefreshAction()
 	{
 		switch (m_eShopType)
 		{
@@ -170,18 +170,29 @@ public class ShopUI : UIBase
 		return EUserActionType.EUserActionType_ShopLobbyRefresh;
 	}
 
+	/// <summary>
+	/// The open content shop, whichever panel name it has.
+	/// </summary>
+	public static ShopUI GetOpenShop()
+	{
+		string[] pNames = { "ShopUI", "ArenaShopUI", "RaidShopUI", "ConquestShopUI", "GuildShopUI" };
+		for (int i = 0; i < pNames.Length; i++)
+		{
+			ShopUI pShop = UIManager.Instance().GetUI(pNames[i]) as ShopUI;
+			if (pShop != null)
+			{
+				return pShop;
+			}
+		}
+		return null;
+	}
+
 	public void OnRefreshUI(UIBase pUI, int iSel)
 	{
-		ShopRefreshUI pRefresh = pUI as ShopRefreshUI;
-		if (pRefresh == null)
+		PurchaseUI pPurchase = pUI as PurchaseUI;
+		if (pPurchase != null)
 		{
-			return;
-		}
-		PriceData pPrice = DataManager.Instance().GetUserActionPrice(GetRefreshAction());
-		if (pPrice != null)
-		{
-			// The price type is the paying item: gold (2004) or gems (2005).
-			pRefresh.SetRefreshInfo(pPrice.m_Amount, pPrice.m_Type);
+			pPurchase.RefreshPurchase((PurchaseUIType)iSel);
 		}
 	}
 
@@ -197,7 +208,8 @@ public class ShopUI : UIBase
 		}
 		else if (gs.name == "RefreshButton")
 		{
-			UIManager.Instance().AddUI("ShopRefreshUI", OnRefreshUI);
+			// The paid restock is bought through the top-up popup.
+			UIManager.Instance().AddUI("PurchaseUI", OnRefreshUI, (int)PurchaseUIType.SHOPREFRESH);
 		}
 	}
 

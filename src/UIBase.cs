@@ -13,7 +13,7 @@ public class UIBase
 	public string m_strUIPanelName = string.Empty;
 	public float m_fCameraDepth = 0.0f;
 	public bool m_bWaitServer = false;
-	protected bool m_bHideStart = false;
+	public bool m_bHideStart = false;
 
 	public GameObject m_pTipNormal = null;
 	public GameObject m_pTipLarge = null;

@@ -10,36 +10,23 @@ using Xunit;
 [Collection("Battle")]
 public class BattleTests
 {
-	static readonly object s_Lock = new object();
-	static bool s_bReady;
-
 	/// <summary>
-	/// The managers the rules reach for (UI lookups, data rows, config) on a bare engine.
+	/// The managers the rules reach for (UI lookups, data rows, config) on a fresh engine.
 	/// </summary>
 	static void Setup()
 	{
-		lock (s_Lock)
+		string strDir = AppContext.BaseDirectory;
+		while (strDir != null && !Directory.Exists(Path.Combine(strDir, "Assets")))
 		{
-			if (s_bReady)
-			{
-				return;
-			}
-			string strDir = AppContext.BaseDirectory;
-			while (strDir != null && !Directory.Exists(Path.Combine(strDir, "Assets")))
-			{
-				strDir = Path.GetDirectoryName(strDir);
-			}
-			string strAssets = (strDir != null) ? Path.Combine(strDir, "Assets") : AppContext.BaseDirectory;
-			EngineLoop.Init(strAssets, Path.Combine(Path.GetTempPath(), "battle-tests"));
-			if (UIManager.Instance() == null || DataManager.Instance() == null)
-			{
-				GameObject pObj = new GameObject("BattleTestManagers");
-				pObj.AddComponent<UIManager>();
-				pObj.AddComponent<DataManager>();
-				EngineLoop.RunFrame(0.02f);
-			}
-			s_bReady = true;
+			strDir = Path.GetDirectoryName(strDir);
 		}
+		string strAssets = (strDir != null) ? Path.Combine(strDir, "Assets") : AppContext.BaseDirectory;
+		EngineLoop.Reset();
+		EngineLoop.Init(strAssets, Path.Combine(Path.GetTempPath(), "battle-tests"));
+		GameObject pObj = new GameObject("BattleTestManagers");
+		pObj.AddComponent<UIManager>();
+		pObj.AddComponent<DataManager>();
+		EngineLoop.RunFrame(0.02f);
 	}
 
 	static CharacterData MakeCharacter(int iID, params int[] iSkills)

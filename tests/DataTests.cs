@@ -18,11 +18,10 @@ public class DataTests
 
 	static DataManager s_pLast;
 
-	// A fresh DataManager (the previous one is destroyed, so the new one becomes Instance()).
+	// A fresh DataManager on an empty scene, so the new one becomes Instance().
 	static DataManager NewDataManager()
 	{
-		if (s_pLast != null)
-			UnityEngine.Object.DestroyImmediate(s_pLast.gameObject);
+		UnityEngine.EngineLoop.Reset();
 		s_pLast = new GameObject("DataManager").AddComponent<DataManager>();
 		Assert.Same(s_pLast, DataManager.Instance());
 		return s_pLast;

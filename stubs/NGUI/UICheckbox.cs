@@ -1,7 +1,7 @@
 // Replacement for NGUI 2.x (UICheckbox), as the game uses it: a click toggles it, checkboxes that
-// share a radioButtonRoot act as one radio group, and every change sends functionName to the
+// share a radioButtonRoot act as one radio group, and a change sends functionName to the
 // eventReceiver with the checkbox's own GameObject (the game's receivers take a GameObject and
-// read isChecked back).
+// read isChecked back); in a radio group only the checked one sends it.
 using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
@@ -91,7 +91,9 @@ public class UICheckbox : MonoBehaviour
 			current = this;
 			if (onStateChange != null) onStateChange(mChecked);
 
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			// A radio group member reports only its selection; the game's receivers act on the
+			// sender's name alone.
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName) && (mChecked || radioButtonRoot == null))
 			{
 				eventReceiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 			}

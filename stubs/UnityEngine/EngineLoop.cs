@@ -33,6 +33,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Scene.Reset();
+			Time.timeScale = 1f;
 			QuitRequested = false;
 		}
 

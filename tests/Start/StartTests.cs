@@ -4,10 +4,6 @@ using GameHost;
 using StandInServer;
 using Xunit;
 
-// The engine stand-in and the game's managers are process-wide: tests that run frames must not
-// run at the same time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The start: from the logo and title screens, through the patch list of the login server and the
 /// game login, to the lobby, as a player taps it.
@@ -38,11 +34,11 @@ public class StartTests
 
 			// Logos, title, patch list: the login screen offers the start.
 			Assert.True(pHost.RunUntil(() => UIManager.Instance() != null && UIManager.Instance().GetUI("LoginUI") != null
-				&& Host.FindWidget("StartButton") != null, 6000), pHost.Show());
+				&& Host.FindWidget("StartButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
 			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
 
 			// A new account has no name yet.
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null, 3000), pHost.Show());
+			Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 			Assert.Equal(string.Empty, pHost.Run("type NickInput Tester"));
 			Assert.Equal(string.Empty, pHost.Run("click PopupOKButton"));
 

@@ -1,0 +1,579 @@
+// Stand-in for the game's game server (JCNetworkManager's peer). The game login gets the
+// player's data as the pushes the client registers (levels, currencies, options, tutorial
+// flags, heroes, equipment, materials, stage progress) ahead of the login ack. A few requests
+// whose answer the client's next step reads have their own rule below; every other request gets
+// its ack (request type + 1, the same callback id) with default fields. The only table it reads
+// is the billing table (the prices of recharges and instant clears, as the client shows them);
+// it sees no fight and no drop, shop or experience tables, so it gives no rewards or experience,
+// and it never marks a purchase as paid.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace StandInServer
+{
+	public class GameServer : IPacketHandler
+	{
+		delegate void Rule(Session session, JPPacket request, short callbackID);
+
+		readonly PacketCatalog m_Catalog;
+		readonly ServerSettings m_Settings;
+		readonly Dictionary<short, Rule> m_Rules = new Dictionary<short, Rule>();
+		readonly BillingTable m_Billing;
+
+		// Accounts by account token; the lock guards them and every player's state.
+		readonly Dictionary<string, PlayerState> m_Players = new Dictionary<string, PlayerState>();
+		readonly object m_Lock = new object();
+		int m_NextAccountID = 100001;
+		int m_NextBattleKey = 1;
+
+		public GameServer(PacketCatalog catalog, ServerSettings settings)
+		{
+			m_Catalog = catalog;
+			m_Settings = settings;
+			m_Billing = BillingTable.Load(settings.BillingFile());
+
+			Add<JPPacketPlayerLoginReq>(OnPlayerLogin);
+			Add<JPPacketPlayerRegisterReq>(OnPlayerRegister);
+			Add<JPPacketNickNameChangeReq>(OnNickNameChange);
+			Add<JPPacketGameOptionReq>(OnGameOption);
+			Add<JPPacketTutorialClearReq>(OnTutorialClear);
+			Add<JPPacketStageSlotReq>(OnStageSlot);
+			Add<JPPacketStageStartReq>(OnStageStart);
+			Add<JPPacketStageEndReq>(OnStageEnd);
+			Add<JPPacketStageImmediatelyReq>(OnStageImmediately);
+			Add<JPPacketMaterialSellReq>(OnMaterialSell);
+			Add<JPPacketEnergyRechargeReq>(OnEnergyRecharge);
+			Add<JPPacketGamePointRechargeReq>(OnGamePointRecharge);
+			Add<JPPacketSkillPointRechargeReq>(OnSkillPointRecharge);
+			Add<JPPacketBillingVerifyReq>(OnBillingVerify);
+		}
+
+		void Add<T>(Rule rule) where T : JPPacket
+		{
+			m_Rules.Add(PacketCatalog.TypeCode<T>(), rule);
+		}
+
+		// The account of a token, as the game server keeps it (tests look at it).
+		public PlayerState FindPlayer(string accountToken)
+		{
+			lock (m_Lock)
+			{
+				PlayerState p;
+				m_Players.TryGetValue(accountToken ?? string.Empty, out p);
+				return p;
+			}
+		}
+
+		public void OnPacket(Session session, short type, short callbackID, byte[] plain)
+		{
+			Rule rule;
+			lock (m_Lock)
+			{
+				// The rules need a logged-in player (the client sends nothing else before its login).
+				bool loggedIn = session.Player != null || type == PacketCatalog.TypeCode<JPPacketPlayerLoginReq>();
+				if (loggedIn && m_Rules.TryGetValue(type, out rule))
+				{
+					JPPacket request = m_Catalog.Read(type, plain);
+					rule(session, request, callbackID);
+				}
+				else
+				{
+					Acks.SendEmpty(m_Catalog, session, type, callbackID);
+				}
+			}
+		}
+
+		public void OnClose(Session session)
+		{
+		}
+
+		// ---------------------------------------------------------------- login and account
+
+		void OnPlayerLogin(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketPlayerLoginReq req = (JPPacketPlayerLoginReq)request;
+			string token = req.m_AccountToken ?? string.Empty;
+
+			PlayerState player;
+			if (!m_Players.TryGetValue(token, out player))
+			{
+				player = m_Settings.NewPlayer.Clone();
+				player.AccountToken = token;
+				player.AccountID = (m_NextAccountID++).ToString();
+				player.Newbie = true;
+				m_Players.Add(token, player);
+			}
+			else
+			{
+				player.Newbie = false;
+			}
+			session.Player = player;
+
+			SendPlayerData(session, player);
+			session.Send(MakeLoginAck(player, req.m_AccessToken), 0, callbackID);
+		}
+
+		static JPPacketPlayerLoginAck MakeLoginAck(PlayerState player, string accessToken)
+		{
+			JPPacketPlayerLoginAck ack = new JPPacketPlayerLoginAck();
+			ack.m_AccountID = player.AccountID;
+			ack.m_UserType = 0;
+			ack.m_UserID = player.AccountID;
+			ack.m_NickName = player.NickName;
+			ack.m_Newbie = (byte)(player.Newbie ? 1 : 0);
+			ack.m_ChatBlockEndTime = 0;
+			ack.m_AccessToken = accessToken;
+			return ack;
+		}
+
+		// Everything the client keeps about the player, as pushes (callback id 0).
+		void SendPlayerData(Session session, PlayerState p)
+		{
+			JPPacketUserLevelDataAck level = new JPPacketUserLevelDataAck();
+			level.m_UserLevel = p.UserLevel;
+			level.m_UserEXP = p.UserExp;
+			session.Send(level, 0, 0);
+
+			JPPacketVIPLevelDataAck vip = new JPPacketVIPLevelDataAck();
+			vip.m_VIPLevel = p.VipLevel;
+			vip.m_VIPEXP = p.VipExp;
+			session.Send(vip, 0, 0);
+
+			SendCurrencies(session, p);
+
+			SendPoints(session, p);
+
+			JPPacketGameOptionDataAck option = new JPPacketGameOptionDataAck();
+			option.m_GameOption = p.GameOption;
+			session.Send(option, 0, 0);
+
+			SendTutorial(session, p);
+
+			session.Send(new JPPacketDailyRewardDataAck(), 0, 0);
+
+			SendHeroes(session, p, null);
+
+			JPPacketEquipmentDataAck equipment = new JPPacketEquipmentDataAck();
+			equipment.m_DataCount = 0;
+			session.Send(equipment, 0, 0);
+
+			SendMaterials(session, p, null);
+			SendStages(session, p, -1);
+		}
+
+		void SendCurrencies(Session session, PlayerState p)
+		{
+			JPPacketCashPointDataAck cash = new JPPacketCashPointDataAck();
+			cash.m_CashPoint = p.CashPoint;
+			session.Send(cash, 0, 0);
+
+			JPPacketGamePointDataAck gold = new JPPacketGamePointDataAck();
+			gold.m_GamePoint = p.GamePoint;
+			gold.m_GamePointRechargeCount = p.GamePointRechargeCount;
+			session.Send(gold, 0, 0);
+
+			JPPacketEnergyDataAck energy = new JPPacketEnergyDataAck();
+			energy.m_Energy = p.Energy;
+			energy.m_EnergyRechargeCount = p.EnergyRechargeCount;
+			session.Send(energy, 0, 0);
+		}
+
+		static void SendPoints(Session session, PlayerState p)
+		{
+			JPPacketSkillPointDataAck skill = new JPPacketSkillPointDataAck();
+			skill.m_SkillPoint = p.SkillPoint;
+			skill.m_SkillPointRechargeCount = p.SkillPointRechargeCount;
+			session.Send(skill, 0, 0);
+
+			JPPacketSocialPointDataAck social = new JPPacketSocialPointDataAck();
+			social.m_SocialPoint = p.SocialPoint;
+			session.Send(social, 0, 0);
+
+			JPPacketArenaPointDataAck arena = new JPPacketArenaPointDataAck();
+			arena.m_ArenaPoint = p.ArenaPoint;
+			session.Send(arena, 0, 0);
+
+			JPPacketRaidPointDataAck raid = new JPPacketRaidPointDataAck();
+			raid.m_RaidPoint = p.RaidPoint;
+			session.Send(raid, 0, 0);
+
+			JPPacketConquestPointDataAck conquest = new JPPacketConquestPointDataAck();
+			conquest.m_ConquestPoint = p.ConquestPoint;
+			session.Send(conquest, 0, 0);
+
+			JPPacketGuildPointDataAck guild = new JPPacketGuildPointDataAck();
+			guild.m_GuildPoint = p.GuildPoint;
+			session.Send(guild, 0, 0);
+		}
+
+		static void SendTutorial(Session session, PlayerState p)
+		{
+			JPPacketTutorialDataAck tutorial = new JPPacketTutorialDataAck();
+			tutorial.m_Tutorial = p.Tutorial;
+			session.Send(tutorial, 0, 0);
+		}
+
+		// All heroes, or only the given ones (the client keeps heroes a packet does not name).
+		static void SendHeroes(Session session, PlayerState p, ICollection<int> only)
+		{
+			JPPacketCharacterDataAck ack = new JPPacketCharacterDataAck();
+			int n = 0;
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				if (only != null && !only.Contains(h.TID))
+					continue;
+				if (n == ack.m_Data.Length)
+				{
+					ack.m_DataCount = (short)n;
+					session.Send(ack, 0, 0);
+					ack = new JPPacketCharacterDataAck();
+					n = 0;
+				}
+				DB_CHARACTER_DATA d = new DB_CHARACTER_DATA();
+				d.m_TID = h.TID;
+				d.m_Level = h.Level;
+				d.m_EXP = h.Exp;
+				d.m_Grade = h.Grade;
+				d.m_Rare = h.Rare;
+				d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
+				d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
+				d.m_Requirement = new byte[6];
+				d.m_Equipment = new DB_EQUIPMENT_DATA[4];
+				d.m_CostumeTID = h.CostumeTID;
+				d.m_State = 1;
+				ack.m_Data[n++] = d;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		// All materials, or the given TIDs (a count of 0 tells the client to drop one).
+		static void SendMaterials(Session session, PlayerState p, ICollection<int> only)
+		{
+			JPPacketMaterialDataAck ack = new JPPacketMaterialDataAck();
+			int n = 0;
+			IEnumerable<int> tids = only != null ? only : (IEnumerable<int>)p.Materials.Keys;
+			foreach (int tid in tids)
+			{
+				if (n == ack.m_Data.Length)
+				{
+					ack.m_DataCount = (short)n;
+					session.Send(ack, 0, 0);
+					ack = new JPPacketMaterialDataAck();
+					n = 0;
+				}
+				ack.m_Data[n].m_TID = tid;
+				ack.m_Data[n].m_Count = p.GetMaterial(tid);
+				n++;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		// Stage progress, one packet per row of 100 stages; row -1 = every row (at least row 0).
+		static void SendStages(Session session, PlayerState p, int onlyRow)
+		{
+			SortedSet<int> rows = new SortedSet<int>();
+			if (onlyRow >= 0)
+				rows.Add(onlyRow);
+			else
+			{
+				rows.Add(0);
+				foreach (int tid in p.Stages.Keys)
+					rows.Add(tid / 100);
+			}
+
+			int lastClear = 0;
+			foreach (KeyValuePair<int, StageState> kv in p.Stages)
+				if (kv.Value.Score > 0 && kv.Key > lastClear)
+					lastClear = kv.Key;
+
+			foreach (int row in rows)
+			{
+				JPPacketStageDataAck ack = new JPPacketStageDataAck();
+				ack.m_StartIndex = row;
+				for (int i = 0; i < 100; i++)
+				{
+					StageState s;
+					if (p.Stages.TryGetValue(row * 100 + i, out s))
+					{
+						ack.m_Score[i] = s.Score;
+						ack.m_PlayCount[i] = s.PlayCount;
+						ack.m_ResetCount[i] = s.ResetCount;
+					}
+				}
+				ack.m_ClearStageID = (short)lastClear;
+				session.Send(ack, 0, 0);
+			}
+		}
+
+		void OnPlayerRegister(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketPlayerRegisterReq req = (JPPacketPlayerRegisterReq)request;
+			short error = CheckNickName(session.Player, req.m_NickName);
+			if (error == 0)
+			{
+				session.Player.NickName = req.m_NickName;
+				// The client learns its name from the login ack: it comes again, as a push.
+				session.Send(MakeLoginAck(session.Player, string.Empty), 0, 0);
+			}
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketPlayerRegisterReq>(), callbackID, error);
+		}
+
+		void OnNickNameChange(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketNickNameChangeReq req = (JPPacketNickNameChangeReq)request;
+			JPPacketNickNameChangeAck ack = new JPPacketNickNameChangeAck();
+			ack.m_OldNickName = session.Player.NickName;
+			short error = CheckNickName(session.Player, req.m_NickName);
+			if (error == 0)
+				session.Player.NickName = req.m_NickName;
+			ack.m_NewNickName = session.Player.NickName;
+			session.Send(ack, error, callbackID);
+		}
+
+		// Empty, or another account's name.
+		short CheckNickName(PlayerState player, string name)
+		{
+			if (string.IsNullOrEmpty(name))
+				return (short)EErrorType.EErrorType_NickNameNeed;
+			foreach (PlayerState other in m_Players.Values)
+			{
+				if (other != player && other.NickName == name)
+					return (short)EErrorType.EErrorType_NickNameDuplication;
+			}
+			return 0;
+		}
+
+		void OnGameOption(Session session, JPPacket request, short callbackID)
+		{
+			session.Player.GameOption = ((JPPacketGameOptionReq)request).m_GameOption;
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketGameOptionReq>(), callbackID);
+		}
+
+		// A lesson's bit is 1 << its ETutorialType (the first random box, type 1, is the bit 2
+		// that GotchaUI tests); the flags come back as a push before the ack.
+		void OnTutorialClear(Session session, JPPacket request, short callbackID)
+		{
+			int type = ((JPPacketTutorialClearReq)request).m_TutorialType;
+			if (type >= 0 && type < 31 && session.Player.Tutorial != -1)
+				session.Player.Tutorial |= 1 << type;
+			SendTutorial(session, session.Player);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketTutorialClearReq>(), callbackID);
+		}
+
+		// ---------------------------------------------------------------- story stages
+
+		// The story party: the heroes named in the slots take places 1..5, the others leave it.
+		void OnStageSlot(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketStageSlotReq req = (JPPacketStageSlotReq)request;
+			int slotIndex = (int)EPlaySlotType.EPlaySlotType_Stage;
+			List<int> changed = new List<int>();
+			foreach (HeroState h in session.Player.Heroes.Values)
+			{
+				byte place = 0;
+				for (int i = 0; i < req.m_Slot.Length; i++)
+					if (req.m_Slot[i] == h.TID && h.TID != 0)
+						place = (byte)(i + 1);
+				if (h.PlaySlot[slotIndex] != place)
+				{
+					h.PlaySlot[slotIndex] = place;
+					changed.Add(h.TID);
+				}
+			}
+			if (changed.Count > 0)
+				SendHeroes(session, session.Player, changed);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketStageSlotReq>(), callbackID);
+		}
+
+		// A new battle key for the fight; no rewards (the stand-in has no drop tables).
+		void OnStageStart(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketStageStartReq req = (JPPacketStageStartReq)request;
+			PlayerState p = session.Player;
+			p.PlayingStageTID = req.m_StageTID;
+			p.BattleUniqueKey = Interlocked.Increment(ref m_NextBattleKey);
+
+			JPPacketBattlePlayAck play = new JPPacketBattlePlayAck();
+			play.m_BattleUniqueKey = p.BattleUniqueKey;
+			session.Send(play, 0, 0);
+
+			session.Send(new JPPacketStageStartAck(), 0, callbackID);
+		}
+
+		// The end of the fight started last. The stand-in cannot see the fight, so an ended stage
+		// counts as cleared with full score (3); a stage that was not started, or an old battle
+		// key, is refused.
+		void OnStageEnd(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketStageEndReq req = (JPPacketStageEndReq)request;
+			PlayerState p = session.Player;
+			JPPacketStageEndAck ack = new JPPacketStageEndAck();
+			ack.m_StageTID = req.m_StageTID;
+			if (p.BattleUniqueKey == 0 || req.m_BattleUniqueKey != p.BattleUniqueKey || req.m_StageTID != p.PlayingStageTID)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotStatePlay, callbackID);
+				return;
+			}
+			p.BattleUniqueKey = 0;
+
+			StageState s = p.GetStage(req.m_StageTID);
+			s.Score = 3;
+			if (s.PlayCount < byte.MaxValue)
+				s.PlayCount++;
+			SendStages(session, p, req.m_StageTID / 100);
+
+			ack.m_Score = s.Score;
+			ack.m_PlayCount = s.PlayCount;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// An instant clear of a stage cleared with full score: paid with the clear ticket (material
+		// 2000, one a clear) or with gems at the price of the billing table; it counts as plays and
+		// gives no rewards (the stand-in has no drop tables).
+		void OnStageImmediately(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketStageImmediatelyReq req = (JPPacketStageImmediatelyReq)request;
+			PlayerState p = session.Player;
+			JPPacketStageImmediatelyAck ack = new JPPacketStageImmediatelyAck();
+			ack.m_StageTID = req.m_StageTID;
+			int count = Math.Max(1, req.m_Count);
+			StageState s;
+			if (!p.Stages.TryGetValue(req.m_StageTID, out s) || s.Score < 3)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_StageScore, callbackID);
+				return;
+			}
+
+			List<int> materials = new List<int>();
+			short error;
+			if (req.m_UseCashPoint != 0)
+			{
+				BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageImmediately, 0);
+				if (row == null)
+					error = (short)EErrorType.EErrorType_RechargeInfo;
+				else
+				{
+					error = Wallet.Pay(p, row.PriceItemID, row.Price * count);
+					if (!Wallet.IsCurrency(row.PriceItemID))
+						materials.Add(row.PriceItemID);
+				}
+			}
+			else
+			{
+				error = Wallet.Pay(p, 2000, count);
+				materials.Add(2000);
+			}
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+
+			s.PlayCount = (byte)Math.Min(byte.MaxValue, s.PlayCount + count);
+			SendCurrencies(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			SendStages(session, p, req.m_StageTID / 100);
+			ack.m_Score = s.Score;
+			ack.m_PlayCount = s.PlayCount;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- items and purchases
+
+		// The materials leave the inventory (a count above what is held is refused). The sale
+		// price is in the client's tables, which the stand-in does not read.
+		void OnMaterialSell(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMaterialSellReq req = (JPPacketMaterialSellReq)request;
+			PlayerState p = session.Player;
+			Dictionary<int, int> sell = new Dictionary<int, int>();
+			for (int i = 0; i < req.m_Data.Length; i++)
+			{
+				int tid = req.m_Data[i].m_ItemTID;
+				if (tid == 0)
+					break;
+				int count;
+				sell.TryGetValue(tid, out count);
+				sell[tid] = count + req.m_Data[i].m_ItemCount;
+			}
+			foreach (KeyValuePair<int, int> kv in sell)
+			{
+				if (kv.Value <= 0 || kv.Value > p.GetMaterial(kv.Key))
+				{
+					Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketMaterialSellReq>(), callbackID, (short)EErrorType.EErrorType_ValueOutOfRange);
+					return;
+				}
+			}
+			foreach (KeyValuePair<int, int> kv in sell)
+				p.AddMaterial(kv.Key, -kv.Value);
+			SendMaterials(session, p, new List<int>(sell.Keys));
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketMaterialSellReq>(), callbackID);
+		}
+
+		void OnEnergyRecharge(Session session, JPPacket request, short callbackID)
+		{
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_EnergyRecharge, session.Player.EnergyRechargeCount);
+		}
+
+		void OnGamePointRecharge(Session session, JPPacket request, short callbackID)
+		{
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_GamePointRecharge, session.Player.GamePointRechargeCount);
+		}
+
+		void OnSkillPointRecharge(Session session, JPPacket request, short callbackID)
+		{
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_SkillPointRecharge, session.Player.SkillPointRechargeCount);
+		}
+
+		// The count-th recharge of the day at the price of the billing row, which also says what it
+		// gives. Refused when the table has no such row or the player cannot pay.
+		void Recharge(Session session, JPPacket request, short callbackID, EUserActionType action, int count)
+		{
+			PlayerState p = session.Player;
+			short type = PacketCatalog.TypeCode(request.GetType());
+			BillingRow row = m_Billing.Get(action, count);
+			if (row == null)
+			{
+				Acks.SendEmpty(m_Catalog, session, type, callbackID, (short)EErrorType.EErrorType_RechargeInfo);
+				return;
+			}
+			short error = Wallet.Pay(p, row.PriceItemID, row.Price);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
+				return;
+			}
+			count++;
+			List<int> materials = new List<int>();
+			if (!Wallet.IsCurrency(row.PriceItemID))
+				materials.Add(row.PriceItemID);
+			foreach (ITEM_BASE_DATA item in row.Items)
+			{
+				if (!Wallet.Give(p, item.m_ItemTID, item.m_ItemCount) && !materials.Contains(item.m_ItemTID))
+					materials.Add(item.m_ItemTID);
+			}
+			// The recharge counts travel in these pushes, so they go after the count is raised.
+			if (action == EUserActionType.EUserActionType_EnergyRecharge)
+				p.EnergyRechargeCount = count;
+			else if (action == EUserActionType.EUserActionType_GamePointRecharge)
+				p.GamePointRechargeCount = count;
+			else if (action == EUserActionType.EUserActionType_SkillPointRecharge)
+				p.SkillPointRechargeCount = count;
+			SendCurrencies(session, p);
+			SendPoints(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			Acks.SendEmpty(m_Catalog, session, type, callbackID);
+		}
+
+		// No store here: a purchase is never verified as paid.
+		void OnBillingVerify(Session session, JPPacket request, short callbackID)
+		{
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketBillingVerifyReq>(), callbackID, (short)EErrorType.EErrorType_BillingFailed);
+		}
+	}
+}

@@ -246,6 +246,7 @@ public class GameScene : SceneBase
 		m_iNextRaidPassive = 0;
 		m_fPlayTime = 0f;
 		m_iResultExp = 0;
+		JCNetworkManager.Instance.m_iEndGameScore = 0;
 		m_GameSpeedDefualt = 1f;
 		m_GameSpeed = 1f;
 	}

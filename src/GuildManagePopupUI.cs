@@ -145,16 +145,16 @@ public class GuildManagePopupUI : UIBase
         }
     }
 
+    /// <summary>
+    /// The applicant list comes again; the hub's member list reloads when this popup closes (the
+    /// two lists share the client's member buffer, so they are not asked for at once).
+    /// </summary>
     public void OnApplyReply(short sError)
     {
         m_bWaitServer = false;
         if (sError != 0)
         {
             return;
-        }
-        if (GuildUI.Instance() != null)
-        {
-            GuildUI.Instance().SetGuild(EGuildUIPanel.E_GuildMasterPanel);
         }
         RequestApplyList();
     }
@@ -204,10 +204,6 @@ public class GuildManagePopupUI : UIBase
             return;
         }
         CloseUI();
-        if (GuildUI.Instance() != null)
-        {
-            GuildUI.Instance().SetGuild(EGuildUIPanel.E_GuildNonePanel);
-        }
     }
 
     public override bool Update()
@@ -221,6 +217,10 @@ public class GuildManagePopupUI : UIBase
 
     public override bool CloseUI()
     {
+        if (GuildUI.Instance() != null)
+        {
+            GuildUI.Instance().SetGuild(EGuildUIPanel.E_GuildMasterPanel);
+        }
         UIManager.Instance().RemoveUI("GuildManagePopupUI");
         return false;
     }

@@ -483,6 +483,21 @@ public class GuildUI : UIBase
 		GuildWarUIManager.Instance().AddGuildSubUI(pUI);
 	}
 
+	/// <summary>
+	/// The records screen counts the loaded records, then asks for them afresh.
+	/// </summary>
+	public void OnScriptoriumUI(UIBase pUI, int iSel)
+	{
+		GuildScriptoriumUI pRecord = pUI as GuildScriptoriumUI;
+		if (pRecord == null)
+		{
+			return;
+		}
+		OnSubUI(pUI, iSel);
+		pRecord.Init();
+		pRecord.Refresh();
+	}
+
 	public override void OnClick(GameObject gs)
 	{
 		if (m_nRemoveCount > 0 || m_bWaitServer)
@@ -526,7 +541,7 @@ public class GuildUI : UIBase
 				UIManager.Instance().AddUI("GuildOptionUI");
 				return;
 			case "ScriptoriumButton":
-				UIManager.Instance().AddUI("GuildScriptoriumUI", new UICallback(OnSubUI));
+				UIManager.Instance().AddUI("GuildScriptoriumUI", new UICallback(OnScriptoriumUI));
 				return;
 			case "GuildWarButton":
 				UIManager.Instance().AddUI("GuildWarLobbyUI", new UICallback(OnSubUI));

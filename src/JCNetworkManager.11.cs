@@ -473,6 +473,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		JPPacketStageEndReq kPacket = new JPPacketStageEndReq();
 		kPacket.m_StageTID = GetSelStage();
 		kPacket.m_BattleUniqueKey = m_ServerBattleUniqueKey;
+		kPacket.m_Score = m_iEndGameScore;
 
 		Send(Func, kPacket);
 	}
@@ -585,6 +586,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		JPPacketMineEndReq kPacket = new JPPacketMineEndReq();
 		kPacket.m_MineTID = GetSelStage();
 		kPacket.m_BattleUniqueKey = m_ServerBattleUniqueKey;
+		kPacket.m_Score = m_iEndGameScore;
 
 		Send(Func, kPacket);
 	}

@@ -93,9 +93,9 @@ public partial class JCNetworkManager : JCNetworkSocket
 	public long m_iMineCoinRecoveryTime;
 	
 	/// <summary>
-	/// Null until a revenge target is set; readers must handle the null case.
+	/// The rival of the revenge fight asked for last (RecvArenaRevengeAck fills it).
 	/// </summary>
-	public ARENA_USER_DATA m_pArenaRevengeUserData = null;
+	public ARENA_USER_DATA m_pArenaRevengeUserData = new ARENA_USER_DATA();
 	
 	// 0 : 일반 스테이지 진행, 1 : 시즌 스테이지 + , 2 : + 프리 선택 가능
 	public SeasonMapType m_eSeasonMapType = 0;

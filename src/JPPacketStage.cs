@@ -449,11 +449,13 @@ public class JPPacketStageStartAck : JPPacket
 }
 
 // StageEndReq
+// m_Score is the result of the fight (stars, 0 when lost), as the client decided it.
 public class JPPacketStageEndReq : JPPacket
 {
 	public const short g_Type = 20340;
 	public int m_StageTID;
 	public int m_BattleUniqueKey;
+	public int m_Score;
 
 	public JPPacketStageEndReq() : base() { }
 
@@ -467,6 +469,9 @@ public class JPPacketStageEndReq : JPPacket
 		MUtil.Write(Write, m_BattleUniqueKey, iOffset);
 		iOffset += 4;
 
+		MUtil.Write(Write, m_Score, iOffset);
+		iOffset += 4;
+
 		return iOffset;
 	}
 
@@ -476,6 +481,7 @@ public class JPPacketStageEndReq : JPPacket
 
 		m_StageTID = pIn.m_StageTID;
 		m_BattleUniqueKey = pIn.m_BattleUniqueKey;
+		m_Score = pIn.m_Score;
 	}
 
 	public override int Read(Byte[] Read, int iOffset)
@@ -488,6 +494,9 @@ public class JPPacketStageEndReq : JPPacket
 		m_BattleUniqueKey = System.BitConverter.ToInt32(Read, iOffset);
 		iOffset += 4;
 
+		m_Score = System.BitConverter.ToInt32(Read, iOffset);
+		iOffset += 4;
+
 		return iOffset;
 	}
 
@@ -496,6 +505,7 @@ public class JPPacketStageEndReq : JPPacket
 		int iSize = base.Size();
 		iSize += 4;	// m_StageTID
 		iSize += 4;	// m_BattleUniqueKey
+		iSize += 4;	// m_Score
 		return iSize;
 	}
 }
@@ -1199,11 +1209,13 @@ public class JPPacketMineStartAck : JPPacket
 }
 
 // MineEndReq
+// m_Score is the result of the fight, as the client decided it (0 when lost).
 public class JPPacketMineEndReq : JPPacket
 {
 	public const short g_Type = 20392;
 	public int m_MineTID;
 	public int m_BattleUniqueKey;
+	public int m_Score;
 
 	public JPPacketMineEndReq() : base() { }
 
@@ -1217,6 +1229,9 @@ public class JPPacketMineEndReq : JPPacket
 		MUtil.Write(Write, m_BattleUniqueKey, iOffset);
 		iOffset += 4;
 
+		MUtil.Write(Write, m_Score, iOffset);
+		iOffset += 4;
+
 		return iOffset;
 	}
 
@@ -1226,6 +1241,7 @@ public class JPPacketMineEndReq : JPPacket
 
 		m_MineTID = pIn.m_MineTID;
 		m_BattleUniqueKey = pIn.m_BattleUniqueKey;
+		m_Score = pIn.m_Score;
 	}
 
 	public override int Read(Byte[] Read, int iOffset)
@@ -1238,6 +1254,9 @@ public class JPPacketMineEndReq : JPPacket
 		m_BattleUniqueKey = System.BitConverter.ToInt32(Read, iOffset);
 		iOffset += 4;
 
+		m_Score = System.BitConverter.ToInt32(Read, iOffset);
+		iOffset += 4;
+
 		return iOffset;
 	}
 
@@ -1246,6 +1265,7 @@ public class JPPacketMineEndReq : JPPacket
 		int iSize = base.Size();
 		iSize += 4;	// m_MineTID
 		iSize += 4;	// m_BattleUniqueKey
+		iSize += 4;	// m_Score
 		return iSize;
 	}
 }

@@ -199,6 +199,11 @@ public class LobbyUI : UIBase
 			CheckNewIcon();
 		}
 		ShowFloatingUI(bActive);
+		// The lobby on screen opens the next pending lesson.
+		if (bActive)
+		{
+			TutorialManager.ExecuteEvent();
+		}
 	}
 
 	//3D lobby objects-----------------------------------------------------

@@ -1,29 +1,32 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+/// <summary>
+/// Lessons, each its bit of JCNetworkManager.m_Tutorial (set when the lesson is done).
+/// </summary>
 public enum ETutorialType
 {
-    ETutorialType_Newbie,
-    ETutorialType_FirstRandomBox,
-    ETutorialType_Stage0,
-    ETutorialType_Stage1,
-    ETutorialType_Stage2,
-    ETutorialType_Stage3,
-    ETutorialType_GetHero,
-    ETutorialType_Upgrade,
-    ETutorialType_Arena,
-    ETutorialType_Skill,
-    ETutorialType_Dungeon,
-    ETutorialType_Equip,
-    ETutorialType_Reinforce,
-    ETutorialType_Conquest,
-    ETutorialType_Raid,
-    ETutorialType_Evolve,
-    ETutorialType_UseExp,
-    ETutorialType_UseTime,
-    ETutorialType_SkyTower,
-    ETutorialType_Season2,
-    ETutorialType_Max,
+    ETutorialType_Newbie = 1 << 0,
+    ETutorialType_FirstRandomBox = 1 << 1,
+    ETutorialType_Stage0 = 1 << 2,
+    ETutorialType_Stage1 = 1 << 3,
+    ETutorialType_Stage2 = 1 << 4,
+    ETutorialType_Stage3 = 1 << 5,
+    ETutorialType_GetHero = 1 << 6,
+    ETutorialType_Upgrade = 1 << 7,
+    ETutorialType_Arena = 1 << 8,
+    ETutorialType_Skill = 1 << 9,
+    ETutorialType_Dungeon = 1 << 10,
+    ETutorialType_Equip = 1 << 11,
+    ETutorialType_Reinforce = 1 << 12,
+    ETutorialType_Conquest = 1 << 13,
+    ETutorialType_Raid = 1 << 14,
+    ETutorialType_Evolve = 1 << 15,
+    ETutorialType_UseExp = 1 << 16,
+    ETutorialType_UseTime = 1 << 17,
+    ETutorialType_SkyTower = 1 << 18,
+    ETutorialType_Season2 = 1 << 19,
+    ETutorialType_Max = 1 << 20,
 }
 
 public class TutorialManager

@@ -12,7 +12,7 @@ using System.Threading;
 
 namespace StandInServer
 {
-	public class GameServer : IPacketHandler
+	public partial class GameServer : IPacketHandler
 	{
 		delegate void Rule(Session session, JPPacket request, short callbackID);
 
@@ -47,6 +47,8 @@ namespace StandInServer
 			Add<JPPacketGamePointRechargeReq>(OnGamePointRecharge);
 			Add<JPPacketSkillPointRechargeReq>(OnSkillPointRecharge);
 			Add<JPPacketBillingVerifyReq>(OnBillingVerify);
+			AddModeRules();
+			AddGuildRules();
 		}
 
 		void Add<T>(Rule rule) where T : JPPacket
@@ -109,6 +111,7 @@ namespace StandInServer
 				player.Newbie = false;
 			}
 			session.Player = player;
+			player.LastLoginTime = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 
 			SendPlayerData(session, player);
 			session.Send(MakeLoginAck(player, req.m_AccessToken), 0, callbackID);
@@ -352,13 +355,13 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketGameOptionReq>(), callbackID);
 		}
 
-		// A lesson's bit is 1 << its ETutorialType (the first random box, type 1, is the bit 2
-		// that GotchaUI tests); the flags come back as a push before the ack.
+		// An ETutorialType is the lesson's bit (the first random box is the bit 2 that GotchaUI
+		// tests); the flags come back as a push before the ack.
 		void OnTutorialClear(Session session, JPPacket request, short callbackID)
 		{
 			int type = ((JPPacketTutorialClearReq)request).m_TutorialType;
-			if (type >= 0 && type < 31 && session.Player.Tutorial != -1)
-				session.Player.Tutorial |= 1 << type;
+			if (type > 0 && session.Player.Tutorial != -1)
+				session.Player.Tutorial |= type;
 			SendTutorial(session, session.Player);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketTutorialClearReq>(), callbackID);
 		}
@@ -403,9 +406,9 @@ namespace StandInServer
 			session.Send(new JPPacketStageStartAck(), 0, callbackID);
 		}
 
-		// The end of the fight started last. The stand-in cannot see the fight, so an ended stage
-		// counts as cleared with full score (3); a stage that was not started, or an old battle
-		// key, is refused.
+		// The end of the fight started last, with the score the client's fight gave (stars, 0 when
+		// lost): a better score is kept; a stage that was not started, or an old battle key, is
+		// refused.
 		void OnStageEnd(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketStageEndReq req = (JPPacketStageEndReq)request;
@@ -420,12 +423,14 @@ namespace StandInServer
 			p.BattleUniqueKey = 0;
 
 			StageState s = p.GetStage(req.m_StageTID);
-			s.Score = 3;
+			byte score = (byte)Math.Max(0, Math.Min(3, req.m_Score));
+			if (s.Score < score)
+				s.Score = score;
 			if (s.PlayCount < byte.MaxValue)
 				s.PlayCount++;
 			SendStages(session, p, req.m_StageTID / 100);
 
-			ack.m_Score = s.Score;
+			ack.m_Score = score;
 			ack.m_PlayCount = s.PlayCount;
 			session.Send(ack, 0, callbackID);
 		}

@@ -63,6 +63,15 @@ namespace StandInServer
 		public SortedDictionary<int, int> Materials = new SortedDictionary<int, int>();
 		public SortedDictionary<int, StageState> Stages = new SortedDictionary<int, StageState>();
 
+		// The guild (null: none), the place in it (EGuildMemberType), the points given to it, the
+		// master's stand-in consent (delegation) and the last login (seconds, as GetNowTicks).
+		public GuildState Guild;
+		public short GuildMemberType;
+		public int GuildDonatePoint;
+		public int GuildTodayDonatePoint;
+		public byte GuildDelegation;
+		public long LastLoginTime;
+
 		// The battle of the stage started last (JPPacketBattlePlayAck).
 		public int BattleUniqueKey;
 		public int PlayingStageTID;
@@ -95,6 +104,50 @@ namespace StandInServer
 			foreach (KeyValuePair<int, StageState> kv in Stages)
 				p.Stages.Add(kv.Key, new StageState { Score = kv.Value.Score, PlayCount = kv.Value.PlayCount, ResetCount = kv.Value.ResetCount });
 			return p;
+		}
+
+		// The leader: the hero in the first place of the story party (or the first hero).
+		public DB_CHARACTER_DATA LeaderData()
+		{
+			DB_CHARACTER_DATA d = new DB_CHARACTER_DATA();
+			HeroState leader = null;
+			foreach (HeroState h in Heroes.Values)
+			{
+				if (leader == null || h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] == 1)
+					leader = h;
+			}
+			if (leader != null)
+			{
+				d.m_TID = leader.TID;
+				d.m_Level = leader.Level;
+				d.m_EXP = leader.Exp;
+				d.m_Grade = leader.Grade;
+				d.m_Rare = leader.Rare;
+				d.m_PlaySlot = (byte[])leader.PlaySlot.Clone();
+				d.m_SkillLevel = (byte[])leader.SkillLevel.Clone();
+				d.m_CostumeTID = leader.CostumeTID;
+				d.m_State = 1;
+			}
+			return d;
+		}
+
+		public GUILD_MEMBER_SUMMARY MemberSummary()
+		{
+			DB_CHARACTER_DATA leader = LeaderData();
+			GUILD_MEMBER_SUMMARY m = new GUILD_MEMBER_SUMMARY();
+			m.m_GuildUID = Guild != null ? Guild.UID : 0;
+			m.m_NickName = NickName;
+			m.m_Level = UserLevel;
+			m.m_MemberType = GuildMemberType;
+			m.m_DonatePoint = GuildDonatePoint;
+			m.m_LastLoginTime = LastLoginTime;
+			m.m_LeaderSlot.m_TID = leader.m_TID;
+			m.m_LeaderSlot.m_Level = leader.m_Level;
+			m.m_LeaderSlot.m_Grade = leader.m_Grade;
+			m.m_LeaderSlot.m_Rare = leader.m_Rare;
+			m.m_LeaderSlot.m_CostumeTID = leader.m_CostumeTID;
+			m.m_DelegationState = GuildDelegation;
+			return m;
 		}
 
 		public StageState GetStage(int stageTID)

@@ -23,7 +23,7 @@ namespace StandInServer
 		public PlayerState NewPlayer = PlayerState.CreateDefault();
 
 		// Command line: --login-port N, --game-port N, --host NAME, --tutorial FLAGS (the tutorial
-		// flags of a new account; -1 = every lesson done), --data DIR. Environment:
+		// flags of a new account; -1 = every lesson done), --level N (a new account's level), --data DIR. Environment:
 		// STANDIN_LOGIN_PORT, STANDIN_GAME_PORT, STANDIN_HOST, STANDIN_TUTORIAL, STANDIN_DATA. The
 		// command line wins.
 		public static ServerSettings Parse(string[] args)
@@ -84,6 +84,7 @@ namespace StandInServer
 				case "--game-port": GamePort = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--host": Host = value; return true;
 				case "--tutorial": NewPlayer.Tutorial = int.Parse(value, CultureInfo.InvariantCulture); return true;
+				case "--level": NewPlayer.UserLevel = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--data": DataPath = value; return true;
 			}
 			return false;

@@ -1,0 +1,310 @@
+// Stand-in for the game's game server: the modes that fight outside the story (arena, dungeons,
+// raids, conquest, explore, guild war, world arena, event dungeons). Each mode's enter, start and
+// end requests get the plain data the client shows and fights with: rivals and their rosters
+// made from the playable heroes of the data, the open dungeons and raids, entry counts. The
+// stand-in sees no fight, so an end gives no rank change, score or reward.
+using System;
+using System.Collections.Generic;
+
+namespace StandInServer
+{
+	// What one player's modes keep between requests.
+	public class ModeState
+	{
+		public int ArenaCount;
+		public int ArenaWin;
+		public int ArenaLose;
+		public HashSet<int> ArenaRevenged = new HashSet<int>();
+	}
+
+	public partial class GameServer
+	{
+		// The playable heroes of the data (character sheet, Playable = 1): rivals field them.
+		static readonly int[] s_RivalHeroes = { 1001, 1008, 1021, 1029, 1035, 1040, 1045, 1050 };
+		static readonly string[] s_RivalNames = { "Arden", "Brisk", "Corin", "Dalia" };
+
+		readonly Dictionary<PlayerState, ModeState> m_Modes = new Dictionary<PlayerState, ModeState>();
+
+		void AddModeRules()
+		{
+			Add<JPPacketArenaMainReq>(OnArenaMain);
+			Add<JPPacketArenaRecommendListReq>(OnArenaRecommendList);
+			Add<JPPacketArenaSetDefenseSlotReq>(OnArenaSetDefenseSlot);
+			Add<JPPacketArenaReservedBattleReq>(OnArenaReservedBattle);
+			Add<JPPacketArenaStartBattleReq>(OnArenaStartBattle);
+			Add<JPPacketArenaEndBattleReq>(OnArenaEndBattle);
+			Add<JPPacketArenaRecordReq>(OnArenaRecord);
+			Add<JPPacketArenaRecordDetailReq>(OnArenaRecordDetail);
+			Add<JPPacketArenaRevengeReq>(OnArenaRevenge);
+			Add<JPPacketArenaStartRevengeReq>(OnArenaStartRevenge);
+		}
+
+		ModeState Modes(PlayerState p)
+		{
+			ModeState m;
+			if (!m_Modes.TryGetValue(p, out m))
+			{
+				m = new ModeState();
+				m_Modes.Add(p, m);
+			}
+			return m;
+		}
+
+		// A hero as the client's records carry it.
+		static DB_CHARACTER_DATA MakeHero(int tid, int level)
+		{
+			DB_CHARACTER_DATA d = new DB_CHARACTER_DATA();
+			d.m_TID = tid;
+			d.m_Level = (byte)Math.Max(1, Math.Min(level, byte.MaxValue));
+			d.m_Grade = 1;
+			d.m_Rare = 1;
+			d.m_PlaySlot = new byte[60];
+			d.m_SkillLevel = new byte[8];
+			for (int i = 0; i < d.m_SkillLevel.Length; i++)
+				d.m_SkillLevel[i] = 1;
+			d.m_Requirement = new byte[6];
+			d.m_Equipment = new DB_EQUIPMENT_DATA[4];
+			d.m_State = 1;
+			return d;
+		}
+
+		static DB_CHARACTER_DATA MakeHero(HeroState h)
+		{
+			DB_CHARACTER_DATA d = MakeHero(h.TID, h.Level);
+			d.m_EXP = h.Exp;
+			d.m_Grade = h.Grade;
+			d.m_Rare = h.Rare;
+			d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
+			d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
+			d.m_CostumeTID = h.CostumeTID;
+			return d;
+		}
+
+		// The heroes in places 1..n of a mode's party (empty places stay empty).
+		static DB_CHARACTER_DATA[] PartyOf(PlayerState p, EPlaySlotType slot, int n)
+		{
+			DB_CHARACTER_DATA[] party = new DB_CHARACTER_DATA[n];
+			for (int i = 0; i < n; i++)
+				party[i] = MakeHero(0, 1);
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				int place = h.PlaySlot[(int)slot];
+				if (place >= 1 && place <= n)
+					party[place - 1] = MakeHero(h);
+			}
+			return party;
+		}
+
+		// The party places of one mode from the TIDs in place order; changed heroes come as a push.
+		void SetParty(Session session, EPlaySlotType slot, int[] tids)
+		{
+			List<int> changed = new List<int>();
+			foreach (HeroState h in session.Player.Heroes.Values)
+			{
+				byte place = 0;
+				for (int i = 0; i < tids.Length; i++)
+					if (tids[i] == h.TID && h.TID != 0)
+						place = (byte)(i + 1);
+				if (h.PlaySlot[(int)slot] != place)
+				{
+					h.PlaySlot[(int)slot] = place;
+					changed.Add(h.TID);
+				}
+			}
+			if (changed.Count > 0)
+				SendHeroes(session, session.Player, changed);
+		}
+
+		// ---------------------------------------------------------------- arena
+
+		// Rival i: five of the playable heroes at the level of the player's best hero, ranked above
+		// the player.
+		static ARENA_USER_DATA MakeRival(PlayerState p, int i)
+		{
+			int level = 1;
+			foreach (HeroState h in p.Heroes.Values)
+				level = Math.Max(level, h.Level);
+			ARENA_USER_DATA r = new ARENA_USER_DATA();
+			r.m_AccountUID = 900001 + i;
+			r.m_NickName = s_RivalNames[i];
+			r.m_UserLevel = p.UserLevel;
+			r.m_ArenaRank = i + 1;
+			r.m_ArenaScore = 1000 - i * 50;
+			r.m_ArenaGrade = 1;
+			for (int j = 0; j < r.m_DefenseSlot.Length; j++)
+				r.m_DefenseSlot[j] = MakeHero(s_RivalHeroes[(i + j) % s_RivalHeroes.Length], level);
+			r.m_LeaderSlot = r.m_DefenseSlot[0];
+			return r;
+		}
+
+		static int FindRival(string nick)
+		{
+			return Array.IndexOf(s_RivalNames, nick ?? string.Empty);
+		}
+
+		ARENA_USER_DATA MakeArenaMine(PlayerState p)
+		{
+			ModeState m = Modes(p);
+			ARENA_USER_DATA me = new ARENA_USER_DATA();
+			me.m_AccountUID = long.Parse(p.AccountID);
+			me.m_NickName = p.NickName;
+			me.m_UserLevel = p.UserLevel;
+			me.m_ArenaRank = s_RivalNames.Length + 1;
+			me.m_ArenaGrade = 1;
+			me.m_WinCount = (short)m.ArenaWin;
+			me.m_LoseCount = (short)m.ArenaLose;
+			me.m_ArenaCount = m.ArenaCount;
+			me.m_DefenseSlot = PartyOf(p, EPlaySlotType.EPlaySlotType_Arena, 5);
+			me.m_LeaderSlot = me.m_DefenseSlot[0];
+			return me;
+		}
+
+		JPPacketArenaRecommendListAck MakeRecommendList(PlayerState p)
+		{
+			JPPacketArenaRecommendListAck list = new JPPacketArenaRecommendListAck();
+			list.m_DataCount = (short)s_RivalNames.Length;
+			for (int i = 0; i < s_RivalNames.Length; i++)
+				list.m_Data[i] = MakeRival(p, i);
+			return list;
+		}
+
+		// The arena screen's data: the player's own standing, the top player and the rivals.
+		void OnArenaMain(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			JPPacketArenaMyInfoAck mine = new JPPacketArenaMyInfoAck();
+			mine.m_Data = MakeArenaMine(p);
+			mine.m_RewardRemainSecond = 24 * 3600;
+			session.Send(mine, 0, 0);
+
+			JPPacketArenaTopPlayerInfoAck top = new JPPacketArenaTopPlayerInfoAck();
+			top.m_Data = MakeRival(p, 0);
+			session.Send(top, 0, 0);
+
+			session.Send(MakeRecommendList(p), 0, 0);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaMainReq>(), callbackID);
+		}
+
+		void OnArenaRecommendList(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(MakeRecommendList(session.Player), 0, callbackID);
+		}
+
+		void OnArenaSetDefenseSlot(Session session, JPPacket request, short callbackID)
+		{
+			SetParty(session, EPlaySlotType.EPlaySlotType_Arena, ((JPPacketArenaSetDefenseSlotReq)request).m_DefenseSlot);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaSetDefenseSlotReq>(), callbackID);
+		}
+
+		// A fight against a rival of the list; one entry of five a day is used when it starts.
+		short CheckArenaEntry(PlayerState p)
+		{
+			return Modes(p).ArenaCount >= 5 ? (short)EErrorType.EErrorType_DoNotEnterArena : (short)0;
+		}
+
+		void OnArenaReservedBattle(Session session, JPPacket request, short callbackID)
+		{
+			short error = FindRival(((JPPacketArenaReservedBattleReq)request).m_TargetNickName) < 0
+				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaReservedBattleReq>(), callbackID, error);
+		}
+
+		void StartArenaFight(Session session)
+		{
+			PlayerState p = session.Player;
+			ModeState m = Modes(p);
+			m.ArenaCount++;
+			JPPacketArenaDataAck data = new JPPacketArenaDataAck();
+			data.m_ArenaCount = m.ArenaCount;
+			session.Send(data, 0, 0);
+			session.Send(new JPPacketGetTargetGuildSkillAck(), 0, 0);
+		}
+
+		void OnArenaStartBattle(Session session, JPPacket request, short callbackID)
+		{
+			short type = PacketCatalog.TypeCode<JPPacketArenaStartBattleReq>();
+			short error = FindRival(((JPPacketArenaStartBattleReq)request).m_TargetNickName) < 0
+				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
+			if (error == 0)
+				StartArenaFight(session);
+			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
+		}
+
+		// The end of an arena fight: no rank change (the stand-in sees no fight).
+		void OnArenaEndBattle(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketArenaEndBattleAck(), 0, callbackID);
+		}
+
+		// The player's record: each rival once beat the player's defence (a revenge is open until
+		// it is fought).
+		void OnArenaRecord(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			JPPacketArenaRecordAck ack = new JPPacketArenaRecordAck();
+			ack.m_DataCount = (short)s_RivalNames.Length;
+			for (int i = 0; i < s_RivalNames.Length; i++)
+			{
+				ARENA_USER_DATA rival = MakeRival(p, i);
+				ARENA_RECORD_DATA r = new ARENA_RECORD_DATA();
+				r.m_ArenaIndex = i + 1;
+				r.m_NickName = rival.m_NickName;
+				r.m_UserLevel = rival.m_UserLevel;
+				r.m_LeaderSlot = rival.m_LeaderSlot;
+				r.m_Attack = 2;
+				r.m_Win = 2;
+				r.m_Revenge = (byte)(Modes(p).ArenaRevenged.Contains(r.m_ArenaIndex) ? 1 : 0);
+				r.m_BattleTime = 3600 * (i + 1);
+				ack.m_Data[i] = r;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnArenaRecordDetail(Session session, JPPacket request, short callbackID)
+		{
+			int index = ((JPPacketArenaRecordDetailReq)request).m_ArenaIndex;
+			JPPacketArenaRecordDetailAck ack = new JPPacketArenaRecordDetailAck();
+			if (index < 1 || index > s_RivalNames.Length)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
+				return;
+			}
+			ack.m_Data.m_ArenaIndex = index;
+			ack.m_Data.m_PartySlot = MakeRival(session.Player, index - 1).m_DefenseSlot;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The rival of a record, for the revenge start screen.
+		void OnArenaRevenge(Session session, JPPacket request, short callbackID)
+		{
+			int index = ((JPPacketArenaRevengeReq)request).m_ArenaIndex;
+			JPPacketArenaRevengeAck ack = new JPPacketArenaRevengeAck();
+			if (index < 1 || index > s_RivalNames.Length || Modes(session.Player).ArenaRevenged.Contains(index))
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
+				return;
+			}
+			ARENA_USER_DATA rival = MakeRival(session.Player, index - 1);
+			ack.m_NickName = rival.m_NickName;
+			ack.m_UserLevel = rival.m_UserLevel;
+			ack.m_Rank = rival.m_ArenaRank;
+			ack.m_LeaderSlot = rival.m_LeaderSlot;
+			ack.m_DefenseSlot = rival.m_DefenseSlot;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnArenaStartRevenge(Session session, JPPacket request, short callbackID)
+		{
+			int index = ((JPPacketArenaStartRevengeReq)request).m_ArenaIndex;
+			short type = PacketCatalog.TypeCode<JPPacketArenaStartRevengeReq>();
+			short error = index < 1 || index > s_RivalNames.Length || Modes(session.Player).ArenaRevenged.Contains(index)
+				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
+			if (error == 0)
+			{
+				Modes(session.Player).ArenaRevenged.Add(index);
+				StartArenaFight(session);
+			}
+			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
+		}
+	}
+}

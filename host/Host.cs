@@ -39,6 +39,12 @@ namespace GameHost
 			loop.AddComponent(GameType("ModelManager"));
 			loop.AddComponent<GameLoop>();
 
+			// The lobby level's render node, which the costume shop moves aside while it is open
+			// (GameObject.Find("RenderDepth01")). Levels have no files here, so it is made once and
+			// kept for the run.
+			GameObject renderDepth = new GameObject("RenderDepth01");
+			UnityEngine.Object.DontDestroyOnLoad(renderDepth);
+
 			// The logo screen: its prefab carries the CIUI script.
 			GameObject prefab = Resources.Load("ui/common/ciui") as GameObject;
 			GameObject logo = UnityEngine.Object.Instantiate(prefab) as GameObject;
@@ -137,10 +143,13 @@ namespace GameHost
 			return "unknown command: " + command + " (click NAME, type NAME TEXT, wait N, show, quit)\n";
 		}
 
-		// A tap, as NGUI delivers it: press, release, click.
+		// A tap, as NGUI delivers it: press, release, click; the touch also goes down and up on
+		// Input (mouse button 0), which screens that feed on a held press read.
 		public static void Click(GameObject go)
 		{
+			Input.SetKey(KeyCode.Mouse0, true);
 			UICamera.Notify(go, "OnPress", true);
+			Input.SetKey(KeyCode.Mouse0, false);
 			UICamera.Notify(go, "OnPress", false);
 			UICamera.Notify(go, "OnClick", null);
 		}

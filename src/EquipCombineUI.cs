@@ -183,10 +183,8 @@ public class EquipCombineUI : UIBase
 					UIManager.Instance().OpenPopup(null, null, string.Empty, ePopupType.ePopup_EnoughMoney, ePopupButtonType.eOKCancel, 2004);
 					return;
 				}
-				JPPacketMakingRequirementReq pReq = new JPPacketMakingRequirementReq();
-				pReq.m_MaterialTID = pData.iID;
 				m_bWaitServer = true;
-				JCNetworkManager.Instance.Send(OnMake, pReq);
+				JCNetworkManager.Instance.SendMakingRequirementReq(OnMake, pData.iID);
 			}
 			break;
 		}

@@ -267,12 +267,8 @@ public class EquipEnhanceMagicUI : UIBase
 			int iIndex = GetSlotIndex(gs.name, "CancelButton");
 			if (iIndex >= 0)
 			{
-				JPPacketEquipmentCancelReq pReq = new JPPacketEquipmentCancelReq();
-				pReq.m_CharacterTID = 0;
-				pReq.m_Target = m_iEquipUID;
-				pReq.m_OptionIndex = iIndex;
 				m_bWaitServer = true;
-				JCNetworkManager.Instance.Send(OnMagical, pReq);
+				JCNetworkManager.Instance.SendEquipmentCancelReq(OnMagical, 0, m_iEquipUID, iIndex);
 			}
 		}
 	}
@@ -301,12 +297,8 @@ public class EquipEnhanceMagicUI : UIBase
 			UIManager.Instance().OpenPopup(null, null, string.Empty, ePopupType.ePopup_EnoughMoney, ePopupButtonType.eOKCancel, 2004);
 			return;
 		}
-		JPPacketEquipmentMagicalReq pReq = new JPPacketEquipmentMagicalReq();
-		pReq.m_CharacterTID = 0;
-		pReq.m_Target = m_iEquipUID;
-		pReq.m_MagicalType = pMagical.m_MagicalType;
 		m_bWaitServer = true;
-		JCNetworkManager.Instance.Send(OnMagical, pReq);
+		JCNetworkManager.Instance.SendEquipmentMagicalReq(OnMagical, 0, m_iEquipUID, pMagical.m_MagicalType);
 	}
 
 	public void OnMagical(short sError)

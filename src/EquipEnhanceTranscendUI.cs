@@ -195,12 +195,8 @@ public class EquipEnhanceTranscendUI : UIBase
 			m_iBeforeGrade = (pEquip != null) ? pEquip.m_Grade : 0;
 			SetActive(m_pResultLabel, false);
 
-			JPPacketEquipmentTranscendReq pReq = new JPPacketEquipmentTranscendReq();
-			pReq.m_CharacterTID = 0;
-			pReq.m_Target = m_iEquipUID;
-			pReq.m_ReqMaterial = m_pTranscend.iRequiredItem;
 			m_bWaitServer = true;
-			JCNetworkManager.Instance.Send(OnTranscend, pReq);
+			JCNetworkManager.Instance.SendEquipmentTranscendReq(OnTranscend, 0, m_iEquipUID, m_pTranscend.iRequiredItem);
 		}
 	}
 

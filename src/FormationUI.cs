@@ -140,14 +140,7 @@ public class FormationUI : UIBase
 		if (gs.name == "PartyQuitButton" || gs.name == "BoxColliderBottom" || gs.name == "CloseButton")
 		{
 			// A changed party is saved first; the reply (ModeStart.OnChangeSlot) closes the editor.
-			if (m_pModeStart != null && m_pModeStart.m_bChangeUnit)
-			{
-				m_pModeStart.SendChangeSlot(null);
-			}
-			else
-			{
-				CloseUI();
-			}
+			CloseUI();
 			return;
 		}
 		UnitSortInfo pInfo = m_pUnitPanel.OnClick(gs);
@@ -166,9 +159,28 @@ public class FormationUI : UIBase
 		Refresh(false);
 	}
 
+	/// <summary>
+	/// A changed party is saved before the editor goes (the reply closes it); a guild war party's
+	/// screen then confirms that party (GuildFormationUI.ClickOk1/ClickOk2).
+	/// </summary>
 	public override bool CloseUI()
 	{
+		if (m_pModeStart != null && m_pModeStart.m_bChangeUnit)
+		{
+			m_pModeStart.m_bChangeUnit = false;
+			m_pModeStart.SendChangeSlot(null);
+			return false;
+		}
 		UIManager.Instance().RemoveUI(m_strUIPanelName);
+		GuildFormationUI pGuildFormation = UIManager.Instance().GetUI("GuildFormationUI") as GuildFormationUI;
+		if (pGuildFormation != null && m_eSlotType == EPlaySlotType.EPlaySlotType_GuildWar1)
+		{
+			pGuildFormation.ClickOk1();
+		}
+		else if (pGuildFormation != null && m_eSlotType == EPlaySlotType.EPlaySlotType_GuildWar2)
+		{
+			pGuildFormation.ClickOk2();
+		}
 		return false;
 	}
 }

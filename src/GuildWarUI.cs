@@ -144,8 +144,10 @@ public class GuildWarUI : UIBase
 
     public void OnGuildWarStartUI(UIBase pUI, int iSel)
     {
-        if (pUI != null)
+        GuildWarStartUI pStart = pUI as GuildWarStartUI;
+        if (pStart != null)
         {
+            pStart.Refresh();
             SetActive(false);
         }
     }

@@ -25,6 +25,20 @@ public partial class JCNetworkManager : JCNetworkSocket
 		LogManager.m_pItemData.EndGetItem(LOG_ITEM_RESULT_CODE.BREAK_RESULT, string.Empty);
 	}
 
+	/// <summary>
+	/// iTarget is slot + 1 of hero iCharacterTID's equipment, or, with iCharacterTID 0, the UID of
+	/// an item in the bag (as for every equipment request).
+	/// </summary>
+	public void SendEquipmentMagicalReq(JCCallbackFunc Func, int iCharacterTID, int iTarget, int iMagicalType)
+	{
+		JPPacketEquipmentMagicalReq Send = new JPPacketEquipmentMagicalReq();
+		Send.m_CharacterTID = iCharacterTID;
+		Send.m_Target = iTarget;
+		Send.m_MagicalType = iMagicalType;
+
+		base.Send(Func, Send);
+	}
+
 	public void RecvEquipmentMagicalAck(JPPacket Packet)
 	{
 		JPPacketEquipmentMagicalAck Recv = Packet as JPPacketEquipmentMagicalAck;
@@ -33,6 +47,19 @@ public partial class JCNetworkManager : JCNetworkSocket
 		{
 			return;
 		}
+	}
+
+	/// <summary>
+	/// Clears enchant slot iOptionIndex of the item (iTarget as in SendEquipmentMagicalReq).
+	/// </summary>
+	public void SendEquipmentCancelReq(JCCallbackFunc Func, int iCharacterTID, int iTarget, int iOptionIndex)
+	{
+		JPPacketEquipmentCancelReq Send = new JPPacketEquipmentCancelReq();
+		Send.m_CharacterTID = iCharacterTID;
+		Send.m_Target = iTarget;
+		Send.m_OptionIndex = iOptionIndex;
+
+		base.Send(Func, Send);
 	}
 
 	public void RecvEquipmentCancelAck(JPPacket Packet)
@@ -53,6 +80,20 @@ public partial class JCNetworkManager : JCNetworkSocket
 		{
 			return;
 		}
+	}
+
+	/// <summary>
+	/// iReqMaterial is the material the transcend row asks for (iTarget as in
+	/// SendEquipmentMagicalReq).
+	/// </summary>
+	public void SendEquipmentTranscendReq(JCCallbackFunc Func, int iCharacterTID, int iTarget, int iReqMaterial)
+	{
+		JPPacketEquipmentTranscendReq Send = new JPPacketEquipmentTranscendReq();
+		Send.m_CharacterTID = iCharacterTID;
+		Send.m_Target = iTarget;
+		Send.m_ReqMaterial = iReqMaterial;
+
+		base.Send(Func, Send);
 	}
 
 	public void RecvEquipmentTranscendAck(JPPacket Packet)
@@ -197,6 +238,17 @@ public partial class JCNetworkManager : JCNetworkSocket
 		{
 			return;
 		}
+	}
+
+	/// <summary>
+	/// Makes one upgrade material iMaterialTID from the materials its recipe names.
+	/// </summary>
+	public void SendMakingRequirementReq(JCCallbackFunc Func, int iMaterialTID)
+	{
+		JPPacketMakingRequirementReq Send = new JPPacketMakingRequirementReq();
+		Send.m_MaterialTID = iMaterialTID;
+
+		base.Send(Func, Send);
 	}
 
 	public void RecvMakingRequirementAck(JPPacket Packet)

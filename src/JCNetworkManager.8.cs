@@ -225,6 +225,8 @@ public partial class JCNetworkManager : JCNetworkSocket
     public void SendArenaEndBattleReq(JCCallbackFunc Func, Int16 byWin, long iBattleTime)
     {
         JPPacketArenaEndBattleReq pPacketReq = new JPPacketArenaEndBattleReq();
+        pPacketReq.m_Win = byWin;
+        pPacketReq.m_BattleTime = iBattleTime;
 
         Send(Func, pPacketReq);
     }

@@ -602,6 +602,12 @@ public class LobbyUI : UIBase
 		UIManager.Instance().AddUI(strUI, OnContentUI, iID);
 	}
 
+	/// <summary>
+	/// Contents that open as popups over the lobby: the lobby stays shown (they do not show it again
+	/// when they close).
+	/// </summary>
+	protected static readonly int[] POPUP_CONTENTS = { UI_REWARD, UI_ACHIEVEMENT, UI_ATTEND, UI_RANKING, UI_LIMITED, UI_HAIENBLESS };
+
 	public void OnContentUI(UIBase pUI, int iSel)
 	{
 		if (pUI == null)
@@ -610,7 +616,10 @@ public class LobbyUI : UIBase
 		}
 		pUI.SetActive(true);
 		pUI.InitUI();
-		SetActive(false);
+		if (System.Array.IndexOf(POPUP_CONTENTS, iSel) < 0)
+		{
+			SetActive(false);
+		}
 	}
 
 	protected void OpenShop(EShopType eType)

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The sky tower screen is ConquestUI; this is the name the screen list and its callers use.
-/// m_bBlock holds clicks while the recovery dice popup (ConquestPopupUI) is up.
+/// "InitializeButton" rolls the recovery dice (ConquestPopupUI), whose popup hides the tower and
+/// m_bBlock holds clicks until it closes; "RaidButton" opens the Beholder raid
+/// (ConquestRaidStartUI).
 /// </summary>
 public class NewconquestUI : ConquestUI
 {
@@ -19,6 +21,32 @@ public class NewconquestUI : ConquestUI
         {
             return;
         }
+        if (gs.name == "InitializeButton")
+        {
+            m_bBlock = true;
+            UIManager.Instance().AddUI("ConquestPopupUI", OnConquestPopupUI);
+            return;
+        }
+        if (gs.name == "RaidButton")
+        {
+            UIManager.Instance().AddUI("ConquestRaidStartUI");
+            return;
+        }
         base.OnClick(gs);
+    }
+
+    public void OnConquestPopupUI(UIBase pUI, int iSel)
+    {
+        if (pUI == null)
+        {
+            m_bBlock = false;
+            return;
+        }
+        SetActive(false);
+        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
+        if (pAllBG != null)
+        {
+            pAllBG.SetActiveTopMenu(false);
+        }
     }
 }

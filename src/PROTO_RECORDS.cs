@@ -125,16 +125,16 @@ public struct MAIL_BOX_DATA
 		MUtil.WriteString(Write, m_Sender, iOffset, 64);	iOffset += 64;
 		MUtil.WriteString(Write, m_Message, iOffset, 256);	iOffset += 256;
 		if (m_ItemTID == null)
-			m_ItemTID = new int[5];
-		for (i = 0; i < 5; ++i)
+			m_ItemTID = new int[9];
+		for (i = 0; i < 9; ++i)
 		{
 			MUtil.Write(Write, m_ItemTID[i], iOffset);
 			iOffset += 4;
 		}
 
 		if (m_ItemCount == null)
-			m_ItemCount = new int[5];
-		for (i = 0; i < 5; ++i)
+			m_ItemCount = new int[9];
+		for (i = 0; i < 9; ++i)
 		{
 			MUtil.Write(Write, m_ItemCount[i], iOffset);
 			iOffset += 4;
@@ -154,12 +154,12 @@ public struct MAIL_BOX_DATA
 		m_Sender = pIn.m_Sender;
 		m_Message = pIn.m_Message;
 		if (m_ItemTID == null)
-			m_ItemTID = new int[5];
-		for (i = 0; i < 5; ++i)
+			m_ItemTID = new int[9];
+		for (i = 0; i < 9; ++i)
 			m_ItemTID[i] = pIn.m_ItemTID[i];
 		if (m_ItemCount == null)
-			m_ItemCount = new int[5];
-		for (i = 0; i < 5; ++i)
+			m_ItemCount = new int[9];
+		for (i = 0; i < 9; ++i)
 			m_ItemCount[i] = pIn.m_ItemCount[i];
 		m_RemoveTime = pIn.m_RemoveTime;
 	}
@@ -173,15 +173,15 @@ public struct MAIL_BOX_DATA
 		m_State = Read[iOffset];	iOffset += 1;
 		m_Sender = MUtil.ReadString(Read, iOffset, 64);	iOffset += 64;
 		m_Message = MUtil.ReadString(Read, iOffset, 256);	iOffset += 256;
-		m_ItemTID = new int[5];
-		for (i = 0; i < 5; ++i)
+		m_ItemTID = new int[9];
+		for (i = 0; i < 9; ++i)
 		{
 			m_ItemTID[i] = System.BitConverter.ToInt32(Read, iOffset);
 			iOffset += 4;
 		}
 
-		m_ItemCount = new int[5];
-		for (i = 0; i < 5; ++i)
+		m_ItemCount = new int[9];
+		for (i = 0; i < 9; ++i)
 		{
 			m_ItemCount[i] = System.BitConverter.ToInt32(Read, iOffset);
 			iOffset += 4;
@@ -202,8 +202,8 @@ public struct MAIL_BOX_DATA
 		iSize += 1;	// m_State
 		iSize += 64;	// m_Sender
 		iSize += 256;	// m_Message
-		iSize += 4 * 5;	// m_ItemTID
-		iSize += 4 * 5;	// m_ItemCount
+		iSize += 4 * 9;	// m_ItemTID
+		iSize += 4 * 9;	// m_ItemCount
 		iSize += 8;	// m_RemoveTime
 		return iSize;
 	}

@@ -282,4 +282,72 @@ public class BattleTests
 		Assert.Equal(2000L - 225, pEnemy.GetHP());
 		Assert.Equal(2000L - 133, pHero.GetHP());
 	}
+
+	/// <summary>
+	/// Stage 1-1 through GameScene, frame by frame, with the shipped tables and the party of a new
+	/// account: both waves fall, and the win's stars become the score the end request carries.
+	/// </summary>
+	[Fact]
+	public void ChapterOneStageThroughGameSceneEndsWithItsScore()
+	{
+		Setup();
+		// The models and sounds of the fight (internal to the game's assembly: added by name).
+		GameObject pManagers = new GameObject("BattleTestModels");
+		pManagers.AddComponent(typeof(DataManager).Assembly.GetType("ModelManager", true));
+		pManagers.AddComponent(typeof(DataManager).Assembly.GetType("SoundManager", true));
+		EngineLoop.RunFrame(0.02f);
+		string strDS = Application.streamingAssetsPath;
+		for (int i = 0; i < (int)DataManager.DSFiles.DS_Max; i++)
+		{
+			DSDataFile pFile = new DSDataFile();
+			pFile.loadFileName = DataManager.DSFileNames[i];
+			pFile.SetData(File.ReadAllBytes(Path.Combine(strDS, DataManager.DSFileNames[i])));
+			pFile.bLoad = true;
+			DataManager.Instance().m_DSFiles[i] = pFile;
+			DataManager.Instance().m_iNowReadDSFile = i;
+			DataManager.Instance().ReadDS();
+		}
+
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		JPPacketCharacterDataAck pParty = new JPPacketCharacterDataAck();
+		int[] iHeroes = { 1029, 1021, 1008 };
+		for (int i = 0; i < iHeroes.Length; i++)
+		{
+			pParty.m_Data[i].m_TID = iHeroes[i];
+			pParty.m_Data[i].m_Level = 1;
+			pParty.m_Data[i].m_Grade = 1;
+			pParty.m_Data[i].m_Rare = 1;
+			pParty.m_Data[i].m_PlaySlot = new byte[60];
+			pParty.m_Data[i].m_PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] = (byte)(i + 1);
+			pParty.m_Data[i].m_SkillLevel = new byte[] { 1, 1, 1, 1, 1, 1, 1, 1 };
+			pParty.m_Data[i].m_State = 1;
+		}
+		pParty.m_DataCount = (short)iHeroes.Length;
+		// As the server sends it: the wire fills the parts left out (no equipment).
+		byte[] pBytes = new byte[pParty.Size()];
+		pParty.Write(pBytes, 0);
+		JPPacketCharacterDataAck pRecv = new JPPacketCharacterDataAck();
+		pRecv.Read(pBytes, 0);
+		pNet.RecvCharacterDataAck(pRecv);
+		pNet.m_PlayStageType = EPlaySlotType.EPlaySlotType_Stage;
+		pNet.m_eStagePlayType = eSelStageType.NormalStage;
+		pNet.m_FriendAccountUID = 0;
+		pNet.SetSelStage(1);
+
+		GameScene pScene = new GameScene();
+		pScene.Create();
+		pScene.SceneStart();
+		int iFrame = 0;
+		while (!pScene.IsGameEnd() && iFrame < 20000)
+		{
+			EngineLoop.RunFrame(0.1f);
+			pScene.Update();
+			iFrame++;
+		}
+
+		Assert.True(pScene.IsGameEnd());
+		Assert.True(pScene.IsGameWin());
+		Assert.InRange(pScene.GetStarScore(), 1, 3);
+		Assert.Equal(pScene.GetStarScore(), pNet.m_iEndGameScore);
+	}
 }

@@ -36,6 +36,12 @@ namespace StandInServer
 			Add<JPPacketGetMyGuildRecordReq>(OnGetMyGuildRecord);
 			Add<JPPacketRecommendUserReq>(OnRecommendUser);
 			Add<JPPacketSearchUserReq>(OnSearchUser);
+			Add<JPPacketSetGuildWarSlotReq>(OnSetGuildWarSlot);
+			Add<JPPacketGetGuildWarMainReq>(OnGetGuildWarMain);
+			Add<JPPacketGetGuildWarBattleFieldReq>(OnGetGuildWarBattleField);
+			Add<JPPacketGetGuildWarBattleProfileReq>(OnGetGuildWarBattleProfile);
+			Add<JPPacketGetGuildWarRankReq>(OnGetGuildWarRank);
+			Add<JPPacketGetGuildWarRecordReq>(OnGetGuildWarRecord);
 		}
 
 		GuildState FindGuild(string name)
@@ -604,6 +610,195 @@ namespace StandInServer
 			else
 				error = (short)EErrorType.EErrorType_NotEnoughGuildExpPoint;
 			Empty<JPPacketGuildLevelUpReq>(session, callbackID, error);
+		}
+	
+		// ---------------------------------------------------------------- guild war parties
+
+		// One of the two guild war parties: the heroes named take places 1..5, the others leave it.
+		void OnSetGuildWarSlot(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketSetGuildWarSlotReq req = (JPPacketSetGuildWarSlotReq)request;
+			PlayerState p = session.Player;
+			if (req.m_SlotType != (int)EPlaySlotType.EPlaySlotType_GuildWar1 && req.m_SlotType != (int)EPlaySlotType.EPlaySlotType_GuildWar2)
+			{
+				Empty<JPPacketSetGuildWarSlotReq>(session, callbackID, (short)EErrorType.EErrorType_GuildWarSlotType);
+				return;
+			}
+			List<int> changed = new List<int>();
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				byte place = 0;
+				for (int i = 0; i < req.m_Slot.Length; i++)
+					if (req.m_Slot[i] == h.TID && h.TID != 0)
+						place = (byte)(i + 1);
+				if (h.PlaySlot[req.m_SlotType] != place)
+				{
+					h.PlaySlot[req.m_SlotType] = place;
+					changed.Add(h.TID);
+				}
+			}
+			if (changed.Count > 0)
+				SendHeroes(session, p, changed);
+			Empty<JPPacketSetGuildWarSlotReq>(session, callbackID, 0);
+		}
+	
+		// ---------------------------------------------------------------- guild war (outside its fights)
+
+		// One war of season 1, step 1, that ends at midnight: a guild meets the guild ranked next
+		// to it (none while it is the only guild). Each member attacks twice.
+		const short GuildWarAttacks = 2;
+
+		GuildState WarEnemy(GuildState g)
+		{
+			if (g == null)
+				return null;
+			List<GuildState> ranked = RankedGuilds();
+			int i = ranked.IndexOf(g);
+			int other = i % 2 == 0 ? i + 1 : i - 1;
+			if (other < ranked.Count)
+				return ranked[other];
+			return other == i + 1 && i > 0 ? ranked[i - 1] : null;
+		}
+
+		GUILDWARGUILD WarGuild(GuildState g)
+		{
+			GUILDWARGUILD w = new GUILDWARGUILD();
+			w.m_GuildRank = (short)(RankedGuilds().IndexOf(g) + 1);
+			w.m_GuildMark = g.Mark;
+			w.m_GuildName = g.Name;
+			return w;
+		}
+
+		void OnGetGuildWarMain(Session session, JPPacket request, short callbackID)
+		{
+			GuildState g = session.Player.Guild;
+			JPPacketGetGuildWarMainAck ack = new JPPacketGetGuildWarMainAck();
+			if (g == null)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotGuildError, callbackID);
+				return;
+			}
+			ack.m_Season = 1;
+			ack.m_Step = 1;
+			ack.m_GuildWarIndex = 1;
+			ack.m_RemainTime = (long)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+			ack.m_Data[0] = WarGuild(g);
+			ack.m_DataCount = 1;
+			GuildState enemy = WarEnemy(g);
+			if (enemy != null)
+			{
+				ack.m_Data[1] = WarGuild(enemy);
+				ack.m_DataCount = 2;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The members of the player's guild (team 0) or of the guild it meets (team 1).
+		void OnGetGuildWarBattleField(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketGetGuildWarBattleFieldReq req = (JPPacketGetGuildWarBattleFieldReq)request;
+			GuildState g = session.Player.Guild;
+			JPPacketGetGuildWarBattleFieldAck ack = new JPPacketGetGuildWarBattleFieldAck();
+			ack.m_MyTeam = req.m_MyTeam;
+			if (g == null)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotGuildError, callbackID);
+				return;
+			}
+			GuildState enemy = WarEnemy(g);
+			GuildState side = req.m_MyTeam == 1 ? enemy : g;
+			ack.m_MyAttackCount = GuildWarAttacks;
+			ack.m_MaxAttackCount = GuildWarAttacks;
+			ack.m_MyTeamTotalCount = (short)g.Members.Count;
+			ack.m_MyTeamTotalHp = 100;
+			ack.m_EnermyTotalCount = (short)(enemy == null ? 0 : enemy.Members.Count);
+			ack.m_EnermyTotalHp = 100;
+			if (side != null)
+			{
+				int n = 0;
+				foreach (PlayerState m in side.Members)
+				{
+					if (n == ack.m_Data.Length)
+						break;
+					GUILDWARMEBER d = new GUILDWARMEBER();
+					long uid;
+					long.TryParse(m.AccountID, out uid);
+					d.m_AccountUID = uid;
+					d.m_NickName = m.NickName;
+					d.m_Level = m.UserLevel;
+					d.m_DefenseCount = GuildWarAttacks;
+					ack.m_Data[n++] = d;
+				}
+				ack.m_DataCount = (short)n;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A member's two war parties at full health, and the player's own two.
+		void OnGetGuildWarBattleProfile(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketGetGuildWarBattleProfileReq req = (JPPacketGetGuildWarBattleProfileReq)request;
+			PlayerState p = session.Player;
+			GuildState side = req.m_MyTeam == 1 ? WarEnemy(p.Guild) : p.Guild;
+			JPPacketGetGuildWarBattleProfileAck ack = new JPPacketGetGuildWarBattleProfileAck();
+			ack.m_BattleFieldIndex = req.m_BattleFieldIndex;
+			if (side == null || req.m_BattleFieldIndex < 0 || req.m_BattleFieldIndex >= side.Members.Count)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_CannotFoundGuildWarTarget, callbackID);
+				return;
+			}
+			PlayerState target = side.Members[req.m_BattleFieldIndex];
+			ack.m_UserLevel = target.UserLevel;
+			ack.m_NickName = target.NickName;
+			DB_CHARACTER_DATA leader = target.LeaderData();
+			ack.m_LeaderTID = leader.m_TID;
+			ack.m_LeaderCostumeTID = leader.m_CostumeTID;
+			WarParty(target, (int)EPlaySlotType.EPlaySlotType_GuildWar1, ack.m_EnermySlot1);
+			WarParty(target, (int)EPlaySlotType.EPlaySlotType_GuildWar2, ack.m_EnermySlot2);
+			WarParty(p, (int)EPlaySlotType.EPlaySlotType_GuildWar1, ack.m_MyTeamSlot1);
+			WarParty(p, (int)EPlaySlotType.EPlaySlotType_GuildWar2, ack.m_MyTeamSlot2);
+			for (int i = 0; i < 5; i++)
+			{
+				ack.m_EnermyHP1[i] = 100;
+				ack.m_EnermyHP2[i] = 100;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		static void WarParty(PlayerState p, int slotType, DB_CHARACTER_DATA[] slots)
+		{
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				int place = h.PlaySlot[slotType];
+				if (place >= 1 && place <= slots.Length)
+					slots[place - 1] = p.HeroData(h);
+			}
+		}
+
+		// The guilds by rank (no war has been fought here, so no wins or points).
+		void OnGetGuildWarRank(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketGetGuildWarRankReq req = (JPPacketGetGuildWarRankReq)request;
+			List<GuildState> ranked = RankedGuilds();
+			JPPacketGetGuildWarRankAck ack = new JPPacketGetGuildWarRankAck();
+			ack.m_Page = Math.Max(1, req.m_Page);
+			int first = (ack.m_Page - 1) * ack.m_Data.Length;
+			int n = 0;
+			for (int i = first; i < ranked.Count && n < ack.m_Data.Length; i++)
+			{
+				ack.m_Data[n].m_Rank = i + 1;
+				ack.m_Data[n].m_GuildMark = ranked[i].Mark;
+				ack.m_Data[n].m_GuildName = ranked[i].Name;
+				n++;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// No war has ended here: an empty record.
+		void OnGetGuildWarRecord(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketGetGuildWarRecordAck(), 0, callbackID);
 		}
 	}
 }

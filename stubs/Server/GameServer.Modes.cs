@@ -15,6 +15,8 @@ namespace StandInServer
 		public int ArenaWin;
 		public int ArenaLose;
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
+		public int DailyDungeonPlays;
+		public int[] RaidPlays = new int[5];
 	}
 
 	public partial class GameServer
@@ -37,6 +39,27 @@ namespace StandInServer
 			Add<JPPacketArenaRecordDetailReq>(OnArenaRecordDetail);
 			Add<JPPacketArenaRevengeReq>(OnArenaRevenge);
 			Add<JPPacketArenaStartRevengeReq>(OnArenaStartRevenge);
+
+			Add<JPPacketDungeonEnterReq>(OnDungeonEnter);
+			Add<JPPacketDungeonSlotReq>(OnDungeonSlot);
+			Add<JPPacketDungeonStartReq>(OnDungeonStart);
+			Add<JPPacketDungeonEndReq>(OnDungeonEnd);
+			Add<JPPacketDailyDungeonEnterReq>(OnDailyDungeonEnter);
+			Add<JPPacketDailyDungeonSlotReq>(OnDailyDungeonSlot);
+			Add<JPPacketDailyDungeonStartReq>(OnDailyDungeonStart);
+			Add<JPPacketDailyDungeonEndReq>(OnDailyDungeonEnd);
+
+			Add<JPPacketRaidEnterReq>(OnRaidEnter);
+			Add<JPPacketRaidRefreshReq>(OnRaidEnter);
+			Add<JPPacketRaidSlotReq>(OnRaidSlot);
+			Add<JPPacketRaidStartReq>(OnRaidStart);
+			Add<JPPacketRaidEndReq>(OnRaidEnd);
+		}
+
+		// The modes' data a client keeps from its login on (the raid list: RaidUI asks for none).
+		void SendModeData(Session session, PlayerState p)
+		{
+			SendRaids(session);
 		}
 
 		ModeState Modes(PlayerState p)
@@ -230,9 +253,15 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
 		}
 
-		// The end of an arena fight: no rank change (the stand-in sees no fight).
+		// The end of an arena fight, won or lost as the client says: no rank change (the stand-in
+		// keeps no ranking).
 		void OnArenaEndBattle(Session session, JPPacket request, short callbackID)
 		{
+			ModeState m = Modes(session.Player);
+			if (((JPPacketArenaEndBattleReq)request).m_Win == 1)
+				m.ArenaWin++;
+			else
+				m.ArenaLose++;
 			session.Send(new JPPacketArenaEndBattleAck(), 0, callbackID);
 		}
 
@@ -305,6 +334,190 @@ namespace StandInServer
 				StartArenaFight(session);
 			}
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
+		}
+
+		// ---------------------------------------------------------------- dungeons
+
+		// Every dungeon group is open all day with its five entries, and the weekly dungeons with
+		// their two a day in all (the stand-in reads no dungeon tables, so it keeps no count per
+		// dungeon group).
+		const int DUNGEON_PLAYS = 5;
+		const int DAILY_DUNGEON_PLAYS = 2;
+		const long DAY_SECONDS = 24 * 3600;
+
+		static void SendDungeonData(Session session)
+		{
+			JPPacketDungeonDataAck data = new JPPacketDungeonDataAck();
+			for (int i = 0; i < 5; i++)
+			{
+				data.m_DungeonChangeTime[i] = DAY_SECONDS;
+				data.m_DungeonState[i] = 1;
+				data.m_DungeonPlayCount[i] = DUNGEON_PLAYS;
+			}
+			session.Send(data, 0, 0);
+		}
+
+		void OnDungeonEnter(Session session, JPPacket request, short callbackID)
+		{
+			SendDungeonData(session);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketDungeonEnterReq>(), callbackID);
+		}
+
+		void OnDungeonSlot(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketDungeonSlotReq req = (JPPacketDungeonSlotReq)request;
+			short error = SetModeParty(session, req.m_PlaySlotType, req.m_Slot, (int)EPlaySlotType.EPlaySlotType_Dungeon1, (int)EPlaySlotType.EPlaySlotType_Dungeon3);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketDungeonSlotReq>(), callbackID, error);
+		}
+
+		// A party of a slot type in [first, last]; any other type is refused.
+		short SetModeParty(Session session, int slotType, int[] tids, int first, int last)
+		{
+			if (slotType < first || slotType > last)
+				return (short)EErrorType.EErrorType_NotExistPlaySlot;
+			SetParty(session, (EPlaySlotType)slotType, tids);
+			return 0;
+		}
+
+		// The start of a dungeon fight: no rewards (the stand-in has no drop tables).
+		void OnDungeonStart(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketDungeonStartAck(), 0, callbackID);
+		}
+
+		void OnDungeonEnd(Session session, JPPacket request, short callbackID)
+		{
+			SendDungeonData(session);
+			session.Send(new JPPacketDungeonEndAck(), 0, callbackID);
+		}
+
+		void SendDailyDungeonData(Session session)
+		{
+			JPPacketDailyDungeonDataAck data = new JPPacketDailyDungeonDataAck();
+			for (int i = 0; i < 5; i++)
+			{
+				data.m_DailyDungeonChangeTime[i] = DAY_SECONDS;
+				data.m_DailyDungeonState[i] = 1;
+			}
+			data.m_DailyDungeonPlayCount = Math.Max(0, DAILY_DUNGEON_PLAYS - Modes(session.Player).DailyDungeonPlays);
+			session.Send(data, 0, 0);
+		}
+
+		void OnDailyDungeonEnter(Session session, JPPacket request, short callbackID)
+		{
+			SendDailyDungeonData(session);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketDailyDungeonEnterReq>(), callbackID);
+		}
+
+		void OnDailyDungeonSlot(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketDailyDungeonSlotReq req = (JPPacketDailyDungeonSlotReq)request;
+			short error = SetModeParty(session, req.m_PlaySlotType, req.m_Slot, (int)EPlaySlotType.EPlaySlotType_DailyDungeon1, (int)EPlaySlotType.EPlaySlotType_DailyDungeon5);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketDailyDungeonSlotReq>(), callbackID, error);
+		}
+
+		void OnDailyDungeonStart(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			if (m.DailyDungeonPlays >= DAILY_DUNGEON_PLAYS)
+			{
+				session.Send(new JPPacketDailyDungeonStartAck(), (short)EErrorType.EErrorType_DailyDungeonPlayCount, callbackID);
+				return;
+			}
+			m.DailyDungeonPlays++;
+			SendDailyDungeonData(session);
+			session.Send(new JPPacketDailyDungeonStartAck(), 0, callbackID);
+		}
+
+		void OnDailyDungeonEnd(Session session, JPPacket request, short callbackID)
+		{
+			SendDailyDungeonData(session);
+			session.Send(new JPPacketDailyDungeonEndAck(), 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- raids
+
+		// One raid boss, raid 1 of the data, is up all day at level 1 with full HP (the HP the
+		// raid sheet gives raid 1 at level 1) and three entries. The list and the counts are kept
+		// at the raid's TID, where the client looks them up.
+		const int RAID_TID = 1;
+		const long RAID_HP = 1000000;
+		const int RAID_PLAYS = 3;
+
+		static RAID_DATA MakeRaid()
+		{
+			RAID_DATA r = new RAID_DATA();
+			r.m_RaidTID = RAID_TID;
+			r.m_Level = 1;
+			r.m_OpenType = 1;
+			r.m_SpawnIndex = 1;
+			r.m_HP = RAID_HP;
+			r.m_HPMax = RAID_HP;
+			r.m_CloseTime = DAY_SECONDS;
+			return r;
+		}
+
+		void SendRaids(Session session)
+		{
+			JPPacketRaidListAck list = new JPPacketRaidListAck();
+			list.m_Data[RAID_TID] = MakeRaid();
+			session.Send(list, 0, 0);
+
+			JPPacketRaidDataAck data = new JPPacketRaidDataAck();
+			ModeState m = Modes(session.Player);
+			data.m_RaidPlayCount[RAID_TID] = Math.Max(0, RAID_PLAYS - m.RaidPlays[RAID_TID]);
+			session.Send(data, 0, 0);
+		}
+
+		// The raid's state and its ranking (nobody has fought it yet).
+		void OnRaidEnter(Session session, JPPacket request, short callbackID)
+		{
+			int tid = request is JPPacketRaidEnterReq ? ((JPPacketRaidEnterReq)request).m_RaidTID : ((JPPacketRaidRefreshReq)request).m_RaidTID;
+			short type = PacketCatalog.TypeCode(request.GetType());
+			if (tid != RAID_TID)
+			{
+				Acks.SendEmpty(m_Catalog, session, type, callbackID, (short)EErrorType.EErrorType_RaidClose);
+				return;
+			}
+			JPPacketRaidDetailAck detail = new JPPacketRaidDetailAck();
+			detail.m_RaidData = MakeRaid();
+			session.Send(detail, 0, 0);
+
+			JPPacketRaidPlayerDataAck mine = new JPPacketRaidPlayerDataAck();
+			mine.m_RaidTID = RAID_TID;
+			session.Send(mine, 0, 0);
+			Acks.SendEmpty(m_Catalog, session, type, callbackID);
+		}
+
+		void OnRaidSlot(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketRaidSlotReq req = (JPPacketRaidSlotReq)request;
+			short error = SetModeParty(session, req.m_PlaySlotType, req.m_RaidSlot, (int)EPlaySlotType.EPlaySlotType_Raid1, (int)EPlaySlotType.EPlaySlotType_Raid3);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketRaidSlotReq>(), callbackID, error);
+		}
+
+		// One entry of the raid is used when the fight starts.
+		void OnRaidStart(Session session, JPPacket request, short callbackID)
+		{
+			int tid = ((JPPacketRaidStartReq)request).m_RaidTID;
+			ModeState m = Modes(session.Player);
+			short error = 0;
+			if (tid != RAID_TID)
+				error = (short)EErrorType.EErrorType_RaidClose;
+			else if (m.RaidPlays[RAID_TID] >= RAID_PLAYS)
+				error = (short)EErrorType.EErrorType_RaidPlayCount;
+			if (error == 0)
+			{
+				m.RaidPlays[RAID_TID]++;
+				SendRaids(session);
+			}
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketRaidStartReq>(), callbackID, error);
+		}
+
+		// The end of a raid fight: no damage is counted (the stand-in sees no fight).
+		void OnRaidEnd(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketRaidEndAck(), 0, callbackID);
 		}
 	}
 }

@@ -1,11 +1,11 @@
-// Stand-in for the game's game server (JCNetworkManager's peer). The game login gets the
-// player's data as the pushes the client registers (levels, currencies, options, tutorial
-// flags, heroes, equipment, materials, stage progress) ahead of the login ack. A few requests
+// Stand-in for the game's game server (JCNetworkManager's peer). The game login gets the player's
+// data as the pushes the client registers (levels, currencies, options, tutorial flags, heroes,
+// equipment, materials, stage and gold mine progress) ahead of the login ack. A few requests
 // whose answer the client's next step reads have their own rule below; every other request gets
-// its ack (request type + 1, the same callback id) with default fields. The only table it reads
-// is the billing table (the prices of recharges and instant clears, as the client shows them);
-// it sees no fight and no drop, shop or experience tables, so it gives no rewards or experience,
-// and it never marks a purchase as paid.
+// its ack (request type + 1, the same callback id) with default fields. It reads the billing table
+// (the prices of recharges and instant clears, as the client shows them) and, where a rule needs a
+// row, the client's data tables (Tables.cs: e.g. a stage's energy and drops). It sees no fight
+// (the client reports a fight's score), gives no experience, and never marks a purchase as paid.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -32,6 +32,9 @@ namespace StandInServer
 			m_Catalog = catalog;
 			m_Settings = settings;
 			m_Billing = BillingTable.Load(settings.BillingFile());
+			m_Tables = Tables.Load(settings.BillingFile() == null ? null : System.IO.Path.GetDirectoryName(settings.BillingFile()));
+			foreach (EquipmentState e in settings.NewPlayer.Equipment.Values)
+				m_Tables.Fill(e);
 
 			Add<JPPacketPlayerLoginReq>(OnPlayerLogin);
 			Add<JPPacketPlayerRegisterReq>(OnPlayerRegister);
@@ -42,6 +45,8 @@ namespace StandInServer
 			Add<JPPacketStageStartReq>(OnStageStart);
 			Add<JPPacketStageEndReq>(OnStageEnd);
 			Add<JPPacketStageImmediatelyReq>(OnStageImmediately);
+			Add<JPPacketMineStartReq>(OnMineStart);
+			Add<JPPacketMineEndReq>(OnMineEnd);
 			Add<JPPacketMaterialSellReq>(OnMaterialSell);
 			Add<JPPacketEnergyRechargeReq>(OnEnergyRecharge);
 			Add<JPPacketGamePointRechargeReq>(OnGamePointRecharge);
@@ -49,6 +54,10 @@ namespace StandInServer
 			Add<JPPacketBillingVerifyReq>(OnBillingVerify);
 			AddModeRules();
 			AddGuildRules();
+			AddExploreRules();
+			AddSkyTowerRules();
+			AddItemRules();
+			AddLobbyRules();
 		}
 
 		void Add<T>(Rule rule) where T : JPPacket
@@ -157,12 +166,13 @@ namespace StandInServer
 
 			SendHeroes(session, p, null);
 
-			JPPacketEquipmentDataAck equipment = new JPPacketEquipmentDataAck();
-			equipment.m_DataCount = 0;
-			session.Send(equipment, 0, 0);
+			SendEquipment(session, new List<EquipmentState>(p.Equipment.Values), 1);
 
 			SendMaterials(session, p, null);
 			SendStages(session, p, -1);
+			SendModeData(session, p);
+			SendMine(session, p);
+			SendLobbyData(session, p);
 		}
 
 		void SendCurrencies(Session session, PlayerState p)
@@ -241,8 +251,11 @@ namespace StandInServer
 				d.m_Rare = h.Rare;
 				d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
 				d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
-				d.m_Requirement = new byte[6];
+				d.m_Requirement = (byte[])h.Requirement.Clone();
 				d.m_Equipment = new DB_EQUIPMENT_DATA[4];
+				for (int j = 0; j < 4; j++)
+					if (h.Equipment[j] != null)
+						d.m_Equipment[j] = h.Equipment[j].ToData(1);
 				d.m_CostumeTID = h.CostumeTID;
 				d.m_State = 1;
 				ack.m_Data[n++] = d;
@@ -324,14 +337,21 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketPlayerRegisterReq>(), callbackID, error);
 		}
 
+		// A new name takes one name change ticket (item 3661).
 		void OnNickNameChange(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketNickNameChangeReq req = (JPPacketNickNameChangeReq)request;
 			JPPacketNickNameChangeAck ack = new JPPacketNickNameChangeAck();
 			ack.m_OldNickName = session.Player.NickName;
 			short error = CheckNickName(session.Player, req.m_NickName);
+			if (error == 0 && session.Player.GetMaterial(3661) <= 0)
+				error = (short)EErrorType.EErrorType_NickNameChangeItem;
 			if (error == 0)
+			{
 				session.Player.NickName = req.m_NickName;
+				session.Player.AddMaterial(3661, -1);
+				SendMaterials(session, session.Player, new int[] { 3661 });
+			}
 			ack.m_NewNickName = session.Player.NickName;
 			session.Send(ack, error, callbackID);
 		}
@@ -391,11 +411,21 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketStageSlotReq>(), callbackID);
 		}
 
-		// A new battle key for the fight; no rewards (the stand-in has no drop tables).
+		// The stage's energy (its table row) is paid and the fight gets a new battle key; its drops are
+		// rolled from the stage's drop rows (chance in 1/10000) and go with the start ack.
 		void OnStageStart(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketStageStartReq req = (JPPacketStageStartReq)request;
 			PlayerState p = session.Player;
+			System.Text.Json.JsonElement? stage = m_Tables.Find("stage", "Index", req.m_StageTID);
+			int energy = stage == null ? 0 : Tables.Int(stage.Value, "Energy");
+			if (p.Energy < energy)
+			{
+				session.Send(new JPPacketStageStartAck(), (short)EErrorType.EErrorType_EnergyShortage, callbackID);
+				return;
+			}
+			p.Energy -= energy;
+			SendCurrencies(session, p);
 			p.PlayingStageTID = req.m_StageTID;
 			p.BattleUniqueKey = Interlocked.Increment(ref m_NextBattleKey);
 
@@ -403,12 +433,26 @@ namespace StandInServer
 			play.m_BattleUniqueKey = p.BattleUniqueKey;
 			session.Send(play, 0, 0);
 
-			session.Send(new JPPacketStageStartAck(), 0, callbackID);
+			JPPacketStageStartAck ack = new JPPacketStageStartAck();
+			List<ITEM_BASE_DATA> drops = new List<ITEM_BASE_DATA>();
+			foreach (System.Text.Json.JsonElement row in m_Tables.Rows("stagedrop"))
+			{
+				if (Tables.Int(row, "Stage") != req.m_StageTID)
+					continue;
+				foreach (System.Text.Json.JsonElement drop in row.GetProperty("Drop").EnumerateArray())
+				{
+					if (Tables.Int(drop, "ItemTID") != 0 && drops.Count < ack.m_RandomReward.Length && m_Random.Next(10000) < Tables.Int(drop, "Prob"))
+						drops.Add(Item(Tables.Int(drop, "ItemTID"), m_Random.Next(Tables.Int(drop, "Min"), Tables.Int(drop, "Max") + 1)));
+				}
+			}
+			p.StageRewards = drops.ToArray();
+			drops.CopyTo(ack.m_RandomReward);
+			session.Send(ack, 0, callbackID);
 		}
 
 		// The end of the fight started last, with the score the client's fight gave (stars, 0 when
-		// lost): a better score is kept; a stage that was not started, or an old battle key, is
-		// refused.
+		// lost): a better score is kept and a won fight gets its drops; a stage that was not started,
+		// or an old battle key, is refused.
 		void OnStageEnd(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketStageEndReq req = (JPPacketStageEndReq)request;
@@ -424,6 +468,9 @@ namespace StandInServer
 
 			StageState s = p.GetStage(req.m_StageTID);
 			byte score = (byte)Math.Max(0, Math.Min(3, req.m_Score));
+			if (score > 0 && p.StageRewards != null)
+				GiveDrops(session, p, p.StageRewards);
+			p.StageRewards = null;
 			if (s.Score < score)
 				s.Score = score;
 			if (s.PlayCount < byte.MaxValue)
@@ -432,6 +479,80 @@ namespace StandInServer
 
 			ack.m_Score = score;
 			ack.m_PlayCount = s.PlayCount;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Drops of a won fight: equipment into the bag, currencies and materials.
+		void GiveDrops(Session session, PlayerState p, ITEM_BASE_DATA[] drops)
+		{
+			List<EquipmentState> equipment = new List<EquipmentState>();
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			foreach (ITEM_BASE_DATA drop in drops)
+			{
+				if (m_Tables.Find("itemequip", "ID", drop.m_ItemTID) == null)
+				{
+					items.Add(drop);
+					continue;
+				}
+				for (int i = 0; i < drop.m_ItemCount; i++)
+				{
+					EquipmentState e = p.AddEquipment(drop.m_ItemTID);
+					m_Tables.Fill(e);
+					equipment.Add(e);
+				}
+			}
+			if (equipment.Count > 0)
+				SendEquipment(session, equipment, 1);
+			GiveItems(session, p, items);
+		}
+
+		static void SendMine(Session session, PlayerState p)
+		{
+			JPPacketMineDataAck mine = new JPPacketMineDataAck();
+			mine.m_MineCoin = p.MineCoin;
+			mine.m_MineTID = p.MineTID;
+			session.Send(mine, 0, 0);
+		}
+
+		// A gold mine fight costs a pickaxe and gets a new battle key.
+		void OnMineStart(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMineStartReq req = (JPPacketMineStartReq)request;
+			PlayerState p = session.Player;
+			if (p.MineCoin < 1)
+			{
+				session.Send(new JPPacketMineStartAck(), (short)EErrorType.EErrorType_MineCoinShortage, callbackID);
+				return;
+			}
+			p.MineCoin--;
+			p.PlayingStageTID = req.m_MineTID;
+			p.BattleUniqueKey = Interlocked.Increment(ref m_NextBattleKey);
+			SendMine(session, p);
+
+			JPPacketBattlePlayAck play = new JPPacketBattlePlayAck();
+			play.m_BattleUniqueKey = p.BattleUniqueKey;
+			session.Send(play, 0, 0);
+
+			session.Send(new JPPacketMineStartAck(), 0, callbackID);
+		}
+
+		// The end of the mine fight started last, with the client's score (0 when lost): a won
+		// mine stage past the last one won becomes the last one won.
+		void OnMineEnd(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMineEndReq req = (JPPacketMineEndReq)request;
+			PlayerState p = session.Player;
+			JPPacketMineEndAck ack = new JPPacketMineEndAck();
+			if (p.BattleUniqueKey == 0 || req.m_BattleUniqueKey != p.BattleUniqueKey || req.m_MineTID != p.PlayingStageTID)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotStatePlay, callbackID);
+				return;
+			}
+			p.BattleUniqueKey = 0;
+			ack.m_Score = Math.Max(0, Math.Min(3, req.m_Score));
+			if (ack.m_Score > 0 && req.m_MineTID > p.MineTID)
+				p.MineTID = req.m_MineTID;
+			SendMine(session, p);
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -489,8 +610,8 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- items and purchases
 
-		// The materials leave the inventory (a count above what is held is refused). The sale
-		// price is in the client's tables, which the stand-in does not read.
+		// The materials leave the inventory (a count above what is held is refused) for their
+		// price in gold: an upgrade material's Money, another item's SellGold.
 		void OnMaterialSell(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketMaterialSellReq req = (JPPacketMaterialSellReq)request;
@@ -514,8 +635,17 @@ namespace StandInServer
 				}
 			}
 			foreach (KeyValuePair<int, int> kv in sell)
+			{
 				p.AddMaterial(kv.Key, -kv.Value);
+				System.Text.Json.JsonElement? upgrade = m_Tables.Find("itemupgraderequirement", "ID", kv.Key);
+				System.Text.Json.JsonElement? etc = m_Tables.Find("itemetc", "ID", kv.Key);
+				if (upgrade != null)
+					p.GamePoint += Tables.Int(upgrade.Value, "Money") * kv.Value;
+				else if (etc != null)
+					p.GamePoint += Tables.Int(etc.Value, "SellGold") * kv.Value;
+			}
 			SendMaterials(session, p, new List<int>(sell.Keys));
+			SendCurrencies(session, p);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketMaterialSellReq>(), callbackID);
 		}
 

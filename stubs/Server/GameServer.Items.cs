@@ -1,0 +1,865 @@
+// Stand-in for the game's game server: the rules of heroes, items, equipment and random boxes.
+// Each request changes the player's state; the changed heroes, items and currencies go back as
+// pushes before the ack. Costs, gains and draws follow plain rules from the client's data tables
+// (Tables); anything the tables do not say is refused or costs nothing, as each rule notes.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace StandInServer
+{
+	public partial class GameServer
+	{
+		Tables m_Tables;
+		readonly Random m_Random = new Random();
+
+		void AddItemRules()
+		{
+			Add<JPPacketCharacterLevelReq>(OnCharacterLevel);
+			Add<JPPacketCharacterRareReq>(OnCharacterRare);
+			Add<JPPacketCharacterGradeReq>(OnCharacterGrade);
+			Add<JPPacketCharacterSkillLevelReq>(OnCharacterSkillLevel);
+			Add<JPPacketCharacterRequirementReq>(OnCharacterRequirement);
+			Add<JPPacketCharacterEquipmentReq>(OnCharacterEquipment);
+			Add<JPPacketCharacterCostumeReq>(OnCharacterCostume);
+			Add<JPPacketCharacterLeaderReq>(OnCharacterLeader);
+			Add<JPPacketEquipmentSellReq>(OnEquipmentSell);
+			Add<JPPacketEquipmentDismantleReq>(OnEquipmentDismantle);
+			Add<JPPacketEquipmentLevelReq>(OnEquipmentLevel);
+			Add<JPPackeEquipmentOptionChangeReq>(OnEquipmentOptionChange);
+			Add<JPPacketForgeUpgradeReq>(OnForgeUpgrade);
+			Add<JPPacketRandomBoxBuyReq>(OnRandomBoxBuy);
+			Add<JPPacketEquipmentMagicalReq>(OnEquipmentMagical);
+			Add<JPPacketEquipmentCancelReq>(OnEquipmentCancel);
+			Add<JPPacketEquipmentTranscendReq>(OnEquipmentTranscend);
+			Add<JPPacketMakingRequirementReq>(OnMakingRequirement);
+		}
+
+		// Equipment pushes (state 1 = held, 0 = gone), 200 a packet.
+		static void SendEquipment(Session session, List<EquipmentState> items, byte state)
+		{
+			JPPacketEquipmentDataAck ack = new JPPacketEquipmentDataAck();
+			int n = 0;
+			foreach (EquipmentState e in items)
+			{
+				if (n == ack.m_Data.Length)
+				{
+					ack.m_DataCount = (short)n;
+					session.Send(ack, 0, 0);
+					ack = new JPPacketEquipmentDataAck();
+					n = 0;
+				}
+				ack.m_Data[n++] = e.ToData(state);
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		void Refuse(Session session, JPPacket request, short callbackID, EErrorType error)
+		{
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, (short)error);
+		}
+
+		void Done(Session session, JPPacket request, short callbackID)
+		{
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID);
+		}
+
+		HeroState Hero(Session session, int tid)
+		{
+			HeroState h;
+			session.Player.Heroes.TryGetValue(tid, out h);
+			return h;
+		}
+
+		// The piece a request names: slot target-1 of hero heroTID, or the bag's UID target.
+		static EquipmentState Target(PlayerState p, int heroTID, int target)
+		{
+			if (heroTID != 0)
+			{
+				HeroState h;
+				if (!p.Heroes.TryGetValue(heroTID, out h) || target < 1 || target > 4)
+					return null;
+				return h.Equipment[target - 1];
+			}
+			EquipmentState e;
+			p.Equipment.TryGetValue(target, out e);
+			return e;
+		}
+
+		// Tells the client of a changed piece: its hero, or the bag.
+		static void SendChanged(Session session, int heroTID, EquipmentState e)
+		{
+			if (heroTID != 0)
+				SendHeroes(session, session.Player, new int[] { heroTID });
+			else
+				SendEquipment(session, new List<EquipmentState> { e }, 1);
+		}
+
+		// ---------------------------------------------------------------- heroes
+
+		// EXP potions: the item's EXP (item table) times the count; the level follows the exp steps.
+		void OnCharacterLevel(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterLevelReq req = (JPPacketCharacterLevelReq)request;
+			PlayerState p = session.Player;
+			HeroState h = Hero(session, req.m_CharacterTID);
+			JsonElement? item = m_Tables.Find("itemetc", "ID", req.m_Item.m_ItemTID);
+			if (h == null || item == null || Tables.Int(item.Value, "EXP") <= 0 || req.m_Item.m_ItemCount <= 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialUseTarget);
+				return;
+			}
+			short error = Wallet.Pay(p, req.m_Item.m_ItemTID, req.m_Item.m_ItemCount);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			h.Exp += Tables.Int(item.Value, "EXP") * req.m_Item.m_ItemCount;
+			h.Level = (byte)m_Tables.HeroLevel(h.Exp);
+			SendHeroes(session, p, new int[] { h.TID });
+			SendMaterials(session, p, new int[] { req.m_Item.m_ItemTID });
+			Done(session, request, callbackID);
+		}
+
+		// Summon (a hero not owned) or evolve (one owned): paid with the hero's shards (material of
+		// the hero's TID), as many as the rarity table asks of its tier: the first step to summon,
+		// the step of its rarity to evolve.
+		void OnCharacterRare(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterRareReq req = (JPPacketCharacterRareReq)request;
+			PlayerState p = session.Player;
+			JsonElement? ch = m_Tables.Find("character", "ID", req.m_CharacterTID);
+			JsonElement? step = ch == null ? null : m_Tables.Find("uprarecharacterrequirement", "Tear", Tables.Int(ch.Value, "Tear"));
+			HeroState h = Hero(session, req.m_CharacterTID);
+			int index = h == null ? 0 : h.Rare;
+			int need = step == null ? 0 : Tables.Int(step.Value, "ReqCount", index);
+			if (need <= 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterRare);
+				return;
+			}
+			short error = Wallet.Pay(p, req.m_CharacterTID, need);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			if (h == null)
+			{
+				h = new HeroState();
+				h.TID = req.m_CharacterTID;
+				h.Rare = (byte)Math.Max(1, Tables.Int(ch.Value, "StartRare"));
+				for (int j = 0; j < h.SkillLevel.Length; j++)
+					h.SkillLevel[j] = 1;
+				p.Heroes.Add(h.TID, h);
+			}
+			else
+				h.Rare++;
+			SendHeroes(session, p, new int[] { h.TID });
+			SendMaterials(session, p, new int[] { req.m_CharacterTID });
+			Done(session, request, callbackID);
+		}
+
+		// The next grade once all six requirement slots of this grade are filled; they empty again.
+		void OnCharacterGrade(Session session, JPPacket request, short callbackID)
+		{
+			HeroState h = Hero(session, ((JPPacketCharacterGradeReq)request).m_CharacterTID);
+			if (h == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterInfo);
+				return;
+			}
+			for (int i = 0; i < h.Requirement.Length; i++)
+			{
+				if (h.Requirement[i] == 0)
+				{
+					Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterGradeRequirement);
+					return;
+				}
+			}
+			h.Grade++;
+			Array.Clear(h.Requirement, 0, h.Requirement.Length);
+			SendHeroes(session, session.Player, new int[] { h.TID });
+			Done(session, request, callbackID);
+		}
+
+		// A skill level costs one skill point and stays at or below the hero's level.
+		void OnCharacterSkillLevel(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterSkillLevelReq req = (JPPacketCharacterSkillLevelReq)request;
+			HeroState h = Hero(session, req.m_CharacterTID);
+			if (h == null || req.m_Index < 0 || req.m_Index >= h.SkillLevel.Length)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistSkill);
+				return;
+			}
+			if (h.SkillLevel[req.m_Index] >= h.Level)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_SkillLevelMax);
+				return;
+			}
+			if (session.Player.SkillPoint <= 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_SkillPointShortage);
+				return;
+			}
+			session.Player.SkillPoint--;
+			h.SkillLevel[req.m_Index]++;
+			SendPoints(session, session.Player);
+			SendHeroes(session, session.Player, new int[] { h.TID });
+			Done(session, request, callbackID);
+		}
+
+		// Fills a requirement slot with the item the grade table names for the hero's grade (the
+		// row of that step), from the bag.
+		void OnCharacterRequirement(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterRequirementReq req = (JPPacketCharacterRequirementReq)request;
+			HeroState h = Hero(session, req.m_CharacterTID);
+			JsonElement? row = m_Tables.Find("upgradecharacterrequirement", "Step", h == null ? -1 : h.Grade);
+			if (h == null || row == null || req.m_Index < 0 || req.m_Index >= 6)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterGradeRequirement);
+				return;
+			}
+			if (h.Requirement[req.m_Index] != 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterRequirementExists);
+				return;
+			}
+			JsonElement slot = row.Value.GetProperty("Req")[req.m_Index];
+			if (h.Level < Tables.Int(slot, "Level"))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterRequirementLevel);
+				return;
+			}
+			int item = Tables.Int(slot, "ItemID");
+			short error = Wallet.Pay(session.Player, item, 1);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			h.Requirement[req.m_Index] = 1;
+			SendHeroes(session, session.Player, new int[] { h.TID });
+			SendMaterials(session, session.Player, new int[] { item });
+			Done(session, request, callbackID);
+		}
+
+		// Puts a piece from the bag on a hero's slot (UID 0 takes it off); what was there goes back
+		// to the bag.
+		void OnCharacterEquipment(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterEquipmentReq req = (JPPacketCharacterEquipmentReq)request;
+			PlayerState p = session.Player;
+			HeroState h = Hero(session, req.m_CharacterTID);
+			EquipmentState e = null;
+			if (h == null || req.m_Index < 0 || req.m_Index >= 4 || (req.m_EquipmentUID != 0 && !p.Equipment.TryGetValue(req.m_EquipmentUID, out e)))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipItemError);
+				return;
+			}
+			List<EquipmentState> gone = new List<EquipmentState>();
+			List<EquipmentState> back = new List<EquipmentState>();
+			if (h.Equipment[req.m_Index] != null)
+			{
+				back.Add(h.Equipment[req.m_Index]);
+				p.Equipment.Add(h.Equipment[req.m_Index].UID, h.Equipment[req.m_Index]);
+			}
+			if (e != null)
+			{
+				p.Equipment.Remove(e.UID);
+				gone.Add(e);
+			}
+			h.Equipment[req.m_Index] = e;
+			if (gone.Count > 0)
+				SendEquipment(session, gone, 0);
+			if (back.Count > 0)
+				SendEquipment(session, back, 1);
+			SendHeroes(session, p, new int[] { h.TID });
+			Done(session, request, callbackID);
+		}
+
+		// A costume the player holds (or 0, the hero's own look).
+		void OnCharacterCostume(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketCharacterCostumeReq req = (JPPacketCharacterCostumeReq)request;
+			HeroState h = Hero(session, req.m_CharacterTID);
+			if (h == null || (req.m_MaterialTID != 0 && session.Player.GetMaterial(req.m_MaterialTID) <= 0))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialShortage);
+				return;
+			}
+			h.CostumeTID = req.m_MaterialTID;
+			SendHeroes(session, session.Player, new int[] { h.TID });
+			Done(session, request, callbackID);
+		}
+
+		// The leader slot moves to this hero.
+		void OnCharacterLeader(Session session, JPPacket request, short callbackID)
+		{
+			HeroState h = Hero(session, ((JPPacketCharacterLeaderReq)request).m_CharacterTID);
+			if (h == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterInfo);
+				return;
+			}
+			int slot = (int)EPlaySlotType.EPlaySlotType_Leader;
+			List<int> changed = new List<int>();
+			foreach (HeroState other in session.Player.Heroes.Values)
+			{
+				byte value = (byte)(other == h ? 1 : 0);
+				if (other.PlaySlot[slot] != value)
+				{
+					other.PlaySlot[slot] = value;
+					changed.Add(other.TID);
+				}
+			}
+			SendHeroes(session, session.Player, changed);
+			Done(session, request, callbackID);
+		}
+
+		// ---------------------------------------------------------------- equipment
+
+		// Bag pieces leave for their price (the item table's Money) in gold.
+		void OnEquipmentSell(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentSellReq req = (JPPacketEquipmentSellReq)request;
+			List<EquipmentState> sold = TakeFromBag(session.Player, req.m_UID);
+			if (sold == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentInfo);
+				return;
+			}
+			foreach (EquipmentState e in sold)
+			{
+				JsonElement? item = m_Tables.Find("itemequip", "ID", e.TID);
+				if (item != null)
+					session.Player.GamePoint += Tables.Int(item.Value, "Money");
+			}
+			SendEquipment(session, sold, 0);
+			SendCurrencies(session, session.Player);
+			Done(session, request, callbackID);
+		}
+
+		// The named bag pieces, removed; null (and nothing removed) when one is not in the bag.
+		static List<EquipmentState> TakeFromBag(PlayerState p, int[] uids)
+		{
+			List<EquipmentState> list = new List<EquipmentState>();
+			foreach (int uid in uids)
+			{
+				if (uid == 0)
+					continue;
+				EquipmentState e;
+				if (!p.Equipment.TryGetValue(uid, out e))
+					return null;
+				if (!list.Contains(e))
+					list.Add(e);
+			}
+			if (list.Count == 0)
+				return null;
+			foreach (EquipmentState e in list)
+				p.Equipment.Remove(e.UID);
+			return list;
+		}
+
+		// Each piece costs the gold of the dismantle row of its rarity and gives that row's drops
+		// (their least count).
+		void OnEquipmentDismantle(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentDismantleReq req = (JPPacketEquipmentDismantleReq)request;
+			PlayerState p = session.Player;
+			PlayerState before = p.Clone();
+			List<EquipmentState> broken = TakeFromBag(p, req.m_UID);
+			if (broken == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentInfo);
+				return;
+			}
+			int price = 0;
+			Dictionary<int, int> gains = new Dictionary<int, int>();
+			foreach (EquipmentState e in broken)
+			{
+				JsonElement? row = m_Tables.Find("equipmentdismantle", "Rare", e.Rare);
+				if (row == null)
+					continue;
+				price += Tables.Int(row.Value, "GamePoint");
+				foreach (JsonElement drop in row.Value.GetProperty("Drop").EnumerateArray())
+				{
+					int tid = Tables.Int(drop, "ItemTID");
+					int count;
+					gains.TryGetValue(tid, out count);
+					gains[tid] = count + Tables.Int(drop, "Min");
+				}
+			}
+			short error = Wallet.Pay(p, 2004, price);
+			if (error != 0)
+			{
+				RestoreBag(p, before);
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			JPPacketEquipmentDismantleAck ack = new JPPacketEquipmentDismantleAck();
+			List<int> materials = new List<int>();
+			foreach (KeyValuePair<int, int> kv in gains)
+			{
+				if (!Wallet.Give(p, kv.Key, kv.Value))
+					materials.Add(kv.Key);
+				if (ack.m_DataCount < ack.m_Data.Length)
+				{
+					ack.m_Data[ack.m_DataCount].m_ItemTID = kv.Key;
+					ack.m_Data[ack.m_DataCount].m_ItemCount = kv.Value;
+					ack.m_DataCount++;
+				}
+			}
+			SendEquipment(session, broken, 0);
+			SendCurrencies(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			session.Send(ack, 0, callbackID);
+		}
+
+		static void RestoreBag(PlayerState p, PlayerState before)
+		{
+			p.Equipment = before.Equipment;
+		}
+
+		// Enhancing: the materials' EXP (upgrade material table) raises the piece's exp; each level
+		// takes the level table's ExpLegacy (the column of items with a required level, as all are here),
+		// up to the item's upgrade limit. Gold: the materials' EXPMoney each.
+		void OnEquipmentLevel(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentLevelReq req = (JPPacketEquipmentLevelReq)request;
+			PlayerState p = session.Player;
+			EquipmentState e = Target(p, req.m_CharacterTID, req.m_Target);
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			if (item == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentInfo);
+				return;
+			}
+			if (e.Level >= Tables.Int(item.Value, "UpgradeMaxLevel"))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentLevelMax);
+				return;
+			}
+			int exp = 0, gold = 0;
+			List<int> used = new List<int>();
+			foreach (ITEM_BASE_DATA m in req.m_Data)
+			{
+				if (m.m_ItemTID == 0 || m.m_ItemCount <= 0)
+					continue;
+				JsonElement? mat = m_Tables.Find("itemupgraderequirement", "ID", m.m_ItemTID);
+				if (mat == null || p.GetMaterial(m.m_ItemTID) < m.m_ItemCount)
+				{
+					Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialShortage);
+					return;
+				}
+				exp += Tables.Int(mat.Value, "EXP") * m.m_ItemCount;
+				gold += Tables.Int(mat.Value, "EXPMoney") * m.m_ItemCount;
+				used.Add(m.m_ItemTID);
+			}
+			if (exp <= 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentEXPShortage);
+				return;
+			}
+			short error = Wallet.Pay(p, 2004, gold);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			foreach (ITEM_BASE_DATA m in req.m_Data)
+				if (m.m_ItemTID != 0 && m.m_ItemCount > 0)
+					p.AddMaterial(m.m_ItemTID, -m.m_ItemCount);
+			e.Exp += exp;
+			int max = Tables.Int(item.Value, "UpgradeMaxLevel");
+			while (e.Level < max)
+			{
+				JsonElement? step = m_Tables.Find("equipmentlevel", "Level", e.Level);
+				if (step == null || e.Exp < Tables.Int(step.Value, "ExpLegacy"))
+					break;
+				e.Exp -= Tables.Int(step.Value, "ExpLegacy");
+				e.Level++;
+			}
+			SendChanged(session, req.m_CharacterTID, e);
+			SendMaterials(session, p, used);
+			SendCurrencies(session, p);
+			session.Send(new JPPacketEquipmentLevelAck(), 0, callbackID);
+		}
+
+		// A new draw of each default option from its option table (values from BaseMin to
+		// BaseMax), paid with a change ticket or at the billing price of an option change.
+		void OnEquipmentOptionChange(Session session, JPPacket request, short callbackID)
+		{
+			JPPackeEquipmentOptionChangeReq req = (JPPackeEquipmentOptionChangeReq)request;
+			PlayerState p = session.Player;
+			EquipmentState e = Target(p, req.m_CharacterTID, req.m_Target);
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			if (item == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_NotEquipmentOptionChange);
+				return;
+			}
+			// As the option screen: ranks up to ePerfect take ticket 1 (or the _S price), from eMirac
+			// ticket 2 (or the _R price).
+			bool high = e.Rare >= (int)EItemRankType.eMirac;
+			short error;
+			if (req.m_UseCashPoint != 0)
+			{
+				BillingRow row = m_Billing.Get(high ? EUserActionType.EUserActionType_EquipmentOptionChange_R : EUserActionType.EUserActionType_EquipmentOptionChange_S, 0);
+				error = row == null ? (short)EErrorType.EErrorType_RechargeInfo : Wallet.Pay(p, row.PriceItemID, row.Price);
+			}
+			else
+			{
+				int ticket = high ? (int)EPriceItemType.ChangeTicket_2 : (int)EPriceItemType.ChangeTicket_1;
+				error = Wallet.Pay(p, ticket, 1);
+				if (error == 0)
+					SendMaterials(session, p, new int[] { ticket });
+			}
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			for (int i = 0; i < 3; i++)
+			{
+				JsonElement? o = m_Tables.DrawOption(Tables.Int(item.Value, "DefaultOptionTID", i), m_Random);
+				if (o == null)
+					continue;
+				e.DefaultOption[i].m_Type = (byte)Tables.Int(o.Value, "Type");
+				e.DefaultOption[i].m_Base = m_Random.Next(Tables.Int(o.Value, "BaseMin"), Tables.Int(o.Value, "BaseMax") + 1);
+			}
+			SendCurrencies(session, p);
+			if (req.m_CharacterTID != 0)
+				SendHeroes(session, p, new int[] { req.m_CharacterTID });
+			JPPackeEquipmentOptionChangeAck ack = new JPPackeEquipmentOptionChangeAck();
+			ack.m_Data = e.ToData(1);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The forge row (ReqIndex) turns a bag piece of its rarity into its result item: it takes
+		// the row's gold and material count (the fixed option is paid with the same material or,
+		// without it, gems at the billing price of a forge fixed option).
+		void OnForgeUpgrade(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketForgeUpgradeReq req = (JPPacketForgeUpgradeReq)request;
+			PlayerState p = session.Player;
+			EquipmentState e;
+			p.Equipment.TryGetValue(req.m_ItemUID, out e);
+			JsonElement? row = m_Tables.Find("forgeupgrade", "ID", req.m_ReqIndex);
+			if (e == null || row == null || e.Rare != Tables.Int(row.Value, "RequiredRare"))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_ForgeUpgradeInfo);
+				return;
+			}
+			int material = Tables.Int(row.Value, "RequiredMaterial");
+			int count = Tables.Int(row.Value, "RequiredMaterialCount");
+			if (p.GamePoint < Tables.Int(row.Value, "PayGold"))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_GamePointShortage);
+				return;
+			}
+			if (p.GetMaterial(material) < count)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialShortage);
+				return;
+			}
+			p.GamePoint -= Tables.Int(row.Value, "PayGold");
+			p.AddMaterial(material, -count);
+			p.Equipment.Remove(e.UID);
+			EquipmentState made = p.AddEquipment(Tables.Int(row.Value, "ResultItem"));
+			m_Tables.Fill(made);
+			SendEquipment(session, new List<EquipmentState> { e }, 0);
+			SendEquipment(session, new List<EquipmentState> { made }, 1);
+			SendMaterials(session, p, new int[] { material });
+			SendCurrencies(session, p);
+			JPPacketForgeUpgradeAck ack = new JPPacketForgeUpgradeAck();
+			ack.m_ItemUID = made.UID;
+			ack.m_Data.m_ItemTID = made.TID;
+			ack.m_Data.m_ItemCount = 1;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A table row's list of {ItemTID, Count} objects.
+		static List<ITEM_BASE_DATA> Items(JsonElement list)
+		{
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			foreach (JsonElement m in list.EnumerateArray())
+			{
+				ITEM_BASE_DATA item = new ITEM_BASE_DATA();
+				item.m_ItemTID = Tables.Int(m, "ItemTID");
+				item.m_ItemCount = Tables.Int(m, "Count");
+				items.Add(item);
+			}
+			return items;
+		}
+
+		// Pays the gold and the materials, or nothing when one is short.
+		short PayList(Session session, int gold, List<ITEM_BASE_DATA> items)
+		{
+			PlayerState p = session.Player;
+			if (p.GamePoint < gold)
+				return (short)EErrorType.EErrorType_GamePointShortage;
+			foreach (ITEM_BASE_DATA m in items)
+				if (p.GetMaterial(m.m_ItemTID) < m.m_ItemCount)
+					return (short)EErrorType.EErrorType_MaterialShortage;
+			p.GamePoint -= gold;
+			List<int> used = new List<int>();
+			foreach (ITEM_BASE_DATA m in items)
+			{
+				p.AddMaterial(m.m_ItemTID, -m.m_ItemCount);
+				used.Add(m.m_ItemTID);
+			}
+			SendCurrencies(session, p);
+			if (used.Count > 0)
+				SendMaterials(session, p, used);
+			return 0;
+		}
+
+		// Enchanting: the magical row of that type (gold and materials) puts a drawn option of its
+		// option table in the first empty enchant slot (as many as the item's ExpandOptionCount).
+		void OnEquipmentMagical(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentMagicalReq req = (JPPacketEquipmentMagicalReq)request;
+			EquipmentState e = Target(session.Player, req.m_CharacterTID, req.m_Target);
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			JsonElement? row = m_Tables.Find("equipmentmagical", "MagicalType", req.m_MagicalType);
+			if (item == null || row == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentMagicalInfo);
+				return;
+			}
+			int slot = -1;
+			for (int i = 0; i < 3 && i < Tables.Int(item.Value, "ExpandOptionCount"); i++)
+			{
+				if (e.ExpandOption[i].m_Type == 0)
+				{
+					slot = i;
+					break;
+				}
+			}
+			JsonElement? option = m_Tables.DrawOption(Tables.Int(row.Value, "OptionTID"), m_Random);
+			if (slot < 0 || option == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentMagicalOver);
+				return;
+			}
+			short error = PayList(session, Tables.Int(row.Value, "GamePoint"), Items(row.Value.GetProperty("Material")));
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			e.ExpandOption[slot].m_Type = (byte)Tables.Int(option.Value, "Type");
+			e.ExpandOption[slot].m_Base = m_Random.Next(Tables.Int(option.Value, "BaseMin"), Tables.Int(option.Value, "BaseMax") + 1);
+			e.ExpandOption[slot].m_Expand = Tables.Int(option.Value, "Expand");
+			SendChanged(session, req.m_CharacterTID, e);
+			JPPacketEquipmentMagicalAck ack = new JPPacketEquipmentMagicalAck();
+			ack.m_OptionIndex = slot;
+			ack.m_OptionType = e.ExpandOption[slot].m_Type;
+			ack.m_OptionBase = e.ExpandOption[slot].m_Base;
+			ack.m_OptionExpand = e.ExpandOption[slot].m_Expand;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Clears one enchant slot (free: the tables name no price).
+		void OnEquipmentCancel(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentCancelReq req = (JPPacketEquipmentCancelReq)request;
+			EquipmentState e = Target(session.Player, req.m_CharacterTID, req.m_Target);
+			if (e == null || req.m_OptionIndex < 0 || req.m_OptionIndex >= 3 || e.ExpandOption[req.m_OptionIndex].m_Type == 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentCancel);
+				return;
+			}
+			e.ExpandOption[req.m_OptionIndex] = new DB_EQUIPMENT_OPTION_DATA();
+			SendChanged(session, req.m_CharacterTID, e);
+			Done(session, request, callbackID);
+		}
+
+		// Transcending: the row of the item's rarity and next grade (its equipment type, or type 0)
+		// takes its gold and materials; the grade goes up at the row's RateOfSuccess (1/10000).
+		void OnEquipmentTranscend(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEquipmentTranscendReq req = (JPPacketEquipmentTranscendReq)request;
+			EquipmentState e = Target(session.Player, req.m_CharacterTID, req.m_Target);
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			JsonElement? row = null;
+			if (item != null)
+			{
+				foreach (JsonElement r in m_Tables.Rows("transcendenceitem"))
+				{
+					if (Tables.Int(r, "EquipItemGrade") != e.Rare || Tables.Int(r, "Grade") != e.Grade + 1)
+						continue;
+					if (Tables.Int(r, "Type") == Tables.Int(item.Value, "EquipmentType"))
+					{
+						row = r;
+						break;
+					}
+					if (Tables.Int(r, "Type") == 0 && row == null)
+						row = r;
+				}
+			}
+			if (row == null || Tables.Int(row.Value, "RequiredItem") != req.m_ReqMaterial)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_TranscendenceItemInfo);
+				return;
+			}
+			ITEM_BASE_DATA need = new ITEM_BASE_DATA();
+			need.m_ItemTID = Tables.Int(row.Value, "RequiredItem");
+			need.m_ItemCount = Tables.Int(row.Value, "RequiredItemCount");
+			short error = PayList(session, Tables.Int(row.Value, "GoldAmount"), new List<ITEM_BASE_DATA> { need });
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			JPPacketEquipmentTranscendAck ack = new JPPacketEquipmentTranscendAck();
+			if (m_Random.Next(10000) < Tables.Int(row.Value, "RateOfSuccess"))
+			{
+				e.Grade = (byte)Tables.Int(row.Value, "Grade");
+				ack.m_Result = 1;
+			}
+			SendChanged(session, req.m_CharacterTID, e);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Making one upgrade material from its recipe (the material table's Req list and
+		// CombineMoney).
+		void OnMakingRequirement(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMakingRequirementReq req = (JPPacketMakingRequirementReq)request;
+			JsonElement? row = m_Tables.Find("itemupgraderequirement", "ID", req.m_MaterialTID);
+			if (row == null || row.Value.GetProperty("Req").GetArrayLength() == 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialInfo);
+				return;
+			}
+			short error = PayList(session, Tables.Int(row.Value, "CombineMoney"), Items(row.Value.GetProperty("Req")));
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return;
+			}
+			session.Player.AddMaterial(req.m_MaterialTID, 1);
+			SendMaterials(session, session.Player, new int[] { req.m_MaterialTID });
+			Done(session, request, callbackID);
+		}
+
+		// ---------------------------------------------------------------- random boxes
+
+		// Paid at the billing price of the box's x1/x10 action (the free draw costs nothing). What
+		// comes out, one a draw: hero shards (5 of a hero of the hero table) from the hero box,
+		// equipment (accessories from the accessory box) from the equipment boxes, an upgrade
+		// stone from the normal box and equipment or shards from the premium box.
+		void OnRandomBoxBuy(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketRandomBoxBuyReq req = (JPPacketRandomBoxBuyReq)request;
+			PlayerState p = session.Player;
+			ERandomBoxType box = (ERandomBoxType)req.m_RandomBoxType;
+			EOpenType open = (EOpenType)req.m_OpenType;
+			int draws = (open == EOpenType.EOpenType_Ten || open == EOpenType.EOpenType_Ticket_Ten) ? 10 : 1;
+			if (open == EOpenType.EOpenType_Ticket_One || open == EOpenType.EOpenType_Ticket_Ten || box >= ERandomBoxType.ERandomBoxType_Max)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistRandomBox);
+				return;
+			}
+			if (open != EOpenType.EOpenType_Free)
+			{
+				BillingRow row = m_Billing.Get(BoxAction(box, draws == 10), 0);
+				if (row == null)
+				{
+					Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistRandomBox);
+					return;
+				}
+				short error = Wallet.Pay(p, row.PriceItemID, row.Price);
+				if (error != 0)
+				{
+					Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+					return;
+				}
+			}
+
+			JPPacketRandomBoxBuyAck ack = new JPPacketRandomBoxBuyAck();
+			List<int> materials = new List<int>();
+			List<EquipmentState> equipment = new List<EquipmentState>();
+			for (int i = 0; i < draws; i++)
+			{
+				ITEM_BASE_DATA got = Draw(box);
+				if (got.m_ItemTID == 0)
+					continue;
+				if (m_Tables.Find("itemequip", "ID", got.m_ItemTID) != null)
+				{
+					EquipmentState e = p.AddEquipment(got.m_ItemTID);
+					m_Tables.Fill(e);
+					equipment.Add(e);
+				}
+				else if (!Wallet.Give(p, got.m_ItemTID, got.m_ItemCount) && !materials.Contains(got.m_ItemTID))
+					materials.Add(got.m_ItemTID);
+				ack.m_Data[ack.m_DataCount++] = got;
+			}
+			SendCurrencies(session, p);
+			SendPoints(session, p);
+			if (equipment.Count > 0)
+				SendEquipment(session, equipment, 1);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			session.Send(ack, 0, callbackID);
+		}
+
+		static EUserActionType BoxAction(ERandomBoxType box, bool ten)
+		{
+			switch (box)
+			{
+				case ERandomBoxType.ERandomBoxType_Normal: return ten ? EUserActionType.EUserActionType_RandomBoxNormalTen : EUserActionType.EUserActionType_RandomBoxNormalOne;
+				case ERandomBoxType.ERandomBoxType_Premium: return ten ? EUserActionType.EUserActionType_RandomBoxPremiumTen : EUserActionType.EUserActionType_RandomBoxPremiumOne;
+				case ERandomBoxType.ERandomBoxType_Character: return ten ? EUserActionType.EUserActionType_RandomBoxCharacterTen : EUserActionType.EUserActionType_RandomBoxCharacterOne;
+				case ERandomBoxType.ERandomBoxType_Equipment: return ten ? EUserActionType.EUserActionType_RandomBoxEquipmentTen : EUserActionType.EUserActionType_RandomBoxEquipmentOne;
+			}
+			return ten ? EUserActionType.EUserActionType_RandomBoxAccessoryTen : EUserActionType.EUserActionType_RandomBoxAccessoryOne;
+		}
+
+		ITEM_BASE_DATA Draw(ERandomBoxType box)
+		{
+			List<int> pool = new List<int>();
+			int count = 1;
+			bool shards = box == ERandomBoxType.ERandomBoxType_Character || (box == ERandomBoxType.ERandomBoxType_Premium && m_Random.Next(2) == 0);
+			if (shards)
+			{
+				// Heroes: the rows with a class (SubJob); without one, those below the NPC range.
+				foreach (JsonElement row in m_Tables.Rows("character"))
+				{
+					int id = Tables.Int(row, "ID");
+					if (id < 1100)
+						pool.Add(id);
+				}
+				count = 5;
+			}
+			else if (box == ERandomBoxType.ERandomBoxType_Normal)
+			{
+				foreach (JsonElement row in m_Tables.Rows("itemupgraderequirement"))
+					pool.Add(Tables.Int(row, "ID"));
+			}
+			else
+			{
+				foreach (JsonElement row in m_Tables.Rows("itemequip"))
+				{
+					bool accessory = Tables.Int(row, "ItemType") == 4;
+					if (accessory == (box == ERandomBoxType.ERandomBoxType_Accessory))
+						pool.Add(Tables.Int(row, "ID"));
+				}
+			}
+			ITEM_BASE_DATA got = new ITEM_BASE_DATA();
+			if (pool.Count > 0)
+			{
+				got.m_ItemTID = pool[m_Random.Next(pool.Count)];
+				got.m_ItemCount = count;
+			}
+			return got;
+		}
+	}
+}

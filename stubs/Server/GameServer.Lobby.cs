@@ -1,0 +1,791 @@
+// Stand-in for the game's game server: the lobby's own requests (mail, attendance, daily rewards,
+// achievements, chat, friends between the accounts of this server, visits). Rewards come from the
+// same data sheets the client shows them from (Assets/StreamingAssets/src/*.json); attendance
+// rewards arrive as mail, as the client's mail log codes tell.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace StandInServer
+{
+	// One account's side of a friendship with another account (by account ID).
+	public class FriendLink
+	{
+		public byte State;			// EFriendState
+		public int RecvGivePoint;	// points the other has sent, not collected yet
+		public byte GiveFlag;		// points sent to the other today
+	}
+
+	// What one player's lobby keeps between requests.
+	public class LobbyState
+	{
+		public Session Session;
+		public List<MAIL_BOX_DATA> Mails = new List<MAIL_BOX_DATA>();
+		public int AttendanceDays;
+		public DateTime AttendanceLast = DateTime.MinValue;
+		public int[] DailyRecvCount = new int[5];
+		public long[] DailyRecvTime = new long[5];	// seconds (the client's GetNowTicks scale)
+		public HashSet<int> AchievementsDone = new HashSet<int>();
+		public HashSet<int> ConnectionRewards = new HashSet<int>();
+		public long ConnectedAt;	// seconds, first login of the server's run
+		public Dictionary<string, FriendLink> Friends = new Dictionary<string, FriendLink>();
+		public int ChatChannel = 1;
+	}
+
+	public partial class GameServer
+	{
+		// Points one friend sends another a day.
+		const int FriendGivePoint = 10;
+
+		readonly Dictionary<PlayerState, LobbyState> m_Lobby = new Dictionary<PlayerState, LobbyState>();
+		long m_NextMailUID = 1;
+		List<Dictionary<string, JsonElement>> m_DailyRewardRows;
+		List<Dictionary<string, JsonElement>> m_AttendanceRows;
+		List<Dictionary<string, JsonElement>> m_AchievementRows;
+		List<Dictionary<string, JsonElement>> m_ConnectRewardRows;
+
+		void AddLobbyRules()
+		{
+			m_DailyRewardRows = LoadRows("dailyreward");
+			m_AttendanceRows = LoadRows("attendancereward");
+			m_AchievementRows = LoadRows("achievement");
+			m_ConnectRewardRows = LoadRows("connectreward");
+
+			Add<JPPacketMailBoxReceiveReq>(OnMailBoxReceive);
+			Add<JPPacketAttendanceReq>(OnAttendance);
+			Add<JPPacketDailyRewardReceiveReq>(OnDailyRewardReceive);
+			Add<JPPacketDailyConnectionRewardReq>(OnDailyConnectionReward);
+			Add<JPPacketAchievementReceiveReq>(OnAchievementReceive);
+			Add<JPPacketEnterChatChannelReq>(OnEnterChatChannel);
+			Add<JPPacketChatReq>(OnChat);
+			Add<JPPacketFriendRecommendListReq>(OnFriendRecommendList);
+			Add<JPPacketFriendInviteReq>(OnFriendInvite);
+			Add<JPPacketFriendAcceptReq>(OnFriendAccept);
+			Add<JPPacketFriendRemoveReq>(OnFriendRemove);
+			Add<JPPacketFriendGiveReq>(OnFriendGive);
+			Add<JPPacketFriendReceiveReq>(OnFriendReceive);
+			Add<JPPacketUserVisiteReq>(OnUserVisite);
+		}
+
+		// The readable source of a data sheet beside the binary ones (rows as name -> value).
+		List<Dictionary<string, JsonElement>> LoadRows(string sheet)
+		{
+			List<Dictionary<string, JsonElement>> rows = new List<Dictionary<string, JsonElement>>();
+			string billing = m_Settings.BillingFile();
+			string dir = billing == null ? null : Path.GetDirectoryName(billing);
+			string file = dir == null ? null : Path.Combine(dir, "..", "src", sheet + ".json");
+			if (file == null || !File.Exists(file))
+			{
+				Log.Write("no " + sheet + " sheet at " + file);
+				return rows;
+			}
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				foreach (JsonElement row in doc.RootElement.GetProperty("rows").EnumerateArray())
+				{
+					Dictionary<string, JsonElement> r = new Dictionary<string, JsonElement>();
+					foreach (JsonProperty prop in row.EnumerateObject())
+						r[prop.Name] = prop.Value.Clone();
+					rows.Add(r);
+				}
+			}
+			return rows;
+		}
+
+		static int Int(Dictionary<string, JsonElement> row, string name)
+		{
+			JsonElement v;
+			return row.TryGetValue(name, out v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
+		}
+
+		static long NowSeconds()
+		{
+			return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
+		}
+
+		LobbyState Lobby(PlayerState p)
+		{
+			LobbyState l;
+			if (!m_Lobby.TryGetValue(p, out l))
+			{
+				l = new LobbyState();
+				m_Lobby.Add(p, l);
+			}
+			return l;
+		}
+
+		PlayerState FindByID(long accountUID)
+		{
+			foreach (PlayerState p in m_Players.Values)
+				if (p.AccountID == accountUID.ToString())
+					return p;
+			return null;
+		}
+
+		PlayerState FindByName(string nick)
+		{
+			foreach (PlayerState p in m_Players.Values)
+				if (!string.IsNullOrEmpty(nick) && p.NickName == nick)
+					return p;
+			return null;
+		}
+
+		// The lobby's part of the login pushes: mail, friends, achievement progress, daily rewards.
+		void SendLobbyData(Session session, PlayerState p)
+		{
+			Lobby(p).Session = session;
+			if (Lobby(p).ConnectedAt == 0)
+				Lobby(p).ConnectedAt = NowSeconds();
+			SendConnectionRewards(session, p);
+			SendMails(session, Lobby(p).Mails, 0);
+			SendFriends(session, p, null);
+			SendAchievements(session, p);
+			SendDailyRewards(session, p);
+		}
+
+		// Gives the items: currencies and materials as pushes.
+		void GiveItems(Session session, PlayerState p, IList<ITEM_BASE_DATA> items)
+		{
+			List<int> materials = new List<int>();
+			foreach (ITEM_BASE_DATA item in items)
+			{
+				if (item.m_ItemTID == 0 || item.m_ItemCount == 0)
+					continue;
+				if (!Wallet.Give(p, item.m_ItemTID, item.m_ItemCount) && !materials.Contains(item.m_ItemTID))
+					materials.Add(item.m_ItemTID);
+			}
+			SendCurrencies(session, p);
+			SendPoints(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+		}
+
+		static ITEM_BASE_DATA Item(int tid, int count)
+		{
+			ITEM_BASE_DATA item = new ITEM_BASE_DATA();
+			item.m_ItemTID = tid;
+			item.m_ItemCount = count;
+			return item;
+		}
+
+		// ---------------------------------------------------------------- mail
+
+		void AddMail(PlayerState p, EMailType type, string sender, string message, IList<ITEM_BASE_DATA> items)
+		{
+			MAIL_BOX_DATA mail = new MAIL_BOX_DATA();
+			mail.m_UID = m_NextMailUID++;
+			mail.m_MailType = (byte)type;
+			mail.m_Sender = sender;
+			mail.m_Message = message;
+			mail.m_ItemTID = new int[9];
+			mail.m_ItemCount = new int[9];
+			for (int i = 0; i < items.Count && i < 9; i++)
+			{
+				mail.m_ItemTID[i] = items[i].m_ItemTID;
+				mail.m_ItemCount[i] = items[i].m_ItemCount;
+			}
+			mail.m_RemoveTime = 7 * 24 * 3600;		// time left, as the client reads it
+			Lobby(p).Mails.Add(mail);
+		}
+
+		// The mails (state 0 = kept, 1 = gone from the box), 20 a packet.
+		static void SendMails(Session session, List<MAIL_BOX_DATA> mails, byte state)
+		{
+			JPPacketMailBoxListAck ack = new JPPacketMailBoxListAck();
+			int n = 0;
+			foreach (MAIL_BOX_DATA m in mails)
+			{
+				if (n == ack.m_Data.Length)
+				{
+					ack.m_DataCount = (short)n;
+					session.Send(ack, 0, 0);
+					ack = new JPPacketMailBoxListAck();
+					n = 0;
+				}
+				MAIL_BOX_DATA d = m;
+				d.m_State = state;
+				ack.m_Data[n++] = d;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		// One mail, or every mail (UID 0): its items are given and it leaves the box.
+		void OnMailBoxReceive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMailBoxReceiveReq req = (JPPacketMailBoxReceiveReq)request;
+			PlayerState p = session.Player;
+			List<MAIL_BOX_DATA> taken = new List<MAIL_BOX_DATA>();
+			foreach (MAIL_BOX_DATA m in Lobby(p).Mails)
+				if (req.m_MailBoxUID == 0 || m.m_UID == req.m_MailBoxUID)
+					taken.Add(m);
+			JPPacketMailBoxReceiveAck ack = new JPPacketMailBoxReceiveAck();
+			ack.m_MailBoxUID = req.m_MailBoxUID;
+			if (taken.Count == 0)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotExistRewardItem, callbackID);
+				return;
+			}
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			foreach (MAIL_BOX_DATA m in taken)
+			{
+				Lobby(p).Mails.RemoveAll(x => x.m_UID == m.m_UID);
+				for (int i = 0; i < m.m_ItemTID.Length; i++)
+					if (m.m_ItemTID[i] != 0 && items.Count < ack.m_Data.Length)
+						items.Add(Item(m.m_ItemTID[i], m.m_ItemCount[i]));
+			}
+			GiveItems(session, p, items);
+			SendMails(session, taken, 1);
+			for (int i = 0; i < items.Count; i++)
+				ack.m_Data[i] = items[i];
+			ack.m_DataCount = (short)items.Count;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- attendance
+
+		// The first request of a day counts the day and mails its reward (and the VIP reward of
+		// that day when the player's VIP level reaches it).
+		void OnAttendance(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketAttendanceAck ack = new JPPacketAttendanceAck();
+			int month = 0;
+			int lastDay = 0;
+			foreach (Dictionary<string, JsonElement> r in m_AttendanceRows)
+			{
+				if (Int(r, "Type") != 2)
+					continue;
+				month = Int(r, "Month");
+				lastDay = Math.Max(lastDay, Int(r, "Day"));
+			}
+			if (l.AttendanceLast.Date != DateTime.Now.Date && l.AttendanceDays < lastDay)
+			{
+				l.AttendanceLast = DateTime.Now;
+				l.AttendanceDays++;
+				List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+				foreach (Dictionary<string, JsonElement> r in m_AttendanceRows)
+				{
+					if (Int(r, "Month") != month || Int(r, "Day") != l.AttendanceDays)
+						continue;
+					if (Int(r, "Type") == 2 || (Int(r, "Type") == 3 && p.VipLevel >= Int(r, "LevelVIP")))
+						items.Add(Item(Int(r, "ItemTID"), Int(r, "Count")));
+				}
+				if (items.Count > 0)
+				{
+					AddMail(p, EMailType.EMailType_Normal, "GM", "Attendance day " + l.AttendanceDays, items);
+					SendMails(session, l.Mails, 0);
+				}
+				ack.m_NowRecv = 1;
+			}
+			ack.m_AttendanceType = 0;
+			ack.m_AttendanceDayCount = l.AttendanceDays;
+			ack.m_Month = month;
+			ack.m_LastDay = lastDay;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- daily rewards
+
+		void SendDailyRewards(Session session, PlayerState p)
+		{
+			LobbyState l = Lobby(p);
+			JPPacketDailyRewardDataAck ack = new JPPacketDailyRewardDataAck();
+			long now = NowSeconds();
+			for (int i = 0; i < 5; i++)
+			{
+				ack.m_DailyReward[i].m_RecvCount = l.DailyRecvCount[i];
+				ack.m_DailyReward[i].m_RecvTime = Math.Max(0, l.DailyRecvTime[i] - now);
+			}
+			DateTime tomorrow = DateTime.Now.Date.AddDays(1);
+			ack.m_DailyResetTime = (long)(tomorrow - DateTime.Now).TotalSeconds;
+			session.Send(ack, 0, 0);
+		}
+
+		// A daily reward (time energy, monthly cards, VIP) of the data sheet: refused when its
+		// count for the day is used up, its wait is not over, there is no monthly card (the card is
+		// a real-money purchase, never paid here) or, for the VIP reward, VIP level 0.
+		void OnDailyRewardReceive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketDailyRewardReceiveReq req = (JPPacketDailyRewardReceiveReq)request;
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketDailyRewardReceiveAck ack = new JPPacketDailyRewardReceiveAck();
+			ack.m_DailyRewardType = req.m_DailyRewardType;
+			int type = req.m_DailyRewardType;
+			Dictionary<string, JsonElement> row = m_DailyRewardRows.Find(r => Int(r, "ID") == type);
+			short error = 0;
+			if (row == null || type < 0 || type >= 5)
+				error = (short)EErrorType.EErrorType_NotExistRewardItem;
+			else if (type == (int)EDailyRewardType.EDailyRewardType_MonthlyCard || type == (int)EDailyRewardType.EDailyRewardType_PremiumMonthlyCard)
+				error = (short)EErrorType.EErrorType_NotExistRewardItem;
+			else if (type == (int)EDailyRewardType.EDailyRewardType_VIP && p.VipLevel <= 0)
+				error = (short)EErrorType.EErrorType_NotExistRewardItem;
+			else if (l.DailyRecvCount[type] >= Int(row, "RecvPossibleCount") || l.DailyRecvTime[type] > NowSeconds())
+				error = (short)EErrorType.EErrorType_NotExistRewardItem;
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			foreach (JsonElement r in row["Reward"].EnumerateArray())
+			{
+				int tid = r.GetProperty("Type").GetInt32();
+				if (tid != 0)
+					items.Add(Item(tid, r.GetProperty("Count").GetInt32()));
+			}
+			l.DailyRecvCount[type]++;
+			l.DailyRecvTime[type] = NowSeconds() + Int(row, "ReRecvTime");
+			GiveItems(session, p, items);
+			SendDailyRewards(session, p);
+			for (int i = 0; i < items.Count && i < ack.m_Data.Length; i++)
+				ack.m_Data[i] = items[i];
+			ack.m_DataCount = (short)items.Count;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Bit n: connection reward n (1-based) taken.
+		static int ConnectionFlag(LobbyState l)
+		{
+			int flag = 0;
+			foreach (int i in l.ConnectionRewards)
+				flag |= 1 << i;
+			return flag;
+		}
+
+		// The time connected so far (seconds) and the rewards taken.
+		void SendConnectionRewards(Session session, PlayerState p)
+		{
+			LobbyState l = Lobby(p);
+			JPPacketDailyConnectionRewardDataAck ack = new JPPacketDailyConnectionRewardDataAck();
+			ack.m_DailyConnectionTime = (int)(NowSeconds() - l.ConnectedAt);
+			ack.m_DailyConnectionFlag = ConnectionFlag(l);
+			session.Send(ack, 0, 0);
+		}
+
+		// The connection reward of an index (1-based), once a day, when the player has been
+		// connected for its time.
+		void OnDailyConnectionReward(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketDailyConnectionRewardReq req = (JPPacketDailyConnectionRewardReq)request;
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketDailyConnectionRewardAck ack = new JPPacketDailyConnectionRewardAck();
+			int index = req.m_ConnectionRewardIndex;
+			Dictionary<string, JsonElement> row = index >= 1 && index <= m_ConnectRewardRows.Count ? m_ConnectRewardRows[index - 1] : null;
+			if (row == null || l.ConnectionRewards.Contains(index) || NowSeconds() - l.ConnectedAt < Int(row, "ReqTime"))
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotExistRewardItem, callbackID);
+				return;
+			}
+			l.ConnectionRewards.Add(index);
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			foreach (KeyValuePair<string, JsonElement> kv in row)
+			{
+				if (kv.Value.ValueKind != JsonValueKind.Array)
+					continue;
+				foreach (JsonElement r in kv.Value.EnumerateArray())
+				{
+					if (r.ValueKind != JsonValueKind.Object)
+						continue;
+					int tid = 0, count = 0;
+					foreach (JsonProperty prop in r.EnumerateObject())
+					{
+						if (prop.Value.ValueKind != JsonValueKind.Number)
+							continue;
+						if (prop.Name.EndsWith("TID") || prop.Name == "Type" || prop.Name == "ID")
+							tid = prop.Value.GetInt32();
+						else if (prop.Name == "Count")
+							count = prop.Value.GetInt32();
+					}
+					if (tid != 0 && items.Count < ack.m_Data.Length)
+						items.Add(Item(tid, count));
+				}
+			}
+			GiveItems(session, p, items);
+			ack.m_DailyConnectionFlag = ConnectionFlag(l);
+			for (int i = 0; i < items.Count; i++)
+				ack.m_Data[i] = items[i];
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- achievements
+
+		// What the server sees of an achievement's progress (0 for what it cannot see: fights,
+		// boxes): the count and its target. Hero counts are counted against Value2 (heroes of at
+		// least rare or grade Value1), the others against Value1.
+		int AchievementProgress(PlayerState p, Dictionary<string, JsonElement> row, out int max)
+		{
+			int value1 = Int(row, "Value1");
+			max = value1;
+			int count = 0;
+			switch ((EAchievementSubType)Int(row, "SubType"))
+			{
+			case EAchievementSubType.EAchievementSubType_UserLevel: return p.UserLevel;
+			case EAchievementSubType.EAchievementSubType_RechargeGamePoint: return p.GamePointRechargeCount;
+			case EAchievementSubType.EAchievementSubType_CharacterCount:
+				max = Int(row, "Value2");
+				return p.Heroes.Count;
+			case EAchievementSubType.EAchievementSubType_CharacterRare:
+				max = Int(row, "Value2");
+				foreach (HeroState h in p.Heroes.Values)
+					if (h.Rare >= value1)
+						count++;
+				return count;
+			case EAchievementSubType.EAchievementSubType_CharacterGrade:
+				max = Int(row, "Value2");
+				foreach (HeroState h in p.Heroes.Values)
+					if (h.Grade >= value1)
+						count++;
+				return count;
+			}
+			return 0;
+		}
+
+		// Per (main, sub) type the first achievement not yet claimed, in TID order.
+		void SendAchievements(Session session, PlayerState p)
+		{
+			LobbyState l = Lobby(p);
+			JPPacketAchievementDataAck ack = new JPPacketAchievementDataAck();
+			Dictionary<long, Dictionary<string, JsonElement>> current = new Dictionary<long, Dictionary<string, JsonElement>>();
+			Dictionary<long, Dictionary<string, JsonElement>> last = new Dictionary<long, Dictionary<string, JsonElement>>();
+			List<Dictionary<string, JsonElement>> rows = new List<Dictionary<string, JsonElement>>(m_AchievementRows);
+			rows.Sort((a, b) => Int(a, "TID").CompareTo(Int(b, "TID")));
+			foreach (Dictionary<string, JsonElement> r in rows)
+			{
+				long key = ((long)Int(r, "MainType") << 32) | (uint)Int(r, "SubType");
+				last[key] = r;
+				if (!current.ContainsKey(key) && !l.AchievementsDone.Contains(Int(r, "TID")))
+					current[key] = r;
+			}
+			int n = 0;
+			foreach (KeyValuePair<long, Dictionary<string, JsonElement>> kv in last)
+			{
+				if (n == ack.m_Data.Length)
+					break;
+				Dictionary<string, JsonElement> r;
+				bool allDone = !current.TryGetValue(kv.Key, out r);
+				if (allDone)
+					r = kv.Value;
+				ACHIEVEMENT_DATA d = new ACHIEVEMENT_DATA();
+				d.m_MainType = Int(r, "MainType");
+				d.m_SubType = Int(r, "SubType");
+				d.m_CurrentTID = allDone ? 0 : Int(r, "TID");
+				int max;
+				d.m_TotalValue = AchievementProgress(p, r, out max);
+				d.m_CurrentMax = max;
+				d.m_CurrentCount = Math.Min(d.m_TotalValue, d.m_CurrentMax);
+				ack.m_Data[n++] = d;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		// A claim of a completed achievement: its items, then the next one of its type.
+		void OnAchievementReceive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketAchievementReceiveReq req = (JPPacketAchievementReceiveReq)request;
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketAchievementReceiveAck ack = new JPPacketAchievementReceiveAck();
+			Dictionary<string, JsonElement> row = m_AchievementRows.Find(r => Int(r, "TID") == req.m_AchievementTID);
+			short error = 0;
+			int max;
+			if (row == null)
+				error = (short)EErrorType.EErrorType_NotExistAchievementData;
+			else if (l.AchievementsDone.Contains(req.m_AchievementTID))
+				error = (short)EErrorType.EErrorType_WrongAchievement;
+			else if (AchievementProgress(p, row, out max) < max)
+				error = (short)EErrorType.EErrorType_NotCompleteAchievement;
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			l.AchievementsDone.Add(req.m_AchievementTID);
+			List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+			for (int i = 1; i <= 2; i++)
+				if (Int(row, "ItemTID" + i) != 0)
+					items.Add(Item(Int(row, "ItemTID" + i), Int(row, "ItemCount" + i)));
+			GiveItems(session, p, items);
+			SendAchievements(session, p);
+			for (int i = 0; i < items.Count; i++)
+				ack.m_Data[i] = items[i];
+			ack.m_DataCount = (short)items.Count;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- chat
+
+		void OnEnterChatChannel(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEnterChatChannelReq req = (JPPacketEnterChatChannelReq)request;
+			LobbyState l = Lobby(session.Player);
+			l.Session = session;
+			l.ChatChannel = Math.Max(1, Math.Min(9999, (int)req.m_Channel));
+			JPPacketEnterChatChannelAck ack = new JPPacketEnterChatChannelAck();
+			ack.m_Language = req.m_Language;
+			ack.m_Channel = (short)l.ChatChannel;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A line goes back to the sender as the reply and to the other players of its channel.
+		void OnChat(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketChatReq req = (JPPacketChatReq)request;
+			PlayerState p = session.Player;
+			JPPacketChatAck ack = new JPPacketChatAck();
+			ack.m_ChatType = req.m_ChatType;
+			ack.m_NickName = p.NickName;
+			ack.m_Message = req.m_Message;
+			foreach (HeroState h in p.Heroes.Values)
+				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] == 1)
+					ack.m_LeaderTID = h.TID;
+			int channel = Lobby(p).ChatChannel;
+			foreach (KeyValuePair<PlayerState, LobbyState> kv in m_Lobby)
+			{
+				if (kv.Key == p || kv.Value.Session == null || kv.Value.Session.IsClosed || kv.Value.ChatChannel != channel)
+					continue;
+				kv.Value.Session.Send(ack, 0, 0);
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- friends
+
+		FRIEND_DATA MakeFriendData(PlayerState other, FriendLink link)
+		{
+			FRIEND_DATA d = new FRIEND_DATA();
+			long uid;
+			long.TryParse(other.AccountID, out uid);
+			d.m_AccountUID = uid;
+			d.m_UserLevel = other.UserLevel;
+			d.m_NickName = other.NickName;
+			d.m_LeaderSlot = new DB_CHARACTER_DATA();
+			foreach (HeroState h in other.Heroes.Values)
+			{
+				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] == 1)
+					d.m_LeaderSlot = HeroData(h);
+			}
+			if (link != null)
+			{
+				d.m_State = link.State;
+				d.m_RecvGivePoint = link.RecvGivePoint;
+				d.m_GiveTime = link.GiveFlag;
+			}
+			return d;
+		}
+
+		static DB_CHARACTER_DATA HeroData(HeroState h)
+		{
+			DB_CHARACTER_DATA d = new DB_CHARACTER_DATA();
+			d.m_TID = h.TID;
+			d.m_Level = h.Level;
+			d.m_EXP = h.Exp;
+			d.m_Grade = h.Grade;
+			d.m_Rare = h.Rare;
+			d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
+			d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
+			d.m_Requirement = new byte[6];
+			d.m_Equipment = new DB_EQUIPMENT_DATA[4];
+			d.m_CostumeTID = h.CostumeTID;
+			d.m_State = 1;
+			return d;
+		}
+
+		// The player's friend list (or only the given accounts), 30 a packet.
+		void SendFriends(Session session, PlayerState p, ICollection<string> only)
+		{
+			JPPacketFriendDataAck ack = new JPPacketFriendDataAck();
+			int n = 0;
+			foreach (KeyValuePair<string, FriendLink> kv in Lobby(p).Friends)
+			{
+				if (only != null && !only.Contains(kv.Key))
+					continue;
+				PlayerState other = null;
+				foreach (PlayerState o in m_Players.Values)
+					if (o.AccountID == kv.Key)
+						other = o;
+				if (other == null)
+					continue;
+				if (n == ack.m_Data.Length)
+				{
+					ack.m_DataCount = (short)n;
+					session.Send(ack, 0, 0);
+					ack = new JPPacketFriendDataAck();
+					n = 0;
+				}
+				ack.m_Data[n++] = MakeFriendData(other, kv.Value);
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, 0);
+		}
+
+		// The other account's list changed: it hears of it at once when it is on.
+		void PushFriends(PlayerState other, PlayerState about)
+		{
+			LobbyState l = Lobby(other);
+			if (l.Session != null && !l.Session.IsClosed && l.Session.Player == other)
+				SendFriends(l.Session, other, new List<string> { about.AccountID });
+		}
+
+		// Accounts of this server with a name that are not on the player's list yet.
+		void OnFriendRecommendList(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			JPPacketFriendRecommendListAck ack = new JPPacketFriendRecommendListAck();
+			int n = 0;
+			foreach (PlayerState o in m_Players.Values)
+			{
+				if (o == p || string.IsNullOrEmpty(o.NickName) || Lobby(p).Friends.ContainsKey(o.AccountID) || n == ack.m_Data.Length)
+					continue;
+				ack.m_Data[n++] = MakeFriendData(o, null);
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnFriendInvite(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketFriendInviteReq req = (JPPacketFriendInviteReq)request;
+			PlayerState p = session.Player;
+			PlayerState o = FindByName(req.m_FriendNickName);
+			short error = 0;
+			if (o == null)
+				error = (short)EErrorType.EErrorType_CannotFindUser;
+			else if (o == p)
+				error = (short)EErrorType.EErrorType_CannotInviteUser;
+			else if (Lobby(p).Friends.ContainsKey(o.AccountID))
+				error = (short)EErrorType.EErrorType_AlreadyInviteUser;
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketFriendInviteReq>(), callbackID, error);
+				return;
+			}
+			Lobby(p).Friends[o.AccountID] = new FriendLink { State = (byte)EFriendState.EFriendState_Invite };
+			Lobby(o).Friends[p.AccountID] = new FriendLink { State = (byte)EFriendState.EFriendState_Accept };
+			SendFriends(session, p, new List<string> { o.AccountID });
+			PushFriends(o, p);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketFriendInviteReq>(), callbackID);
+		}
+
+		void OnFriendAccept(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketFriendAcceptReq req = (JPPacketFriendAcceptReq)request;
+			PlayerState p = session.Player;
+			PlayerState o = FindByID(req.m_FriendAccountUID);
+			JPPacketFriendAcceptAck ack = new JPPacketFriendAcceptAck();
+			ack.m_FriendAccountUID = req.m_FriendAccountUID;
+			FriendLink link;
+			if (o == null || !Lobby(p).Friends.TryGetValue(o.AccountID, out link) || link.State != (byte)EFriendState.EFriendState_Accept)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_Friend, callbackID);
+				return;
+			}
+			link.State = (byte)EFriendState.EFriendState_Complete;
+			Lobby(o).Friends[p.AccountID] = new FriendLink { State = (byte)EFriendState.EFriendState_Complete };
+			PushFriends(o, p);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Drops a friend, an invitation or a request, on both sides.
+		void OnFriendRemove(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketFriendRemoveReq req = (JPPacketFriendRemoveReq)request;
+			PlayerState p = session.Player;
+			PlayerState o = FindByID(req.m_FriendAccountUID);
+			JPPacketFriendRemoveAck ack = new JPPacketFriendRemoveAck();
+			ack.m_FriendAccountUID = req.m_FriendAccountUID;
+			if (o == null || !Lobby(p).Friends.Remove(o.AccountID))
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_Friend, callbackID);
+				return;
+			}
+			Lobby(o).Friends.Remove(p.AccountID);
+			LobbyState ol = Lobby(o);
+			if (ol.Session != null && !ol.Session.IsClosed && ol.Session.Player == o)
+			{
+				JPPacketFriendRemoveAck push = new JPPacketFriendRemoveAck();
+				long.TryParse(p.AccountID, out push.m_FriendAccountUID);
+				ol.Session.Send(push, 0, 0);
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Friend points to a friend, once a day each.
+		void OnFriendGive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketFriendGiveReq req = (JPPacketFriendGiveReq)request;
+			PlayerState p = session.Player;
+			PlayerState o = FindByID(req.m_FriendAccountUID);
+			JPPacketFriendGiveAck ack = new JPPacketFriendGiveAck();
+			ack.m_FriendAccountUID = req.m_FriendAccountUID;
+			FriendLink link, back;
+			if (o == null || !Lobby(p).Friends.TryGetValue(o.AccountID, out link) || link.State != (byte)EFriendState.EFriendState_Complete
+				|| !Lobby(o).Friends.TryGetValue(p.AccountID, out back))
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_Friend, callbackID);
+				return;
+			}
+			if (link.GiveFlag != 0)
+			{
+				ack.m_GiveFlag = link.GiveFlag;
+				session.Send(ack, (short)EErrorType.EErrorType_FriendSocialPoint, callbackID);
+				return;
+			}
+			link.GiveFlag = 1;
+			back.RecvGivePoint += FriendGivePoint;
+			PushFriends(o, p);
+			ack.m_GiveFlag = 1;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Collects the points a friend has sent.
+		void OnFriendReceive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketFriendReceiveReq req = (JPPacketFriendReceiveReq)request;
+			PlayerState p = session.Player;
+			PlayerState o = FindByID(req.m_FriendAccountUID);
+			JPPacketFriendReceiveAck ack = new JPPacketFriendReceiveAck();
+			ack.m_FriendAccountUID = req.m_FriendAccountUID;
+			FriendLink link;
+			if (o == null || !Lobby(p).Friends.TryGetValue(o.AccountID, out link) || link.RecvGivePoint <= 0)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_FriendSocialPoint, callbackID);
+				return;
+			}
+			GiveItems(session, p, new List<ITEM_BASE_DATA> { Item(2006, link.RecvGivePoint) });
+			link.RecvGivePoint = 0;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- visit
+
+		// Another account's heroes (pushed first), then its profile.
+		void OnUserVisite(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketUserVisiteReq req = (JPPacketUserVisiteReq)request;
+			PlayerState o = FindByName(req.m_NickName);
+			JPPacketUserVisiteAck ack = new JPPacketUserVisiteAck();
+			if (o == null)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_CannotFindUser, callbackID);
+				return;
+			}
+			JPPacketUserCharacterAck heroes = new JPPacketUserCharacterAck();
+			int n = 0;
+			foreach (HeroState h in o.Heroes.Values)
+				if (n < heroes.m_Data.Length)
+					heroes.m_Data[n++] = HeroData(h);
+			heroes.m_DataCount = (short)n;
+			session.Send(heroes, 0, 0);
+			ack.m_UserLevel = o.UserLevel;
+			ack.m_UserNickName = o.NickName;
+			ack.m_GuildName = string.Empty;
+			session.Send(ack, 0, callbackID);
+		}
+	}
+}

@@ -1,0 +1,80 @@
+// Stand-in for the game's game server: the sky tower outside its fights. Entering sends the
+// tower's state (the floor reached, the recovery rolls left, the Beholder raid's entries, damage
+// and ranking); a recovery roll takes one roll and draws one of the six stones of the recovery
+// table (all equally likely); the raid ranking lists the players with Beholder damage, most first.
+using System;
+using System.Collections.Generic;
+
+namespace StandInServer
+{
+	public partial class GameServer
+	{
+		readonly Random m_Dice = new Random();
+
+		void AddSkyTowerRules()
+		{
+			Add<JPPacketConquestEnterReq>(OnConquestEnter);
+			Add<JPPacketConquestRefreshReq>(OnConquestRefresh);
+			Add<JPPacketConquestRaidRankerReq>(OnConquestRaidRanker);
+		}
+
+		void SendConquestData(Session session, PlayerState p)
+		{
+			JPPacketConquestDataAck data = new JPPacketConquestDataAck();
+			data.m_ConquestTID = p.ConquestTID;
+			data.m_ConquestResetCount = p.ConquestRefreshCount;
+			data.m_ConquestRaidPlayCount = p.ConquestRaidPlayCount;
+			data.m_ConquestRaidBestDamage = p.ConquestRaidBestDamage;
+			data.m_ConquestRaidDamage = p.ConquestRaidDamage;
+			List<PlayerState> ranked = new List<PlayerState>();
+			foreach (PlayerState other in m_Players.Values)
+				if (other.ConquestRaidBestDamage > 0)
+					ranked.Add(other);
+			ranked.Sort((a, b) => b.ConquestRaidBestDamage.CompareTo(a.ConquestRaidBestDamage));
+			for (int i = 0; i < data.m_RankingData.Length; i++)
+			{
+				data.m_RankingData[i].m_NickName = string.Empty;
+				if (i < ranked.Count)
+				{
+					data.m_RankingData[i].m_NickName = ranked[i].NickName;
+					data.m_RankingData[i].m_UserLevel = ranked[i].UserLevel;
+					data.m_RankingData[i].m_Damage = ranked[i].ConquestRaidBestDamage;
+				}
+			}
+			for (int i = 0; i < data.m_ConquestEnemyHP.Length; i++)
+			{
+				data.m_ConquestEnemyHP[i] = 100;
+				data.m_ConquestEnemySP[i] = 0;
+			}
+			session.Send(data, 0, 0);
+		}
+
+		void OnConquestEnter(Session session, JPPacket request, short callbackID)
+		{
+			SendConquestData(session, session.Player);
+			Empty<JPPacketConquestEnterReq>(session, callbackID, 0);
+		}
+
+		// A roll of the recovery dice (stones 1..6).
+		void OnConquestRefresh(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			JPPacketConquestRefreshAck ack = new JPPacketConquestRefreshAck();
+			if (p.ConquestRefreshCount <= 0)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_ConquestResetCountOver, callbackID);
+				return;
+			}
+			p.ConquestRefreshCount--;
+			SendConquestData(session, p);
+			ack.m_EffectIdx = m_Dice.Next(1, 7);
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnConquestRaidRanker(Session session, JPPacket request, short callbackID)
+		{
+			SendConquestData(session, session.Player);
+			Empty<JPPacketConquestRaidRankerReq>(session, callbackID, 0);
+		}
+	}
+}

@@ -171,6 +171,11 @@ namespace GameHost
 			{
 				if (go.name != name || !go.activeInHierarchy)
 					continue;
+				// The touch ray passes a switched-off collider, and so a disabled button.
+				Collider col = go.GetComponent<Collider>();
+				UIButton button = go.GetComponent<UIButton>();
+				if ((col != null && !col.enabled) || (button != null && !button.isEnabled))
+					continue;
 				if (go.GetComponent<Collider>() != null || go.GetComponent<UIButton>() != null
 					|| go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIInput>() != null
 					|| go.GetComponent<UICheckbox>() != null)

@@ -7,7 +7,9 @@ using System.Collections.Generic;
 /// ("EquipTab", "EquipSlot1".."EquipSlot4" open the inventory on that slot) and its costumes
 /// ("SkinTab", "CostumeShopButton"). "GradeUpButton" raises the grade, "LeaderButton" makes it
 /// the leader, "NextButton"/"PrevButton" step through the hero list, and "CloseButton" goes back
-/// to the hero list a few frames later.
+/// to the hero list a few frames later. "ReqSlot1".."ReqSlot6" are the six grade materials of
+/// the hero's grade (DataManager.GetCombineItem): a held one goes into its slot, a missing one
+/// opens its recipe (CombineUI).
 /// </summary>
 public class CharacterInfoUI : UIBase
 {
@@ -28,6 +30,7 @@ public class CharacterInfoUI : UIBase
 	protected UILabel[] m_pSkillLabels = new UILabel[4];
 	protected GameObject m_pCard = null;
 	protected GameObject m_pSkinNew = null;
+	protected GameObject[] m_pReqSlots = new GameObject[6];
 	protected bool m_bWait = false;
 
 	public CharacterInfoUI()
@@ -58,6 +61,13 @@ public class CharacterInfoUI : UIBase
 			else if (pTrans[i].name == "SkinNew")
 			{
 				m_pSkinNew = pTrans[i].gameObject;
+			}
+			for (int j = 0; j < m_pReqSlots.Length; j++)
+			{
+				if (pTrans[i].name == "ReqSlot" + (j + 1))
+				{
+					m_pReqSlots[j] = pTrans[i].gameObject;
+				}
 			}
 		}
 		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
@@ -175,6 +185,18 @@ public class CharacterInfoUI : UIBase
 			}
 			m_pStatLabels[i].text = (m_iOptionalStat[i] > 0) ? (m_iNowStat[i] + " (+" + m_iOptionalStat[i] + ")") : (string.Empty + m_iNowStat[i]);
 		}
+		for (int i = 0; i < m_pReqSlots.Length; i++)
+		{
+			int iItem = GetReqItem(i);
+			SetActive(m_pReqSlots[i], iItem != 0);
+			if (iItem == 0)
+			{
+				continue;
+			}
+			bool bFilled = m_pServerData.m_Requirement[i] != 0;
+			SetIconUI(iItem, m_pReqSlots[i], 0, 0, 0, bFilled ? 0 : JCNetworkManager.Instance.GetCombineItemCount(iItem), 1);
+			SetNewIcon(m_pReqSlots[i], "CheckSprite", bFilled);
+		}
 		for (int i = 0; i < m_pSkillLabels.Length; i++)
 		{
 			if (m_pSkillLabels[i] == null)
@@ -185,6 +207,29 @@ public class CharacterInfoUI : UIBase
 			int iSkillLevel = (m_pServerData != null) ? m_pServerData.m_SkillLevel[i] : 0;
 			m_pSkillLabels[i].text = (pSkill != null) ? (pSkill.pSkillName + " Lv." + iSkillLevel) : string.Empty;
 		}
+	}
+
+	/// <summary>
+	/// The grade material of slot iSlot for the hero's grade (0 for a hero not owned).
+	/// </summary>
+	protected int GetReqItem(int iSlot)
+	{
+		if (m_pServerData == null || m_pClientData == null)
+		{
+			return 0;
+		}
+		return DataManager.Instance().GetCombineItem(m_pClientData.iSubJobType, m_pServerData.m_Grade - 1, iSlot, -1, -1);
+	}
+
+	public void OnCombineUI(UIBase pUI, int iSel)
+	{
+		CombineUI pCombine = pUI as CombineUI;
+		if (pCombine == null)
+		{
+			return;
+		}
+		pCombine.SetInfo(m_pServerData, m_pClientData, iSel);
+		SetActive(false);
 	}
 
 	public void RefreshCostumePanel(bool bReset)
@@ -315,6 +360,14 @@ public class CharacterInfoUI : UIBase
 			}
 			return;
 		}
+		for (int i = 0; i < m_pReqSlots.Length; i++)
+		{
+			if (gs.name == "ReqSlot" + (i + 1))
+			{
+				OnClickReqSlot(i);
+				return;
+			}
+		}
 		for (int i = 0; i < 4; i++)
 		{
 			if (gs.name == "SkillUpButton" + (i + 1) && m_pServerData != null)
@@ -329,6 +382,25 @@ public class CharacterInfoUI : UIBase
 				UIManager.Instance().AddUI("InvenUI", null, i);
 				return;
 			}
+		}
+	}
+
+	protected void OnClickReqSlot(int iSlot)
+	{
+		int iItem = GetReqItem(iSlot);
+		if (iItem == 0 || m_pServerData.m_Requirement[iSlot] != 0)
+		{
+			return;
+		}
+		JCItemMaterial pHave = JCNetworkManager.Instance.GetItemMaterialInfo(iItem);
+		if (pHave != null && pHave.m_Count > 0)
+		{
+			m_bWait = true;
+			JCNetworkManager.Instance.SendCharacterRequirementReq(OnChangeResult, iSlot, m_pClientData.iID);
+		}
+		else
+		{
+			UIManager.Instance().AddUI("CombineUI", OnCombineUI, iSlot);
 		}
 	}
 

@@ -231,7 +231,7 @@ public class ForgeUI : UIBase
 				m_pButtonCreate = componentsInChildren2[i];
 				SetEnabled(m_pButtonCreate, false);
 			}
-			else if (componentsInChildren2[i].name == "OkButton")
+			else if (componentsInChildren2[i].name == "OKButton")
 			{
 				m_pButtonOk = componentsInChildren2[i];
 			}

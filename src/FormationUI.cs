@@ -140,7 +140,14 @@ public class FormationUI : UIBase
 		if (gs.name == "PartyQuitButton" || gs.name == "BoxColliderBottom" || gs.name == "CloseButton")
 		{
 			// A changed party is saved first; the reply (ModeStart.OnChangeSlot) closes the editor.
-			CloseUI();
+			if (m_pModeStart != null && m_pModeStart.m_bChangeUnit && !IsGuildWarSlot())
+			{
+				m_pModeStart.SendChangeSlot(null);
+			}
+			else
+			{
+				CloseUI();
+			}
 			return;
 		}
 		UnitSortInfo pInfo = m_pUnitPanel.OnClick(gs);
@@ -159,13 +166,19 @@ public class FormationUI : UIBase
 		Refresh(false);
 	}
 
+	protected bool IsGuildWarSlot()
+	{
+		return m_eSlotType == EPlaySlotType.EPlaySlotType_GuildWar1 || m_eSlotType == EPlaySlotType.EPlaySlotType_GuildWar2;
+	}
+
 	/// <summary>
-	/// A changed party is saved before the editor goes (the reply closes it); a guild war party's
-	/// screen then confirms that party (GuildFormationUI.ClickOk1/ClickOk2).
+	/// A guild war party's screen closes this editor itself (its Ok buttons): a changed party is
+	/// saved first (the reply closes the editor), then that screen confirms the party
+	/// (GuildFormationUI.ClickOk1/ClickOk2).
 	/// </summary>
 	public override bool CloseUI()
 	{
-		if (m_pModeStart != null && m_pModeStart.m_bChangeUnit)
+		if (IsGuildWarSlot() && m_pModeStart != null && m_pModeStart.m_bChangeUnit)
 		{
 			m_pModeStart.m_bChangeUnit = false;
 			m_pModeStart.SendChangeSlot(null);

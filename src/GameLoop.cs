@@ -24,6 +24,9 @@ public class GameLoop : MonoBehaviour
 	{
 		m_Instance = this;
 		DontDestroyOnLoad(gameObject);
+		// The model code reads the animation, group and part name tables (model info files,
+		// playing a clip) from the first scene on.
+		GameModelDraw.SetAniNames();
 	}
 
 	void Start()

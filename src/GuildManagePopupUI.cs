@@ -186,6 +186,14 @@ public class GuildManagePopupUI : UIBase
         }
     }
 
+    public void OnClosedGuildLoad(short sError)
+    {
+        if (GuildUI.Instance() != null)
+        {
+            GuildUI.Instance().SetGuild(EGuildUIPanel.E_GuildMasterPanel);
+        }
+    }
+
     public void PopupCallBack_Delete(bool bOK)
     {
         if (bOK == false || JCNetworkManager.Instance.m_pMyGuild == null)
@@ -215,12 +223,12 @@ public class GuildManagePopupUI : UIBase
         return true;
     }
 
+    /// <summary>
+    /// The hub reloads the guild (its member count) and then its member list once this popup goes.
+    /// </summary>
     public override bool CloseUI()
     {
-        if (GuildUI.Instance() != null)
-        {
-            GuildUI.Instance().SetGuild(EGuildUIPanel.E_GuildMasterPanel);
-        }
+        JCNetworkManager.Instance.SendGuildLoadReq(new JCCallbackFunc(OnClosedGuildLoad));
         UIManager.Instance().RemoveUI("GuildManagePopupUI");
         return false;
     }

@@ -4,11 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Guild war battle field: both guilds' totals and the enemy members, one row each (level, name,
 /// power, how often attacked). A row's "AttackButton" loads that member's two teams and opens
-/// GuildWarStartUI.
+/// GuildWarStartUI. The own guild's members ("MyListPanel") show theirs with a row's "InfoButton"
+/// (GuildWarFriendInfoPopupUI).
 /// </summary>
 public class GuildWarUI : UIBase
 {
     private DragPanel m_pEnemyPanel = null;
+    private DragPanel m_pMyPanel = null;
     private UILabel m_pAttackCountLabel;
     private UILabel m_pMyTeamLabel;
     private UILabel m_pEnemyTeamLabel;
@@ -37,6 +39,12 @@ public class GuildWarUI : UIBase
                     m_pEnemyPanel.Create(obj.gameObject);
                     m_pEnemyPanel.SettingButtonCnt(1);
                     m_pEnemyPanel.SettingButtonInfo(0, "AttackButton");
+                    break;
+                case "MyListPanel":
+                    m_pMyPanel = new DragPanel();
+                    m_pMyPanel.Create(obj.gameObject);
+                    m_pMyPanel.SettingButtonCnt(1);
+                    m_pMyPanel.SettingButtonInfo(0, "InfoButton");
                     break;
                 case "AttackCountLabel": m_pAttackCountLabel = obj.GetComponent<UILabel>(); break;
                 case "MyTeamLabel": m_pMyTeamLabel = obj.GetComponent<UILabel>(); break;
@@ -82,20 +90,26 @@ public class GuildWarUI : UIBase
         if (m_pEnemyTeamLabel != null) m_pEnemyTeamLabel.text = pField.m_EnermyFinishAttackCount + "/" + pField.m_EnermyTotalCount;
         if (m_pGuildNameLabel != null) m_pGuildNameLabel.text = pField.m_EnermyGuildInfo.m_GuildName;
 
-        if (m_pEnemyPanel == null)
+        RefreshMembers(m_pMyPanel, pField.m_MyMembers, pField.m_MyMemberCount);
+        RefreshMembers(m_pEnemyPanel, pField.m_EnemyMembers, pField.m_EnemyMemberCount);
+    }
+
+    private void RefreshMembers(DragPanel pPanel, GUILDWARMEBER[] pMembers, int iMemberCount)
+    {
+        if (pPanel == null || pMembers == null)
         {
             return;
         }
-        int iCount = Math.Min(pField.m_EnemyMemberCount, pField.m_EnemyMembers.Length);
-        m_pEnemyPanel.ResetUICount(iCount, true);
+        int iCount = Math.Min(iMemberCount, pMembers.Length);
+        pPanel.ResetUICount(iCount, true);
         for (int i = 0; i < iCount; i++)
         {
-            PanelItemInfo pInfo = m_pEnemyPanel.GetPanel(i);
+            PanelItemInfo pInfo = pPanel.GetPanel(i);
             if (pInfo == null || pInfo.pPanelRootObj == null)
             {
                 continue;
             }
-            GUILDWARMEBER pMember = pField.m_EnemyMembers[i];
+            GUILDWARMEBER pMember = pMembers[i];
             UILabel[] pLabels = pInfo.pPanelRootObj.GetComponentsInChildren<UILabel>(true);
             for (int j = 0; j < pLabels.Length; j++)
             {
@@ -107,7 +121,7 @@ public class GuildWarUI : UIBase
                 }
             }
         }
-        m_pEnemyPanel.Refresh(true);
+        pPanel.Refresh(true);
     }
 
     public override void OnClick(GameObject gs)
@@ -129,6 +143,31 @@ public class GuildWarUI : UIBase
         {
             m_bWaitServer = true;
             JCNetworkManager.Instance.SendGetGuildWarBattleProfileReq(new JCCallbackFunc(OnBattleProfile), false, (short)iRow);
+            return;
+        }
+        if (m_pMyPanel != null && m_pMyPanel.GetButtonByGO(gs, out iRow, out iCmd))
+        {
+            m_bWaitServer = true;
+            JCNetworkManager.Instance.SendGetGuildWarBattleProfileReq(new JCCallbackFunc(OnFriendProfile), true, (short)iRow);
+        }
+    }
+
+    public void OnFriendProfile(short sError)
+    {
+        m_bWaitServer = false;
+        if (sError != 0)
+        {
+            return;
+        }
+        UIManager.Instance().AddUI("GuildWarFriendInfoPopupUI", new UICallback(OnFriendInfoUI));
+    }
+
+    public void OnFriendInfoUI(UIBase pUI, int iSel)
+    {
+        GuildWarFriendInfoPopupui pInfo = pUI as GuildWarFriendInfoPopupui;
+        if (pInfo != null)
+        {
+            pInfo.Refresh();
         }
     }
 
@@ -157,6 +196,10 @@ public class GuildWarUI : UIBase
         if (m_pEnemyPanel != null)
         {
             m_pEnemyPanel.Update();
+        }
+        if (m_pMyPanel != null)
+        {
+            m_pMyPanel.Update();
         }
         return true;
     }

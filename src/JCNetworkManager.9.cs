@@ -11,6 +11,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         // checks come before the DataManager category checks, so a type that also belongs to a
         // category keeps the count given here.
         if (eSlotType == EPlaySlotType.EPlaySlotType_Stage)             return 5;
+        else if (eSlotType == EPlaySlotType.EPlaySlotType_Leader)       return 1;
         else if (DataManager.Instance().IsRaidType(eSlotType))          return 8;
         else if (eSlotType == EPlaySlotType.EPlaySlotType_EditMode)     return 1;
         else if (eSlotType == EPlaySlotType.EPlaySlotType_Conquest)     return 5;           // 길드 정복전

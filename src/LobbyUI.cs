@@ -579,7 +579,11 @@ public class LobbyUI : UIBase
 			MapSelUI.SetChapterAutoPos(ChapterPos.Last);
 			OpenContent("MapSelUI", iID);
 			break;
-		case UI_HAIENBLESS: OpenContent("HaienBlessUI", iID); break;
+		case UI_HAIENBLESS:
+			// The package on sale (none once the missions are bought).
+			HaienBlessUI.GetPackageInfo();
+			OpenContent("HaienBlessUI", iID);
+			break;
 		}
 	}
 

@@ -95,7 +95,7 @@ public class ShipInfoUI : UIBase
         {
             lRemain = 0;
         }
-        TimeSpan pSpan = new TimeSpan(lRemain);
+        TimeSpan pSpan = TimeSpan.FromSeconds(lRemain);
         m_pTimeLabel.text = string.Format("{0:00}:{1:00}:{2:00}", (int)pSpan.TotalHours, pSpan.Minutes, pSpan.Seconds);
     }
 

@@ -82,7 +82,7 @@ public class ShopUI : UIBase
 			{
 				lRemain = 0;
 			}
-			System.TimeSpan pSpan = new System.TimeSpan(lRemain);
+			System.TimeSpan pSpan = System.TimeSpan.FromSeconds(lRemain);
 			m_pRefreshTimeLabel.text = string.Format("{0:00}:{1:00}:{2:00}", (int)pSpan.TotalHours, pSpan.Minutes, pSpan.Seconds);
 		}
 	}

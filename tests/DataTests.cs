@@ -111,9 +111,9 @@ public class DataTests
 		Assert.NotNull(pData.GetConnectionReward(1));
 
 		Assert.NotEmpty(pData.GetDungeonInfo(1).m_SpawnList);
-		Assert.NotNull(pData.GetDungeonGroupInfo(1));
+		Assert.NotNull(pData.GetDungeonGroupInfo(0));
 		Assert.NotNull(pData.GetDailyDungeonInfo(1));
-		Assert.NotNull(pData.GetDailyDungeonGroupInfo(1));
+		Assert.NotNull(pData.GetDailyDungeonGroupInfo(0));
 		Assert.NotNull(pData.GetRaidInfo(1));
 		Assert.Equal(13, pData.GetConquestDic().Count);
 		Assert.NotNull(pData.GetConquestRaidInfo(1));

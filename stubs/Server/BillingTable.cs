@@ -88,6 +88,16 @@ namespace StandInServer
 			return table;
 		}
 
+		// The row of a billing TID, or null.
+		public BillingRow Find(int tid)
+		{
+			foreach (List<BillingRow> list in m_Rows.Values)
+				foreach (BillingRow row in list)
+					if (row.TID == tid)
+						return row;
+			return null;
+		}
+
 		// The price of the n-th recharge of an action, or null when the table has no such row.
 		public BillingRow Get(EUserActionType action, int n)
 		{

@@ -33,6 +33,9 @@ namespace StandInServer
 			Add<JPPacketEquipmentCancelReq>(OnEquipmentCancel);
 			Add<JPPacketEquipmentTranscendReq>(OnEquipmentTranscend);
 			Add<JPPacketMakingRequirementReq>(OnMakingRequirement);
+			Add<JPPacketBillingReserveReq>(OnBillingReserve);
+			Add<JPPacketMakingHeroesScrollReq>(OnMakingHeroesScroll);
+			Add<JPPacketMakingEvolutionStoneReq>(OnMakingEvolutionStone);
 		}
 
 		// Equipment pushes (state 1 = held, 0 = gone), 200 a packet.
@@ -212,13 +215,18 @@ namespace StandInServer
 			Done(session, request, callbackID);
 		}
 
-		// Fills a requirement slot with the item the grade table names for the hero's grade (the
-		// row of that step), from the bag.
+		// Fills a requirement slot with the item the grade table names for the hero's class and
+		// grade (the row of its SubJob and Step, as DataManager.GetCombineItem reads it), from the
+		// bag.
 		void OnCharacterRequirement(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketCharacterRequirementReq req = (JPPacketCharacterRequirementReq)request;
 			HeroState h = Hero(session, req.m_CharacterTID);
-			JsonElement? row = m_Tables.Find("upgradecharacterrequirement", "Step", h == null ? -1 : h.Grade);
+			JsonElement? ch = m_Tables.Find("character", "ID", req.m_CharacterTID);
+			JsonElement? row = null;
+			foreach (JsonElement r in m_Tables.Rows("upgradecharacterrequirement"))
+				if (h != null && ch != null && Tables.Int(r, "SubJob") == Tables.Int(ch.Value, "SubJobType") && Tables.Int(r, "Step") == h.Grade)
+					row = r;
 			if (h == null || row == null || req.m_Index < 0 || req.m_Index >= 6)
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterGradeRequirement);
@@ -541,42 +549,75 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The forge row (ReqIndex) turns a bag piece of its rarity into its result item: it takes
-		// the row's gold and material count (the fixed option is paid with the same material or,
-		// without it, gems at the billing price of a forge fixed option).
+		// The forge turns a bag piece into its result item by the forge row of the piece (the
+		// forge data row that names it, or the upgrade row of its rarity and equipment type, as
+		// DataManager.GetEquipForgeUpgradeInfo finds it): the row's gold and stones, and the
+		// picked materials whose EXP fills the row's gauge.
 		void OnForgeUpgrade(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketForgeUpgradeReq req = (JPPacketForgeUpgradeReq)request;
 			PlayerState p = session.Player;
 			EquipmentState e;
 			p.Equipment.TryGetValue(req.m_ItemUID, out e);
-			JsonElement? row = m_Tables.Find("forgeupgrade", "ID", req.m_ReqIndex);
-			if (e == null || row == null || e.Rare != Tables.Int(row.Value, "RequiredRare"))
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			JsonElement? row = e == null ? null : m_Tables.Find("forgedata", "RequiredItem", e.TID);
+			if (row == null && item != null)
+			{
+				foreach (JsonElement r in m_Tables.Rows("forgeupgrade"))
+					if (Tables.Int(r, "RequiredRare") == e.Rare && Tables.Int(r, "RequiredType") == Tables.Int(item.Value, "EquipmentType"))
+						row = r;
+			}
+			if (row == null || e.Level < Tables.Int(item.Value, "UpgradeMaxLevel"))
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_ForgeUpgradeInfo);
 				return;
 			}
-			int material = Tables.Int(row.Value, "RequiredMaterial");
-			int count = Tables.Int(row.Value, "RequiredMaterialCount");
-			if (p.GamePoint < Tables.Int(row.Value, "PayGold"))
+			List<ITEM_BASE_DATA> pay = new List<ITEM_BASE_DATA>();
+			int gauge = 0;
+			foreach (ITEM_BASE_DATA m in req.m_Data)
 			{
-				Refuse(session, request, callbackID, EErrorType.EErrorType_GamePointShortage);
+				JsonElement? mat = m.m_ItemTID == 0 ? null : m_Tables.Find("itemupgraderequirement", "ID", m.m_ItemTID);
+				if (mat == null || m.m_ItemCount <= 0)
+					continue;
+				gauge += Tables.Int(mat.Value, "EXP") * m.m_ItemCount;
+				pay.Add(m);
+			}
+			if (gauge < Tables.Int(row.Value, "RequiredGauge"))
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipmentEXPShortage);
 				return;
 			}
-			if (p.GetMaterial(material) < count)
+			ITEM_BASE_DATA stone = new ITEM_BASE_DATA();
+			stone.m_ItemTID = Tables.Int(row.Value, "RequiredMaterial");
+			stone.m_ItemCount = Tables.Int(row.Value, "RequiredMaterialCount");
+			pay.Add(stone);
+			// The same material may be both a pick and the stone: summed, it must be held.
+			Dictionary<int, int> total = new Dictionary<int, int>();
+			foreach (ITEM_BASE_DATA m in pay)
 			{
-				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialShortage);
+				int n;
+				total.TryGetValue(m.m_ItemTID, out n);
+				total[m.m_ItemTID] = n + m.m_ItemCount;
+			}
+			List<ITEM_BASE_DATA> sum = new List<ITEM_BASE_DATA>();
+			foreach (KeyValuePair<int, int> kv in total)
+			{
+				ITEM_BASE_DATA m = new ITEM_BASE_DATA();
+				m.m_ItemTID = kv.Key;
+				m.m_ItemCount = kv.Value;
+				sum.Add(m);
+			}
+			short error = PayList(session, Tables.Int(row.Value, "PayGold"), sum);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
 				return;
 			}
-			p.GamePoint -= Tables.Int(row.Value, "PayGold");
-			p.AddMaterial(material, -count);
 			p.Equipment.Remove(e.UID);
 			EquipmentState made = p.AddEquipment(Tables.Int(row.Value, "ResultItem"));
 			m_Tables.Fill(made);
 			SendEquipment(session, new List<EquipmentState> { e }, 0);
 			SendEquipment(session, new List<EquipmentState> { made }, 1);
-			SendMaterials(session, p, new int[] { material });
-			SendCurrencies(session, p);
 			JPPacketForgeUpgradeAck ack = new JPPacketForgeUpgradeAck();
 			ack.m_ItemUID = made.UID;
 			ack.m_Data.m_ItemTID = made.TID;
@@ -682,7 +723,8 @@ namespace StandInServer
 		}
 
 		// Transcending: the row of the item's rarity and next grade (its equipment type, or type 0)
-		// takes its gold and materials; the grade goes up at the row's RateOfSuccess (1/10000).
+		// takes its gold and materials; the grade goes up at the row's RateOfSuccess (a percent, as
+		// the transcend screen shows it).
 		void OnEquipmentTranscend(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketEquipmentTranscendReq req = (JPPacketEquipmentTranscendReq)request;
@@ -719,7 +761,7 @@ namespace StandInServer
 				return;
 			}
 			JPPacketEquipmentTranscendAck ack = new JPPacketEquipmentTranscendAck();
-			if (m_Random.Next(10000) < Tables.Int(row.Value, "RateOfSuccess"))
+			if (m_Random.Next(100) < Tables.Int(row.Value, "RateOfSuccess"))
 			{
 				e.Grade = (byte)Tables.Int(row.Value, "Grade");
 				ack.m_Result = 1;
@@ -748,6 +790,109 @@ namespace StandInServer
 			session.Player.AddMaterial(req.m_MaterialTID, 1);
 			SendMaterials(session, session.Player, new int[] { req.m_MaterialTID });
 			Done(session, request, callbackID);
+		}
+
+		// Hero scrolls and evolution stones: made from hero shards (materials of hero TIDs), as
+		// many in all as the recipe of that table and make item asks (the screen sends exactly that
+		// count).
+		void OnMakingHeroesScroll(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMakingHeroesScrollReq req = (JPPacketMakingHeroesScrollReq)request;
+			JPPacketMakingHeroesScrollAck ack = new JPPacketMakingHeroesScrollAck();
+			short error = Make(session, "heroscroll", req.m_MaterialTID, req.m_Data, EErrorType.EErrorType_MakingHeroesScrollNeedItem);
+			ack.m_Data.m_ItemTID = req.m_MaterialTID;
+			ack.m_Data.m_ItemCount = error == 0 ? 1 : 0;
+			session.Send(ack, error, callbackID);
+		}
+
+		void OnMakingEvolutionStone(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMakingEvolutionStoneReq req = (JPPacketMakingEvolutionStoneReq)request;
+			JPPacketMakingEvolutionStoneAck ack = new JPPacketMakingEvolutionStoneAck();
+			short error = Make(session, "evolution", req.m_MaterialTID, req.m_Data, EErrorType.EErrorType_MakingEvolutionStoneNeedItem);
+			ack.m_Data.m_ItemTID = req.m_MaterialTID;
+			ack.m_Data.m_ItemCount = error == 0 ? 1 : 0;
+			session.Send(ack, error, callbackID);
+		}
+
+		short Make(Session session, string table, int makeItem, ITEM_BASE_DATA[] shards, EErrorType needItem)
+		{
+			PlayerState p = session.Player;
+			int total = 0;
+			List<ITEM_BASE_DATA> pay = new List<ITEM_BASE_DATA>();
+			foreach (ITEM_BASE_DATA m in shards)
+			{
+				if (m.m_ItemTID == 0 || m.m_ItemCount <= 0)
+					continue;
+				if (m_Tables.Find("character", "ID", m.m_ItemTID) == null)
+					return (short)needItem;
+				total += m.m_ItemCount;
+				pay.Add(m);
+			}
+			bool found = false;
+			foreach (JsonElement row in m_Tables.Rows(table))
+				if (Tables.Int(row, "MakeItem") == makeItem && Tables.Int(row, "ReqCount") == total)
+					found = true;
+			if (!found)
+				return (short)needItem;
+			short error = PayList(session, 0, pay);
+			if (error != 0)
+				return error;
+			p.AddMaterial(makeItem, 1);
+			SendMaterials(session, p, new int[] { makeItem });
+			return 0;
+		}
+
+		// ---------------------------------------------------------------- purchases
+
+		// A purchase starts with its billing row; the order ID names it.
+		void OnBillingReserve(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketBillingReserveReq req = (JPPacketBillingReserveReq)request;
+			if (m_Billing.Find(req.m_BillingTID) == null)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_BillingFailed);
+				return;
+			}
+			session.Player.ReservedBillingTID = req.m_BillingTID;
+			JPPacketBillingReserveAck ack = new JPPacketBillingReserveAck();
+			ack.m_ReservedOrderID = "order-" + session.Player.AccountID + "-" + req.m_BillingTID;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The reserved purchase, when its price is in an in-game currency or item (not 2281, real
+		// money): paid from the player's state, its items given and listed in the ack. False (the
+		// caller refuses it) for a real-money price or nothing reserved.
+		bool VerifyInGamePurchase(Session session, short callbackID)
+		{
+			PlayerState p = session.Player;
+			BillingRow row = m_Billing.Find(p.ReservedBillingTID);
+			p.ReservedBillingTID = 0;
+			if (row == null || row.PriceItemID == 2281)
+				return false;
+			short error = Wallet.Pay(p, row.PriceItemID, row.Price);
+			JPPacketBillingVerifyAck ack = new JPPacketBillingVerifyAck();
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return true;
+			}
+			List<int> materials = new List<int>();
+			if (!Wallet.IsCurrency(row.PriceItemID))
+				materials.Add(row.PriceItemID);
+			foreach (ITEM_BASE_DATA item in row.Items)
+			{
+				if (!Wallet.Give(p, item.m_ItemTID, item.m_ItemCount) && !materials.Contains(item.m_ItemTID))
+					materials.Add(item.m_ItemTID);
+				if (ack.m_DataCount < ack.m_Data.Length)
+					ack.m_Data[ack.m_DataCount++] = item;
+			}
+			SendCurrencies(session, p);
+			SendPoints(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			session.Send(ack, 0, callbackID);
+			return true;
 		}
 
 		// ---------------------------------------------------------------- random boxes

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace StandInServer
@@ -24,6 +25,8 @@ namespace StandInServer
 		public List<MAIL_BOX_DATA> Mails = new List<MAIL_BOX_DATA>();
 		public int AttendanceDays;
 		public DateTime AttendanceLast = DateTime.MinValue;
+		public int SevenDays;
+		public HashSet<int> SpecialMissionsDone = new HashSet<int>();
 		public int[] DailyRecvCount = new int[5];
 		public long[] DailyRecvTime = new long[5];	// seconds (the client's GetNowTicks scale)
 		public HashSet<int> AchievementsDone = new HashSet<int>();
@@ -31,6 +34,8 @@ namespace StandInServer
 		public long ConnectedAt;	// seconds, first login of the server's run
 		public Dictionary<string, FriendLink> Friends = new Dictionary<string, FriendLink>();
 		public int ChatChannel = 1;
+		public Dictionary<long, int> EventGoodsBought = new Dictionary<long, int>();	// event << 32 | goods
+		public MINIGAME_DATA MiniGame;
 	}
 
 	public partial class GameServer
@@ -44,6 +49,13 @@ namespace StandInServer
 		List<Dictionary<string, JsonElement>> m_AttendanceRows;
 		List<Dictionary<string, JsonElement>> m_AchievementRows;
 		List<Dictionary<string, JsonElement>> m_ConnectRewardRows;
+		List<Dictionary<string, JsonElement>> m_EventGoodsRows;
+		List<Dictionary<string, JsonElement>> m_SevenDayRows;
+		List<Dictionary<string, JsonElement>> m_SpecialMissionRows;
+		List<Dictionary<string, JsonElement>> m_BoardRows;
+		List<Dictionary<string, JsonElement>> m_FinishRows;
+		List<Dictionary<string, JsonElement>> m_CatchRows;
+		readonly Random m_BoardDice = new Random();
 
 		void AddLobbyRules()
 		{
@@ -51,6 +63,12 @@ namespace StandInServer
 			m_AttendanceRows = LoadRows("attendancereward");
 			m_AchievementRows = LoadRows("achievement");
 			m_ConnectRewardRows = LoadRows("connectreward");
+			m_EventGoodsRows = LoadRows("event");
+			m_SevenDayRows = LoadRows("sevendayattendance");
+			m_SpecialMissionRows = LoadRows("specialmission");
+			m_BoardRows = LoadRows("minigameboard");
+			m_FinishRows = LoadRows("minigamereward");
+			m_CatchRows = LoadRows("minigamecatch");
 
 			Add<JPPacketMailBoxReceiveReq>(OnMailBoxReceive);
 			Add<JPPacketAttendanceReq>(OnAttendance);
@@ -66,6 +84,11 @@ namespace StandInServer
 			Add<JPPacketFriendGiveReq>(OnFriendGive);
 			Add<JPPacketFriendReceiveReq>(OnFriendReceive);
 			Add<JPPacketUserVisiteReq>(OnUserVisite);
+			Add<JPPacketRankRecordReq>(OnRankRecord);
+			Add<JPPacketEventItemBuyReq>(OnEventItemBuy);
+			Add<JPPacketSpecialMissionRewardReq>(OnSpecialMissionReward);
+			Add<JPPacketMiniGameEnterReq>(OnMiniGameEnter);
+			Add<JPPacketMiniGameThrowReq>(OnMiniGameThrow);
 		}
 
 		// The readable source of a data sheet beside the binary ones (rows as name -> value).
@@ -142,6 +165,8 @@ namespace StandInServer
 			SendFriends(session, p, null);
 			SendAchievements(session, p);
 			SendDailyRewards(session, p);
+			SendEventGoods(session, p);
+			SendSpecialMission(session, p);
 		}
 
 		// Gives the items: currencies and materials as pushes.
@@ -280,11 +305,44 @@ namespace StandInServer
 				}
 				ack.m_NowRecv = 1;
 			}
+			SendSevenDayAttendance(session, p, ack.m_NowRecv == 1);
 			ack.m_AttendanceType = 0;
 			ack.m_AttendanceDayCount = l.AttendanceDays;
 			ack.m_Month = month;
 			ack.m_LastDay = lastDay;
 			session.Send(ack, 0, callbackID);
+		}
+
+		// The seven-day board (type 1 of its sheet, 3 rewards a day): a new attendance day within
+		// the first seven gives that day's rewards.
+		void SendSevenDayAttendance(Session session, PlayerState p, bool newDay)
+		{
+			LobbyState l = Lobby(p);
+			JPPacketEventAttendanceAck ack = new JPPacketEventAttendanceAck();
+			if (m_SevenDayRows.Count == 0)
+				return;
+			ack.m_RewardType = 1;
+			foreach (Dictionary<string, JsonElement> r in m_SevenDayRows)
+			{
+				int day = Int(r, "Day");
+				if (Int(r, "Type") != 1 || day < 1 || day > 7)
+					continue;
+				int n = 0;
+				foreach (JsonElement it in r["Reward"].EnumerateArray())
+					if (n < 3)
+						ack.m_RewardItem[(day - 1) * 3 + n++] = Item(it.GetProperty("ID").GetInt32(), it.GetProperty("Count").GetInt32());
+			}
+			if (newDay && l.SevenDays < 7)
+			{
+				l.SevenDays++;
+				List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
+				for (int i = 0; i < 3; i++)
+					items.Add(ack.m_RewardItem[(l.SevenDays - 1) * 3 + i]);
+				GiveItems(session, p, items);
+				ack.m_RecvFlag = 1;
+			}
+			ack.m_RecvCount = l.SevenDays;
+			session.Send(ack, 0, 0);
 		}
 
 		// ---------------------------------------------------------------- daily rewards
@@ -785,6 +843,284 @@ namespace StandInServer
 			ack.m_UserLevel = o.UserLevel;
 			ack.m_UserNickName = o.NickName;
 			ack.m_GuildName = string.Empty;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- ranking
+
+		// The named accounts of this server, 20 a page (a later page starts with the last record
+		// of the page before, as the client reads it). Arena boards (types 1..7) count the arena
+		// wins (odd types 3, 5, 7: losses) the mode rules keep; the power boards (40..45) are by
+		// user level with no count (the stand-in does not compute battle power).
+		void OnRankRecord(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketRankRecordReq req = (JPPacketRankRecordReq)request;
+			List<PlayerState> players = new List<PlayerState>();
+			foreach (PlayerState o in m_Players.Values)
+				if (!string.IsNullOrEmpty(o.NickName))
+					players.Add(o);
+			bool arena = req.m_RankType < 40;
+			bool losses = arena && req.m_RankType > 1 && req.m_RankType % 2 == 1;
+			Func<PlayerState, int> count = o => !arena ? 0 : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
+			players.Sort((a, b) => arena ? count(b).CompareTo(count(a)) : b.UserLevel.CompareTo(a.UserLevel));
+
+			JPPacketRankRecordAck ack = new JPPacketRankRecordAck();
+			ack.m_RankType = req.m_RankType;
+			ack.m_Page = Math.Max(1, req.m_Page);
+			int first = ack.m_Page == 1 ? 0 : (ack.m_Page - 1) * ack.m_RankRecord.Length - 1;
+			int n = 0;
+			for (int i = first; i < players.Count && n < ack.m_RankRecord.Length; i++)
+			{
+				PlayerState o = players[i];
+				RANKRECORD r = new RANKRECORD();
+				r.m_Rank = i + 1;
+				r.m_NickName = o.NickName;
+				r.m_Level = o.UserLevel;
+				r.m_Count = count(o);
+				r.m_LeaderSlot = MakeFriendData(o, null).m_LeaderSlot;
+				ack.m_RankRecord[n++] = r;
+			}
+			ack.m_DataCount = n;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- event coin shop
+
+		// The goods of the running events (the event sheet) with what the player has bought of
+		// each (goods index as the TID, bought count as the count).
+		void SendEventGoods(Session session, PlayerState p)
+		{
+			LobbyState l = Lobby(p);
+			JPPacketEventAck ack = new JPPacketEventAck();
+			List<int> events = new List<int>();
+			foreach (Dictionary<string, JsonElement> r in m_EventGoodsRows)
+				if (!events.Contains(Int(r, "EventIndex")) && events.Count < ack.m_EventItem.Length)
+					events.Add(Int(r, "EventIndex"));
+			for (int e = 0; e < events.Count; e++)
+			{
+				EVENT_ITEM_DATA d = new EVENT_ITEM_DATA();
+				d.m_EventID = events[e];
+				d.m_Item = new ITEM_BASE_DATA[10];
+				int n = 0;
+				foreach (Dictionary<string, JsonElement> r in m_EventGoodsRows)
+				{
+					if (Int(r, "EventIndex") != events[e] || n == d.m_Item.Length)
+						continue;
+					int bought;
+					l.EventGoodsBought.TryGetValue(((long)events[e] << 32) | (uint)Int(r, "GoodsIndex"), out bought);
+					d.m_Item[n++] = Item(Int(r, "GoodsIndex"), bought);
+				}
+				ack.m_EventItem[e] = d;
+			}
+			ack.m_EventCount = events.Count;
+			session.Send(ack, 0, 0);
+		}
+
+		// One of the goods for the event's coins, up to its buy count.
+		void OnEventItemBuy(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketEventItemBuyReq req = (JPPacketEventItemBuyReq)request;
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketEventItemBuyAck ack = new JPPacketEventItemBuyAck();
+			Dictionary<string, JsonElement> row = m_EventGoodsRows.Find(r => Int(r, "EventIndex") == req.m_EventID && Int(r, "GoodsIndex") == req.m_ItemIdx);
+			long key = ((long)req.m_EventID << 32) | (uint)req.m_ItemIdx;
+			int bought;
+			l.EventGoodsBought.TryGetValue(key, out bought);
+			short error = 0;
+			if (row == null)
+				error = (short)EErrorType.EErrorType_NotExistShopItem;
+			else if (bought >= Int(row, "BuyCount"))
+				error = (short)EErrorType.EErrorType_AlreadyBuyShopItem;
+			else
+				error = Wallet.Pay(p, Int(row, "SellTID"), Int(row, "Price"));
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			l.EventGoodsBought[key] = bought + 1;
+			ITEM_BASE_DATA item = Item(Int(row, "ItemTID"), Int(row, "Number"));
+			GiveItems(session, p, new List<ITEM_BASE_DATA> { item });
+			if (!Wallet.IsCurrency(Int(row, "SellTID")))
+				SendMaterials(session, p, new List<int> { Int(row, "SellTID") });
+			SendEventGoods(session, p);
+			ack.m_Data[0] = item;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- new-year board game
+
+		// Material the throws are paid with (4 a throw), and the board's boxes.
+		const int MiniGameToken = 3660;
+		const int MiniGameThrowCost = 4;
+		const int MiniGameBoxes = 16;
+
+		void SendMiniGame(Session session, PlayerState p)
+		{
+			JPPacketMiniGameDataAck ack = new JPPacketMiniGameDataAck();
+			ack.m_Data = Lobby(p).MiniGame;
+			ack.m_ResetTime = (long)(DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds;
+			session.Send(ack, 0, 0);
+		}
+
+		void OnMiniGameEnter(Session session, JPPacket request, short callbackID)
+		{
+			SendMiniGame(session, session.Player);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketMiniGameEnterReq>(), callbackID);
+		}
+
+		static ITEM_BASE_DATA[] RowItems(Dictionary<string, JsonElement> row)
+		{
+			ITEM_BASE_DATA[] items = new ITEM_BASE_DATA[5];
+			JsonElement list;
+			if (row != null && row.TryGetValue("Item", out list))
+			{
+				int n = 0;
+				foreach (JsonElement r in list.EnumerateArray())
+					if (n < items.Length)
+						items[n++] = Item(r.GetProperty("ItemTID").GetInt32(), r.GetProperty("Count").GetInt32());
+			}
+			return items;
+		}
+
+		// A throw: the player's piece moves 1..5 boxes (a lap back at box 0 counts a finish and
+		// gives that finish's reward), takes the reward of the box it lands on once, then the
+		// rival's piece moves; a piece landing on the other sends it back to box 0 (catching the
+		// rival gives a catch reward, a caught player loses the tokens of the catch sheet).
+		void OnMiniGameThrow(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			LobbyState l = Lobby(p);
+			JPPacketMiniGameThrowAck ack = new JPPacketMiniGameThrowAck();
+			short error = Wallet.Pay(p, MiniGameToken, MiniGameThrowCost);
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			MINIGAME_DATA g = l.MiniGame;
+			List<MINIGAME_ACTION_DATA> actions = new List<MINIGAME_ACTION_DATA>();
+			List<ITEM_BASE_DATA> gained = new List<ITEM_BASE_DATA>();
+
+			MINIGAME_ACTION_DATA move = new MINIGAME_ACTION_DATA();
+			move.m_ActionType = (byte)EMiniGameActionType.EMiniGameActionType_UserMove;
+			move.m_DiceValue = m_BoardDice.Next(1, 6);
+			move.m_Item = new ITEM_BASE_DATA[5];
+			int pos = g.m_UserPos + move.m_DiceValue;
+			bool finished = pos >= MiniGameBoxes;
+			g.m_UserPos = pos % MiniGameBoxes;
+			move.m_MovePos = g.m_UserPos;
+			if (g.m_UserPos != 0 && g.m_UserPos == g.m_EnemyPos)
+			{
+				// Catching the rival gives the first catch reward (shown with the catch).
+				move.m_bCatch = 1;
+				move.m_TargetPos = 0;
+				g.m_EnemyPos = 0;
+				if (m_CatchRows.Count > 0)
+				{
+					move.m_Item = RowItems(m_CatchRows[0]);
+					gained.AddRange(move.m_Item);
+				}
+			}
+			actions.Add(move);
+
+			// Box n's reward is the n-th row of the board sheet, as the client lays them out.
+			Dictionary<string, JsonElement> box = g.m_UserPos < m_BoardRows.Count ? m_BoardRows[g.m_UserPos] : null;
+			if (box != null && (g.m_Reward & (1 << g.m_UserPos)) == 0)
+			{
+				g.m_Reward |= 1 << g.m_UserPos;
+				MINIGAME_ACTION_DATA reward = new MINIGAME_ACTION_DATA();
+				reward.m_ActionType = (byte)EMiniGameActionType.EMiniGameActionType_BoardReward;
+				reward.m_MovePos = g.m_UserPos;
+				reward.m_Item = RowItems(box);
+				gained.AddRange(reward.m_Item);
+				actions.Add(reward);
+			}
+			if (finished)
+			{
+				g.m_FinishCount++;
+				g.m_Reward = 0;
+				Dictionary<string, JsonElement> lap = m_FinishRows.Find(r => Int(r, "FinishCount") == g.m_FinishCount);
+				if (lap != null)
+				{
+					MINIGAME_ACTION_DATA reward = new MINIGAME_ACTION_DATA();
+					reward.m_ActionType = (byte)EMiniGameActionType.EMiniGameActionType_FinishReward;
+					reward.m_Item = RowItems(lap);
+					gained.AddRange(reward.m_Item);
+					actions.Add(reward);
+				}
+			}
+
+			MINIGAME_ACTION_DATA rival = new MINIGAME_ACTION_DATA();
+			rival.m_ActionType = (byte)EMiniGameActionType.EMiniGameActionType_EnemyMove;
+			rival.m_DiceValue = m_BoardDice.Next(1, 6);
+			rival.m_Item = new ITEM_BASE_DATA[5];
+			g.m_EnemyPos = (g.m_EnemyPos + rival.m_DiceValue) % MiniGameBoxes;
+			rival.m_MovePos = g.m_EnemyPos;
+			if (g.m_EnemyPos != 0 && g.m_EnemyPos == g.m_UserPos)
+			{
+				rival.m_bCatch = 1;
+				rival.m_TargetPos = 0;
+				g.m_UserPos = 0;
+				Dictionary<string, JsonElement> caught = m_CatchRows.Count > 1 ? m_CatchRows[1] : null;
+				int lose = caught == null ? 0 : RowItems(caught)[0].m_ItemCount;
+				p.AddMaterial(MiniGameToken, -Math.Min(lose, p.GetMaterial(MiniGameToken)));
+			}
+			actions.Add(rival);
+
+			l.MiniGame = g;
+			GiveItems(session, p, gained);
+			SendMaterials(session, p, new List<int> { MiniGameToken });
+			for (int i = 0; i < actions.Count && i < ack.m_ActionData.Length; i++)
+				ack.m_ActionData[i] = actions[i];
+			ack.m_ActionDataCount = Math.Min(actions.Count, ack.m_ActionData.Length);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- special missions
+
+		// The first special mission not yet claimed (0 when none is left), and its progress: for
+		// the stage missions (type 1, "clear stage N") the highest stage cleared.
+		Dictionary<string, JsonElement> CurrentSpecialMission(PlayerState p, out int value)
+		{
+			value = 0;
+			Dictionary<string, JsonElement> row = m_SpecialMissionRows.Find(r => !Lobby(p).SpecialMissionsDone.Contains(Int(r, "ID")));
+			if (row != null && Int(row, "Type") == 1)
+				foreach (KeyValuePair<int, StageState> kv in p.Stages)
+					if (kv.Value.Score > 0 && kv.Key > value)
+						value = kv.Key;
+			return row;
+		}
+
+		void SendSpecialMission(Session session, PlayerState p)
+		{
+			int value;
+			Dictionary<string, JsonElement> row = CurrentSpecialMission(p, out value);
+			JPPacketSpecialMissionDataAck ack = new JPPacketSpecialMissionDataAck();
+			ack.m_Data.m_Idx = row == null ? 0 : Int(row, "ID");
+			ack.m_Data.m_Value = value;
+			session.Send(ack, 0, 0);
+		}
+
+		// The running mission's reward once its goal (the first Req value) is reached.
+		void OnSpecialMissionReward(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketSpecialMissionRewardReq req = (JPPacketSpecialMissionRewardReq)request;
+			PlayerState p = session.Player;
+			JPPacketSpecialMissionRewardAck ack = new JPPacketSpecialMissionRewardAck();
+			int value;
+			Dictionary<string, JsonElement> row = CurrentSpecialMission(p, out value);
+			int goal = row == null ? 0 : row["Req"].EnumerateArray().First().GetInt32();
+			if (row == null || Int(row, "ID") != req.m_iSpecialMissionIdx || value < goal)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_NotCompleteAchievement, callbackID);
+				return;
+			}
+			Lobby(p).SpecialMissionsDone.Add(Int(row, "ID"));
+			ack.m_Reward = Item(Int(row, "ItemID"), Int(row, "ItemCount"));
+			GiveItems(session, p, new List<ITEM_BASE_DATA> { ack.m_Reward });
+			SendSpecialMission(session, p);
 			session.Send(ack, 0, callbackID);
 		}
 	}

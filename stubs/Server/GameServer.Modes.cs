@@ -2,7 +2,8 @@
 // raids, conquest, explore, guild war, world arena, event dungeons). Each mode's enter, start and
 // end requests get the plain data the client shows and fights with: rivals and their rosters
 // made from the playable heroes of the data, the open dungeons and raids, entry counts. The
-// stand-in sees no fight, so an end gives no rank change, score or reward.
+// stand-in sees no fight: an end counts as the client reports it (arena, explore) or as cleared
+// (conquest floors, event stages), and gives no rank change, score or reward.
 using System;
 using System.Collections.Generic;
 
@@ -11,12 +12,19 @@ namespace StandInServer
 	// What one player's modes keep between requests.
 	public class ModeState
 	{
+		// The world arena's daily coins (one a fight).
+		public const int WORLD_ARENA_COINS = 5;
+
 		public int ArenaCount;
 		public int ArenaWin;
 		public int ArenaLose;
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
 		public int DailyDungeonPlays;
 		public int[] RaidPlays = new int[5];
+		public int WorldArenaCoins = WORLD_ARENA_COINS;
+		public int GuildWarAttacksUsed;
+		public int EventStage;				// the last event dungeon stage cleared
+		public int EventStagePlaying;
 	}
 
 	public partial class GameServer
@@ -54,12 +62,38 @@ namespace StandInServer
 			Add<JPPacketRaidSlotReq>(OnRaidSlot);
 			Add<JPPacketRaidStartReq>(OnRaidStart);
 			Add<JPPacketRaidEndReq>(OnRaidEnd);
+
+			Add<JPPacketConquestSlotReq>(OnConquestSlot);
+			Add<JPPacketConquestStartReq>(OnConquestStart);
+			Add<JPPacketConquestEndReq>(OnConquestEnd);
+			Add<JPPacketConquestRaidSlotReq>(OnConquestRaidSlot);
+			Add<JPPacketConquestRaidStartReq>(OnConquestRaidStart);
+			Add<JPPacketConquestRaidEndReq>(OnConquestRaidEnd);
+
+			Add<JPPacketExploreStartBattleReq>(OnExploreStartBattle);
+			Add<JPPacketExploreEndBattleReq>(OnExploreEndBattle);
+			Add<JPPacketExploreRetireBattleReq>(OnExploreRetireBattle);
+
+			Add<JPPacketWorldArenaEnterReq>(OnWorldArenaEnter);
+			Add<JPPacketWorldArenaSlotReq>(OnWorldArenaSlot);
+			Add<JPPacketWorldArenaBattleStartReq>(OnWorldArenaBattleStart);
+			Add<JPPacketWorldArenaBattleEndReq>(OnWorldArenaBattleEnd);
+
+			Add<JPPacketSetGuildWarStartBattleReq>(OnGuildWarStartBattle);
+			Add<JPPacketSetGuildWarEndBattleReq>(OnGuildWarEndBattle);
+
+			Add<JPPacketEventDungeonStartReq>(OnEventDungeonStart);
+			Add<JPPacketEventDungeonEndReq>(OnEventDungeonEnd);
 		}
 
-		// The modes' data a client keeps from its login on (the raid list: RaidUI asks for none).
+		// The modes' data a client keeps from its login on (the raid list and the event dungeon:
+		// their screens ask for none).
 		void SendModeData(Session session, PlayerState p)
 		{
 			SendRaids(session);
+			SendEventDungeon(session);
+			if (p.ConquestTID <= 1)
+				HealForConquest(session, p);
 		}
 
 		ModeState Modes(PlayerState p)
@@ -99,6 +133,7 @@ namespace StandInServer
 			d.m_Rare = h.Rare;
 			d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
 			d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
+			d.m_Requirement = (byte[])h.Requirement.Clone();
 			d.m_CostumeTID = h.CostumeTID;
 			return d;
 		}
@@ -518,6 +553,224 @@ namespace StandInServer
 		void OnRaidEnd(Session session, JPPacket request, short callbackID)
 		{
 			session.Send(new JPPacketRaidEndAck(), 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- conquest (sky tower)
+
+		// The fights of the climb (GameServer.SkyTower.cs keeps the tower's state). Each ended
+		// fight counts as cleared (the stand-in sees no fight) and opens the next floor. On the
+		// first floor every hero has full HP (the percent the client reads from play slot
+		// EPlaySlotType_ConquestHP) and no skill points; the stand-in keeps no HP lost in a fight.
+		void HealForConquest(Session session, PlayerState p)
+		{
+			List<int> changed = new List<int>();
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_ConquestHP] == 100)
+					continue;
+				h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_ConquestHP] = 100;
+				h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_ConquestSP] = 0;
+				changed.Add(h.TID);
+			}
+			if (changed.Count > 0)
+				SendHeroes(session, p, changed);
+		}
+
+		void OnConquestSlot(Session session, JPPacket request, short callbackID)
+		{
+			SetParty(session, EPlaySlotType.EPlaySlotType_Conquest, ((JPPacketConquestSlotReq)request).m_Slot);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketConquestSlotReq>(), callbackID);
+		}
+
+		void OnConquestStart(Session session, JPPacket request, short callbackID)
+		{
+			if (session.Player.ConquestTID <= 1)
+				HealForConquest(session, session.Player);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketConquestStartReq>(), callbackID);
+		}
+
+		void OnConquestEnd(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			p.ConquestTID++;
+			SendConquestData(session, p);
+			session.Send(new JPPacketConquestEndAck(), 0, callbackID);
+		}
+
+		// The tower's Beholder raid: each start counts as a play; no damage is counted (the
+		// stand-in sees no fight).
+		void OnConquestRaidSlot(Session session, JPPacket request, short callbackID)
+		{
+			SetParty(session, EPlaySlotType.EPlaySlotType_ConquestRaid, ((JPPacketConquestRaidSlotReq)request).m_Slot);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketConquestRaidSlotReq>(), callbackID);
+		}
+
+		void OnConquestRaidStart(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			p.ConquestRaidPlayCount++;
+			SendConquestData(session, p);
+			JPPacketConquestRaidStartAck ack = new JPPacketConquestRaidStartAck();
+			ack.m_FriendAccountUID = ((JPPacketConquestRaidStartReq)request).m_FriendAccountUID;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnConquestRaidEnd(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketConquestRaidEndAck(), 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- explore fights
+
+		// A fight against what the sea search found (GameServer.Explore.cs), with a ship of the
+		// player's that is sailing. A won fight ends the search (result 2); a lost one leaves the
+		// find to fight again (result 1). No rewards (the stand-in has no drop tables).
+		void OnExploreStartBattle(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketExploreStartBattleReq req = (JPPacketExploreStartBattleReq)request;
+			ShipState ship = FindShip(session.Player, req.m_ShipUID);
+			short error = 0;
+			if (ship == null)
+				error = (short)EErrorType.EErrorType_NotExistsTargetShip;
+			else if (req.m_BattleType != 1 && req.m_BattleType != 2)
+				error = (short)EErrorType.EErrorType_ValueOutOfRange;
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketExploreStartBattleReq>(), callbackID, error);
+		}
+
+		void OnExploreEndBattle(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketExploreEndBattleAck ack = new JPPacketExploreEndBattleAck();
+			ack.m_BattleResult = (byte)(((JPPacketExploreEndBattleReq)request).m_Win == 1 ? 2 : 1);
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnExploreRetireBattle(Session session, JPPacket request, short callbackID)
+		{
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketExploreRetireBattleReq>(), callbackID);
+		}
+
+		// ---------------------------------------------------------------- world arena
+
+		void SendWorldArenaCoins(Session session)
+		{
+			JPPacketWorldArenaCoinDataAck coins = new JPPacketWorldArenaCoinDataAck();
+			coins.m_WorldArenaCoin = Modes(session.Player).WorldArenaCoins;
+			coins.m_WorldArenaCoinRecoveryTime = DAY_SECONDS;
+			session.Send(coins, 0, 0);
+		}
+
+		void OnWorldArenaEnter(Session session, JPPacket request, short callbackID)
+		{
+			SendWorldArenaCoins(session);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaEnterReq>(), callbackID);
+		}
+
+		void OnWorldArenaSlot(Session session, JPPacket request, short callbackID)
+		{
+			SetParty(session, EPlaySlotType.EPlaySlotType_WorldArena, ((JPPacketWorldArenaSlotReq)request).m_CharacterTID);
+			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaSlotReq>(), callbackID);
+		}
+
+		// A fight takes a coin; the rival is the first of the arena's, with six heroes.
+		void OnWorldArenaBattleStart(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			JPPacketWorldArenaBattleStartAck ack = new JPPacketWorldArenaBattleStartAck();
+			if (m.WorldArenaCoins <= 0)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_WorldArenaCoinShortage, callbackID);
+				return;
+			}
+			m.WorldArenaCoins--;
+			SendWorldArenaCoins(session);
+
+			ARENA_USER_DATA rival = MakeRival(session.Player, 0);
+			ack.m_TargetWorldCode = 1;
+			ack.m_TargetAccountUID = rival.m_AccountUID;
+			ack.m_TargetUserLevel = rival.m_UserLevel;
+			ack.m_TargetNickName = rival.m_NickName;
+			ack.m_TargetGuildName = string.Empty;
+			for (int i = 0; i < ack.m_TargetArenaSlot.Length; i++)
+				ack.m_TargetArenaSlot[i] = MakeHero(s_RivalHeroes[i % s_RivalHeroes.Length], rival.m_DefenseSlot[0].m_Level);
+			ack.m_TargetLeaderSlot = ack.m_TargetArenaSlot[0];
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The end of a world arena fight: no score change (the stand-in keeps no league).
+		void OnWorldArenaBattleEnd(Session session, JPPacket request, short callbackID)
+		{
+			session.Send(new JPPacketWorldArenaBattleEndAck(), 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- guild war fights
+
+		// An attack on a member of the guild met in the war (GameServer.Guild.cs): it takes one of
+		// the member's attacks, and the defenders stand at full HP (the stand-in keeps no HP lost).
+		void OnGuildWarStartBattle(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			ModeState m = Modes(p);
+			JPPacketSetGuildWarStartBattleAck ack = new JPPacketSetGuildWarStartBattleAck();
+			short error = 0;
+			if (p.Guild == null)
+				error = (short)EErrorType.EErrorType_NotGuildError;
+			else if (WarEnemy(p.Guild) == null)
+				error = (short)EErrorType.EErrorType_CantFindGuildWar;
+			else if (m.GuildWarAttacksUsed >= GuildWarAttacks)
+				error = (short)EErrorType.EErrorType_NotEnoughtAttackedTicket;
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			m.GuildWarAttacksUsed++;
+			for (int i = 0; i < ack.m_EnermyHP.Length; i++)
+				ack.m_EnermyHP[i] = 100;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnGuildWarEndBattle(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketSetGuildWarEndBattleAck ack = new JPPacketSetGuildWarEndBattleAck();
+			ack.m_RemainAttackCount = (short)Math.Max(0, GuildWarAttacks - Modes(session.Player).GuildWarAttacksUsed);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// ---------------------------------------------------------------- event dungeon
+
+		// The event runs all day; its stages open one after another, each ended fight counting as
+		// cleared (the stand-in sees no fight). No rewards (the stand-in has no drop tables).
+		void SendEventDungeon(Session session)
+		{
+			JPPacketEventDungeonDataAck data = new JPPacketEventDungeonDataAck();
+			data.m_EventDungeonStage = (short)Modes(session.Player).EventStage;
+			data.m_EventDungeonTime = DAY_SECONDS;
+			session.Send(data, 0, 0);
+		}
+
+		// Only the stage after the last cleared one can be fought.
+		void OnEventDungeonStart(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			int stage = ((JPPacketEventDungeonStartReq)request).m_EventDungeonStage;
+			if (stage != m.EventStage + 1)
+			{
+				session.Send(new JPPacketEventDungeonStartAck(), (short)EErrorType.EErrorType_EventDungeonPlay, callbackID);
+				return;
+			}
+			m.EventStagePlaying = stage;
+			session.Send(new JPPacketEventDungeonStartAck(), 0, callbackID);
+		}
+
+		void OnEventDungeonEnd(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			if (m.EventStagePlaying > m.EventStage)
+				m.EventStage = m.EventStagePlaying;
+			m.EventStagePlaying = 0;
+			JPPacketEventDungeonEndAck ack = new JPPacketEventDungeonEndAck();
+			ack.m_OpenEventDungeonStage = (short)m.EventStage;
+			session.Send(ack, 0, callbackID);
 		}
 	}
 }

@@ -476,6 +476,7 @@ namespace StandInServer
 			if (s.PlayCount < byte.MaxValue)
 				s.PlayCount++;
 			SendStages(session, p, req.m_StageTID / 100);
+			SendSpecialMission(session, p);
 
 			ack.m_Score = score;
 			ack.m_PlayCount = s.PlayCount;
@@ -705,9 +706,12 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, type, callbackID);
 		}
 
-		// No store here: a purchase is never verified as paid.
+		// No store here: a purchase in real money is never verified as paid (one in an in-game
+		// currency is paid from the player's state, GameServer.Items.cs).
 		void OnBillingVerify(Session session, JPPacket request, short callbackID)
 		{
+			if (VerifyInGamePurchase(session, callbackID))
+				return;
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketBillingVerifyReq>(), callbackID, (short)EErrorType.EErrorType_BillingFailed);
 		}
 	}

@@ -129,6 +129,8 @@ namespace StandInServer
 		// Equipment in the bag by UID (worn pieces are on their hero).
 		public SortedDictionary<int, EquipmentState> Equipment = new SortedDictionary<int, EquipmentState>();
 		public int NextEquipmentUID = 1;
+		// The billing row of the purchase reserved last (JPPacketBillingReserveReq).
+		public int ReservedBillingTID;
 
 		// The guild (null: none), the place in it (EGuildMemberType), the points given to it, the
 		// master's stand-in consent (delegation) and the last login (seconds, as GetNowTicks).
@@ -179,17 +181,18 @@ namespace StandInServer
 			}
 			p.Heroes[heroes[0]].PlaySlot[(int)EPlaySlotType.EPlaySlotType_Leader] = 1;
 			// A few things for the bag: EXP potions, Vey's shards (enough to summon her), a name
-			// change ticket, upgrade stones and some equipment (options come from the tables when
-			// the server starts).
+			// change ticket, upgrade stones and some equipment, one of it at its upgrade limit (the
+			// forge takes it); options come from the tables when the server starts.
 			p.Materials.Add(2101, 20);
 			p.Materials.Add(2102, 5);
 			p.Materials.Add(1045, 40);
 			p.Materials.Add(3661, 1);
 			p.Materials.Add(5001, 20);
 			p.Materials.Add(5002, 10);
-			int[] equipment = { 4001, 4001, 4002, 4003, 4004, 4011 };
+			int[] equipment = { 4001, 4001, 4002, 4003, 4004, 4011, 4031 };
 			for (int i = 0; i < equipment.Length; i++)
 				p.AddEquipment(equipment[i]);
+			p.AddEquipment(4011).Level = 10;
 			return p;
 		}
 

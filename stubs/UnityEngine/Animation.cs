@@ -387,6 +387,13 @@ namespace UnityEngine
 			AddState(clip, newName);
 		}
 
+		// Instantiate: the copy holds the same clips under the same names (each with its own state).
+		internal void CopyClipsFrom(Animation src)
+		{
+			foreach (AnimationState s in src.m_States.Values)
+				AddState(s.m_Clip, s.name);
+		}
+
 		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
 		{
 			AddClip(clip, newName);

@@ -32,7 +32,11 @@ namespace UnityEngine
 			GameObject root = CopyTree(srcGo, null, map, pairs);
 			root.name = srcGo.name + "(Clone)";
 			foreach (KeyValuePair<Component, Component> kv in pairs)
+			{
 				CopyFields(kv.Key, kv.Value, map);
+				if (kv.Key is Animation)
+					((Animation)kv.Value).CopyClipsFrom((Animation)kv.Key);
+			}
 
 			Transform rt = root.m_Transform;
 			if (position.HasValue)

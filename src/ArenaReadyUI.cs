@@ -3,93 +3,27 @@ using UnityEngine;
 
 /// <summary>
 /// Versus screen shown over the battle before the arena fight starts: the player and leader on
-/// one side, the opponent on the other. It takes itself down after SHOW_TIME seconds; while it
-/// is up the back key does not offer to leave the battle.
+/// one side, the opponent on the other.
 /// </summary>
-public class ArenaReadyUI : UIBase
+public class ArenaReadyUI : BattleReadyUI
 {
-    private const float SHOW_TIME = 3.0f;
-    private float m_fStartTime = 0.0f;
-    private UILabel m_pMyLabel;
-    private UILabel m_pEnemyLabel;
-    private GameObject m_pMyIcon;
-    private GameObject m_pEnemyIcon;
-
     public ArenaReadyUI()
         : base()
     {
     }
 
-    public override void Create()
+    protected override EPlaySlotType GetSlotType()
     {
-        base.Create();
-        if (m_pParent == null)
-        {
-            return;
-        }
+        return EPlaySlotType.EPlaySlotType_Arena;
+    }
 
-        UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
-        for (int i = 0; i < pLabels.Length; i++)
-        {
-            if (pLabels[i].name == "MyLabel")
-            {
-                m_pMyLabel = pLabels[i];
-            }
-            else if (pLabels[i].name == "EnemyLabel")
-            {
-                m_pEnemyLabel = pLabels[i];
-            }
-        }
-
-        Transform[] pTrans = m_pParent.GetComponentsInChildren<Transform>(true);
-        for (int i = 0; i < pTrans.Length; i++)
-        {
-            if (pTrans[i].name == "MyIcon")
-            {
-                m_pMyIcon = pTrans[i].gameObject;
-            }
-            else if (pTrans[i].name == "EnemyIcon")
-            {
-                m_pEnemyIcon = pTrans[i].gameObject;
-            }
-        }
-
-        SetLabel(m_pMyLabel, JCNetworkManager.Instance.GetNickName());
-        JCItemCharacter pLeader = JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Arena, 0);
-        if (pLeader != null && m_pMyIcon != null)
-        {
-            SetUnitSlot(EPlaySlotType.EPlaySlotType_Arena, m_pMyIcon, pLeader);
-        }
+    protected override void SetEnemy(UILabel pEnemyLabel, GameObject pEnemyIcon)
+    {
         ARENA_USER_DATA pEnemy = JCNetworkManager.Instance.m_pArenaInfo.m_BattleUser;
         if (pEnemy != null)
         {
-            SetLabel(m_pEnemyLabel, "LV." + pEnemy.m_UserLevel + " " + pEnemy.m_NickName);
-            SetUnitSlot(m_pEnemyIcon, pEnemy.m_LeaderSlot, 0, 0, false);
+            SetLabel(pEnemyLabel, "LV." + pEnemy.m_UserLevel + " " + pEnemy.m_NickName);
+            SetUnitSlot(pEnemyIcon, pEnemy.m_LeaderSlot, 0, 0, false);
         }
-
-        m_fStartTime = Time.time;
-    }
-
-    private void SetLabel(UILabel pLabel, string strText)
-    {
-        if (pLabel != null)
-        {
-            pLabel.text = strText;
-        }
-    }
-
-    public override bool Update()
-    {
-        if (Time.time - m_fStartTime >= SHOW_TIME)
-        {
-            UIManager.Instance().RemoveUI(m_strUIPanelName);
-            return false;
-        }
-        return true;
-    }
-
-    public override bool CloseUI()
-    {
-        return true;
     }
 }

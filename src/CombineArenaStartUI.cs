@@ -6,14 +6,11 @@ using UnityEngine;
 /// "BanHeroIcon1".."8"), the player's score, rank and coins. "StartButton" saves a changed party,
 /// spends a coin and finds an opponent.
 /// </summary>
-public class CombineArenaStartUI : UIBase
+public class CombineArenaStartUI : PartyStartUI
 {
-    private ModeStart m_pModeStart = new ModeStart();
-    private UIButton m_pButtonHero;
     private UILabel m_pScoreLabel;
     private UILabel m_pRankLabel;
     private UILabel m_pCoinLabel;
-    private bool m_bWait = false;
 
     public CombineArenaStartUI()
         : base()
@@ -26,16 +23,6 @@ public class CombineArenaStartUI : UIBase
         if (m_pParent == null)
         {
             return;
-        }
-
-        UIButton[] pButtons = m_pParent.GetComponentsInChildren<UIButton>(true);
-        for (int i = 0; i < pButtons.Length; i++)
-        {
-            if (pButtons[i].name == "HeroButton")
-            {
-                m_pButtonHero = pButtons[i];
-                SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-            }
         }
 
         UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
@@ -53,11 +40,7 @@ public class CombineArenaStartUI : UIBase
         m_pModeStart.SetSlotType(EPlaySlotType.EPlaySlotType_WorldArena, false);
         RefreshInfo();
 
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.SetActiveTopMenu(false);
-        }
+        SetActiveTopMenu(false);
     }
 
     public void RefreshInfo()
@@ -72,60 +55,15 @@ public class CombineArenaStartUI : UIBase
         if (m_pCoinLabel != null) m_pCoinLabel.text = string.Empty + pInfo.m_WorldArenaCoin;
     }
 
-    public override void OnClick(GameObject gs)
+    protected override EPlaySlotType GetStartSlotType()
     {
-        if (m_bWait)
-        {
-            return;
-        }
-
-        switch (gs.name)
-        {
-            case "CloseButton":
-                CloseUI();
-                return;
-
-            case "StartButton":
-                if (JCNetworkManager.Instance.IsAllEmptyPlaySlot(EPlaySlotType.EPlaySlotType_WorldArena))
-                {
-                    UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
-                }
-                else if (JCNetworkManager.Instance.IsEmptyPlaySlot(EPlaySlotType.EPlaySlotType_WorldArena))
-                {
-                    UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
-                }
-                else
-                {
-                    SendStart();
-                }
-                return;
-
-            case "HeroButton":
-                {
-                    LobbyScene pLobby = SceneManager.Instance().GetScene(SceneType.EScene_Lobby) as LobbyScene;
-                    if (pLobby != null)
-                    {
-                        pLobby.CreateUI(HSceneUI.HEROUI, 0, this);
-                    }
-                }
-                return;
-        }
-
-        m_pModeStart.OnClick(gs);
-    }
-
-    public void PopupNeedMoreUnit(bool bOK)
-    {
-        if (bOK)
-        {
-            SendStart();
-        }
+        return EPlaySlotType.EPlaySlotType_WorldArena;
     }
 
     /// <summary>
     /// With no coin left the top-up offer opens instead (purchase screen, world arena points).
     /// </summary>
-    private void SendStart()
+    protected override void SendStart()
     {
         if (JCNetworkManager.Instance.m_pWorldArenaInfo.m_WorldArenaCoin <= 0)
         {
@@ -164,26 +102,13 @@ public class CombineArenaStartUI : UIBase
 
     public override bool Update()
     {
-        m_pModeStart.Update();
-        SetEnabled(m_pButtonHero, UIManager.Instance().GetUI("FormationUI") == null, true);
+        base.Update();
         RefreshInfo();
         return true;
     }
 
-    public override bool CloseUI()
+    protected override void OnClosed()
     {
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.SetActiveTopMenu(true);
-        }
-
-        UIManager.Instance().RemoveUI("CombineArenaStartUI");
-        if (UIManager.Instance().GetUI("FormationUI") != null)
-        {
-            UIManager.Instance().RemoveUI("FormationUI");
-        }
-
         CombineArenaLobbyUI pArena = UIManager.Instance().GetUI("CombineArenaLobbyUI") as CombineArenaLobbyUI;
         if (pArena != null)
         {
@@ -197,24 +122,5 @@ public class CombineArenaStartUI : UIBase
                 pLobby.OnClickWorldArena();
             }
         }
-        return false;
-    }
-
-    public override void SetActive(bool bActive)
-    {
-        if (bActive)
-        {
-            AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-            if (pAllBG != null)
-            {
-                pAllBG.SetActiveTopMenu(false);
-            }
-            m_pModeStart.m_bRefresh = true;
-            if (m_pButtonHero != null)
-            {
-                SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-            }
-        }
-        base.SetActive(bActive);
     }
 }

@@ -606,27 +606,40 @@ public partial class DataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hero level of a cumulative exp: the first level whose next exp is above it (the top level
-	/// when none is). iBeforeExp/iNextExp are that level's exp bounds.
+	/// Level of a cumulative exp over the sheet rows of levels iFirst..iMax (pRow gives a level's
+	/// {begin exp, next exp}, null where there is no row): the first level whose next exp is above
+	/// it (the top level when none is). iBeforeExp/iNextExp are that level's exp bounds.
 	/// </summary>
-	public int GetChLV(int iExp, out int iBeforeExp, out int iNextExp)
+	private int GetExpLevel(int iFirst, int iMax, int iExp, Func<int, int[]> pRow, out int iBeforeExp, out int iNextExp)
 	{
 		iBeforeExp = 0;
 		iNextExp = 0;
 		int iLevel = 0;
-		for (int i = 1; i <= m_iCharacterMaxLevel; i++)
+		for (int i = iFirst; i <= iMax; i++)
 		{
-			CharacterExpData pData = GetCharacterExpData(i);
+			int[] pData = pRow(i);
 			if (pData == null)
 				continue;
 
 			iLevel = i;
-			iBeforeExp = pData.iBeginExp;
-			iNextExp = pData.iNextExp;
-			if (iExp < pData.iNextExp)
+			iBeforeExp = pData[0];
+			iNextExp = pData[1];
+			if (iExp < pData[1])
 				break;
 		}
 		return iLevel;
+	}
+
+	/// <summary>
+	/// Hero level of a cumulative exp (see GetExpLevel).
+	/// </summary>
+	public int GetChLV(int iExp, out int iBeforeExp, out int iNextExp)
+	{
+		return GetExpLevel(1, m_iCharacterMaxLevel, iExp, i =>
+		{
+			CharacterExpData pData = GetCharacterExpData(i);
+			return pData == null ? null : new int[] { pData.iBeginExp, pData.iNextExp };
+		}, out iBeforeExp, out iNextExp);
 	}
 
 	/// <summary>
@@ -634,22 +647,11 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public int GetUserLV(int iExp, out int iBeforeExp, out int iNextExp)
 	{
-		iBeforeExp = 0;
-		iNextExp = 0;
-		int iLevel = 0;
-		for (int i = 1; i <= m_iUserMaxLevel; i++)
+		return GetExpLevel(1, m_iUserMaxLevel, iExp, i =>
 		{
 			UserExpData pData = GetUserExpData(i);
-			if (pData == null)
-				continue;
-
-			iLevel = i;
-			iBeforeExp = pData.iBeginExp;
-			iNextExp = pData.iNextExp;
-			if (iExp < pData.iNextExp)
-				break;
-		}
-		return iLevel;
+			return pData == null ? null : new int[] { pData.iBeginExp, pData.iNextExp };
+		}, out iBeforeExp, out iNextExp);
 	}
 
 	/// <summary>
@@ -657,22 +659,11 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public int GetVIPLV(int iExp, out int iBeforeExp, out int iNextExp)
 	{
-		iBeforeExp = 0;
-		iNextExp = 0;
-		int iLevel = 0;
-		for (int i = 0; i <= m_iVipMaxLevel; i++)
+		return GetExpLevel(0, m_iVipMaxLevel, iExp, i =>
 		{
 			VIPExpData pData = GetVIPExpData(i);
-			if (pData == null)
-				continue;
-
-			iLevel = i;
-			iBeforeExp = pData.iBeginExp;
-			iNextExp = pData.iNextExp;
-			if (iExp < pData.iNextExp)
-				break;
-		}
-		return iLevel;
+			return pData == null ? null : new int[] { pData.iBeginExp, pData.iNextExp };
+		}, out iBeforeExp, out iNextExp);
 	}
 
 	/// <summary>

@@ -45,15 +45,7 @@ public class MineResultUI : ResultUI
 	public override bool Update()
 	{
 		base.Update();
-		if (m_eResult == EBattleResultType.EBattleResultType_Win)
-		{
-			UpdateScrollX(m_pScrollList, m_pGridScroll, 6, 15);
-			if (Time.time - m_fItemAlphaTimer > 0.033f)
-			{
-				m_iItemAlphaCount += 16;
-				m_fItemAlphaTimer = Time.time;
-			}
-		}
+		UpdateRewardFade();
 		return true;
 	}
 

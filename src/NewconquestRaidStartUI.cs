@@ -6,15 +6,11 @@ using UnityEngine;
 /// party is the conquest party; the sixth slot ("HeroIcon6") is a friend's helper. Shows the raid
 /// ranking, the player's best damage and the entries used.
 /// </summary>
-public class NewconquestRaidStartUI : UIBase
+public class NewconquestRaidStartUI : PartyStartUI
 {
-    private ModeStart m_pModeStart = new ModeStart();
-    private UIButton m_pButtonHero;
-    private UIButton m_pButtonFriend;
     private UILabel m_pPlayCountLabel;
     private UILabel m_pDamageLabel;
     private GameObject m_pRankRow;
-    private bool m_bWait = false;
 
     public NewconquestRaidStartUI()
         : base()
@@ -27,20 +23,6 @@ public class NewconquestRaidStartUI : UIBase
         if (m_pParent == null)
         {
             return;
-        }
-
-        UIButton[] pButtons = m_pParent.GetComponentsInChildren<UIButton>(true);
-        for (int i = 0; i < pButtons.Length; i++)
-        {
-            if (pButtons[i].name == "HeroButton")
-            {
-                m_pButtonHero = pButtons[i];
-                SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-            }
-            else if (pButtons[i].name == "HeroIcon6")
-            {
-                m_pButtonFriend = pButtons[i];
-            }
         }
 
         UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
@@ -70,11 +52,7 @@ public class NewconquestRaidStartUI : UIBase
         RefreshFriendSlot();
         RefreshInfo();
 
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.SetActiveTopMenu(false);
-        }
+        SetActiveTopMenu(false);
 
         m_bWait = true;
         JCNetworkManager.Instance.SendConquestRaidRankerReq(new JCCallbackFunc(OnRanker));
@@ -148,26 +126,6 @@ public class NewconquestRaidStartUI : UIBase
         }
     }
 
-    /// <summary>
-    /// Draws the chosen friend's leader in the friend slot, or an empty slot.
-    /// </summary>
-    public void RefreshFriendSlot()
-    {
-        if (m_pButtonFriend == null)
-        {
-            return;
-        }
-        JCFriend pFriend = m_pModeStart.m_pSelectFriend;
-        if (pFriend != null)
-        {
-            SetUnitSlot(m_pButtonFriend.gameObject, pFriend.m_LeaderSlot, 100, 50, false);
-        }
-        else
-        {
-            SetUnitSlotEmpty(m_pButtonFriend.gameObject);
-        }
-    }
-
     public void Callback_RuleUI(UIBase pUi, int nSel)
     {
         if (pUi == null)
@@ -179,60 +137,20 @@ public class NewconquestRaidStartUI : UIBase
 
     public override void OnClick(GameObject gs)
     {
-        if (m_bWait)
+        if (!m_bWait && gs.name == "RuleButton")
         {
+            UIManager.Instance().AddUI("RuleUI", new UICallback(Callback_RuleUI), 0);
             return;
         }
-
-        switch (gs.name)
-        {
-            case "CloseButton":
-                CloseUI();
-                return;
-
-            case "RuleButton":
-                UIManager.Instance().AddUI("RuleUI", new UICallback(Callback_RuleUI), 0);
-                return;
-
-            case "StartButton":
-                if (JCNetworkManager.Instance.IsAllEmptyPlaySlot(EPlaySlotType.EPlaySlotType_Conquest))
-                {
-                    UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
-                }
-                else if (JCNetworkManager.Instance.IsEmptyPlaySlot(EPlaySlotType.EPlaySlotType_Conquest))
-                {
-                    UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
-                }
-                else
-                {
-                    SendStart();
-                }
-                return;
-
-            case "HeroButton":
-                {
-                    LobbyScene pLobby = SceneManager.Instance().GetScene(SceneType.EScene_Lobby) as LobbyScene;
-                    if (pLobby != null)
-                    {
-                        pLobby.CreateUI(HSceneUI.HEROUI, 0, this);
-                    }
-                }
-                return;
-        }
-
-        // The party slots, the friend slot ("HeroIcon6") and "PartyEditButton" belong to ModeStart.
-        m_pModeStart.OnClick(gs);
+        base.OnClick(gs);
     }
 
-    public void PopupNeedMoreUnit(bool bOK)
+    protected override EPlaySlotType GetStartSlotType()
     {
-        if (bOK)
-        {
-            SendStart();
-        }
+        return EPlaySlotType.EPlaySlotType_Conquest;
     }
 
-    private void SendStart()
+    protected override void SendStart()
     {
         m_bWait = true;
         if (m_pModeStart.m_bChangeUnit)
@@ -261,27 +179,8 @@ public class NewconquestRaidStartUI : UIBase
         SceneManager.Instance().ChangeScene(SceneType.EScene_Game);
     }
 
-    public override bool Update()
+    protected override void OnClosed()
     {
-        m_pModeStart.Update();
-        SetEnabled(m_pButtonHero, UIManager.Instance().GetUI("FormationUI") == null, true);
-        return true;
-    }
-
-    public override bool CloseUI()
-    {
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.SetActiveTopMenu(true);
-        }
-
-        UIManager.Instance().RemoveUI("ConquestRaidStartUI");
-        if (UIManager.Instance().GetUI("FormationUI") != null)
-        {
-            UIManager.Instance().RemoveUI("FormationUI");
-        }
-
         NewconquestUI pTower = UIManager.Instance().GetUI("NewconquestUI") as NewconquestUI;
         if (pTower != null)
         {
@@ -295,24 +194,5 @@ public class NewconquestRaidStartUI : UIBase
                 pLobby.SetActive(true);
             }
         }
-        return false;
-    }
-
-    public override void SetActive(bool bActive)
-    {
-        if (bActive)
-        {
-            AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-            if (pAllBG != null)
-            {
-                pAllBG.SetActiveTopMenu(false);
-            }
-            m_pModeStart.m_bRefresh = true;
-            if (m_pButtonHero != null)
-            {
-                SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-            }
-        }
-        base.SetActive(bActive);
     }
 }

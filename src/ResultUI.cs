@@ -123,15 +123,12 @@ public class ResultUI : UIBase
 	}
 
 	/// <summary>
-	/// The battle's rewards (random and fixed, the same item summed) as one icon each under the
-	/// reward template, and "NoneRewardLabel" when there are none.
+	/// The rewards of the lists (in order, the same item summed) into iRewardID/iRewardCount;
+	/// returns how many items there are.
 	/// </summary>
-	protected void MakeBattleRewardList(GameObject pTemplate)
+	protected int MergeRewards(ITEM_BASE_DATA[][] pLists, int[] iRewardID, int[] iRewardCount)
 	{
-		int[] iRewardID = new int[100];
-		int[] iRewardCount = new int[100];
 		int iCount = 0;
-		ITEM_BASE_DATA[][] pLists = { JCNetworkManager.Instance.m_RandomReward, JCNetworkManager.Instance.m_FixedReward };
 		for (int l = 0; l < pLists.Length; l++)
 		{
 			ITEM_BASE_DATA[] pList = pLists[l];
@@ -144,12 +141,45 @@ public class ResultUI : UIBase
 				int iIndex = System.Array.IndexOf(iRewardID, pList[i].m_ItemTID, 0, iCount);
 				if (iIndex < 0)
 				{
+					if (iCount >= iRewardID.Length)
+					{
+						continue;
+					}
 					iIndex = iCount++;
 					iRewardID[iIndex] = pList[i].m_ItemTID;
 				}
 				iRewardCount[iIndex] += pList[i].m_ItemCount;
 			}
 		}
+		return iCount;
+	}
+
+	/// <summary>
+	/// After a win the reward icons fade in, one alpha step every frame of 1/30 s.
+	/// </summary>
+	protected void UpdateRewardFade()
+	{
+		if (m_eResult == EBattleResultType.EBattleResultType_Win)
+		{
+			UpdateScrollX(m_pScrollList, m_pGridScroll, 6, 15);
+			if (Time.time - m_fItemAlphaTimer > 0.033f)
+			{
+				m_iItemAlphaCount += 16;
+				m_fItemAlphaTimer = Time.time;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The battle's rewards (random and fixed, the same item summed) as one icon each under the
+	/// reward template, and "NoneRewardLabel" when there are none.
+	/// </summary>
+	protected void MakeBattleRewardList(GameObject pTemplate)
+	{
+		int[] iRewardID = new int[100];
+		int[] iRewardCount = new int[100];
+		ITEM_BASE_DATA[][] pLists = { JCNetworkManager.Instance.m_RandomReward, JCNetworkManager.Instance.m_FixedReward };
+		int iCount = MergeRewards(pLists, iRewardID, iRewardCount);
 		if (pTemplate != null)
 		{
 			m_pGridScroll = (pTemplate.transform.parent != null) ? pTemplate.transform.parent.GetComponent<UIGrid>() : null;

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GameHost;
 using StandInServer;
 using Xunit;
@@ -14,31 +12,15 @@ public class ArenaTests
 	[Fact]
 	public void ArenaFightFromStartScreenToResultAndBack()
 	{
-		ServerSettings pServerSettings = new ServerSettings();
-		pServerSettings.LoginPort = 0;
-		pServerSettings.GamePort = 0;
-		pServerSettings.NewPlayer.Tutorial = -1;
+		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		// The arena opens at the level its benefit row names.
 		pServerSettings.NewPlayer.UserLevel = 40;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
 		{
 			pServer.Start();
-
-			HostSettings pHostSettings = new HostSettings();
-			pHostSettings.LoginHost = "localhost";
-			pHostSettings.LoginPort = pServer.LoginPort;
-			pHostSettings.PersistentPath = Path.Combine(Path.GetTempPath(), "arena-tests-" + Guid.NewGuid().ToString("N"));
-			pHostSettings.FrameSleepMs = 1;
-
-			Host pHost = new Host();
-			pHost.Start(pHostSettings);
-
-			Assert.True(pHost.RunUntil(() => UIManager.Instance() != null && Host.FindWidget("StartButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("type NickInput Tester"));
-			Assert.Equal(string.Empty, pHost.Run("click PopupOKButton"));
+			Host pHost = StartRun.StartHost(pServer, "arena-tests");
+			StartRun.RegisterName(pHost);
 			Assert.True(pHost.RunUntil(() => Host.FindWidget("ArenaButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
 
 			// The arena screen lists the rivals; one is challenged and the start screen opens.

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GameHost;
 using StandInServer;
 using Xunit;
@@ -14,29 +12,11 @@ public class StageTests
 	[Fact]
 	public void StageFromStartScreenToResultAndBackToMap()
 	{
-		ServerSettings pServerSettings = new ServerSettings();
-		pServerSettings.LoginPort = 0;
-		pServerSettings.GamePort = 0;
-		pServerSettings.NewPlayer.Tutorial = -1;
-
-		using (StandIn pServer = new StandIn(pServerSettings))
+		using (StandIn pServer = new StandIn(StartRun.MakeServerSettings(true)))
 		{
 			pServer.Start();
-
-			HostSettings pHostSettings = new HostSettings();
-			pHostSettings.LoginHost = "localhost";
-			pHostSettings.LoginPort = pServer.LoginPort;
-			pHostSettings.PersistentPath = Path.Combine(Path.GetTempPath(), "stage-tests-" + Guid.NewGuid().ToString("N"));
-			pHostSettings.FrameSleepMs = 1;
-
-			Host pHost = new Host();
-			pHost.Start(pHostSettings);
-
-			Assert.True(pHost.RunUntil(() => UIManager.Instance() != null && Host.FindWidget("StartButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("type NickInput Tester"));
-			Assert.Equal(string.Empty, pHost.Run("click PopupOKButton"));
+			Host pHost = StartRun.StartHost(pServer, "stage-tests");
+			StartRun.RegisterName(pHost);
 			Assert.True(pHost.RunUntil(() => Host.FindWidget("StageButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
 
 			// Lobby, stage map, stage 1-1's start screen, the helper pick, the fight.

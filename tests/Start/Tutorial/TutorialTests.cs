@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GameHost;
 using StandInServer;
 using Xunit;
@@ -13,28 +11,11 @@ public class TutorialTests
 	[Fact]
 	public void NewAccountPlaysTutorialStageAndReachesLobby()
 	{
-		ServerSettings pServerSettings = new ServerSettings();
-		pServerSettings.LoginPort = 0;
-		pServerSettings.GamePort = 0;
-
-		using (StandIn pServer = new StandIn(pServerSettings))
+		using (StandIn pServer = new StandIn(StartRun.MakeServerSettings(false)))
 		{
 			pServer.Start();
-
-			HostSettings pHostSettings = new HostSettings();
-			pHostSettings.LoginHost = "localhost";
-			pHostSettings.LoginPort = pServer.LoginPort;
-			pHostSettings.PersistentPath = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
-			pHostSettings.FrameSleepMs = 1;
-
-			Host pHost = new Host();
-			pHost.Start(pHostSettings);
-
-			Assert.True(pHost.RunUntil(() => UIManager.Instance() != null && Host.FindWidget("StartButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("type NickInput Tester"));
-			Assert.Equal(string.Empty, pHost.Run("click PopupOKButton"));
+			Host pHost = StartRun.StartHost(pServer, "tutorial-tests");
+			StartRun.RegisterName(pHost);
 
 			// No lesson done yet: the intro, then the tutorial stage.
 			Assert.True(pHost.RunUntil(() => Host.FindWidget("SkipButton") != null, 3000), pHost.Show());

@@ -275,11 +275,7 @@ public class CharacterInfoUI : UIBase
 		}
 		m_pServerData = null;
 		RefreshNowChInfo(true);
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 	}
 
 	public override bool Update()

@@ -33,9 +33,8 @@ public class ConnectionRewardUI : UIBase
 		Transform[] pTrans = m_pParent.GetComponentsInChildren<Transform>(true);
 		for (int i = 0; i < pTrans.Length; i++)
 		{
-			string strName = pTrans[i].name;
-			int iIndex = 0;
-			if (strName.StartsWith("RewardSlot") && int.TryParse(strName.Substring("RewardSlot".Length), out iIndex) && iIndex >= 1 && iIndex <= SLOT_MAX)
+			int iIndex = GetNameIndex(pTrans[i].name, "RewardSlot");
+			if (iIndex >= 1 && iIndex <= SLOT_MAX)
 			{
 				m_pSlots[iIndex - 1] = pTrans[i].gameObject;
 			}
@@ -187,11 +186,7 @@ public class ConnectionRewardUI : UIBase
 		{
 			return;
 		}
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 		UIManager.Instance().AddUI("AcceptAllUI", OnAcceptAllUI);
 	}
 

@@ -90,11 +90,7 @@ public class ConquestRewardUI : UIBase
     {
         UIManager.Instance().RemoveUI("ConquestRewardUI");
 
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.RefreshPoint();
-        }
+        RefreshTopPoint();
 
         ConquestUI pConquest = UIManager.Instance().GetUI("NewconquestUI") as ConquestUI;
         if (pConquest != null)

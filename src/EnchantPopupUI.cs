@@ -44,10 +44,10 @@ public class EnchantPopupUI : UIBase
 			{
 				m_pBreakButton = pButtons[i];
 			}
-			else if (strName.StartsWith("RewardItem"))
+			else
 			{
-				int iIndex = 0;
-				if (int.TryParse(strName.Substring("RewardItem".Length), out iIndex) && iIndex >= 1 && iIndex <= REWARD_MAX)
+				int iIndex = GetNameIndex(strName, "RewardItem");
+				if (iIndex >= 1 && iIndex <= REWARD_MAX)
 				{
 					m_pRewardItems[iIndex - 1] = pButtons[i].gameObject;
 				}
@@ -175,11 +175,7 @@ public class EnchantPopupUI : UIBase
 		{
 			return;
 		}
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 		CloseUI();
 	}
 

@@ -41,10 +41,10 @@ public class EquipCombineUI : UIBase
 			else if (strName == "MakeButton") m_pMakeButton = pButtons[i];
 			else if (strName == "PrevButton") m_pPrevButton = pButtons[i];
 			else if (strName == "NextButton") m_pNextButton = pButtons[i];
-			else if (strName.StartsWith("MaterialItem"))
+			else
 			{
-				int iIndex = 0;
-				if (int.TryParse(strName.Substring("MaterialItem".Length), out iIndex) && iIndex >= 1 && iIndex <= REQ_MAX)
+				int iIndex = GetNameIndex(strName, "MaterialItem");
+				if (iIndex >= 1 && iIndex <= REQ_MAX)
 				{
 					m_pMaterialItems[iIndex - 1] = pButtons[i].gameObject;
 				}
@@ -195,11 +195,7 @@ public class EquipCombineUI : UIBase
 		m_bWaitServer = false;
 		if (sError == 0)
 		{
-			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-			if (pBG != null)
-			{
-				pBG.RefreshPoint();
-			}
+			RefreshTopPoint();
 		}
 		Refresh();
 	}

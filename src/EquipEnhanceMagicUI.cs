@@ -94,16 +94,8 @@ public class EquipEnhanceMagicUI : UIBase
 	/// </summary>
 	protected static int GetSlotIndex(string strName, string strPrefix)
 	{
-		if (!strName.StartsWith(strPrefix))
-		{
-			return -1;
-		}
-		int iIndex = 0;
-		if (!int.TryParse(strName.Substring(strPrefix.Length), out iIndex) || iIndex < 1 || iIndex > SLOT_MAX)
-		{
-			return -1;
-		}
-		return iIndex - 1;
+		int iIndex = GetNameIndex(strName, strPrefix);
+		return (iIndex >= 1 && iIndex <= SLOT_MAX) ? iIndex - 1 : -1;
 	}
 
 	public void SetMainItem(int iEquipUID)
@@ -306,11 +298,7 @@ public class EquipEnhanceMagicUI : UIBase
 		m_bWaitServer = false;
 		if (sError == 0)
 		{
-			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-			if (pBG != null)
-			{
-				pBG.RefreshPoint();
-			}
+			RefreshTopPoint();
 		}
 		Refresh();
 	}

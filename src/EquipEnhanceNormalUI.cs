@@ -52,10 +52,10 @@ public class EquipEnhanceNormalUI : UIBase
 			{
 				m_pEnhanceButton = pButtons[i];
 			}
-			else if (strName.StartsWith("MaterialItem"))
+			else
 			{
-				int iIndex = 0;
-				if (int.TryParse(strName.Substring("MaterialItem".Length), out iIndex) && iIndex >= 1 && iIndex <= MATERIAL_SLOT_MAX)
+				int iIndex = GetNameIndex(strName, "MaterialItem");
+				if (iIndex >= 1 && iIndex <= MATERIAL_SLOT_MAX)
 				{
 					m_pMaterialItems[iIndex - 1] = pButtons[i].gameObject;
 				}
@@ -280,11 +280,7 @@ public class EquipEnhanceNormalUI : UIBase
 			return;
 		}
 		SoundManager.Instance().PlayEffect("FORGE_MAKE");
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 		ResetMaterial();
 	}
 

@@ -215,11 +215,7 @@ public class EquipEnhanceTranscendUI : UIBase
 				m_pResultLabel.text = DataManager.Instance().GetGameText(bSuccess ? "Transcend_Success" : "Transcend_Fail");
 			}
 			SetActive(m_pResultLabel, true);
-			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-			if (pBG != null)
-			{
-				pBG.RefreshPoint();
-			}
+			RefreshTopPoint();
 		}
 		Refresh();
 	}

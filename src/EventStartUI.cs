@@ -6,10 +6,8 @@ using UnityEngine;
 /// (a ModeStart, which takes the clicks this screen does not). "StartButton" checks the party and
 /// the energy and sends the start; "HeroButton" opens the hero list; "CloseButton" closes.
 /// </summary>
-public class EventStartUI : UIBase
+public class EventStartUI : PartyStartUI
 {
-	private ModeStart m_pModeStart = new ModeStart();
-	private UIButton m_pButtonHero = null;
 	private UILabel m_pStageLabel = null;
 	private UILabel m_pTimeLabel = null;
 	private int m_iStage = 0;
@@ -25,16 +23,6 @@ public class EventStartUI : UIBase
 		if (m_pParent == null)
 		{
 			return;
-		}
-		UIButton[] pButtons = m_pParent.GetComponentsInChildren<UIButton>(true);
-		for (int i = 0; i < pButtons.Length; i++)
-		{
-			if (pButtons[i].name == "HeroButton")
-			{
-				m_pButtonHero = pButtons[i];
-				SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-				break;
-			}
 		}
 		UILabel[] pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
 		for (int i = 0; i < pLabels.Length; i++)
@@ -61,17 +49,12 @@ public class EventStartUI : UIBase
 		m_pModeStart.Create(m_pParent, this);
 		m_pModeStart.SetSlotType(EPlaySlotType.EPlaySlotType_Stage, false);
 
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.SetActiveTopMenu(false);
-		}
+		SetActiveTopMenu(false);
 	}
 
 	public override bool Update()
 	{
-		m_pModeStart.Update();
-		SetEnabled(m_pButtonHero, UIManager.Instance().GetUI("FormationUI") == null, true);
+		base.Update();
 
 		long lRemain = JCNetworkManager.Instance.m_EventStageLeaveTime - JCNetworkManager.Instance.GetNowTicks();
 		if (lRemain < 0)
@@ -134,18 +117,10 @@ public class EventStartUI : UIBase
 		}
 	}
 
-	public void PopupNeedMoreUnit(bool bOK)
-	{
-		if (bOK)
-		{
-			SendStart();
-		}
-	}
-
 	/// <summary>
 	/// Pending party changes go first, so the party just edited is the one that enters.
 	/// </summary>
-	private void SendStart()
+	protected override void SendStart()
 	{
 		if (m_pModeStart.m_bChangeUnit)
 		{
@@ -175,36 +150,13 @@ public class EventStartUI : UIBase
 		SceneManager.Instance().ChangeScene(SceneType.EScene_Game);
 	}
 
-	public override void SetActive(bool bActive)
-	{
-		if (bActive)
-		{
-			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-			if (pBG != null)
-			{
-				pBG.SetActiveTopMenu(false);
-			}
-			// Back from the hero screen the party panel is drawn again.
-			m_pModeStart.m_bRefresh = true;
-			if (m_pButtonHero != null)
-			{
-				SetNewIcon(m_pButtonHero.gameObject, "NewImg", JCNetworkManager.Instance.IsCheckHeroNew());
-			}
-		}
-		base.SetActive(bActive);
-	}
-
 	/// <summary>
 	/// Closes with the party editor, puts stage play back to the story, and shows the event list
 	/// or the lobby again.
 	/// </summary>
 	public override bool CloseUI()
 	{
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.SetActiveTopMenu(true);
-		}
+		SetActiveTopMenu(true);
 		JCNetworkManager.Instance.m_eStagePlayType = eSelStageType.NormalStage;
 		UIManager.Instance().RemoveUI(m_strUIPanelName);
 		if (UIManager.Instance().GetUI("FormationUI") != null)

@@ -107,11 +107,7 @@ public class ExploreRewardUI : UIBase
             UIManager.Instance().RemoveUI("SearchPopupUI");
         }
 
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.RefreshPoint();
-        }
+        RefreshTopPoint();
 
         ExploreUI pExplore = UIManager.Instance().GetUI("ExploreUI") as ExploreUI;
         if (pExplore != null)

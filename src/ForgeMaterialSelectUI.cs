@@ -43,10 +43,10 @@ public class ForgeMaterialSelectUI : UIBase
 			{
 				m_pChoiceButton = pButtons[i];
 			}
-			else if (strName.StartsWith("MaterialItem"))
+			else
 			{
-				int iIndex = 0;
-				if (int.TryParse(strName.Substring("MaterialItem".Length), out iIndex) && iIndex >= 1 && iIndex <= MATERIAL_SLOT_MAX)
+				int iIndex = GetNameIndex(strName, "MaterialItem");
+				if (iIndex >= 1 && iIndex <= MATERIAL_SLOT_MAX)
 				{
 					m_pMaterialItems[iIndex - 1] = pButtons[i].gameObject;
 				}

@@ -56,11 +56,7 @@ public class FriendGiftAllUi : UIBase
 		{
 			m_bWaitServer = false;
 			RefreshTotal();
-			AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-			if (pBG != null)
-			{
-				pBG.RefreshPoint();
-			}
+			RefreshTopPoint();
 			return;
 		}
 		JCFriend pFriend = m_pWait[0];

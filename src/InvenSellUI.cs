@@ -86,11 +86,7 @@ public class InvenSellUI : UIBase
 		{
 			return;
 		}
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 		CloseUI();
 	}
 

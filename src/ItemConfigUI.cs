@@ -41,14 +41,14 @@ public class ItemConfigUI : UIBase
 		UICheckbox[] pChecks = m_pParent.GetComponentsInChildren<UICheckbox>(true);
 		for (int i = 0; i < pChecks.Length; i++)
 		{
-			int iIndex = GetIndex(pChecks[i].name, "RareCheck");
+			int iIndex = GetNameIndex(pChecks[i].name, "RareCheck");
 			if (iIndex >= 1 && iIndex <= RARE_SIZE)
 			{
 				m_pRareChecks[iIndex - 1] = pChecks[i];
 				continue;
 			}
 			// Part checkboxes are numbered by the equipment type (1..4); entry 0 is never filtered.
-			iIndex = GetIndex(pChecks[i].name, "PartCheck");
+			iIndex = GetNameIndex(pChecks[i].name, "PartCheck");
 			if (iIndex >= 1 && iIndex < PART_SIZE)
 			{
 				m_pPartChecks[iIndex] = pChecks[i];
@@ -62,16 +62,6 @@ public class ItemConfigUI : UIBase
 				m_pPartPanel = pTrans[i].gameObject;
 			}
 		}
-	}
-
-	protected static int GetIndex(string strName, string strPrefix)
-	{
-		int iIndex = 0;
-		if (!strName.StartsWith(strPrefix) || !int.TryParse(strName.Substring(strPrefix.Length), out iIndex))
-		{
-			return -1;
-		}
-		return iIndex;
 	}
 
 	/// <summary>

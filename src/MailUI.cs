@@ -180,11 +180,7 @@ public class MailUI : UIBase
             return;
         }
 
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.RefreshPoint();
-        }
+        RefreshTopPoint();
         SettingServerList();
         if (JCNetworkManager.Instance.m_MailGiftList.Count > 0)
         {
@@ -213,11 +209,7 @@ public class MailUI : UIBase
     public void OnFriendReceive(short sError)
     {
         m_bWaitServer = false;
-        AllBGUI pAllBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-        if (pAllBG != null)
-        {
-            pAllBG.RefreshPoint();
-        }
+        RefreshTopPoint();
         SettingServerList();
     }
 

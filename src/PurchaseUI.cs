@@ -224,11 +224,7 @@ public class PurchaseUI : UIBase
 		{
 			return;
 		}
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 		UIManager.Instance().RemoveUI(m_strUIPanelName);
 	}
 

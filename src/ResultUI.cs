@@ -34,11 +34,7 @@ public class ResultUI : UIBase
 	/// </summary>
 	public void RefreshReward()
 	{
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 	}
 
 	/// <summary>

@@ -147,11 +147,7 @@ public class ShopUI : UIBase
 
 	protected void RefreshReward()
 	{
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 	}
 
 	public EUserActionType GetRefreshAction()

@@ -62,10 +62,10 @@ public class SynthesisUI : UIBase
 			{
 				m_pNextButton = pButtons[i];
 			}
-			else if (strName.StartsWith("MaterialItem"))
+			else
 			{
-				int iIndex = 0;
-				if (int.TryParse(strName.Substring("MaterialItem".Length), out iIndex) && iIndex >= 1 && iIndex <= EVOLVE_SLOT_MAX)
+				int iIndex = GetNameIndex(strName, "MaterialItem");
+				if (iIndex >= 1 && iIndex <= EVOLVE_SLOT_MAX)
 				{
 					m_pMaterialItems[iIndex - 1] = pButtons[i].gameObject;
 				}
@@ -323,11 +323,7 @@ public class SynthesisUI : UIBase
 			return;
 		}
 		UIManager.Instance().AddUI("AcceptAllUI", OnMakingResult);
-		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
-		if (pBG != null)
-		{
-			pBG.RefreshPoint();
-		}
+		RefreshTopPoint();
 	}
 
 	public void OnMakingResult(UIBase pUI, int iSel)

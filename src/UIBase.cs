@@ -283,6 +283,32 @@ public class UIBase
 	}
 
 	/// <summary>
+	/// The number after strPrefix in a child's name ("MaterialItem3" gives 3), -1 when the name is
+	/// not strPrefix and a number.
+	/// </summary>
+	public static int GetNameIndex(string strName, string strPrefix)
+	{
+		int iIndex = 0;
+		if (!strName.StartsWith(strPrefix) || !int.TryParse(strName.Substring(strPrefix.Length), out iIndex))
+		{
+			return -1;
+		}
+		return iIndex;
+	}
+
+	/// <summary>
+	/// The top bar shows the currencies again after a reply changed them.
+	/// </summary>
+	public void RefreshTopPoint()
+	{
+		AllBGUI pBG = UIManager.Instance().GetUI("ALLBG") as AllBGUI;
+		if (pBG != null)
+		{
+			pBG.RefreshPoint();
+		}
+	}
+
+	/// <summary>
 	/// Position of go relative to the ancestor named strRootName: the local positions from go up
 	/// to (not including) that ancestor, scaled by the parents in between.
 	/// </summary>

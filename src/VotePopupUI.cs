@@ -37,13 +37,13 @@ public class VotePopupUI : UIBase
 		for (int i = 0; i < pButtons.Length; i++)
 		{
 			string strName = pButtons[i].name;
-			int iIndex = GetIndex(strName, "HeroIcon");
+			int iIndex = GetNameIndex(strName, "HeroIcon");
 			if (iIndex >= 1 && iIndex <= PAGE_SLOT)
 			{
 				m_pHeroIcons[iIndex - 1] = pButtons[i].gameObject;
 				continue;
 			}
-			iIndex = GetIndex(strName, "VoteSlot");
+			iIndex = GetNameIndex(strName, "VoteSlot");
 			if (iIndex >= 1 && iIndex <= VOTE_MAX)
 			{
 				m_pVoteSlots[iIndex - 1] = pButtons[i].gameObject;
@@ -73,16 +73,6 @@ public class VotePopupUI : UIBase
 		}
 		m_pHeroes.Sort(delegate (CharacterData a, CharacterData b) { return a.iID.CompareTo(b.iID); });
 		Refresh();
-	}
-
-	protected static int GetIndex(string strName, string strPrefix)
-	{
-		int iIndex = 0;
-		if (!strName.StartsWith(strPrefix) || !int.TryParse(strName.Substring(strPrefix.Length), out iIndex))
-		{
-			return -1;
-		}
-		return iIndex;
 	}
 
 	protected int GetPageCount()

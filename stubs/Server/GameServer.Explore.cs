@@ -76,21 +76,7 @@ namespace StandInServer
 				Empty<JPPacketExploreShipSlotReq>(session, callbackID, (short)EErrorType.EErrorType_NotExistsTargetShip);
 				return;
 			}
-			List<int> changed = new List<int>();
-			foreach (HeroState h in p.Heroes.Values)
-			{
-				byte place = 0;
-				for (int i = 0; i < req.m_Slot.Length; i++)
-					if (req.m_Slot[i] == h.TID && h.TID != 0)
-						place = (byte)(i + 1);
-				if (h.PlaySlot[ship.SlotType] != place)
-				{
-					h.PlaySlot[ship.SlotType] = place;
-					changed.Add(h.TID);
-				}
-			}
-			if (changed.Count > 0)
-				SendHeroes(session, p, changed);
+			SetParty(session, (EPlaySlotType)ship.SlotType, req.m_Slot);
 			Empty<JPPacketExploreShipSlotReq>(session, callbackID, 0);
 		}
 

@@ -618,27 +618,12 @@ namespace StandInServer
 		void OnSetGuildWarSlot(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketSetGuildWarSlotReq req = (JPPacketSetGuildWarSlotReq)request;
-			PlayerState p = session.Player;
 			if (req.m_SlotType != (int)EPlaySlotType.EPlaySlotType_GuildWar1 && req.m_SlotType != (int)EPlaySlotType.EPlaySlotType_GuildWar2)
 			{
 				Empty<JPPacketSetGuildWarSlotReq>(session, callbackID, (short)EErrorType.EErrorType_GuildWarSlotType);
 				return;
 			}
-			List<int> changed = new List<int>();
-			foreach (HeroState h in p.Heroes.Values)
-			{
-				byte place = 0;
-				for (int i = 0; i < req.m_Slot.Length; i++)
-					if (req.m_Slot[i] == h.TID && h.TID != 0)
-						place = (byte)(i + 1);
-				if (h.PlaySlot[req.m_SlotType] != place)
-				{
-					h.PlaySlot[req.m_SlotType] = place;
-					changed.Add(h.TID);
-				}
-			}
-			if (changed.Count > 0)
-				SendHeroes(session, p, changed);
+			SetParty(session, (EPlaySlotType)req.m_SlotType, req.m_Slot);
 			Empty<JPPacketSetGuildWarSlotReq>(session, callbackID, 0);
 		}
 	

@@ -626,7 +626,7 @@ namespace StandInServer
 			foreach (HeroState h in other.Heroes.Values)
 			{
 				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] == 1)
-					d.m_LeaderSlot = HeroData(h);
+					d.m_LeaderSlot = other.HeroData(h);
 			}
 			if (link != null)
 			{
@@ -634,23 +634,6 @@ namespace StandInServer
 				d.m_RecvGivePoint = link.RecvGivePoint;
 				d.m_GiveTime = link.GiveFlag;
 			}
-			return d;
-		}
-
-		static DB_CHARACTER_DATA HeroData(HeroState h)
-		{
-			DB_CHARACTER_DATA d = new DB_CHARACTER_DATA();
-			d.m_TID = h.TID;
-			d.m_Level = h.Level;
-			d.m_EXP = h.Exp;
-			d.m_Grade = h.Grade;
-			d.m_Rare = h.Rare;
-			d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
-			d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
-			d.m_Requirement = new byte[6];
-			d.m_Equipment = new DB_EQUIPMENT_DATA[4];
-			d.m_CostumeTID = h.CostumeTID;
-			d.m_State = 1;
 			return d;
 		}
 
@@ -837,7 +820,7 @@ namespace StandInServer
 			int n = 0;
 			foreach (HeroState h in o.Heroes.Values)
 				if (n < heroes.m_Data.Length)
-					heroes.m_Data[n++] = HeroData(h);
+					heroes.m_Data[n++] = o.HeroData(h);
 			heroes.m_DataCount = (short)n;
 			session.Send(heroes, 0, 0);
 			ack.m_UserLevel = o.UserLevel;

@@ -239,6 +239,8 @@ namespace StandInServer
 			d.m_Rare = h.Rare;
 			d.m_PlaySlot = (byte[])h.PlaySlot.Clone();
 			d.m_SkillLevel = (byte[])h.SkillLevel.Clone();
+			d.m_Requirement = new byte[6];
+			d.m_Equipment = new DB_EQUIPMENT_DATA[4];
 			d.m_CostumeTID = h.CostumeTID;
 			d.m_State = 1;
 			return d;

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Hero detail: the hero's card, level, grade, rarity and stats ("InfoTab"), its skills with
 /// their level-up buttons ("SkillTab", "SkillUpButton1".."SkillUpButton4"), its equipment
-/// ("EquipTab", "EquipSlot1".."EquipSlot4" open the inventory on that slot) and its costumes
+/// ("EquipTab", "EquipSlot1".."EquipSlot4": a filled slot takes its piece off, an empty one opens
+/// the inventory's equipment tab, and the piece selected there when it closes goes on the slot) and its costumes
 /// ("SkinTab", "CostumeShopButton"). "GradeUpButton" raises the grade, "LeaderButton" makes it
 /// the leader, "NextButton"/"PrevButton" step through the hero list, and "CloseButton" goes back
 /// to the hero list a few frames later. "ReqSlot1".."ReqSlot6" are the six grade materials of
@@ -31,6 +32,9 @@ public class CharacterInfoUI : UIBase
 	protected GameObject m_pCard = null;
 	protected GameObject m_pSkinNew = null;
 	protected GameObject[] m_pReqSlots = new GameObject[6];
+	protected GameObject[] m_pEquipSlots = new GameObject[4];
+	protected int m_iEquipSlot = -1;
+	protected int m_iEquipUID = 0;
 	protected bool m_bWait = false;
 
 	public CharacterInfoUI()
@@ -67,6 +71,13 @@ public class CharacterInfoUI : UIBase
 				if (pTrans[i].name == "ReqSlot" + (j + 1))
 				{
 					m_pReqSlots[j] = pTrans[i].gameObject;
+				}
+			}
+			for (int j = 0; j < m_pEquipSlots.Length; j++)
+			{
+				if (pTrans[i].name == "EquipSlot" + (j + 1))
+				{
+					m_pEquipSlots[j] = pTrans[i].gameObject;
 				}
 			}
 		}
@@ -175,6 +186,12 @@ public class CharacterInfoUI : UIBase
 				{
 					DataManager.Instance().AddItemOptionStat(m_iOptionalStat, m_pServerData.m_Equipment[i], m_pServerData.m_Equipment[i].m_Level);
 				}
+				SetIconUI(m_pServerData.m_Equipment[i].m_TID, m_pEquipSlots[i], m_pServerData.m_Equipment[i].m_Level);
+				UITexture[] pCards = (m_pEquipSlots[i] != null) ? m_pEquipSlots[i].GetComponentsInChildren<UITexture>(true) : new UITexture[0];
+				for (int j = 0; j < pCards.Length; j++)
+				{
+					SetActive(pCards[j], m_pServerData.m_Equipment[i].m_TID != 0);
+				}
 			}
 		}
 		for (int i = 0; i < m_pStatLabels.Length; i++)
@@ -278,8 +295,49 @@ public class CharacterInfoUI : UIBase
 		RefreshTopPoint();
 	}
 
+	/// <summary>
+	/// The inventory opened from an empty equipment slot shows its equipment tab.
+	/// </summary>
+	public void OnInvenUI(UIBase pUI, int iSel)
+	{
+		InvenUI pInven = pUI as InvenUI;
+		if (pInven != null)
+		{
+			pInven.GoEquipMenu();
+		}
+	}
+
+	/// <summary>
+	/// While the inventory opened from slot m_iEquipSlot is up, keeps its selected piece; once it
+	/// has closed, puts that piece on the slot (m_iEquipUID is -1 until the inventory is up).
+	/// </summary>
+	protected void CheckEquipSelect()
+	{
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		if (pInven != null)
+		{
+			m_iEquipUID = (pInven.GetMenuIndex() == InvenUI.MENU_EQUIP) ? pInven.GetSelectItemUID() : 0;
+			return;
+		}
+		if (m_iEquipUID < 0)
+		{
+			return;
+		}
+		int iSlot = m_iEquipSlot;
+		m_iEquipSlot = -1;
+		if (m_iEquipUID != 0 && m_pClientData != null && JCNetworkManager.Instance.GetEquipItemMaterialDic().ContainsKey(m_iEquipUID))
+		{
+			m_bWait = true;
+			JCNetworkManager.Instance.SendCharacterEquipmentReq(OnChangeResult, iSlot, m_pClientData.iID, m_iEquipUID);
+		}
+	}
+
 	public override bool Update()
 	{
+		if (m_iEquipSlot >= 0)
+		{
+			CheckEquipSelect();
+		}
 		if (m_iCloseCount > 0)
 		{
 			m_iCloseCount--;
@@ -374,8 +432,16 @@ public class CharacterInfoUI : UIBase
 			}
 			if (gs.name == "EquipSlot" + (i + 1) && m_pServerData != null)
 			{
+				if (m_pServerData.m_Equipment[i].m_UID != 0)
+				{
+					m_bWait = true;
+					JCNetworkManager.Instance.SendCharacterEquipmentReq(OnChangeResult, i, iTID, 0);
+					return;
+				}
+				m_iEquipSlot = i;
+				m_iEquipUID = -1;
 				UIManager.Instance().m_pReplayInfo.iSelUnit = iTID;
-				UIManager.Instance().AddUI("InvenUI", null, i);
+				UIManager.Instance().AddUI("InvenUI", OnInvenUI, i);
 				return;
 			}
 		}

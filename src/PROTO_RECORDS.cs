@@ -530,12 +530,17 @@ public struct DB_SHOP_LIST_DATA
 	public byte            m_ShopType;
 	public int             m_RefreshCount;
 	public Int64           m_RefreshTime;
+	public DB_SHOP_ITEM_DATA[] m_ShopItem;
 
 	public int Write(byte[] Write, int iOffset)
 	{
 		Write[iOffset] = m_ShopType;	iOffset += 1;
 		MUtil.Write(Write, m_RefreshCount, iOffset);	iOffset += 4;
 		MUtil.Write(Write, m_RefreshTime, iOffset);	iOffset += 8;
+		if (m_ShopItem == null)
+			m_ShopItem = new DB_SHOP_ITEM_DATA[6];
+		for (int i = 0; i < 6; ++i)
+			iOffset = m_ShopItem[i].Write(Write, iOffset);
 		return iOffset;
 	}
 
@@ -544,6 +549,9 @@ public struct DB_SHOP_LIST_DATA
 		m_ShopType = pIn.m_ShopType;
 		m_RefreshCount = pIn.m_RefreshCount;
 		m_RefreshTime = pIn.m_RefreshTime;
+		m_ShopItem = new DB_SHOP_ITEM_DATA[6];
+		for (int i = 0; i < 6; ++i)
+			m_ShopItem[i].Set(pIn.m_ShopItem[i]);
 	}
 
 	public int Read(byte[] Read, int iOffset)
@@ -551,11 +559,14 @@ public struct DB_SHOP_LIST_DATA
 		m_ShopType = Read[iOffset];	iOffset += 1;
 		m_RefreshCount = System.BitConverter.ToInt32(Read, iOffset);	iOffset += 4;
 		m_RefreshTime = System.BitConverter.ToInt64(Read, iOffset);	iOffset += 8;
+		m_ShopItem = new DB_SHOP_ITEM_DATA[6];
+		for (int i = 0; i < 6; ++i)
+			iOffset = m_ShopItem[i].Read(Read, iOffset);
 		return iOffset;
 	}
 
 	/// <summary>
-	/// Always 13 bytes.
+	/// Always 13 bytes plus six goods.
 	/// </summary>
 	public int Size()
 	{
@@ -563,6 +574,7 @@ public struct DB_SHOP_LIST_DATA
 		iSize += 1;	// m_ShopType
 		iSize += 4;	// m_RefreshCount
 		iSize += 8;	// m_RefreshTime
+		iSize += new DB_SHOP_ITEM_DATA().Size() * 6;	// m_ShopItem
 		return iSize;
 	}
 }

@@ -10,6 +10,7 @@ public class ShopUI : UIBase
 	protected EShopType m_eShopType = EShopType.EShopType_Lobby;
 	protected UILabel m_pRefreshTimeLabel = null;
 	protected UILabel m_pRefreshCountLabel = null;
+	protected int m_iSelectSlot = -1;
 
 	public ShopUI()
 	{
@@ -48,6 +49,68 @@ public class ShopUI : UIBase
 	{
 		m_eShopType = eType;
 		RefreshTime();
+		RefreshItems();
+	}
+
+	/// <summary>
+	/// The goods of this shop's list (null before the server has sent it).
+	/// </summary>
+	protected DB_SHOP_ITEM_DATA[] GetShopItems()
+	{
+		int iIndex = GetShopDataIndex();
+		return iIndex < 0 ? null : JCNetworkManager.Instance.m_ShopData[iIndex].m_ShopItem;
+	}
+
+	/// <summary>
+	/// Slots "ShopSlot1".. show the goods in list order; a slot without goods is hidden.
+	/// </summary>
+	protected void RefreshItems()
+	{
+		DB_SHOP_ITEM_DATA[] pItems = GetShopItems();
+		Transform[] pChild = m_pParent.GetComponentsInChildren<Transform>(true);
+		for (int i = 0; i < pChild.Length; i++)
+		{
+			int iSlot;
+			if (pChild[i].name.StartsWith("ShopSlot") == false || int.TryParse(pChild[i].name.Substring(8), out iSlot) == false)
+			{
+				continue;
+			}
+			iSlot--;
+			bool bShow = pItems != null && iSlot >= 0 && iSlot < pItems.Length && pItems[iSlot].m_ItemTID != 0;
+			pChild[i].gameObject.SetActive(bShow);
+			if (bShow == false)
+			{
+				continue;
+			}
+			ItemBase pItem = DataManager.Instance().GetItemData(pItems[iSlot].m_ItemTID);
+			UILabel[] pLabels = pChild[i].GetComponentsInChildren<UILabel>(true);
+			for (int j = 0; j < pLabels.Length; j++)
+			{
+				if (pLabels[j].name == "ItemNameLabel")
+				{
+					pLabels[j].text = (pItem != null) ? pItem.GetItemColorName() : string.Empty;
+				}
+				else if (pLabels[j].name == "QuantityLabel")
+				{
+					pLabels[j].text = string.Empty + pItems[iSlot].m_ItemCount;
+				}
+				else if (pLabels[j].name == "PriceLabel")
+				{
+					pLabels[j].text = string.Empty + pItems[iSlot].m_PaymentAmount;
+				}
+			}
+		}
+	}
+
+	public void OnShopItemUI(UIBase pUI, int iSel)
+	{
+		ShopItemUI pItemUI = pUI as ShopItemUI;
+		DB_SHOP_ITEM_DATA[] pItems = GetShopItems();
+		if (pItemUI == null || pItems == null || m_iSelectSlot < 0 || m_iSelectSlot >= pItems.Length)
+		{
+			return;
+		}
+		pItemUI.SetShopItemInfo(m_iSelectSlot, pItems[m_iSelectSlot], this);
 	}
 
 	protected int GetShopDataIndex()
@@ -206,6 +269,11 @@ public class ShopUI : UIBase
 		{
 			// The paid restock is bought through the top-up popup.
 			UIManager.Instance().AddUI("PurchaseUI", OnRefreshUI, (int)PurchaseUIType.SHOPREFRESH);
+		}
+		else if (gs.name.StartsWith("ShopSlot") && int.TryParse(gs.name.Substring(8), out m_iSelectSlot))
+		{
+			m_iSelectSlot--;
+			UIManager.Instance().AddUI("ShopItemUI", OnShopItemUI);
 		}
 	}
 

@@ -58,6 +58,7 @@ namespace StandInServer
 			AddSkyTowerRules();
 			AddItemRules();
 			AddLobbyRules();
+			AddShopRules();
 		}
 
 		void Add<T>(Rule rule) where T : JPPacket

@@ -13,7 +13,7 @@ namespace GameData
 			CONQUEST_POINT	= 2009,
 			TICKET			= 2010,
 			COSTUMETOKEN	= 2012,
-			GUILD_POINT		= 3349,
+			GUILD_POINT		= 3394,
 			GUILD_GOLD		= 3350,
 		};
 

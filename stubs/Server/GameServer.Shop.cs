@@ -34,7 +34,7 @@ namespace StandInServer
 				case EShopType.EShopType_Arena: return 2007;
 				case EShopType.EShopType_Raid: return 2008;
 				case EShopType.EShopType_Conquest: return 2009;
-				case EShopType.EShopType_Guild: return 3349;
+				case EShopType.EShopType_Guild: return 3394;
 			}
 			return 2004;
 		}

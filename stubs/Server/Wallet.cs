@@ -1,6 +1,6 @@
 // Stand-in for the game's game server: payments and gains in the currencies the client knows by
 // item TID (2004 gold, 2005 gems, 2006 friend points, 2007 arena, 2008 raid and 2009 conquest
-// points, 2011 energy, 3349 guild points); any other item is a material.
+// points, 2011 energy, 3394 guild points); any other item is a material.
 namespace StandInServer
 {
 	public static class Wallet
@@ -9,7 +9,7 @@ namespace StandInServer
 		{
 			switch (itemTID)
 			{
-				case 2004: case 2005: case 2006: case 2007: case 2008: case 2009: case 2011: case 3349:
+				case 2004: case 2005: case 2006: case 2007: case 2008: case 2009: case 2011: case 3394:
 					return true;
 			}
 			return false;
@@ -50,7 +50,7 @@ namespace StandInServer
 					if (p.Energy < amount) return (short)EErrorType.EErrorType_EnergyShortage;
 					p.Energy -= amount;
 					return 0;
-				case 3349:
+				case 3394:
 					if (p.GuildPoint < amount) return (short)EErrorType.EErrorType_NotEnoughGuildPoint;
 					p.GuildPoint -= amount;
 					return 0;
@@ -74,7 +74,7 @@ namespace StandInServer
 				case 2008: p.RaidPoint += amount; return true;
 				case 2009: p.ConquestPoint += amount; return true;
 				case 2011: p.Energy += amount; return true;
-				case 3349: p.GuildPoint += amount; return true;
+				case 3394: p.GuildPoint += amount; return true;
 			}
 			p.AddMaterial(itemTID, amount);
 			return false;

@@ -95,6 +95,7 @@ public class ConquestRewardUI : UIBase
         ConquestUI pConquest = UIManager.Instance().GetUI("NewconquestUI") as ConquestUI;
         if (pConquest != null)
         {
+            pConquest.ConquestOpen();
             pConquest.ShowUnit();
             pConquest.RefreshFloor(false);
         }

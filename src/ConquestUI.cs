@@ -1237,12 +1237,13 @@ public class ConquestUI : UIBase
                             m_bIsEnterMode = false;
 
                             // When the conquest TID is a positive multiple of 3, no start screen
-                            // opens. m_bServerWait stays set, which blocks OnClick until a server
-                            // callback clears it. Otherwise ConquestStartUI opens. Either way
-                            // Update returns false this frame.
+                            // opens: the treasure box is opened, and m_bServerWait blocks OnClick
+                            // until OnConquestOpen clears it. Otherwise ConquestStartUI opens.
+                            // Either way Update returns false this frame.
                             if (JCNetworkManager.Instance.m_ConquestData.m_ConquestTID > 0 && (JCNetworkManager.Instance.m_ConquestData.m_ConquestTID % 3) == 0)
                             {
                                 m_bServerWait = true;
+                                JCNetworkManager.Instance.SendConquestOpenReq(OnConquestOpen);
                             }
                             else
                             {

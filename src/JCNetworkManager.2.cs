@@ -346,6 +346,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		Register(new JPPacketConquestStartAck(), RecvConquestStartAck);
 		Register(new JPPacketConquestEndAck(), RecvConquestEndAck);
 		Register(new JPPacketConquestRefreshAck(), RecvConquestRefreshAck);
+		Register(new JPPacketConquestOpenAck(), RecvConquestOpenAck);
 		///////////////////////////////////////////////////////////////////////////
 		// 서 정복전 토벌전
 		Register(new JPPacketConquestRaidStartAck(), RecvConquestRaidStartAck);

@@ -1022,6 +1022,24 @@ public partial class JCNetworkManager : JCNetworkSocket
 		Debug.Log ("JPPacketConquestRefreshAck : " + kPacket.m_EffectIdx);
 	}
 
+	public void	SendConquestOpenReq( JCCallbackFunc Func )
+	{
+		JPPacketConquestOpenReq kPacket = new JPPacketConquestOpenReq();
+		
+		Send( Func, kPacket );
+	}
+	
+	public void RecvConquestOpenAck( JPPacket Packet )
+	{
+		JPPacketConquestOpenAck kPacket = (JPPacketConquestOpenAck)Packet;
+		
+		if( kPacket.m_Error != 0 )
+			return;
+		
+		m_ConquestReward = kPacket.m_RandomReward;
+		m_ConquestRewardCount = kPacket.m_RandomRewardCount;
+	}
+
 #endregion
 
 

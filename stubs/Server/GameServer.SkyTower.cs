@@ -1,7 +1,8 @@
 // Stand-in for the game's game server: the sky tower outside its fights. Entering sends the
 // tower's state (the floor reached, the recovery rolls left, the Beholder raid's entries, damage
-// and ranking); a recovery roll takes one roll and draws one of the six stones of the recovery
-// table (all equally likely); the raid ranking lists the players with Beholder damage, most first.
+// and ranking); opening a treasure floor's box opens the next floor; a recovery roll takes one
+// roll and draws one of the six stones of the recovery table (all equally likely); the raid
+// ranking lists the players with Beholder damage, most first.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +17,7 @@ namespace StandInServer
 			Add<JPPacketConquestEnterReq>(OnConquestEnter);
 			Add<JPPacketConquestRefreshReq>(OnConquestRefresh);
 			Add<JPPacketConquestRaidRankerReq>(OnConquestRaidRanker);
+			Add<JPPacketConquestOpenReq>(OnConquestOpen);
 		}
 
 		void SendConquestData(Session session, PlayerState p)
@@ -69,6 +71,15 @@ namespace StandInServer
 			SendConquestData(session, p);
 			ack.m_EffectIdx = m_Dice.Next(1, 7);
 			session.Send(ack, 0, callbackID);
+		}
+
+		// A treasure floor (every third): its box opens and the next floor opens.
+		void OnConquestOpen(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			p.ConquestTID++;
+			SendConquestData(session, p);
+			session.Send(new JPPacketConquestOpenAck(), 0, callbackID);
 		}
 
 		void OnConquestRaidRanker(Session session, JPPacket request, short callbackID)

@@ -2222,13 +2222,6 @@ public class LINEFRIEND
 }
 
 /// <summary>
-/// Option point table entry; only ever passed as a null reference.
-/// </summary>
-public class ST_ITEM_OPTION_POINT_INFO
-{
-}
-
-/// <summary>
 /// The part of a normal mail that the "before" list keeps: its unique id.
 /// </summary>
 public struct ST_NORMAL_MAIL

@@ -107,7 +107,15 @@ namespace GameHost
 			{
 				case "click":
 					{
-						GameObject go = FindWidget(rest);
+						// "click NAME N": the Nth of several active widgets of that name.
+						string name = rest;
+						int index = 0;
+						int sep = rest.LastIndexOf(' ');
+						if (sep > 0 && int.TryParse(rest.Substring(sep + 1), out index) && index > 0)
+							name = rest.Substring(0, sep).Trim();
+						else
+							index = 0;
+						GameObject go = index > 0 ? FindWidget(name, index) : FindWidget(name);
 						if (go == null)
 							return "no active widget named " + rest + "\n";
 						Click(go);
@@ -116,12 +124,19 @@ namespace GameHost
 					}
 				case "type":
 					{
+						// "type NAME N TEXT": the Nth of several input fields of that name.
 						int sep = rest.IndexOf(' ');
 						string name = sep > 0 ? rest.Substring(0, sep) : rest;
 						string text = sep > 0 ? rest.Substring(sep + 1) : string.Empty;
-						GameObject go = FindWidget(name);
+						int index = 0;
+						int sep2 = text.IndexOf(' ');
+						if (sep2 > 0 && int.TryParse(text.Substring(0, sep2), out index) && index > 0)
+							text = text.Substring(sep2 + 1);
+						else
+							index = 0;
+						GameObject go = index > 0 ? FindWidget(name, index) : FindWidget(name);
 						if (go == null)
-							return "no active widget named " + name + "\n";
+							return "no active widget named " + name + (index > 0 ? " " + index : string.Empty) + "\n";
 						TypeText(go, text);
 						RunFrames(m_Settings.FramesPerCommand);
 						return string.Empty;
@@ -143,12 +158,14 @@ namespace GameHost
 			return "unknown command: " + command + " (click NAME, type NAME TEXT, wait N, show, quit)\n";
 		}
 
-		// A tap, as NGUI delivers it: press, release, click; the touch also goes down and up on
-		// Input (mouse button 0), which screens that feed on a held press read.
-		public static void Click(GameObject go)
+		// A tap, as NGUI delivers it: press, a frame with the touch held on the widget (hovered),
+		// release, click; the touch also goes down and up on Input (mouse button 0), which screens
+		// that feed on a held press read.
+		public void Click(GameObject go)
 		{
 			Input.SetKey(KeyCode.Mouse0, true);
 			UICamera.Notify(go, "OnPress", true);
+			RunFrames(1);
 			Input.SetKey(KeyCode.Mouse0, false);
 			UICamera.Notify(go, "OnPress", false);
 			UICamera.Notify(go, "OnClick", null);
@@ -184,6 +201,47 @@ namespace GameHost
 					foundPlain = go;
 			}
 			return found != null ? found : foundPlain;
+		}
+
+		// The Nth (from 1) active widget of that name that a tap can reach, in the order that Show
+		// prints: the open screens in turn, each from the top of its tree down; then the others.
+		public static GameObject FindWidget(string name, int index)
+		{
+			List<GameObject> all = new List<GameObject>();
+			UIManager manager = UIManager.Instance();
+			if (manager != null)
+			{
+				foreach (KeyValuePair<string, UIBase> kv in manager.GetUIDic())
+				{
+					GameObject root = kv.Value == null ? null : kv.Value.GetParentUI();
+					if (root != null && root.activeInHierarchy)
+						foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
+							if (!all.Contains(t.gameObject))
+								all.Add(t.gameObject);
+				}
+			}
+			foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+				if (!all.Contains(go))
+					all.Add(go);
+
+			List<GameObject> tappable = new List<GameObject>();
+			List<GameObject> plain = new List<GameObject>();
+			foreach (GameObject go in all)
+			{
+				if (go.name != name || !go.activeInHierarchy)
+					continue;
+				Collider col = go.GetComponent<Collider>();
+				UIButton button = go.GetComponent<UIButton>();
+				if ((col != null && !col.enabled) || (button != null && !button.isEnabled))
+					continue;
+				if (col != null || button != null || go.GetComponent<UIButtonMessage>() != null
+					|| go.GetComponent<UIInput>() != null || go.GetComponent<UICheckbox>() != null)
+					tappable.Add(go);
+				else
+					plain.Add(go);
+			}
+			List<GameObject> found = tappable.Count > 0 ? tappable : plain;
+			return index <= found.Count ? found[index - 1] : null;
 		}
 
 		// Each open screen (UIManager's open UIs) and the text of its active labels.

@@ -228,7 +228,7 @@ public static class ePriceType
 public enum EUserMoney
 {
 	EUserMoney_None		= 0,
-	EUserMoney_Money	= 2004,
+	EUserMoney_Money	= 2005,
 	EUserMoney_Cash		= 2005,
 	EUserMoney_Friend	= 2006,
 };

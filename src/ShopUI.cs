@@ -238,7 +238,7 @@ public class ShopUI : UIBase
 		for (int i = 0; i < pNames.Length; i++)
 		{
 			ShopUI pShop = UIManager.Instance().GetUI(pNames[i]) as ShopUI;
-			if (pShop != null)
+			if (pShop != null && pShop.GetActive())
 			{
 				return pShop;
 			}

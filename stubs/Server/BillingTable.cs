@@ -14,6 +14,10 @@ namespace StandInServer
 		public EUserActionType Action;
 		public int PriceItemID;
 		public int Price;
+		// The buy limit: its group (main, sub) and the most buys (0: no limit).
+		public int LimitMainID;
+		public int LimitSubID;
+		public int LimitMaxBuyCount;
 		public List<ITEM_BASE_DATA> Items = new List<ITEM_BASE_DATA>();
 	}
 
@@ -58,8 +62,11 @@ namespace StandInServer
 				ds.ReadString(out text);			// price text
 				row.Price = DataManager.StrtoInt(text);
 				ds.ReadString(out text);			// store product id
-				for (int j = 0; j < 8; j++)
-					ds.ReadNumber(out value);		// limits, levels, rate, view type
+				ds.ReadNumber(out row.LimitMainID);
+				ds.ReadNumber(out row.LimitSubID);
+				ds.ReadNumber(out row.LimitMaxBuyCount);
+				for (int j = 0; j < 5; j++)
+					ds.ReadNumber(out value);		// levels, rate, view type
 				ds.ReadString(out text);			// background texture
 				ds.ReadNumber(out value);			// send mail
 				ds.ReadNumber(out value);			// VIP exp

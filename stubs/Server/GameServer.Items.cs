@@ -849,9 +849,15 @@ namespace StandInServer
 		void OnBillingReserve(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketBillingReserveReq req = (JPPacketBillingReserveReq)request;
-			if (m_Billing.Find(req.m_BillingTID) == null)
+			BillingRow row = m_Billing.Find(req.m_BillingTID);
+			if (row == null)
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_BillingFailed);
+				return;
+			}
+			if (row.LimitMaxBuyCount > 0 && LimitBuyCount(session.Player, row) >= row.LimitMaxBuyCount)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_BillingAlreadyLimitCash);
 				return;
 			}
 			session.Player.ReservedBillingTID = req.m_BillingTID;
@@ -891,14 +897,19 @@ namespace StandInServer
 			SendPoints(session, p);
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
+			if (row.LimitMainID != 0 || row.LimitSubID != 0)
+			{
+				Shops(p).LimitBuyCount[(row.LimitMainID, row.LimitSubID)] = LimitBuyCount(p, row) + 1;
+				SendBillingHistory(session, p);
+			}
 			session.Send(ack, 0, callbackID);
 			return true;
 		}
 
 		// ---------------------------------------------------------------- random boxes
 
-		// Paid at the billing price of the box's x1/x10 action (the free draw costs nothing). What
-		// comes out, one a draw: hero shards (5 of a hero of the hero table) from the hero box,
+		// Paid at the billing price of the box's x1/x10 action, with one of the box's tickets, or
+		// free when the box's free draw is due (the normal and premium boxes). What comes out, one a draw: hero shards (5 of a hero of the hero table) from the hero box,
 		// equipment (accessories from the accessory box) from the equipment boxes, an upgrade
 		// stone from the normal box and equipment or shards from the premium box.
 		void OnRandomBoxBuy(Session session, JPPacket request, short callbackID)
@@ -908,12 +919,34 @@ namespace StandInServer
 			ERandomBoxType box = (ERandomBoxType)req.m_RandomBoxType;
 			EOpenType open = (EOpenType)req.m_OpenType;
 			int draws = (open == EOpenType.EOpenType_Ten || open == EOpenType.EOpenType_Ticket_Ten) ? 10 : 1;
-			if (open == EOpenType.EOpenType_Ticket_One || open == EOpenType.EOpenType_Ticket_Ten || box >= ERandomBoxType.ERandomBoxType_Max)
+			bool ticket = open == EOpenType.EOpenType_Ticket_One || open == EOpenType.EOpenType_Ticket_Ten;
+			int ticketTID = BoxTicket(box) + (draws == 10 ? 1 : 0);
+			if ((ticket && BoxTicket(box) == 0) || box >= ERandomBoxType.ERandomBoxType_Max)
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistRandomBox);
 				return;
 			}
-			if (open != EOpenType.EOpenType_Free)
+			List<int> materials = new List<int>();
+			if (open == EOpenType.EOpenType_Free)
+			{
+				if (!TakeFreeDraw(p, box))
+				{
+					Refuse(session, request, callbackID, EErrorType.EErrorType_CannotOpenFreeRandomBox);
+					return;
+				}
+				SendRandomBoxData(session, p);
+			}
+			else if (ticket)
+			{
+				short error = Wallet.Pay(p, ticketTID, 1);
+				if (error != 0)
+				{
+					Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+					return;
+				}
+				materials.Add(ticketTID);
+			}
+			else
 			{
 				BillingRow row = m_Billing.Get(BoxAction(box, draws == 10), 0);
 				if (row == null)
@@ -930,7 +963,6 @@ namespace StandInServer
 			}
 
 			JPPacketRandomBoxBuyAck ack = new JPPacketRandomBoxBuyAck();
-			List<int> materials = new List<int>();
 			List<EquipmentState> equipment = new List<EquipmentState>();
 			for (int i = 0; i < draws; i++)
 			{
@@ -954,6 +986,60 @@ namespace StandInServer
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
 			session.Send(ack, 0, callbackID);
+		}
+
+		// The one-draw ticket of a box (material; the ten-draw ticket is the next TID), 0 for the
+		// boxes without tickets.
+		static int BoxTicket(ERandomBoxType box)
+		{
+			switch (box)
+			{
+				case ERandomBoxType.ERandomBoxType_Character: return 3794;
+				case ERandomBoxType.ERandomBoxType_Equipment: return 3796;
+				case ERandomBoxType.ERandomBoxType_Accessory: return 3800;
+			}
+			return 0;
+		}
+
+		// A new day gives the normal box its 5 free draws again.
+		static void NewRandomBoxDay(PlayerState p)
+		{
+			if (p.RandomBoxDay == DateTime.Today)
+				return;
+			p.RandomBoxDay = DateTime.Today;
+			p.RandomBoxNormalCount = 5;
+		}
+
+		// The free draw of the normal box (5 a day, 10 minutes apart) or of the premium box (one a
+		// day), when it is due; false when it is not.
+		static bool TakeFreeDraw(PlayerState p, ERandomBoxType box)
+		{
+			long now = NowSeconds();
+			NewRandomBoxDay(p);
+			if (box == ERandomBoxType.ERandomBoxType_Normal && p.RandomBoxNormalCount > 0 && p.RandomBoxNormalTime <= now)
+			{
+				p.RandomBoxNormalCount--;
+				p.RandomBoxNormalTime = now + 600;
+				return true;
+			}
+			if (box == ERandomBoxType.ERandomBoxType_Premium && p.RandomBoxPremiumTime <= now)
+			{
+				p.RandomBoxPremiumTime = now + 86400;
+				return true;
+			}
+			return false;
+		}
+
+		// The free draws: the time left to the next one of each box and the normal box's count.
+		static void SendRandomBoxData(Session session, PlayerState p)
+		{
+			long now = NowSeconds();
+			NewRandomBoxDay(p);
+			JPPacketRandomBoxDataAck ack = new JPPacketRandomBoxDataAck();
+			ack.m_RandomBoxNormalTime = Math.Max(0, p.RandomBoxNormalTime - now);
+			ack.m_RandomBoxNormalCount = p.RandomBoxNormalCount;
+			ack.m_RandomBoxPremiumTime = Math.Max(0, p.RandomBoxPremiumTime - now);
+			session.Send(ack, 0, 0);
 		}
 
 		static EUserActionType BoxAction(ERandomBoxType box, bool ten)

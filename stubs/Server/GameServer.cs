@@ -174,6 +174,7 @@ namespace StandInServer
 			SendModeData(session, p);
 			SendMine(session, p);
 			SendLobbyData(session, p);
+			SendPurchaseData(session, p);
 		}
 
 		void SendCurrencies(Session session, PlayerState p)

@@ -156,6 +156,21 @@ namespace StandInServer
 		public int ConquestRaidBestDamage;
 		public int ConquestRaidDamage;
 
+		// Random boxes: the normal box's free draws left on RandomBoxDay (5 a day, 10 minutes apart)
+		// and when the next free draw of the normal and the premium box (one a day) comes (seconds,
+		// as GetNowTicks).
+		public int RandomBoxNormalCount = 5;
+		public DateTime RandomBoxDay;
+		public long RandomBoxNormalTime;
+		public long RandomBoxPremiumTime;
+
+		// Haien bless, the mission package (a real-money purchase): the package owned (0: none; a
+		// purchase is never paid here, only a test sets it), its running mission (1 = the first)
+		// and whether that mission's reward was taken (1).
+		public int MissionPackage;
+		public int MissionPackageIndex = 1;
+		public int MissionPackageState;
+
 		// The battle of the stage started last (JPPacketBattlePlayAck).
 		public int BattleUniqueKey;
 		public int PlayingStageTID;

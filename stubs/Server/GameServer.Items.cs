@@ -909,9 +909,10 @@ namespace StandInServer
 		// ---------------------------------------------------------------- random boxes
 
 		// Paid at the billing price of the box's x1/x10 action, with one of the box's tickets, or
-		// free when the box's free draw is due (the normal and premium boxes). What comes out, one a draw: hero shards (5 of a hero of the hero table) from the hero box,
-		// equipment (accessories from the accessory box) from the equipment boxes, an upgrade
-		// stone from the normal box and equipment or shards from the premium box.
+		// free when the box's free draw is due (the normal and premium boxes). What comes out, one
+		// a draw: hero shards (5 of a hero of the hero table) from the hero box, equipment
+		// (accessories from the accessory box) from the equipment boxes, an upgrade stone from the
+		// normal box and equipment or shards from the premium box.
 		void OnRandomBoxBuy(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketRandomBoxBuyReq req = (JPPacketRandomBoxBuyReq)request;

@@ -120,6 +120,9 @@ public class AchievementUI : UIBase
 			m_pRewardReceived.Clear();
 		}
 
+		m_bWaitServer = false;
+		RefreshList( m_AchievementMainType );
+
 		// Lets Update send the next claim-all request after its 0.5 second gap.
 		m_bAllAcceptNext = true;
 	}
@@ -300,9 +303,6 @@ public class AchievementUI : UIBase
 		m_pTexInfo2 = new UITextureInfo[iCnt];
 		m_pItemTID = new int[iCnt];
 
-		iMaxCount = -1;
-		bInsert = false;
-
 		m_bIsAcceptMission = false;
 
 		m_pCompleteList.Clear();
@@ -314,6 +314,9 @@ public class AchievementUI : UIBase
 		// claim-all. Because of this, finished rows sit at the top of the panel.
 		for( int k = 0 ; k < 2 ; k++ )
 		{
+			iMaxCount = -1;
+			bInsert = false;
+
 			foreach(AchievementData it in DataManager.Instance().m_AchievementDic.Values) 
 			{
 				if( it == null )
@@ -1028,8 +1031,7 @@ public class AchievementUI : UIBase
 			m_bAllAcceptNext = true;
 			m_fAllAcceptTimer = Time.time;
 			// Pressing claim-all always sets the mode flags. The result popup and the server wait
-			// are set up only when a finished row exists. m_pCompleteList may still be empty, and
-			// Update reads its first element.
+			// are set up only when a finished row exists.
 			if(m_bIsAcceptMission)
 			{				
 				if(m_AchievementMainType == EAchievementMainType.EAchievementMainType_Guild)

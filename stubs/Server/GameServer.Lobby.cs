@@ -293,9 +293,11 @@ namespace StandInServer
 				List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
 				foreach (Dictionary<string, JsonElement> r in m_AttendanceRows)
 				{
-					if (Int(r, "Month") != month || Int(r, "Day") != l.AttendanceDays)
+					if (Int(r, "Type") != 2 || Int(r, "Month") != month || Int(r, "Day") != l.AttendanceDays)
 						continue;
-					if (Int(r, "Type") == 2 || (Int(r, "Type") == 3 && p.VipLevel >= Int(r, "LevelVIP")))
+					items.Add(Item(Int(r, "ItemTID"), Int(r, "Count")));
+					// The board shows a row with a VIP level as that day's VIP bonus too.
+					if (Int(r, "LevelVIP") > 0 && p.VipLevel >= Int(r, "LevelVIP"))
 						items.Add(Item(Int(r, "ItemTID"), Int(r, "Count")));
 				}
 				if (items.Count > 0)

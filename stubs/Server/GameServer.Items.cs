@@ -212,6 +212,7 @@ namespace StandInServer
 			h.SkillLevel[req.m_Index]++;
 			SendPoints(session, session.Player);
 			SendHeroes(session, session.Player, new int[] { h.TID });
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_SkillUpgrade);
 			Done(session, request, callbackID);
 		}
 
@@ -496,6 +497,7 @@ namespace StandInServer
 			SendChanged(session, req.m_CharacterTID, e);
 			SendMaterials(session, p, used);
 			SendCurrencies(session, p);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_EquipmentUpgrade);
 			session.Send(new JPPacketEquipmentLevelAck(), 0, callbackID);
 		}
 
@@ -953,6 +955,7 @@ namespace StandInServer
 				SendEquipment(session, equipment, 1);
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_RandomBox);
 			session.Send(ack, 0, callbackID);
 		}
 

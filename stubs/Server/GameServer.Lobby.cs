@@ -30,6 +30,8 @@ namespace StandInServer
 		public int[] DailyRecvCount = new int[5];
 		public long[] DailyRecvTime = new long[5];	// seconds (the client's GetNowTicks scale)
 		public HashSet<int> AchievementsDone = new HashSet<int>();
+		public Dictionary<int, int> AchievementCounts = new Dictionary<int, int>();	// the player's actions, by achievement sub type
+		public HashSet<int> EventAchievementsComplete = new HashSet<int>();
 		public HashSet<int> ConnectionRewards = new HashSet<int>();
 		public long ConnectedAt;	// seconds, first login of the server's run
 		public Dictionary<string, FriendLink> Friends = new Dictionary<string, FriendLink>();
@@ -75,6 +77,7 @@ namespace StandInServer
 			Add<JPPacketDailyRewardReceiveReq>(OnDailyRewardReceive);
 			Add<JPPacketDailyConnectionRewardReq>(OnDailyConnectionReward);
 			Add<JPPacketAchievementReceiveReq>(OnAchievementReceive);
+			Add<JPPacketEventAchievementCompleteReq>(OnEventAchievementComplete);
 			Add<JPPacketEnterChatChannelReq>(OnEnterChatChannel);
 			Add<JPPacketChatReq>(OnChat);
 			Add<JPPacketFriendRecommendListReq>(OnFriendRecommendList);
@@ -474,14 +477,16 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- achievements
 
-		// What the server sees of an achievement's progress (0 for what it cannot see: fights,
-		// boxes): the count and its target. Hero counts are counted against Value2 (heroes of at
-		// least rare or grade Value1), the others against Value1.
+		// What the server sees of an achievement's progress: the count and its target. Hero counts
+		// are counted against Value2 (heroes of at least rare or grade Value1), the others against
+		// Value1; an event achievement is done once the client has reported it complete.
 		int AchievementProgress(PlayerState p, Dictionary<string, JsonElement> row, out int max)
 		{
 			int value1 = Int(row, "Value1");
 			max = value1;
 			int count = 0;
+			if (Int(row, "MainType") == (int)EAchievementMainType.EAchievementMainType_Event)
+				return Lobby(p).EventAchievementsComplete.Contains(Int(row, "TID")) ? value1 : 0;
 			switch ((EAchievementSubType)Int(row, "SubType"))
 			{
 			case EAchievementSubType.EAchievementSubType_UserLevel: return p.UserLevel;
@@ -502,7 +507,60 @@ namespace StandInServer
 						count++;
 				return count;
 			}
-			return 0;
+			Lobby(p).AchievementCounts.TryGetValue(Int(row, "SubType"), out count);
+			return count;
+		}
+
+		// The player's actions that achievements count, one each; the new progress goes to the
+		// client.
+		void CountAchievement(Session session, params EAchievementSubType[] types)
+		{
+			Dictionary<int, int> counts = Lobby(session.Player).AchievementCounts;
+			foreach (EAchievementSubType type in types)
+			{
+				int n;
+				counts.TryGetValue((int)type, out n);
+				counts[(int)type] = n + 1;
+			}
+			SendAchievements(session, session.Player);
+		}
+
+		// The start of a story stage fight (with a friend's hero helping or not).
+		void CountStageStartAchievements(Session session, long friendAccountUID)
+		{
+			if (friendAccountUID != 0)
+				CountAchievement(session, EAchievementSubType.EAchievementSubType_DailyStageStart, EAchievementSubType.EAchievementSubType_FriendHelp);
+			else
+				CountAchievement(session, EAchievementSubType.EAchievementSubType_DailyStageStart);
+		}
+
+		// The end of a story stage fight: a play (of the day's too), one above normal difficulty
+		// (the stage's World) and a won boss stage (every fifth, as the client finds them).
+		void CountStageAchievements(Session session, int stageTID, bool won)
+		{
+			List<EAchievementSubType> types = new List<EAchievementSubType> { EAchievementSubType.EAchievementSubType_StagePlay, EAchievementSubType.EAchievementSubType_DailyStagePlay };
+			JsonElement? stage = m_Tables.Find("stage", "Index", stageTID);
+			if (stage != null && Tables.Int(stage.Value, "World") > (int)EDifficultyType.EDifficulty_Normal)
+				types.Add(EAchievementSubType.EAchievementSubType_StagePlayHighDifficulty);
+			if (won && stageTID % 5 == 0)
+				types.Add(EAchievementSubType.EAchievementSubType_StageBossKill);
+			CountAchievement(session, types.ToArray());
+		}
+
+		// The client reports an event achievement complete: it can then be claimed as the others.
+		void OnEventAchievementComplete(Session session, JPPacket request, short callbackID)
+		{
+			int tid = ((JPPacketEventAchievementCompleteReq)request).m_EventAchievementTID;
+			Dictionary<string, JsonElement> row = m_AchievementRows.Find(r => Int(r, "TID") == tid);
+			short type = PacketCatalog.TypeCode<JPPacketEventAchievementCompleteReq>();
+			if (row == null || Int(row, "MainType") != (int)EAchievementMainType.EAchievementMainType_Event)
+			{
+				Acks.SendEmpty(m_Catalog, session, type, callbackID, (short)EErrorType.EErrorType_NotExistAchievementData);
+				return;
+			}
+			Lobby(session.Player).EventAchievementsComplete.Add(tid);
+			SendAchievements(session, session.Player);
+			Acks.SendEmpty(m_Catalog, session, type, callbackID);
 		}
 
 		// Per (main, sub) type the first achievement not yet claimed, in TID order.
@@ -782,6 +840,7 @@ namespace StandInServer
 			link.GiveFlag = 1;
 			back.RecvGivePoint += FriendGivePoint;
 			PushFriends(o, p);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_FriendGive);
 			ack.m_GiveFlag = 1;
 			session.Send(ack, 0, callbackID);
 		}

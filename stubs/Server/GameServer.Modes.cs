@@ -297,6 +297,7 @@ namespace StandInServer
 				m.ArenaWin++;
 			else
 				m.ArenaLose++;
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_ArenaPlay);
 			session.Send(new JPPacketArenaEndBattleAck(), 0, callbackID);
 		}
 
@@ -423,6 +424,7 @@ namespace StandInServer
 		void OnDungeonEnd(Session session, JPPacket request, short callbackID)
 		{
 			SendDungeonData(session);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_DungeonPlay);
 			session.Send(new JPPacketDungeonEndAck(), 0, callbackID);
 		}
 
@@ -467,6 +469,7 @@ namespace StandInServer
 		void OnDailyDungeonEnd(Session session, JPPacket request, short callbackID)
 		{
 			SendDailyDungeonData(session);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_DailyDungeonPlay);
 			session.Send(new JPPacketDailyDungeonEndAck(), 0, callbackID);
 		}
 
@@ -552,6 +555,7 @@ namespace StandInServer
 		// The end of a raid fight: no damage is counted (the stand-in sees no fight).
 		void OnRaidEnd(Session session, JPPacket request, short callbackID)
 		{
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_RaidPlay);
 			session.Send(new JPPacketRaidEndAck(), 0, callbackID);
 		}
 
@@ -594,6 +598,7 @@ namespace StandInServer
 			PlayerState p = session.Player;
 			p.ConquestTID++;
 			SendConquestData(session, p);
+			CountAchievement(session, EAchievementSubType.EAchievementSubType_ConquestPlay);
 			session.Send(new JPPacketConquestEndAck(), 0, callbackID);
 		}
 

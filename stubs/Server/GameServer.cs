@@ -448,6 +448,7 @@ namespace StandInServer
 			}
 			p.StageRewards = drops.ToArray();
 			drops.CopyTo(ack.m_RandomReward);
+			CountStageStartAchievements(session, req.m_FriendAccountUID);
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -478,6 +479,7 @@ namespace StandInServer
 				s.PlayCount++;
 			SendStages(session, p, req.m_StageTID / 100);
 			SendSpecialMission(session, p);
+			CountStageAchievements(session, req.m_StageTID, score > 0);
 
 			ack.m_Score = score;
 			ack.m_PlayCount = s.PlayCount;

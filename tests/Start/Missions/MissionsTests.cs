@@ -1,0 +1,223 @@
+using System.Linq;
+using GameHost;
+using StandInServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The lobby's own jobs one after another, each from the lobby and back to it: attendance and the
+/// mail its reward comes in, the rewards board, achievements (claims, claim-all, the guild tab and
+/// progress from a stage fight), options and language, and the new-year board game.
+/// </summary>
+public class MissionsTests
+{
+	// The text of the first active label of that name on a screen, from the top of its tree down.
+	static string Label(string strUI, string strName)
+	{
+		UIBase pUI = UIManager.Instance().GetUI(strUI);
+		Assert.True(pUI != null, "no screen " + strUI);
+		UILabel pLabel = pUI.GetParentUI().GetComponentsInChildren<UILabel>(false).FirstOrDefault(l => l.name == strName);
+		Assert.True(pLabel != null, "no label " + strName + " on " + strUI);
+		return pLabel.text;
+	}
+
+	static bool AtLobby()
+	{
+		UIBase pLobby = UIManager.Instance().GetUI("LobbyUI");
+		return pLobby != null && pLobby.GetActive() && UIManager.Instance().IsInputPossible() && Host.FindWidget("AchievementButton") != null;
+	}
+
+	// A tap on the widget once it is there.
+	static void Click(Host pHost, string strName)
+	{
+		Assert.True(pHost.RunUntil(() => Host.FindWidget(strName) != null, 300), pHost.Show());
+		Assert.Equal(string.Empty, pHost.Run("click " + strName));
+	}
+
+	[Fact]
+	public void LobbyJobsFromTheLobbyAndBack()
+	{
+		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
+		pServerSettings.NewPlayer.UserLevel = 30;
+		using (StandIn pServer = new StandIn(pServerSettings))
+		{
+			pServer.Start();
+			Host pHost = StartRun.StartHost(pServer, "missions-tests");
+			StartRun.RegisterName(pHost);
+			Assert.True(pHost.RunUntil(AtLobby, 6000), pHost.Show());
+
+			Attendance(pHost);
+			Mail(pHost);
+			RewardsBoard(pHost);
+			Achievements(pHost);
+			Options(pHost, pServer);
+			BoardGame(pHost);
+		}
+	}
+
+	// The first attendance of the day: the board counts day 1, and its reward, the day's row of
+	// the board (no return-player row), waits in the mail.
+	static void Attendance(Host pHost)
+	{
+		Click(pHost, "AttendButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("AttendUI") != null && Host.FindWidget("DayCountLabel") != null, 300), pHost.Show());
+		Assert.Equal("01/28", Label("AttendUI", "DayCountLabel"));
+		AttendanceReward pDay1 = DataManager.Instance().m_AttendRewardNormalList.First(r => r.m_iDay == 1);
+		MAIL_BOX_DATA pMail = Assert.Single(JCNetworkManager.Instance.m_NormalMailList);
+		Assert.Equal(new int[] { pDay1.m_iItemTID, 0 }, pMail.m_ItemTID.Take(2).ToArray());
+		Assert.Equal(pDay1.m_iCount, pMail.m_ItemCount[0]);
+
+		// The seven-day board's popup, the seven-day board, the month board.
+		Click(pHost, "PopupOKButton");
+		Click(pHost, "CloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// The attendance mail is taken: its gold is the player's and it leaves the box.
+	static void Mail(Host pHost)
+	{
+		int iGold = GameMoney.Instance().GamePoint;
+		Click(pHost, "MailButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("CompleteButton") != null, 300), pHost.Show());
+		Assert.Equal("Attendance day 1", Label("MailUI", "MailContentLabel"));
+		Click(pHost, "CompleteButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("AcceptAllUI") != null, 300), pHost.Show());
+		Assert.Equal(iGold + 1000, GameMoney.Instance().GamePoint);
+		Assert.Empty(JCNetworkManager.Instance.m_NormalMailList);
+		Click(pHost, "PopupOKButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// The time energy reward (the first claim of the board): 30 energy, one of four taken.
+	static void RewardsBoard(Host pHost)
+	{
+		int iEnergy = JCNetworkManager.Instance.GetEnergy();
+		Click(pHost, "RewardButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("AcceptButton") != null, 300), pHost.Show());
+		Click(pHost, "AcceptButton");
+		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.GetEnergy() != iEnergy, 300), pHost.Show());
+		Assert.Equal(iEnergy + 30, JCNetworkManager.Instance.GetEnergy());
+		Assert.Contains("Reward count 3 / 1 / 4", pHost.Show());
+		Click(pHost, "AcceptCloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// A claim of the daily tab rebuilds the list with the next mission of its kind; the total tab
+	// (one kind of mission) is claimed all at once; in a guild the guild tab shows its mission, and
+	// a stage fight moves the stage missions of both tabs.
+	static void Achievements(Host pHost)
+	{
+		int iGem = GameMoney.Instance().CashPoint;
+		Click(pHost, "AchievementButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("CompleteButton") != null, 300), pHost.Show());
+		Assert.Equal("Hero Collector 1", Label("AchievementUI", "TitleLabel"));
+		Click(pHost, "CompleteButton");
+		Assert.True(pHost.RunUntil(() => Label("AchievementUI", "TitleLabel") == "Hero Collector 2", 300), pHost.Show());
+		Assert.Equal(iGem + 20, GameMoney.Instance().CashPoint);
+		Click(pHost, "PopupOKButton");
+
+		Click(pHost, "SortNormal");
+		Assert.Equal("Daily Battles 1", Label("AchievementUI", "TitleLabel"));
+		Click(pHost, "AllAcept");
+		Assert.True(pHost.RunUntil(() => Label("AchievementUI", "AcheiveCountLabel") == "0/0", 300), pHost.Show());
+		Assert.Equal(iGem + 40, GameMoney.Instance().CashPoint);
+		Click(pHost, "PopupOKButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		// A guild of the player's own.
+		Click(pHost, "GuildButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("CreateButton") != null, 300), pHost.Show());
+		Click(pHost, "CreateButton");
+		Click(pHost, "Banner3");
+		Click(pHost, "PopupOKButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("GuildNameButton") != null, 300), pHost.Show());
+		Assert.Equal(string.Empty, pHost.Run("type GuildNameButton Misfits"));
+		Click(pHost, "PopupOKButton");
+		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.m_pMyGuild != null && JCNetworkManager.Instance.m_pMyGuild.m_GuildUID != 0, 300), pHost.Show());
+		Click(pHost, "PopupOKButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+		Click(pHost, "AchievementButton");
+		Click(pHost, "SortGuild");
+		Assert.Equal("Guild Expedition 1", Label("AchievementUI", "TitleLabel"));
+		Assert.Equal("0 / 3", Label("AchievementUI", "ProgressLabel"));
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		// Stage 1-1, fought to its end.
+		Click(pHost, "StageButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), pHost.Show());
+		Click(pHost, "Stage1");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), pHost.Show());
+		Click(pHost, "StartButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
+		Click(pHost, "StartButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 20000), pHost.Show());
+		Click(pHost, "QuitButton");
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("Stage1") != null, 3000), pHost.Show());
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		Click(pHost, "AchievementButton");
+		Assert.Contains("TitleLabel: Adventurer 1\n  DescriptionLabel: Adventurer: reach 5.\n  ProgressLabel: 1 / 5", pHost.Show());
+		Click(pHost, "SortGuild");
+		Assert.Equal("1 / 3", Label("AchievementUI", "ProgressLabel"));
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// Music off (saved with the options) and the push alarm off (the server keeps it), Japanese
+	// and back to English.
+	static void Options(Host pHost, StandIn pServer)
+	{
+		PlayerState pPlayer = pServer.Game.FindPlayer(LineManager.Instance().m_sAccessToken);
+		Assert.NotNull(pPlayer);
+		Assert.Equal(1, pPlayer.GameOption);
+		Click(pHost, "OptionButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("BGMCheck") != null, 300), pHost.Show());
+		string strSaved = Application.persistentDataPath + "/gameoption.json";
+		Click(pHost, "BGMCheck");
+		Assert.Contains("{ \"BGM\" : \"Off\" }", System.IO.File.ReadAllText(strSaved));
+		Click(pHost, "AlarmCheck");
+		Assert.True(pHost.RunUntil(() => pPlayer.GameOption == 0, 300), pHost.Show());
+		Assert.False(DataManager.Instance().m_bAlaram);
+
+		Click(pHost, "LanguageButton");
+		Click(pHost, "JapaneseButton");
+		Assert.Equal(ELanguageType.ELanguageType_Japan, DataManager.Instance().m_eLanguageType);
+		Click(pHost, "LanguageButton");
+		Click(pHost, "EnglishButton");
+		Assert.Equal(ELanguageType.ELanguageType_English, DataManager.Instance().m_eLanguageType);
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// A throw of the board game takes four of the new account's tokens, no warning popup.
+	static void BoardGame(Host pHost)
+	{
+		Click(pHost, "EventButton");
+		Click(pHost, "MiniGameButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("UseButton") != null, 300), pHost.Show());
+		Assert.Equal(20, JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count);
+		Click(pHost, "UseButton");
+		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count != 20, 300), pHost.Show());
+		// Four a throw, and two more when the rival's piece lands on the player's (the catch sheet).
+		Assert.Contains(JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count, new int[] { 16, 14 });
+		Assert.Null(UIManager.Instance().GetUI("PopupUI"));
+
+		// The throw plays out: the box's reward, then the rival's move (and a catch's popup).
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("AcceptAllUI") != null, 900), pHost.Show());
+		for (int i = 0; i < 3 && (UIManager.Instance().GetUI("AcceptAllUI") != null || UIManager.Instance().GetUI("PopupUI") != null); i++)
+		{
+			Click(pHost, "PopupOKButton");
+			pHost.RunFrames(150);
+		}
+		Click(pHost, "CloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+}

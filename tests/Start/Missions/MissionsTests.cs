@@ -107,7 +107,7 @@ public class MissionsTests
 
 	// A claim of the daily tab rebuilds the list with the next mission of its kind; the total tab
 	// (one kind of mission) is claimed all at once; in a guild the guild tab shows its mission, and
-	// a stage fight moves the stage missions of both tabs.
+	// a stage fight moves the stage missions of both tabs and the special mission.
 	static void Achievements(Host pHost)
 	{
 		int iGem = GameMoney.Instance().CashPoint;
@@ -166,6 +166,13 @@ public class MissionsTests
 		Assert.Contains("TitleLabel: Adventurer 1\n  DescriptionLabel: Adventurer: reach 5.\n  ProgressLabel: 1 / 5", pHost.Show());
 		Click(pHost, "SortGuild");
 		Assert.Equal("1 / 3", Label("AchievementUI", "ProgressLabel"));
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		// The special mission (clear stage 1-5) counts the stages cleared.
+		Click(pHost, "SpecialQuestButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("SMissionUI") != null, 300), pHost.Show());
+		Assert.Equal(JCNetworkManager.Instance.GetStageScore(1) > 0 ? "1/5" : "0/5", Label("SMissionUI", "ProgressLabel"));
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}

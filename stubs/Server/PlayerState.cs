@@ -181,14 +181,13 @@ namespace StandInServer
 			}
 			p.Heroes[heroes[0]].PlaySlot[(int)EPlaySlotType.EPlaySlotType_Leader] = 1;
 			// A few things for the bag: EXP potions, Vey's shards (enough to summon her), a name
-			// change ticket, upgrade stones, tokens of the new-year board game (five throws) and some
-			// equipment, one of it at its upgrade limit (the forge takes it); options come from the
-			// tables when the server starts.
+			// change ticket, upgrade stones and some equipment, one of it at its upgrade limit (the
+			// forge takes it); options come from the tables when the server starts.
 			p.Materials.Add(2101, 20);
 			p.Materials.Add(2102, 5);
 			p.Materials.Add(1045, 40);
 			p.Materials.Add(3661, 1);
-			p.Materials.Add(3660, 20);
+			p.Materials.Add(3660, 20);		// tokens of the new-year board game, five throws
 			p.Materials.Add(5001, 20);
 			p.Materials.Add(5002, 10);
 			int[] equipment = { 4001, 4001, 4002, 4003, 4004, 4011, 4031 };

@@ -120,7 +120,9 @@ public class AchievementUI : UIBase
 			m_pRewardReceived.Clear();
 		}
 
-		m_bWaitServer = false;
+		// Claim-all keeps the wait until the reply to its last request.
+		if( m_bAllAcceptMode == false )
+			m_bWaitServer = false;
 		RefreshList( m_AchievementMainType );
 
 		// Lets Update send the next claim-all request after its 0.5 second gap.

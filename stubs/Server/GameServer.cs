@@ -449,6 +449,7 @@ namespace StandInServer
 			}
 			p.StageRewards = drops.ToArray();
 			drops.CopyTo(ack.m_RandomReward);
+			CountStageStartAchievements(session, req.m_FriendAccountUID);
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -479,6 +480,7 @@ namespace StandInServer
 				s.PlayCount++;
 			SendStages(session, p, req.m_StageTID / 100);
 			SendSpecialMission(session, p);
+			CountStageAchievements(session, req.m_StageTID, score > 0);
 
 			ack.m_Score = score;
 			ack.m_PlayCount = s.PlayCount;

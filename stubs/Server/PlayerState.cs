@@ -202,6 +202,7 @@ namespace StandInServer
 			p.Materials.Add(2102, 5);
 			p.Materials.Add(1045, 40);
 			p.Materials.Add(3661, 1);
+			p.Materials.Add(3660, 20);		// tokens of the new-year board game, five throws
 			p.Materials.Add(5001, 20);
 			p.Materials.Add(5002, 10);
 			int[] equipment = { 4001, 4001, 4002, 4003, 4004, 4011, 4031 };

@@ -129,6 +129,12 @@ public class SceneManager
             {
                 UIManager.Instance().RemoveUI("LoadingUI");
                 Time.timeScale = 1.0f;
+                // A battle goes on at the speed it started with (2X carries over).
+                GameScene pGameScene = m_pNowScene as GameScene;
+                if( pGameScene != null )
+                {
+                    pGameScene.InitXGameSpeed();
+                }
                 m_iSceneChangeCount = 0;
                 LobbyUI pLobbyUI = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
                 if( pLobbyUI != null )

@@ -5,7 +5,7 @@
 // its ack (request type + 1, the same callback id) with default fields. It reads the billing table
 // (the prices of recharges and instant clears, as the client shows them) and, where a rule needs a
 // row, the client's data tables (Tables.cs: e.g. a stage's energy and drops). It sees no fight
-// (the client reports a fight's score), gives no experience, and never marks a purchase as paid.
+// (the client reports a fight's score) and never marks a purchase as paid.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -35,6 +35,7 @@ namespace StandInServer
 			m_Tables = Tables.Load(settings.BillingFile() == null ? null : System.IO.Path.GetDirectoryName(settings.BillingFile()));
 			foreach (EquipmentState e in settings.NewPlayer.Equipment.Values)
 				m_Tables.Fill(e);
+			settings.NewPlayer.UserExp = m_Tables.LevelExp("userexp", settings.NewPlayer.UserLevel);
 
 			Add<JPPacketPlayerLoginReq>(OnPlayerLogin);
 			Add<JPPacketPlayerRegisterReq>(OnPlayerRegister);
@@ -471,6 +472,8 @@ namespace StandInServer
 			byte score = (byte)Math.Max(0, Math.Min(3, req.m_Score));
 			if (score > 0 && p.StageRewards != null)
 				GiveDrops(session, p, p.StageRewards);
+			if (score > 0)
+				GiveExperience(session, p, EPlaySlotType.EPlaySlotType_Stage, Energy("stage", req.m_StageTID));
 			p.StageRewards = null;
 			if (s.Score < score)
 				s.Score = score;
@@ -506,6 +509,38 @@ namespace StandInServer
 			if (equipment.Count > 0)
 				SendEquipment(session, equipment, 1);
 			GiveItems(session, p, items);
+		}
+
+		// Experience of a won fight or an instant clear, one rule for every mode: no table names a
+		// fight's experience, so the player and each hero of the fight's party gain the energy of
+		// its table row; levels follow the userexp and chexp steps. The level and the heroes come
+		// as pushes before the end ack, as at the login.
+		void GiveExperience(Session session, PlayerState p, EPlaySlotType slot, int exp)
+		{
+			p.UserExp += exp;
+			p.UserLevel = Math.Max(p.UserLevel, m_Tables.Level("userexp", p.UserExp));
+			JPPacketUserLevelDataAck level = new JPPacketUserLevelDataAck();
+			level.m_UserLevel = p.UserLevel;
+			level.m_UserEXP = p.UserExp;
+			session.Send(level, 0, 0);
+
+			List<int> changed = new List<int>();
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				if (h.PlaySlot[(int)slot] == 0)
+					continue;
+				h.Exp += exp;
+				h.Level = (byte)Math.Max(h.Level, m_Tables.HeroLevel(h.Exp));
+				changed.Add(h.TID);
+			}
+			SendHeroes(session, p, changed);
+		}
+
+		// The energy of a fight's table row (0 when there is none).
+		int Energy(string table, int index)
+		{
+			System.Text.Json.JsonElement? row = m_Tables.Find(table, "Index", index);
+			return row == null ? 0 : Tables.Int(row.Value, "Energy");
 		}
 
 		static void SendMine(Session session, PlayerState p)
@@ -554,6 +589,8 @@ namespace StandInServer
 			ack.m_Score = Math.Max(0, Math.Min(3, req.m_Score));
 			if (ack.m_Score > 0 && req.m_MineTID > p.MineTID)
 				p.MineTID = req.m_MineTID;
+			if (ack.m_Score > 0)
+				GiveExperience(session, p, EPlaySlotType.EPlaySlotType_Stage, Energy("minestage", req.m_MineTID));
 			SendMine(session, p);
 			session.Send(ack, 0, callbackID);
 		}
@@ -605,6 +642,7 @@ namespace StandInServer
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
 			SendStages(session, p, req.m_StageTID / 100);
+			GiveExperience(session, p, EPlaySlotType.EPlaySlotType_Stage, Energy("stage", req.m_StageTID) * count);
 			ack.m_Score = s.Score;
 			ack.m_PlayCount = s.PlayCount;
 			session.Send(ack, 0, callbackID);

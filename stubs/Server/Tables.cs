@@ -74,14 +74,27 @@ namespace StandInServer
 		// Level of a hero's cumulative exp (the chexp steps, as DataManager.GetChLV).
 		public int HeroLevel(int exp)
 		{
+			return Level("chexp", exp);
+		}
+
+		// Level of a cumulative exp in a sheet of level steps (chexp, userexp).
+		public int Level(string table, int exp)
+		{
 			int level = 1;
-			foreach (JsonElement row in Rows("chexp"))
+			foreach (JsonElement row in Rows(table))
 			{
 				level = Int(row, "Level");
 				if (exp < Int(row, "NextExp"))
 					break;
 			}
 			return level;
+		}
+
+		// The cumulative exp a level starts at: the step below it ends there (0 at level 1).
+		public int LevelExp(string table, int level)
+		{
+			JsonElement? below = Find(table, "Level", level - 1);
+			return below == null ? 0 : Int(below.Value, "NextExp");
 		}
 
 		// Rarity and options of a new piece of equipment: its default option tables' first rows at

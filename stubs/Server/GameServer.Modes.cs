@@ -3,7 +3,8 @@
 // end requests get the plain data the client shows and fights with: rivals and their rosters
 // made from the playable heroes of the data, the open dungeons and raids, entry counts. The
 // stand-in sees no fight: an end counts as the client reports it (arena, explore) or as cleared
-// (conquest floors, event stages), and gives no rank change, score or reward.
+// (conquest floors, event stages, dungeons), and gives no rank change or score; dungeons give
+// their drops, dungeons and event stages experience.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,13 @@ namespace StandInServer
 		public int ArenaLose;
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
 		public int DailyDungeonPlays;
+		public int[] DungeonPlays = new int[5];
+		public long[] DungeonPlayTime = new long[5];	// when each group's cooldown ends (seconds)
+		// The dungeon fought last (0: none), its drops, party and experience.
+		public int DungeonPlaying;
+		public ITEM_BASE_DATA[] DungeonRewards;
+		public EPlaySlotType DungeonParty;
+		public int DungeonExp;
 		public int[] RaidPlays = new int[5];
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
 		public int GuildWarAttacksUsed;
@@ -373,21 +381,36 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- dungeons
 
-		// Every dungeon group is open all day with its five entries, and the weekly dungeons with
-		// their two a day in all (the stand-in reads no dungeon tables, so it keeps no count per
-		// dungeon group).
+		// A dungeon group is open all day when the dungeon sheet has rows in it; each group has
+		// five entries a day and a cooldown after each start (no table names it), and the weekly
+		// dungeons two entries a day in all. A start pays the energy of the dungeon's row and rolls
+		// its drops (chance in 1/10000) into the start ack; the end gives them and the experience
+		// (the stand-in sees no fight: an end counts as won).
 		const int DUNGEON_PLAYS = 5;
+		const long DUNGEON_COOLDOWN = 600;
 		const int DAILY_DUNGEON_PLAYS = 2;
 		const long DAY_SECONDS = 24 * 3600;
 
-		static void SendDungeonData(Session session)
+		// Whether a group of a dungeon sheet has rows.
+		bool IsDungeonGroupOpen(string table, int group)
 		{
+			foreach (System.Text.Json.JsonElement row in m_Tables.Rows(table))
+				if (Tables.Int(row, "Group") == group)
+					return true;
+			return false;
+		}
+
+		void SendDungeonData(Session session)
+		{
+			ModeState m = Modes(session.Player);
+			long now = NowSeconds();
 			JPPacketDungeonDataAck data = new JPPacketDungeonDataAck();
 			for (int i = 0; i < 5; i++)
 			{
 				data.m_DungeonChangeTime[i] = DAY_SECONDS;
-				data.m_DungeonState[i] = 1;
-				data.m_DungeonPlayCount[i] = DUNGEON_PLAYS;
+				data.m_DungeonState[i] = (byte)(IsDungeonGroupOpen("dungeon", i) ? 1 : 0);
+				data.m_DungeonPlayCount[i] = DUNGEON_PLAYS - m.DungeonPlays[i];
+				data.m_DungeonPlayTime[i] = Math.Max(0, m.DungeonPlayTime[i] - now);
 			}
 			session.Send(data, 0, 0);
 		}
@@ -414,14 +437,81 @@ namespace StandInServer
 			return 0;
 		}
 
-		// The start of a dungeon fight: no rewards (the stand-in has no drop tables).
+		// The start of a dungeon of a sheet: refused when it has no row or the player lacks the
+		// energy, otherwise the energy is paid and the drops of the drop sheet's row are rolled.
+		short StartDungeon(Session session, string table, int tid, ITEM_BASE_DATA[] rewards)
+		{
+			PlayerState p = session.Player;
+			ModeState m = Modes(p);
+			System.Text.Json.JsonElement? row = m_Tables.Find(table, "Index", tid);
+			if (row == null)
+				return (short)EErrorType.EErrorType_DungeonInfo;
+			int energy = Tables.Int(row.Value, "Energy");
+			if (p.Energy < energy)
+				return (short)EErrorType.EErrorType_EnergyShortage;
+			p.Energy -= energy;
+			SendCurrencies(session, p);
+
+			List<ITEM_BASE_DATA> drops = new List<ITEM_BASE_DATA>();
+			foreach (System.Text.Json.JsonElement dropRow in m_Tables.Rows(table + "drop"))
+			{
+				if (Tables.Int(dropRow, "Dungeon") != tid)
+					continue;
+				foreach (System.Text.Json.JsonElement drop in dropRow.GetProperty("Drop").EnumerateArray())
+				{
+					if (Tables.Int(drop, "ItemTID") != 0 && drops.Count < rewards.Length && m_Random.Next(10000) < Tables.Int(drop, "Prob"))
+						drops.Add(Item(Tables.Int(drop, "ItemTID"), m_Random.Next(Tables.Int(drop, "Min"), Tables.Int(drop, "Max") + 1)));
+				}
+			}
+			drops.CopyTo(rewards);
+			m.DungeonRewards = drops.ToArray();
+			m.DungeonPlaying = tid;
+			m.DungeonParty = (EPlaySlotType)(Tables.Int(row.Value, "Group") + (table == "dungeon" ? (int)EPlaySlotType.EPlaySlotType_Dungeon1 : (int)EPlaySlotType.EPlaySlotType_DailyDungeon1));
+			m.DungeonExp = energy;
+			return 0;
+		}
+
+		// The end of the dungeon started last: its drops and experience.
+		void EndDungeon(Session session)
+		{
+			PlayerState p = session.Player;
+			ModeState m = Modes(p);
+			if (m.DungeonPlaying == 0)
+				return;
+			GiveDrops(session, p, m.DungeonRewards);
+			GiveExperience(session, p, m.DungeonParty, m.DungeonExp);
+			m.DungeonPlaying = 0;
+		}
+
+		// A group's entries and cooldown are used when its fight starts.
 		void OnDungeonStart(Session session, JPPacket request, short callbackID)
 		{
-			session.Send(new JPPacketDungeonStartAck(), 0, callbackID);
+			int tid = ((JPPacketDungeonStartReq)request).m_DungeonTID;
+			ModeState m = Modes(session.Player);
+			JPPacketDungeonStartAck ack = new JPPacketDungeonStartAck();
+			System.Text.Json.JsonElement? row = m_Tables.Find("dungeon", "Index", tid);
+			int group = row == null ? 0 : Tables.Int(row.Value, "Group");
+			short error = 0;
+			if (row == null || group < 0 || group >= 5)
+				error = (short)EErrorType.EErrorType_DungeonInfo;
+			else if (m.DungeonPlays[group] >= DUNGEON_PLAYS)
+				error = (short)EErrorType.EErrorType_DungeonPlayCount;
+			else if (m.DungeonPlayTime[group] > NowSeconds())
+				error = (short)EErrorType.EErrorType_DungeonPlayTime;
+			else
+				error = StartDungeon(session, "dungeon", tid, ack.m_RandomReward);
+			if (error == 0)
+			{
+				m.DungeonPlays[group]++;
+				m.DungeonPlayTime[group] = NowSeconds() + DUNGEON_COOLDOWN;
+				SendDungeonData(session);
+			}
+			session.Send(ack, error, callbackID);
 		}
 
 		void OnDungeonEnd(Session session, JPPacket request, short callbackID)
 		{
+			EndDungeon(session);
 			SendDungeonData(session);
 			session.Send(new JPPacketDungeonEndAck(), 0, callbackID);
 		}
@@ -432,7 +522,7 @@ namespace StandInServer
 			for (int i = 0; i < 5; i++)
 			{
 				data.m_DailyDungeonChangeTime[i] = DAY_SECONDS;
-				data.m_DailyDungeonState[i] = 1;
+				data.m_DailyDungeonState[i] = (byte)(IsDungeonGroupOpen("dailydungeon", i) ? 1 : 0);
 			}
 			data.m_DailyDungeonPlayCount = Math.Max(0, DAILY_DUNGEON_PLAYS - Modes(session.Player).DailyDungeonPlays);
 			session.Send(data, 0, 0);
@@ -454,18 +544,20 @@ namespace StandInServer
 		void OnDailyDungeonStart(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
-			if (m.DailyDungeonPlays >= DAILY_DUNGEON_PLAYS)
+			JPPacketDailyDungeonStartAck ack = new JPPacketDailyDungeonStartAck();
+			short error = m.DailyDungeonPlays >= DAILY_DUNGEON_PLAYS ? (short)EErrorType.EErrorType_DailyDungeonPlayCount
+				: StartDungeon(session, "dailydungeon", ((JPPacketDailyDungeonStartReq)request).m_DailyDungeonTID, ack.m_RandomReward);
+			if (error == 0)
 			{
-				session.Send(new JPPacketDailyDungeonStartAck(), (short)EErrorType.EErrorType_DailyDungeonPlayCount, callbackID);
-				return;
+				m.DailyDungeonPlays++;
+				SendDailyDungeonData(session);
 			}
-			m.DailyDungeonPlays++;
-			SendDailyDungeonData(session);
-			session.Send(new JPPacketDailyDungeonStartAck(), 0, callbackID);
+			session.Send(ack, error, callbackID);
 		}
 
 		void OnDailyDungeonEnd(Session session, JPPacket request, short callbackID)
 		{
+			EndDungeon(session);
 			SendDailyDungeonData(session);
 			session.Send(new JPPacketDailyDungeonEndAck(), 0, callbackID);
 		}
@@ -739,7 +831,7 @@ namespace StandInServer
 		// ---------------------------------------------------------------- event dungeon
 
 		// The event runs all day; its stages open one after another, each ended fight counting as
-		// cleared (the stand-in sees no fight). No rewards (the stand-in has no drop tables).
+		// cleared (the stand-in sees no fight) and giving its experience. No drops.
 		void SendEventDungeon(Session session)
 		{
 			JPPacketEventDungeonDataAck data = new JPPacketEventDungeonDataAck();
@@ -767,6 +859,8 @@ namespace StandInServer
 			ModeState m = Modes(session.Player);
 			if (m.EventStagePlaying > m.EventStage)
 				m.EventStage = m.EventStagePlaying;
+			if (m.EventStagePlaying != 0)
+				GiveExperience(session, session.Player, EPlaySlotType.EPlaySlotType_Stage, Energy("eventstage", m.EventStagePlaying));
 			m.EventStagePlaying = 0;
 			JPPacketEventDungeonEndAck ack = new JPPacketEventDungeonEndAck();
 			ack.m_OpenEventDungeonStage = (short)m.EventStage;

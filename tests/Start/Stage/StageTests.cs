@@ -1,60 +1,248 @@
+using System.Collections.Generic;
+using System.IO;
 using GameHost;
 using StandInServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A chapter 1 story stage from its start screen: the start pays the stage's energy, the party
-/// fights it out, the result screen shows the outcome, and back in the lobby the stage map shows
-/// the score the fight gave, as the server stored it, with the won drops applied.
+/// The battle jobs from the lobby, one after another on one level 30 account: a story stage fought
+/// with a hero's skill card and 2X, its result with the experience and the level-up; the next stage
+/// at the speed carried over, quit; a dungeon won, then its cooldown; a weekly dungeon lost and
+/// left from its result.
 /// </summary>
 public class StageTests
 {
 	[Fact]
-	public void StageFromStartScreenToResultAndBackToMap()
+	public void BattleJobsFromTheLobby()
 	{
-		using (StandIn pServer = new StandIn(StartRun.MakeServerSettings(true)))
+		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
+		pServerSettings.NewPlayer.UserLevel = 30;
+		using (StandIn pServer = new StandIn(pServerSettings))
 		{
 			pServer.Start();
+			// One point of experience short of level 31: the first won fight raises the level.
+			Tables pTables = Tables.Load(Path.GetDirectoryName(pServerSettings.BillingFile()));
+			pServerSettings.NewPlayer.UserExp = pTables.LevelExp("userexp", 31) - 1;
 			Host pHost = StartRun.StartHost(pServer, "stage-tests");
 			StartRun.RegisterName(pHost);
 			Assert.True(pHost.RunUntil(() => Host.FindWidget("StageButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
 
-			// Lobby, stage map, stage 1-1's start screen, the helper pick, the fight.
-			Assert.Equal(string.Empty, pHost.Run("click StageButton"));
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), pHost.Show());
-			Assert.Equal(0, JCNetworkManager.Instance.GetStageScore(1));
-			int iEnergy = JCNetworkManager.Instance.GetEnergy();
-			int iGold = GameMoney.Instance().GamePoint;
-			Assert.Equal(string.Empty, pHost.Run("click Stage1"));
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000), pHost.Show());
-
-			// The fight runs to its end; the result screen shows what the fight decided.
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 20000), pHost.Show());
-			GameScene pGame = SceneManager.Instance().GetScene(SceneType.EScene_Game) as GameScene;
-			GameResultUI pResult = UIManager.Instance().GetUI("GameResultUI") as GameResultUI;
-			Assert.True(pGame.IsGameEnd());
-			int iStars = pGame.IsGameWin() ? pGame.GetStarScore() : 0;
-			int iDropGold = 0;
-			foreach (ITEM_BASE_DATA pDrop in JCNetworkManager.Instance.m_RandomReward)
-			{
-				iDropGold += (pDrop.m_ItemTID == 2004) ? pDrop.m_ItemCount : 0;
-			}
-			Assert.Equal(iStars, JCNetworkManager.Instance.m_iEndGameScore);
-			Assert.Equal(pGame.IsGameWin(), pResult.m_WinPanel.activeSelf);
-			Assert.Equal(!pGame.IsGameWin(), pResult.m_DefeatPanel.activeSelf);
-
-			// Back on the stage map: the stage shows the score the server stored from the fight, the
-			// energy is paid and a won fight's drops (the start ack's) are the player's.
-			Assert.Equal(string.Empty, pHost.Run("click QuitButton"));
-			Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("Stage1") != null, 3000), pHost.Show());
-			Assert.Equal(iStars, JCNetworkManager.Instance.GetStageScore(1));
-			Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy, JCNetworkManager.Instance.GetEnergy());
-			Assert.Equal(iGold + (iStars > 0 ? iDropGold : 0), GameMoney.Instance().GamePoint);
-			Assert.Equal(iStars > 0, Host.FindWidget("Stage1").transform.Find("MapClearSprite").gameObject.activeSelf);
+			StageWithSkillCardTo2XAndResult(pHost);
+			NextStageAtCarriedSpeedThenQuit(pHost);
+			DungeonWonThenCooldown(pHost);
+			DailyDungeonLostAndLeft(pHost);
 		}
+	}
+
+	static GameScene Game()
+	{
+		return SceneManager.Instance().GetScene(SceneType.EScene_Game) as GameScene;
+	}
+
+	static List<GameUnitInfo> Party()
+	{
+		List<GameUnitInfo> pParty = new List<GameUnitInfo>();
+		foreach (GameUnitInfo pUnit in Game().m_pBattleMgr.GetTeam(GameBattleManager.PLAYER_TEAM).m_lstUnits)
+		{
+			pParty.Add(pUnit);
+		}
+		return pParty;
+	}
+
+	static void Click(Host pHost, params string[] strNames)
+	{
+		foreach (string strName in strNames)
+		{
+			Assert.Equal(string.Empty, pHost.Run("click " + strName));
+		}
+	}
+
+	/// <summary>
+	/// The fight has started and its loading screen is gone.
+	/// </summary>
+	static void RunUntilFight(Host pHost)
+	{
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game) && UIManager.Instance().GetUI("LoadingUI") == null
+			&& Game().m_pBattleMgr != null && Game().m_pBattleMgr.IsGameStart() && !Game().m_pBattleMgr.m_bNextPhaseUpdate, 3000), pHost.Show());
+	}
+
+	/// <summary>
+	/// Jobs 21 and 23: stage 1-1 from the map. A tapped skill card fires its hero's summoner skill,
+	/// 2X doubles the speed; the won fight gives the player and the party the stage's energy in
+	/// experience, which raises the level: the level-up popup opens over the result.
+	/// </summary>
+	static void StageWithSkillCardTo2XAndResult(Host pHost)
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		int iExp = pNet.GetEXP();
+		int iLevel = pNet.GetLV();
+		JCItemCharacter pHero = pNet.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 0);
+		int iHeroExp = pHero.m_EXP;
+		int iEnergy = pNet.GetEnergy();
+		Click(pHost, "StageButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), pHost.Show());
+		Click(pHost, "Stage1");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), pHost.Show());
+		Click(pHost, "StartButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
+		Click(pHost, "StartButton");
+		RunUntilFight(pHost);
+
+		// The party's summoner skills are ready and none has fired; the first card fires one.
+		Assert.True(pHost.RunUntil(() => Party().Exists(u => Game().IsUseSkill(u.m_iUID) == ESKILLUSEWARNING.E_USE), 600), pHost.Show());
+		Assert.DoesNotContain(Party(), u => u.GetSummonerSkillCoolTimePercent() > 0f);
+		Click(pHost, "CardButton1");
+		Assert.True(pHost.RunUntil(() => Party().Exists(u => u.GetSummonerSkillCoolTimePercent() > 0f), 600), pHost.Show());
+		Click(pHost, "2X");
+		Assert.True(Game().Get2XGameSpeed());
+
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") != null, 20000), pHost.Show());
+		Assert.True(Game().IsGameWin());
+		int iStageEnergy = DataManager.Instance().GetStageInfo(1).m_Energy;
+		Assert.Equal(iEnergy - iStageEnergy, pNet.GetEnergy());
+		Assert.Equal(iExp + iStageEnergy, pNet.GetEXP());
+		Assert.Equal(iLevel + 1, pNet.GetLV());
+		Assert.Equal(iHeroExp + iStageEnergy, pHero.m_EXP);
+		Assert.Equal("EXP +" + iStageEnergy, Host.FindWidget("GainExpLabel").GetComponent<UILabel>().text);
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") == null && Host.FindWidget("NextButton") != null, 300), pHost.Show());
+	}
+
+	/// <summary>
+	/// Jobs 23 and 22: the result's next stage starts at the speed chosen in the last fight; the
+	/// pause popup's cancel goes on with the fight, its OK leaves it for the stage start screen
+	/// with the stage not cleared and no experience.
+	/// </summary>
+	static void NextStageAtCarriedSpeedThenQuit(Host pHost)
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		Click(pHost, "NextButton");
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("MapStartUI") != null
+			&& Host.FindWidget("StartButton") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
+		pHost.Run("wait 30");
+		Assert.Equal(2, pNet.GetSelStage());
+		int iExp = pNet.GetEXP();
+		Click(pHost, "StartButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
+		Click(pHost, "StartButton");
+		RunUntilFight(pHost);
+		Assert.True(Game().Get2XGameSpeed());
+		Assert.Equal(2f, Time.timeScale);
+
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupCancelButton") != null, 300), pHost.Show());
+		Assert.True(Game().IsPauseGame());
+		Click(pHost, "PopupCancelButton");
+		pHost.Run("wait 30");
+		Assert.False(Game().IsPauseGame());
+		Assert.Equal(2f, Time.timeScale);
+
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupOKButton") != null, 300), pHost.Show());
+		Click(pHost, "PopupOKButton");
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("MapStartUI") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
+		Assert.Equal(0, pNet.GetStageScore(2));
+		Assert.Equal(iExp, pNet.GetEXP());
+		pHost.Run("wait 30");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage2") != null && UIManager.Instance().GetUI("MapStartUI") == null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+	}
+
+	/// <summary>
+	/// The dungeon's party: the three heroes.
+	/// </summary>
+	static void PickParty(Host pHost)
+	{
+		Click(pHost, "PartyEditButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("ItemButton3") != null, 300), pHost.Show());
+		Click(pHost, "ItemButton1", "ItemButton2", "ItemButton3", "PartyQuitButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), pHost.Show());
+	}
+
+	/// <summary>
+	/// Job 24: the first dungeon of the open group. Its start pays the dungeon's energy and uses one
+	/// of the group's five entries; the won fight gives the start's drops and the experience; back
+	/// in the dungeon list the group is cooling down, and a tap on it says so.
+	/// </summary>
+	static void DungeonWonThenCooldown(Host pHost)
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		Click(pHost, "DungeonButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.Equal(1, pNet.m_DungeonData.m_DungeonState[0]);
+		Assert.Equal(5, pNet.m_DungeonData.m_DungeonPlayCount[0]);
+		int iEnergy = pNet.GetEnergy();
+		int iGold = GameMoney.Instance().GamePoint;
+		int iExp = pNet.GetEXP();
+		Click(pHost, "ItemButton1");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 300), pHost.Show());
+		Click(pHost, "DungeonButton1");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 300), pHost.Show());
+		PickParty(pHost);
+		Click(pHost, "StartButton");
+		RunUntilFight(pHost);
+
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonResultUI") != null && Host.FindWidget("QuitButton") != null, 20000), pHost.Show());
+		Assert.True(Game().IsGameWin());
+		int iDropGold = 0;
+		foreach (ITEM_BASE_DATA pDrop in pNet.m_RandomReward)
+		{
+			iDropGold += (pDrop.m_ItemTID == 2004) ? pDrop.m_ItemCount : 0;
+		}
+		Assert.True(iDropGold > 0);
+		int iDungeonEnergy = DataManager.Instance().GetDungeonInfo(1).m_Energy;
+		Assert.Equal(iEnergy - iDungeonEnergy, pNet.GetEnergy());
+		Assert.Equal(iGold + iDropGold, GameMoney.Instance().GamePoint);
+		Assert.Equal(iExp + iDungeonEnergy, pNet.GetEXP());
+
+		Click(pHost, "QuitButton");
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("DungeonUI") != null
+			&& Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
+		Assert.Equal(4, pNet.m_DungeonData.m_DungeonPlayCount[0]);
+		Click(pHost, "ItemButton1");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null && Host.FindWidget("PopupOKButton") != null, 300), pHost.Show());
+		Assert.Contains(DataManager.Instance().GetGameText("EErrorType_DungeonPlayTime"), pHost.Show());
+		Assert.Null(UIManager.Instance().GetUI("DungeonSelUI"));
+		Click(pHost, "PopupOKButton", "CloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DailyDungeonButton") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+	}
+
+	/// <summary>
+	/// Job 25: the first weekly dungeon uses one of the day's two entries and its energy; the party
+	/// falls (the test ends the fight as a loss), and the defeat's quit goes back to the weekly
+	/// dungeon list.
+	/// </summary>
+	static void DailyDungeonLostAndLeft(Host pHost)
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		Click(pHost, "DailyDungeonButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DailyDungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.Equal(2, pNet.m_DailyDungeonData.m_DailyDungeonPlayCount);
+		int iEnergy = pNet.GetEnergy();
+		Click(pHost, "ItemButton1");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 300), pHost.Show());
+		Click(pHost, "DungeonButton1");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 300), pHost.Show());
+		PickParty(pHost);
+		Click(pHost, "StartButton");
+		RunUntilFight(pHost);
+		Assert.Equal(1, pNet.m_DailyDungeonData.m_DailyDungeonPlayCount);
+		Assert.Equal(iEnergy - DataManager.Instance().GetDailyDungeonInfo(1).m_Energy, pNet.GetEnergy());
+
+		foreach (GameUnitInfo pUnit in Party())
+		{
+			pUnit.Dead();
+		}
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonResultUI") != null && Host.FindWidget("QuitButton") != null, 3000), pHost.Show());
+		Assert.False(Game().IsGameWin());
+		Assert.NotNull(Host.FindWidget("Defeat"));
+		Assert.Null(Host.FindWidget("NextButton"));
+		Click(pHost, "QuitButton");
+		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("DailyDungeonUI") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 	}
 }

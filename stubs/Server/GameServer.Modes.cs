@@ -437,9 +437,10 @@ namespace StandInServer
 			return 0;
 		}
 
-		// The start of a dungeon of a sheet: refused when it has no row or the player lacks the
-		// energy, otherwise the energy is paid and the drops of the drop sheet's row are rolled.
-		short StartDungeon(Session session, string table, int tid, ITEM_BASE_DATA[] rewards)
+		// The start of a dungeon of a sheet (its groups' parties from firstParty on): refused when
+		// it has no row or the player lacks the energy, otherwise the energy is paid and the drops
+		// of the drop sheet's row are rolled.
+		short StartDungeon(Session session, string table, int tid, EPlaySlotType firstParty, ITEM_BASE_DATA[] rewards)
 		{
 			PlayerState p = session.Player;
 			ModeState m = Modes(p);
@@ -466,7 +467,7 @@ namespace StandInServer
 			drops.CopyTo(rewards);
 			m.DungeonRewards = drops.ToArray();
 			m.DungeonPlaying = tid;
-			m.DungeonParty = (EPlaySlotType)(Tables.Int(row.Value, "Group") + (table == "dungeon" ? (int)EPlaySlotType.EPlaySlotType_Dungeon1 : (int)EPlaySlotType.EPlaySlotType_DailyDungeon1));
+			m.DungeonParty = firstParty + Tables.Int(row.Value, "Group");
 			m.DungeonExp = energy;
 			return 0;
 		}
@@ -492,14 +493,14 @@ namespace StandInServer
 			System.Text.Json.JsonElement? row = m_Tables.Find("dungeon", "Index", tid);
 			int group = row == null ? 0 : Tables.Int(row.Value, "Group");
 			short error = 0;
-			if (row == null || group < 0 || group >= 5)
+			if (row == null)
 				error = (short)EErrorType.EErrorType_DungeonInfo;
 			else if (m.DungeonPlays[group] >= DUNGEON_PLAYS)
 				error = (short)EErrorType.EErrorType_DungeonPlayCount;
 			else if (m.DungeonPlayTime[group] > NowSeconds())
 				error = (short)EErrorType.EErrorType_DungeonPlayTime;
 			else
-				error = StartDungeon(session, "dungeon", tid, ack.m_RandomReward);
+				error = StartDungeon(session, "dungeon", tid, EPlaySlotType.EPlaySlotType_Dungeon1, ack.m_RandomReward);
 			if (error == 0)
 			{
 				m.DungeonPlays[group]++;
@@ -546,7 +547,7 @@ namespace StandInServer
 			ModeState m = Modes(session.Player);
 			JPPacketDailyDungeonStartAck ack = new JPPacketDailyDungeonStartAck();
 			short error = m.DailyDungeonPlays >= DAILY_DUNGEON_PLAYS ? (short)EErrorType.EErrorType_DailyDungeonPlayCount
-				: StartDungeon(session, "dailydungeon", ((JPPacketDailyDungeonStartReq)request).m_DailyDungeonTID, ack.m_RandomReward);
+				: StartDungeon(session, "dailydungeon", ((JPPacketDailyDungeonStartReq)request).m_DailyDungeonTID, EPlaySlotType.EPlaySlotType_DailyDungeon1, ack.m_RandomReward);
 			if (error == 0)
 			{
 				m.DailyDungeonPlays++;

@@ -164,7 +164,7 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// Job 24: the first dungeon of the open group. Its start pays the dungeon's energy and uses one
+	/// Job 24: the first dungeon of the open group (the only group with rows). Its start pays the dungeon's energy and uses one
 	/// of the group's five entries; the won fight gives the start's drops and the experience; back
 	/// in the dungeon list the group is cooling down, and a tap on it says so.
 	/// </summary>
@@ -174,6 +174,7 @@ public class StageTests
 		Click(pHost, "DungeonButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
 		Assert.Equal(1, pNet.m_DungeonData.m_DungeonState[0]);
+		Assert.Equal(0, pNet.m_DungeonData.m_DungeonState[1]);
 		Assert.Equal(5, pNet.m_DungeonData.m_DungeonPlayCount[0]);
 		int iEnergy = pNet.GetEnergy();
 		int iGold = GameMoney.Instance().GamePoint;
@@ -222,6 +223,7 @@ public class StageTests
 		Click(pHost, "DailyDungeonButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DailyDungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
 		Assert.Equal(2, pNet.m_DailyDungeonData.m_DailyDungeonPlayCount);
+		Assert.Equal(0, pNet.m_DailyDungeonData.m_DailyDungeonState[1]);
 		int iEnergy = pNet.GetEnergy();
 		Click(pHost, "ItemButton1");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 300), pHost.Show());

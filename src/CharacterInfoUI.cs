@@ -33,6 +33,8 @@ public class CharacterInfoUI : UIBase
 	protected GameObject m_pSkinNew = null;
 	protected GameObject[] m_pReqSlots = new GameObject[6];
 	protected GameObject[] m_pEquipSlots = new GameObject[4];
+	protected GameObject[] m_pSkinSlots = new GameObject[3];
+	protected CostumeShopUI m_pCostumeShopUI = null;
 	protected int m_iEquipSlot = -1;
 	protected int m_iEquipUID = 0;
 	protected bool m_bWait = false;
@@ -78,6 +80,13 @@ public class CharacterInfoUI : UIBase
 				if (pTrans[i].name == "EquipSlot" + (j + 1))
 				{
 					m_pEquipSlots[j] = pTrans[i].gameObject;
+				}
+			}
+			for (int j = 0; j < m_pSkinSlots.Length; j++)
+			{
+				if (pTrans[i].name == "SkinSlot" + (j + 1))
+				{
+					m_pSkinSlots[j] = pTrans[i].gameObject;
 				}
 			}
 		}
@@ -224,6 +233,18 @@ public class CharacterInfoUI : UIBase
 			int iSkillLevel = (m_pServerData != null) ? m_pServerData.m_SkillLevel[i] : 0;
 			m_pSkillLabels[i].text = (pSkill != null) ? (pSkill.pSkillName + " Lv." + iSkillLevel) : string.Empty;
 		}
+		// The skin tab: the hero's costumes the player holds, the worn one checked.
+		for (int i = 0; i < m_pSkinSlots.Length; i++)
+		{
+			SetActive(m_pSkinSlots[i], i < m_pPrevCostumeList.Count);
+			if (i >= m_pPrevCostumeList.Count)
+			{
+				continue;
+			}
+			SetIconUI(m_pPrevCostumeList[i], m_pSkinSlots[i]);
+			m_pSkinSlots[i].GetComponentsInChildren<UILabel>(true)[0].text = m_pPrevCostumeList[i].pItemName;
+			SetNewIcon(m_pSkinSlots[i], "CheckSprite", m_pServerData != null && m_pServerData.m_CostumeTID == m_pPrevCostumeList[i].iID);
+		}
 	}
 
 	/// <summary>
@@ -332,8 +353,24 @@ public class CharacterInfoUI : UIBase
 		}
 	}
 
+	public void OnCostumeShopUI(UIBase pUI, int iSel)
+	{
+		m_pCostumeShopUI = pUI as CostumeShopUI;
+	}
+
 	public override bool Update()
 	{
+		// The costume shop opens hidden and waits for its model, as from the lobby; once it is up
+		// this screen hides.
+		if (m_pCostumeShopUI != null)
+		{
+			m_pCostumeShopUI.CheckLoadModelPossible();
+			if (m_pCostumeShopUI.GetActive())
+			{
+				m_pCostumeShopUI = null;
+				SetActive(false);
+			}
+		}
 		if (m_iEquipSlot >= 0)
 		{
 			CheckEquipSelect();
@@ -394,8 +431,7 @@ public class CharacterInfoUI : UIBase
 			}
 			return;
 		case "CostumeShopButton":
-			SetActive(false);
-			UIManager.Instance().AddUI("CostumeShopUI");
+			UIManager.Instance().AddUI("CostumeShopUI", OnCostumeShopUI);
 			return;
 		case "NextButton":
 		case "PrevButton":

@@ -135,6 +135,7 @@ public class InvenSellUI : UIBase
 		if (pInven != null)
 		{
 			pInven.SetActive(true);
+			pInven.OnSell(0);
 		}
 		return false;
 	}

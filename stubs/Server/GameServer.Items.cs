@@ -101,7 +101,9 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- heroes
 
-		// EXP potions: the item's EXP (item table) times the count; the level follows the exp steps.
+		// EXP potions: the item's EXP (item table) times the count; the level follows the exp steps,
+		// up to the hero level cap of the player's level (the user exp table's Benefit), where the
+		// exp stops at the end of that level, as InvenExpUI.IsMaxLevel reads it.
 		void OnCharacterLevel(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketCharacterLevelReq req = (JPPacketCharacterLevelReq)request;
@@ -113,14 +115,23 @@ namespace StandInServer
 				Refuse(session, request, callbackID, EErrorType.EErrorType_MaterialUseTarget);
 				return;
 			}
+			JsonElement? user = m_Tables.Find("userexp", "Level", p.UserLevel);
+			int cap = user == null ? 0 : Tables.Int(user.Value, "Benefit", (int)EUserBenefitType.EUserBenefitType_CharacterLevelMax);
+			JsonElement? last = m_Tables.Find("chexp", "Level", cap);
+			int maxExp = last == null ? int.MaxValue : Tables.Int(last.Value, "NextExp");
+			if (h.Level > cap || h.Exp >= maxExp)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CharacterLevelMax);
+				return;
+			}
 			short error = Wallet.Pay(p, req.m_Item.m_ItemTID, req.m_Item.m_ItemCount);
 			if (error != 0)
 			{
 				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
 				return;
 			}
-			h.Exp += Tables.Int(item.Value, "EXP") * req.m_Item.m_ItemCount;
-			h.Level = (byte)m_Tables.HeroLevel(h.Exp);
+			h.Exp = (int)Math.Min((long)h.Exp + Tables.Int(item.Value, "EXP") * req.m_Item.m_ItemCount, maxExp);
+			h.Level = (byte)Math.Min(m_Tables.HeroLevel(h.Exp), cap);
 			SendHeroes(session, p, new int[] { h.TID });
 			SendMaterials(session, p, new int[] { req.m_Item.m_ItemTID });
 			Done(session, request, callbackID);

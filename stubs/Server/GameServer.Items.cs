@@ -28,6 +28,7 @@ namespace StandInServer
 			Add<JPPacketEquipmentLevelReq>(OnEquipmentLevel);
 			Add<JPPackeEquipmentOptionChangeReq>(OnEquipmentOptionChange);
 			Add<JPPacketForgeUpgradeReq>(OnForgeUpgrade);
+			Add<JPPacketForgeComposeReq>(OnForgeCompose);
 			Add<JPPacketRandomBoxBuyReq>(OnRandomBoxBuy);
 			Add<JPPacketEquipmentMagicalReq>(OnEquipmentMagical);
 			Add<JPPacketEquipmentCancelReq>(OnEquipmentCancel);
@@ -602,6 +603,33 @@ namespace StandInServer
 			stone.m_ItemTID = Tables.Int(row.Value, "RequiredMaterial");
 			stone.m_ItemCount = Tables.Int(row.Value, "RequiredMaterialCount");
 			pay.Add(stone);
+			// A fixed option (the made piece keeps this piece's options) costs the billing price of
+			// its item type as ForgePopupUI picks it: a held material that covers its row, else
+			// the gem row.
+			int gems = 0;
+			EUserActionType fixedAction = EUserActionType.EUserActionType_FixedOptionEquipmentUpgradeWeapon + Tables.Int(item.Value, "ItemType") - 1;
+			for (int n = 0; req.m_FixedOption != 0 && m_Billing.Get(fixedAction, n) != null; n++)
+			{
+				BillingRow b = m_Billing.Get(fixedAction, n);
+				if (p.Materials.ContainsKey(b.PriceItemID) && p.GetMaterial(b.PriceItemID) >= b.Price)
+				{
+					ITEM_BASE_DATA m = new ITEM_BASE_DATA();
+					m.m_ItemTID = b.PriceItemID;
+					m.m_ItemCount = b.Price;
+					pay.Add(m);
+					break;
+				}
+				if (!p.Materials.ContainsKey(b.PriceItemID) && b.PriceItemID == 2005)
+				{
+					gems = b.Price;
+					break;
+				}
+			}
+			if (p.CashPoint < gems)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_CashPointShortage);
+				return;
+			}
 			// The same material may be both a pick and the stone: summed, it must be held.
 			Dictionary<int, int> total = new Dictionary<int, int>();
 			foreach (ITEM_BASE_DATA m in pay)
@@ -624,9 +652,19 @@ namespace StandInServer
 				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
 				return;
 			}
+			if (gems > 0)
+			{
+				p.CashPoint -= gems;
+				SendCurrencies(session, p);
+			}
 			p.Equipment.Remove(e.UID);
 			EquipmentState made = p.AddEquipment(Tables.Int(row.Value, "ResultItem"));
 			m_Tables.Fill(made);
+			if (req.m_FixedOption != 0)
+			{
+				made.DefaultOption = (DB_EQUIPMENT_OPTION_DATA[])e.DefaultOption.Clone();
+				made.ExpandOption = (DB_EQUIPMENT_OPTION_DATA[])e.ExpandOption.Clone();
+			}
 			SendEquipment(session, new List<EquipmentState> { e }, 0);
 			SendEquipment(session, new List<EquipmentState> { made }, 1);
 			JPPacketForgeUpgradeAck ack = new JPPacketForgeUpgradeAck();
@@ -634,6 +672,13 @@ namespace StandInServer
 			ack.m_Data.m_ItemTID = made.TID;
 			ack.m_Data.m_ItemCount = 1;
 			session.Send(ack, 0, callbackID);
+		}
+
+		// Composing a piece: the client's tables hold no compose recipe and the billing table no
+		// compose price, so it is refused (nothing is made or taken).
+		void OnForgeCompose(Session session, JPPacket request, short callbackID)
+		{
+			Refuse(session, request, callbackID, EErrorType.EErrorType_ForgeComposeInfo);
 		}
 
 		// A table row's list of {ItemTID, Count} objects.

@@ -6,9 +6,10 @@ using Xunit;
 
 /// <summary>
 /// The stand-in server and the program, started once for the hero and item jobs: a level 30
-/// account that has done its lessons, with Mira's costume, Elka at the end of the hero level cap
-/// of level 30 but one potion, and an Iron Sword at its upgrade limit with an enchant (the forge
-/// takes it), then the lobby.
+/// account that has done its lessons, with Mira's costume, three stones of the highest grade to
+/// sell, Elka at the end of the hero level cap of level 30 but one potion, and an Iron Sword at
+/// its upgrade limit with an enchant (the forge takes it), then the lobby. Each job picks its own
+/// items, so the jobs may run in any order.
 /// </summary>
 public class HeroesRun : IDisposable
 {
@@ -16,6 +17,7 @@ public class HeroesRun : IDisposable
 	public const int ELKA = 1008;
 	public const int COSTUME = 6002;
 	public const int ENCHANT_BASE = 7;
+	public const int RADIANT_STONE = 5004;
 
 	public StandIn m_pServer;
 	public Host m_pHost;
@@ -27,6 +29,7 @@ public class HeroesRun : IDisposable
 		PlayerState pNew = pServerSettings.NewPlayer;
 		pNew.UserLevel = 30;
 		pNew.Materials.Add(COSTUME, 1);
+		pNew.Materials.Add(RADIANT_STONE, 3);
 		// Level 30 caps heroes at 40; chexp's level 40 row ends at 50800.
 		pNew.Heroes[ELKA].Level = 40;
 		pNew.Heroes[ELKA].Exp = 50800 - 100;
@@ -53,6 +56,20 @@ public class HeroesRun : IDisposable
 	}
 
 	/// <summary>
+	/// Back to the lobby from wherever a job stopped (a failed one): popups and screens closed.
+	/// </summary>
+	public void Home()
+	{
+		for (int i = 0; i < 10 && !AtLobby(60); i++)
+		{
+			if (m_pHost.Run("click PopupOKButton") != string.Empty)
+			{
+				m_pHost.Run("click CloseButton");
+			}
+		}
+	}
+
+	/// <summary>
 	/// Taps each widget in turn (a name, or a name and its row number); every one must be there.
 	/// </summary>
 	public void Tap(params string[] pNames)
@@ -62,6 +79,19 @@ public class HeroesRun : IDisposable
 			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().IsInputPossible(), 300), m_pHost.Show());
 			Assert.Equal(string.Empty, m_pHost.Run("click " + strName));
 		}
+	}
+
+	/// <summary>
+	/// Taps the inventory's rows until the selected entry is the one pIs names.
+	/// </summary>
+	public void Select(Func<InvenUI, bool> pIs)
+	{
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		for (int i = 1; i <= 6 && !pIs(pInven); i++)
+		{
+			Tap("ItemButton" + i);
+		}
+		Assert.True(pIs(pInven), m_pHost.Show());
 	}
 
 	public bool Until(Func<bool> pCondition)
@@ -94,6 +124,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	public HeroesTests(HeroesRun pRun)
 	{
 		m_pRun = pRun;
+		m_pRun.Home();
 	}
 
 	JCNetworkManager Net
@@ -138,15 +169,16 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		m_pRun.Tap("EquipTab", "EquipSlot1");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
 		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
-		m_pRun.Tap("ItemButton1");
+		// The Relic Blade, which no other job takes.
+		m_pRun.Select(p => p.GetSelectItemTID() == 4031);
 		int iUID = pInven.GetSelectItemUID();
-		int iTID = Net.GetEquipItemMaterialDic()[iUID].m_TID;
+		int iTID = 4031;
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID == iUID), m_pRun.m_pHost.Show());
 		Assert.Equal(iTID, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_TID);
 		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
-		m_pRun.Tap("InfoTab");
-		Assert.Contains("(+", m_pRun.m_pHost.Show());
+		// The info tab (a tap before the ack is dropped) shows the piece's stat beside the hero's.
+		Assert.True(m_pRun.Until(() => m_pRun.m_pHost.Run("click InfoTab") == string.Empty && m_pRun.m_pHost.Show().Contains("(+")), m_pRun.m_pHost.Show());
 		CloseHero();
 	}
 
@@ -174,6 +206,207 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		Assert.NotNull(Host.FindWidget("CheckSprite"));
 		CloseHero();
+	}
+
+	// Job 44: each tab of the inventory lists what the player holds; a row shows its entry.
+	[Fact]
+	public void InventoryListsWhatThePlayerHolds()
+	{
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		int iRows = 0;
+		while (Host.FindWidget("ItemButton" + (iRows + 1)) != null)
+		{
+			iRows++;
+		}
+		Assert.Equal(Math.Min(6, Net.GetEquipItemMaterialDic().Count), iRows);
+		m_pRun.Tap("ItemButton2");
+		string strName = DataManager.Instance().GetItemEquipData(Net.GetEquipItemMaterialDic()[pInven.GetSelectItemUID()].m_TID).pItemName;
+		Assert.Contains(strName, HeroesRun.Label("ItemNameLabel").text);
+		m_pRun.Tap("SortItem", "ItemButton2");
+		Assert.Equal("Item number : " + Count(pInven.GetSelectItemTID()), HeroesRun.Label("ItemQuantityLabel").text);
+		CloseInventory();
+	}
+
+	// Job 45: a stack picked on the bulk sell screen sells whole, for its price times its count.
+	[Fact]
+	public void BulkSellSellsThePickedStack()
+	{
+		int iGold = GameMoney.Instance().GamePoint;
+		int iPrice = DataManager.Instance().GetItemUpgradeRequirementData(HeroesRun.RADIANT_STONE).iMoney * 3;
+		OpenInventory();
+		m_pRun.Tap("SellAllButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		// The highest grade first.
+		m_pRun.Tap("ItemButton1");
+		Assert.Contains(DataManager.Instance().GetItemData(HeroesRun.RADIANT_STONE).pItemName, HeroesRun.Label("ItemNameLabel").text);
+		Assert.Contains("PriceLabel: " + iPrice + "\n", m_pRun.m_pHost.Show());
+		m_pRun.Tap("SellButton", "PopupOKButton");
+		Assert.True(m_pRun.Until(() => Count(HeroesRun.RADIANT_STONE) == 0), m_pRun.m_pHost.Show());
+		Assert.Equal(iGold + iPrice, GameMoney.Instance().GamePoint);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenPopupUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 46: an EXP potion fed to a hero one potion short of the level cap of the player's level
+	// takes it to the cap and no further; another then meets the cap's popup.
+	[Fact]
+	public void ExpPotionStopsAHeroAtTheLevelCap()
+	{
+		const int POTION = 2102;
+		int iPotions = Count(POTION);
+		OpenInventory();
+		m_pRun.Tap("SortItem");
+		m_pRun.Select(p => p.GetSelectItemTID() == POTION);
+		m_pRun.Tap("UseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenExpUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		// Elka, the highest level of the party, is the first card of the first line of three.
+		string strElka = "ItemButton1 1";
+		m_pRun.Tap(strElka);
+		Assert.True(m_pRun.Until(() => Count(POTION) == iPotions - 1), m_pRun.m_pHost.Show());
+		JCItemCharacter pElka = Net.GetCharacterItemTID(HeroesRun.ELKA);
+		Assert.Equal(40, (int)pElka.m_Level);
+		Assert.Equal(50800, pElka.m_EXP);
+		m_pRun.m_pHost.RunFrames(60);
+		m_pRun.Tap(strElka);
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(DataManager.Instance().GetGameText("InvenExpMaxExp"), HeroesRun.Label("Text").text);
+		Assert.Equal(iPotions - 1, Count(POTION));
+		m_pRun.Tap("PopupOKButton", "CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenExpUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 47: a piece sold alone brings its price, and the inventory no longer lists it.
+	[Fact]
+	public void SingleSellTakesThePieceOffTheList()
+	{
+		int iGold = GameMoney.Instance().GamePoint;
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemTID() == 4003);
+		int iUID = pInven.GetSelectItemUID();
+		m_pRun.Tap("SellButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenSellUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SellButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenSellUI") == null && HeroesRun.Shown("InvenUI")), m_pRun.m_pHost.Show());
+		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+		Assert.Equal(iGold + DataManager.Instance().GetItemEquipData(4003).iMoney, GameMoney.Instance().GamePoint);
+		// The selection and every row are pieces still held.
+		Assert.True(Net.GetEquipItemMaterialDic().ContainsKey(pInven.GetSelectItemUID()));
+		for (int i = 1; Host.FindWidget("ItemButton" + i) != null; i++)
+		{
+			m_pRun.Tap("ItemButton" + i);
+			Assert.NotEqual(iUID, pInven.GetSelectItemUID());
+		}
+		CloseInventory();
+	}
+
+	// Job 48: a name change ticket; a one-letter name meets its popup, then the name (typed on
+	// after it) takes the ticket and shows in the lobby.
+	[Fact]
+	public void NameChangeTicketRenamesThePlayer()
+	{
+		const int TICKET = 3661;
+		OpenInventory();
+		m_pRun.Tap("SortItem");
+		m_pRun.Select(p => p.GetSelectItemTID() == TICKET);
+		m_pRun.Tap("UseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("NickChangeUI") && Host.FindWidget("NickInput") != null), m_pRun.m_pHost.Show());
+		Assert.Equal(string.Empty, m_pRun.m_pHost.Run("type NickInput A"));
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_AccountIDLength"), HeroesRun.Label("Text").text);
+		m_pRun.Tap("PopupOKButton");
+		Assert.Equal(1, Count(TICKET));
+		Assert.Equal(string.Empty, m_pRun.m_pHost.Run("type NickInput Hero2"));
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("NickChangeUI") == null && HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(0, Count(TICKET));
+		m_pRun.Tap("PopupOKButton");
+		CloseInventory();
+		Assert.Contains("NickNameLabel: AHero2\n", m_pRun.m_pHost.Show());
+	}
+
+	// Job 49: an Iron Sword at its upgrade limit, forged with a fixed option: the gauge filled
+	// with stones, the popup's gem price paid, the sword becomes the next grade's piece with the
+	// sword's enchant.
+	[Fact]
+	public void ForgeWithFixedOptionKeepsTheEnchant()
+	{
+		int iGems = GameMoney.Instance().CashPoint;
+		int iGold = GameMoney.Instance().GamePoint;
+		int iFixed = DataManager.Instance().GetBillingInfo(EUserActionType.EUserActionType_FixedOptionEquipmentUpgradeWeapon)[0].m_PriceValue;
+		OpenInventory();
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemUID() == m_pRun.m_iForgeUID);
+		m_pRun.Tap("EnhanceButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgeUI") && Host.FindWidget("Material ItemButton") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("Material ItemButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgeMaterialSelectUI") && Host.FindWidget("MaterialItem1") != null), m_pRun.m_pHost.Show());
+		for (int i = 0; i < 12 && HeroesRun.Label("GaugeLabel").text != "100%"; i++)
+		{
+			m_pRun.Tap("MaterialItem1");
+		}
+		Assert.Equal("100%", HeroesRun.Label("GaugeLabel").text);
+		m_pRun.Tap("ChoiceButton", "CreatButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgePopupUI") && Host.FindWidget("PopupOKButton") != null), m_pRun.m_pHost.Show());
+		Assert.Equal(iFixed.ToString(), HeroesRun.Label("PriceLabel").text);
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => !Net.GetEquipItemMaterialDic().ContainsKey(m_pRun.m_iForgeUID) && Host.FindWidget("OKButton") != null), m_pRun.m_pHost.Show());
+		JCItemEquip pMade = null;
+		foreach (JCItemEquip pEquip in Net.GetEquipItemMaterialDic().Values)
+		{
+			if (pEquip.m_UID > m_pRun.m_iForgeUID)
+			{
+				pMade = pEquip;
+			}
+		}
+		Assert.Equal(4011, pMade.m_TID);
+		Assert.Equal(HeroesRun.ENCHANT_BASE, pMade.m_ExpandOption[0].m_Base);
+		Assert.Equal(iGems - iFixed, GameMoney.Instance().CashPoint);
+		Assert.Equal(iGold - 1000, GameMoney.Instance().GamePoint);
+		m_pRun.Tap("OKButton", "CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("ForgeUI") == null && HeroesRun.Shown("InvenUI")), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 50: an option reroll at its gem price; the piece then holds the option the screen shows.
+	[Fact]
+	public void OptionRerollPaysGemsAndShowsTheNewOption()
+	{
+		int iGems = GameMoney.Instance().CashPoint;
+		int iPrice = DataManager.Instance().GetBillingInfo(EUserActionType.EUserActionType_EquipmentOptionChange_S)[0].m_PriceValue;
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemTID() == 4002);
+		int iUID = pInven.GetSelectItemUID();
+		m_pRun.Tap("OptionChangeButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("OptionChangeUI") && Host.FindWidget("ConfirmButton") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("OptionChangeButton");
+		Assert.True(m_pRun.Until(() => GameMoney.Instance().CashPoint == iGems - iPrice), m_pRun.m_pHost.Show());
+		// The reroll's show ends after three seconds; then the new option is on the screen.
+		m_pRun.m_pHost.RunFrames(100);
+		Assert.Contains(string.Empty + Net.GetEquipItemMaterialDic()[iUID].m_DefaultOption[0].m_Base, HeroesRun.Label("AfterStatLabel1").text);
+		m_pRun.Tap("ConfirmButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("OptionChangeUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	void OpenInventory()
+	{
+		m_pRun.Tap("InvenButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("SortEquip") != null), m_pRun.m_pHost.Show());
+	}
+
+	void CloseInventory()
+	{
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
 	}
 
 	// The hero list's mages, then Mira's detail.

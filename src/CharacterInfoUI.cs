@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// their level-up buttons ("SkillTab", "SkillUpButton1".."SkillUpButton4"), its equipment
 /// ("EquipTab", "EquipSlot1".."EquipSlot4": a filled slot takes its piece off, an empty one opens
 /// the inventory's equipment tab, and the piece selected there when it closes goes on the slot) and its costumes
-/// ("SkinTab", "CostumeShopButton"). "GradeUpButton" raises the grade, "LeaderButton" makes it
+/// ("SkinTab": the held ones in "SkinSlot1".."SkinSlot3"; "CostumeShopButton"). "GradeUpButton" raises the grade, "LeaderButton" makes it
 /// the leader, "NextButton"/"PrevButton" step through the hero list, and "CloseButton" goes back
 /// to the hero list a few frames later. "ReqSlot1".."ReqSlot6" are the six grade materials of
 /// the hero's grade (DataManager.GetCombineItem): a held one goes into its slot, a missing one

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using GameHost;
 using StandInServer;
@@ -82,14 +83,34 @@ public class HeroesRun : IDisposable
 	}
 
 	/// <summary>
+	/// The inventory's rows as taps, in lines of six (ItemButton1..ItemButton6 on each).
+	/// </summary>
+	public static List<string> Rows()
+	{
+		List<string> pRows = new List<string>();
+		for (int i = 1; i <= 6; i++)
+		{
+			for (int j = 1; Host.FindWidget("ItemButton" + i, j) != null; j++)
+			{
+				pRows.Add("ItemButton" + i + " " + j);
+			}
+		}
+		return pRows;
+	}
+
+	/// <summary>
 	/// Taps the inventory's rows until the selected entry is the one pIs names.
 	/// </summary>
 	public void Select(Func<InvenUI, bool> pIs)
 	{
 		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
-		for (int i = 1; i <= 6 && !pIs(pInven); i++)
+		foreach (string strRow in Rows())
 		{
-			Tap("ItemButton" + i);
+			if (pIs(pInven))
+			{
+				break;
+			}
+			Tap(strRow);
 		}
 		Assert.True(pIs(pInven), m_pHost.Show());
 	}
@@ -152,7 +173,8 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		// Mira first, then Vey, whom the player does not have.
 		m_pRun.Tap("ItemButton2");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("SummonCharacterUI") && Net.GetCharacterItemTID(VEY) != null), m_pRun.m_pHost.Show());
-		Assert.True(iShards > Count(VEY));
+		int iNeed = DataManager.Instance().GetCharacterUpRareRequirement(DataManager.Instance().GetCharacterData(VEY).iTear).m_ReqCount[0];
+		Assert.Equal(iShards - iNeed, Count(VEY));
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && UIManager.Instance().GetUI("SummonCharacterUI") == null), m_pRun.m_pHost.Show());
 		Assert.Equal("2 / 2", HeroesRun.Label("QuantityLabel").text);
@@ -215,12 +237,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		OpenInventory();
 		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
 		m_pRun.Tap("SortEquip");
-		int iRows = 0;
-		while (Host.FindWidget("ItemButton" + (iRows + 1)) != null)
-		{
-			iRows++;
-		}
-		Assert.Equal(Math.Min(6, Net.GetEquipItemMaterialDic().Count), iRows);
+		Assert.Equal(Net.GetEquipItemMaterialDic().Count, HeroesRun.Rows().Count);
 		m_pRun.Tap("ItemButton2");
 		string strName = DataManager.Instance().GetItemEquipData(Net.GetEquipItemMaterialDic()[pInven.GetSelectItemUID()].m_TID).pItemName;
 		Assert.Contains(strName, HeroesRun.Label("ItemNameLabel").text);
@@ -297,9 +314,9 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.Equal(iGold + DataManager.Instance().GetItemEquipData(4003).iMoney, GameMoney.Instance().GamePoint);
 		// The selection and every row are pieces still held.
 		Assert.True(Net.GetEquipItemMaterialDic().ContainsKey(pInven.GetSelectItemUID()));
-		for (int i = 1; Host.FindWidget("ItemButton" + i) != null; i++)
+		foreach (string strRow in HeroesRun.Rows())
 		{
-			m_pRun.Tap("ItemButton" + i);
+			m_pRun.Tap(strRow);
 			Assert.NotEqual(iUID, pInven.GetSelectItemUID());
 		}
 		CloseInventory();

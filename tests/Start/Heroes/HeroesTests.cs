@@ -1,0 +1,446 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using GameHost;
+using StandInServer;
+using Xunit;
+
+/// <summary>
+/// The stand-in server and the program, started once for the hero and item jobs: a level 30
+/// account that has done its lessons, with Mira's costume, three stones of the highest grade to
+/// sell, Elka at the end of the hero level cap of level 30 but one potion, and an Iron Sword at
+/// its upgrade limit with an enchant (the forge takes it), then the lobby. Each job picks its own
+/// items, so the jobs may run in any order.
+/// </summary>
+public class HeroesRun : IDisposable
+{
+	public const int MIRA = 1029;
+	public const int ELKA = 1008;
+	public const int COSTUME = 6002;
+	public const int ENCHANT_BASE = 7;
+	public const int RADIANT_STONE = 5004;
+
+	public StandIn m_pServer;
+	public Host m_pHost;
+	public int m_iForgeUID;
+
+	public HeroesRun()
+	{
+		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
+		PlayerState pNew = pServerSettings.NewPlayer;
+		pNew.UserLevel = 30;
+		pNew.Materials.Add(COSTUME, 1);
+		pNew.Materials.Add(RADIANT_STONE, 3);
+		// Level 30 caps heroes at 40; chexp's level 40 row ends at 50800.
+		pNew.Heroes[ELKA].Level = 40;
+		pNew.Heroes[ELKA].Exp = 50800 - 100;
+		EquipmentState pSword = pNew.AddEquipment(4001);
+		pSword.Level = 10;
+		pSword.ExpandOption[0].m_Type = 1;
+		pSword.ExpandOption[0].m_Base = ENCHANT_BASE;
+		m_iForgeUID = pSword.UID;
+
+		m_pServer = new StandIn(pServerSettings);
+		m_pServer.Start();
+		m_pHost = StartRun.StartHost(m_pServer, "heroes-tests");
+		StartRun.RegisterName(m_pHost);
+		Assert.True(AtLobby(6000), m_pHost.Show());
+	}
+
+	/// <summary>
+	/// Runs until the lobby is up and takes input (at most iFrames frames).
+	/// </summary>
+	public bool AtLobby(int iFrames)
+	{
+		return m_pHost.RunUntil(() => UIManager.Instance() != null && UIManager.Instance().GetUI("LobbyUI") != null
+			&& UIManager.Instance().GetUI("LobbyUI").GetActive() && Host.FindWidget("HeroButton") != null && UIManager.Instance().IsInputPossible(), iFrames);
+	}
+
+	/// <summary>
+	/// Back to the lobby from wherever a job stopped (a failed one): popups and screens closed.
+	/// </summary>
+	public void Home()
+	{
+		for (int i = 0; i < 10 && !AtLobby(60); i++)
+		{
+			if (m_pHost.Run("click PopupOKButton") != string.Empty)
+			{
+				m_pHost.Run("click CloseButton");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Taps each widget in turn (a name, or a name and its row number); every one must be there.
+	/// </summary>
+	public void Tap(params string[] pNames)
+	{
+		foreach (string strName in pNames)
+		{
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().IsInputPossible(), 300), m_pHost.Show());
+			Assert.Equal(string.Empty, m_pHost.Run("click " + strName));
+		}
+	}
+
+	/// <summary>
+	/// The inventory's rows as taps, in lines of six (ItemButton1..ItemButton6 on each).
+	/// </summary>
+	public static List<string> Rows()
+	{
+		List<string> pRows = new List<string>();
+		for (int i = 1; i <= 6; i++)
+		{
+			for (int j = 1; Host.FindWidget("ItemButton" + i, j) != null; j++)
+			{
+				pRows.Add("ItemButton" + i + " " + j);
+			}
+		}
+		return pRows;
+	}
+
+	/// <summary>
+	/// Taps the inventory's rows until the selected entry is the one pIs names.
+	/// </summary>
+	public void Select(Func<InvenUI, bool> pIs)
+	{
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		foreach (string strRow in Rows())
+		{
+			if (pIs(pInven))
+			{
+				break;
+			}
+			Tap(strRow);
+		}
+		Assert.True(pIs(pInven), m_pHost.Show());
+	}
+
+	public bool Until(Func<bool> pCondition)
+	{
+		return m_pHost.RunUntil(pCondition, 600);
+	}
+
+	public static bool Shown(string strUI)
+	{
+		UIBase pUI = UIManager.Instance().GetUI(strUI);
+		return pUI != null && pUI.GetActive();
+	}
+
+	public static UILabel Label(string strName)
+	{
+		GameObject go = Host.FindWidget(strName);
+		return go == null ? null : go.GetComponent<UILabel>();
+	}
+
+	public void Dispose()
+	{
+		m_pServer.Dispose();
+	}
+}
+
+public class HeroesTests : IClassFixture<HeroesRun>
+{
+	readonly HeroesRun m_pRun;
+
+	public HeroesTests(HeroesRun pRun)
+	{
+		m_pRun = pRun;
+		m_pRun.Home();
+	}
+
+	JCNetworkManager Net
+	{
+		get { return JCNetworkManager.Instance; }
+	}
+
+	int Count(int iTID)
+	{
+		JCItemMaterial pItem = Net.GetItemMaterialInfo(iTID);
+		return pItem == null ? 0 : pItem.m_Count;
+	}
+
+	// Job 40: a hero not owned, whose shards the player holds, is summoned from the hero list.
+	[Fact]
+	public void HeroListSummonsAHeroFromItsShards()
+	{
+		const int VEY = 1045;
+		Assert.Null(Net.GetCharacterItemTID(VEY));
+		int iShards = Count(VEY);
+		m_pRun.Tap("HeroButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && Host.FindWidget("SortSorcerer") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SortSorcerer");
+		Assert.Equal("1 / 2", HeroesRun.Label("QuantityLabel").text);
+		// Mira first, then Vey, whom the player does not have.
+		m_pRun.Tap("ItemButton2");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("SummonCharacterUI") && Net.GetCharacterItemTID(VEY) != null), m_pRun.m_pHost.Show());
+		int iNeed = DataManager.Instance().GetCharacterUpRareRequirement(DataManager.Instance().GetCharacterData(VEY).iTear).m_ReqCount[0];
+		Assert.Equal(iShards - iNeed, Count(VEY));
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && UIManager.Instance().GetUI("SummonCharacterUI") == null), m_pRun.m_pHost.Show());
+		Assert.Equal("2 / 2", HeroesRun.Label("QuantityLabel").text);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+	}
+
+	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
+	// picked there goes on the hero when it closes, and its stat shows beside the hero's.
+	[Fact]
+	public void HeroDetailPutsThePickedPieceOnAnEmptySlot()
+	{
+		OpenMira();
+		m_pRun.Tap("EquipTab", "EquipSlot1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		// The Relic Blade, which no other job takes.
+		m_pRun.Select(p => p.GetSelectItemTID() == 4031);
+		int iUID = pInven.GetSelectItemUID();
+		int iTID = 4031;
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID == iUID), m_pRun.m_pHost.Show());
+		Assert.Equal(iTID, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_TID);
+		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+		// The info tab (a tap before the ack is dropped) shows the piece's stat beside the hero's.
+		Assert.True(m_pRun.Until(() => m_pRun.m_pHost.Run("click InfoTab") == string.Empty && m_pRun.m_pHost.Show().Contains("(+")), m_pRun.m_pHost.Show());
+		CloseHero();
+	}
+
+	// Job 42: the costume shop from the hero screen comes up; Mira's costume the player holds is
+	// worn from its card, and back on the hero screen the skin tab lists it, checked.
+	[Fact]
+	public void CostumeShopFromTheHeroScreenPutsOnAHeldCostume()
+	{
+		string strCostume = DataManager.Instance().GetItemCostumeData(HeroesRun.COSTUME).pItemName;
+		OpenMira();
+		m_pRun.Tap("SkinTab");
+		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
+		Assert.Null(Host.FindWidget("CheckSprite"));
+		m_pRun.Tap("CostumeShopButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopUI") && !HeroesRun.Shown("CharacterInfoUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SortSorcerer", "ItemButton1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopInfoUI") && Host.FindWidget("itembutton2") != null), m_pRun.m_pHost.Show());
+		// Slot 1 is Mira's own look, slot 2 her costume.
+		m_pRun.Tap("itembutton2", "EquipButton");
+		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_CostumeTID == HeroesRun.COSTUME), m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI") && UIManager.Instance().GetUI("CostumeShopUI") == null), m_pRun.m_pHost.Show());
+		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
+		Assert.NotNull(Host.FindWidget("CheckSprite"));
+		CloseHero();
+	}
+
+	// Job 44: each tab of the inventory lists what the player holds; a row shows its entry.
+	[Fact]
+	public void InventoryListsWhatThePlayerHolds()
+	{
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		Assert.Equal(Net.GetEquipItemMaterialDic().Count, HeroesRun.Rows().Count);
+		m_pRun.Tap("ItemButton2");
+		string strName = DataManager.Instance().GetItemEquipData(Net.GetEquipItemMaterialDic()[pInven.GetSelectItemUID()].m_TID).pItemName;
+		Assert.Contains(strName, HeroesRun.Label("ItemNameLabel").text);
+		m_pRun.Tap("SortItem", "ItemButton2");
+		Assert.Equal("Item number : " + Count(pInven.GetSelectItemTID()), HeroesRun.Label("ItemQuantityLabel").text);
+		CloseInventory();
+	}
+
+	// Job 45: a stack picked on the bulk sell screen sells whole, for its price times its count.
+	[Fact]
+	public void BulkSellSellsThePickedStack()
+	{
+		int iGold = GameMoney.Instance().GamePoint;
+		int iPrice = DataManager.Instance().GetItemUpgradeRequirementData(HeroesRun.RADIANT_STONE).iMoney * 3;
+		OpenInventory();
+		m_pRun.Tap("SellAllButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		// The highest grade first.
+		m_pRun.Tap("ItemButton1");
+		Assert.Contains(DataManager.Instance().GetItemData(HeroesRun.RADIANT_STONE).pItemName, HeroesRun.Label("ItemNameLabel").text);
+		Assert.Contains("PriceLabel: " + iPrice + "\n", m_pRun.m_pHost.Show());
+		m_pRun.Tap("SellButton", "PopupOKButton");
+		Assert.True(m_pRun.Until(() => Count(HeroesRun.RADIANT_STONE) == 0), m_pRun.m_pHost.Show());
+		Assert.Equal(iGold + iPrice, GameMoney.Instance().GamePoint);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenPopupUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 46: an EXP potion fed to a hero one potion short of the level cap of the player's level
+	// takes it to the cap and no further; another then meets the cap's popup.
+	[Fact]
+	public void ExpPotionStopsAHeroAtTheLevelCap()
+	{
+		const int POTION = 2102;
+		int iPotions = Count(POTION);
+		OpenInventory();
+		m_pRun.Tap("SortItem");
+		m_pRun.Select(p => p.GetSelectItemTID() == POTION);
+		m_pRun.Tap("UseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenExpUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		// Elka, the highest level of the party, is the first card of the first line of three.
+		string strElka = "ItemButton1 1";
+		m_pRun.Tap(strElka);
+		Assert.True(m_pRun.Until(() => Count(POTION) == iPotions - 1), m_pRun.m_pHost.Show());
+		JCItemCharacter pElka = Net.GetCharacterItemTID(HeroesRun.ELKA);
+		Assert.Equal(40, (int)pElka.m_Level);
+		Assert.Equal(50800, pElka.m_EXP);
+		m_pRun.m_pHost.RunFrames(60);
+		m_pRun.Tap(strElka);
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(DataManager.Instance().GetGameText("InvenExpMaxExp"), HeroesRun.Label("Text").text);
+		Assert.Equal(iPotions - 1, Count(POTION));
+		m_pRun.Tap("PopupOKButton", "CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenExpUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 47: a piece sold alone brings its price, and the inventory no longer lists it.
+	[Fact]
+	public void SingleSellTakesThePieceOffTheList()
+	{
+		int iGold = GameMoney.Instance().GamePoint;
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemTID() == 4003);
+		int iUID = pInven.GetSelectItemUID();
+		m_pRun.Tap("SellButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenSellUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SellButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenSellUI") == null && HeroesRun.Shown("InvenUI")), m_pRun.m_pHost.Show());
+		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+		Assert.Equal(iGold + DataManager.Instance().GetItemEquipData(4003).iMoney, GameMoney.Instance().GamePoint);
+		// The selection and every row are pieces still held.
+		Assert.True(Net.GetEquipItemMaterialDic().ContainsKey(pInven.GetSelectItemUID()));
+		foreach (string strRow in HeroesRun.Rows())
+		{
+			m_pRun.Tap(strRow);
+			Assert.NotEqual(iUID, pInven.GetSelectItemUID());
+		}
+		CloseInventory();
+	}
+
+	// Job 48: a name change ticket; a one-letter name meets its popup, then the name (typed on
+	// after it) takes the ticket and shows in the lobby.
+	[Fact]
+	public void NameChangeTicketRenamesThePlayer()
+	{
+		const int TICKET = 3661;
+		OpenInventory();
+		m_pRun.Tap("SortItem");
+		m_pRun.Select(p => p.GetSelectItemTID() == TICKET);
+		m_pRun.Tap("UseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("NickChangeUI") && Host.FindWidget("NickInput") != null), m_pRun.m_pHost.Show());
+		Assert.Equal(string.Empty, m_pRun.m_pHost.Run("type NickInput A"));
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_AccountIDLength"), HeroesRun.Label("Text").text);
+		m_pRun.Tap("PopupOKButton");
+		Assert.Equal(1, Count(TICKET));
+		Assert.Equal(string.Empty, m_pRun.m_pHost.Run("type NickInput Hero2"));
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("NickChangeUI") == null && HeroesRun.Shown("PopupUI")), m_pRun.m_pHost.Show());
+		Assert.Equal(0, Count(TICKET));
+		m_pRun.Tap("PopupOKButton");
+		CloseInventory();
+		Assert.Contains("NickNameLabel: AHero2\n", m_pRun.m_pHost.Show());
+	}
+
+	// Job 49: an Iron Sword at its upgrade limit, forged with a fixed option: the gauge filled
+	// with stones, the popup's gem price paid, the sword becomes the next grade's piece with the
+	// sword's enchant.
+	[Fact]
+	public void ForgeWithFixedOptionKeepsTheEnchant()
+	{
+		int iGems = GameMoney.Instance().CashPoint;
+		int iGold = GameMoney.Instance().GamePoint;
+		int iFixed = DataManager.Instance().GetBillingInfo(EUserActionType.EUserActionType_FixedOptionEquipmentUpgradeWeapon)[0].m_PriceValue;
+		OpenInventory();
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemUID() == m_pRun.m_iForgeUID);
+		m_pRun.Tap("EnhanceButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgeUI") && Host.FindWidget("Material ItemButton") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("Material ItemButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgeMaterialSelectUI") && Host.FindWidget("MaterialItem1") != null), m_pRun.m_pHost.Show());
+		for (int i = 0; i < 12 && HeroesRun.Label("GaugeLabel").text != "100%"; i++)
+		{
+			m_pRun.Tap("MaterialItem1");
+		}
+		Assert.Equal("100%", HeroesRun.Label("GaugeLabel").text);
+		m_pRun.Tap("ChoiceButton", "CreatButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("ForgePopupUI") && Host.FindWidget("PopupOKButton") != null), m_pRun.m_pHost.Show());
+		Assert.Equal(iFixed.ToString(), HeroesRun.Label("PriceLabel").text);
+		m_pRun.Tap("PopupOKButton");
+		Assert.True(m_pRun.Until(() => !Net.GetEquipItemMaterialDic().ContainsKey(m_pRun.m_iForgeUID) && Host.FindWidget("OKButton") != null), m_pRun.m_pHost.Show());
+		JCItemEquip pMade = null;
+		foreach (JCItemEquip pEquip in Net.GetEquipItemMaterialDic().Values)
+		{
+			if (pEquip.m_UID > m_pRun.m_iForgeUID)
+			{
+				pMade = pEquip;
+			}
+		}
+		Assert.Equal(4011, pMade.m_TID);
+		Assert.Equal(HeroesRun.ENCHANT_BASE, pMade.m_ExpandOption[0].m_Base);
+		Assert.Equal(iGems - iFixed, GameMoney.Instance().CashPoint);
+		Assert.Equal(iGold - 1000, GameMoney.Instance().GamePoint);
+		m_pRun.Tap("OKButton", "CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("ForgeUI") == null && HeroesRun.Shown("InvenUI")), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Job 50: an option reroll at its gem price; the piece then holds the option the screen shows.
+	[Fact]
+	public void OptionRerollPaysGemsAndShowsTheNewOption()
+	{
+		int iGems = GameMoney.Instance().CashPoint;
+		int iPrice = DataManager.Instance().GetBillingInfo(EUserActionType.EUserActionType_EquipmentOptionChange_S)[0].m_PriceValue;
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemTID() == 4002);
+		int iUID = pInven.GetSelectItemUID();
+		m_pRun.Tap("OptionChangeButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("OptionChangeUI") && Host.FindWidget("ConfirmButton") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("OptionChangeButton");
+		Assert.True(m_pRun.Until(() => GameMoney.Instance().CashPoint == iGems - iPrice), m_pRun.m_pHost.Show());
+		// The reroll's show ends after three seconds; then the new option is on the screen.
+		m_pRun.m_pHost.RunFrames(100);
+		Assert.Contains(string.Empty + Net.GetEquipItemMaterialDic()[iUID].m_DefaultOption[0].m_Base, HeroesRun.Label("AfterStatLabel1").text);
+		m_pRun.Tap("ConfirmButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("OptionChangeUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	void OpenInventory()
+	{
+		m_pRun.Tap("InvenButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("SortEquip") != null), m_pRun.m_pHost.Show());
+	}
+
+	void CloseInventory()
+	{
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+	}
+
+	// The hero list's mages, then Mira's detail.
+	void OpenMira()
+	{
+		m_pRun.Tap("HeroButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && Host.FindWidget("SortSorcerer") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SortSorcerer", "ItemButton1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI")), m_pRun.m_pHost.Show());
+		Assert.Contains("Mira", HeroesRun.Label("NameLabel").text);
+	}
+
+	void CloseHero()
+	{
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("CharacterInfoUI") == null && HeroesRun.Shown("HeroUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+	}
+}

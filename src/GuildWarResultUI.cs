@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Guild war battle result: win or loss, the war points won and the rewards. Leaving goes back
-/// to the guild war screen.
+/// to the guild screen.
 /// </summary>
 public class GuildWarResultUI : BattleResultUI
 {
@@ -11,14 +11,8 @@ public class GuildWarResultUI : BattleResultUI
     {
     }
 
-    protected override EPlaySlotType GetReplaySlot()
-    {
-        return EPlaySlotType.EPlaySlotType_Stage;
-    }
-
     protected override void OnReplay()
     {
-        UIManager.Instance().m_pReplayInfo.bExitStage = true;
         JCNetworkManager.Instance.SetSelStage(-1);
     }
 }

@@ -632,7 +632,7 @@ namespace StandInServer
 			{
 				d.m_State = link.State;
 				d.m_RecvGivePoint = link.RecvGivePoint;
-				d.m_GiveTime = link.GiveFlag;
+				d.m_GiveTime = (byte)(link.GiveFlag == 0 ? 1 : 0);	// the client reads it as "a gift can be sent now"
 			}
 			return d;
 		}
@@ -773,15 +773,13 @@ namespace StandInServer
 			}
 			if (link.GiveFlag != 0)
 			{
-				ack.m_GiveFlag = link.GiveFlag;
 				session.Send(ack, (short)EErrorType.EErrorType_FriendSocialPoint, callbackID);
 				return;
 			}
 			link.GiveFlag = 1;
 			back.RecvGivePoint += FriendGivePoint;
 			PushFriends(o, p);
-			ack.m_GiveFlag = 1;
-			session.Send(ack, 0, callbackID);
+			session.Send(ack, 0, callbackID);	// m_GiveFlag 0: no more gifts to this friend today
 		}
 
 		// Collects the points a friend has sent.
@@ -831,21 +829,76 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- ranking
 
+		// The class of each power board by class (41 warrior, 42 crusader, 43 sorcerer, 44
+		// assassin, 45 priest, as the ranking screen's tabs name them), an ECharacterJob.
+		static readonly int[] s_PowerBoardJobs = { 1, 2, 4, 3, 5 };
+
+		// A DataManager of the server's own (never the client's Instance()), holding the hero rows
+		// and growth potentials of the data, for the client's own count of a hero's power.
+		DataManager m_PowerData;
+
+		DataManager PowerData()
+		{
+			if (m_PowerData == null)
+			{
+				m_PowerData = new DataManager();
+				foreach (JsonElement row in m_Tables.Rows("character"))
+				{
+					CharacterData ch = new CharacterData();
+					ch.iJobType = Tables.Int(row, "JobType");
+					ch.iTear = Tables.Int(row, "Tear");
+					for (int i = 0; i < 9; i++)
+						ch.iStatBaseValue[i] = Tables.Int(row, "StatBase", i);
+					JsonElement skills;
+					if (row.TryGetProperty("Skill", out skills))
+						for (int i = 0; i < Math.Min(8, skills.GetArrayLength()); i++)
+							ch.iSkillUseGrade[i] = Tables.Int(skills[i], "UseGrade");
+					m_PowerData.m_CharacterDic[Tables.Int(row, "ID")] = ch;
+				}
+				List<JsonElement> poten = m_Tables.Rows("upcharacterpotential");
+				UpCharacterpotential up = m_PowerData.m_pChUpPotential;
+				float[][] into = { up.m_fTearPoten, up.m_fUpRarePoten, up.m_fUpGradePoten };
+				for (int r = 0; r < into.Length && r < poten.Count; r++)
+					for (int i = 0; i < into[r].Length; i++)
+						into[r][i] = Tables.Int(poten[r], "Value", i) * 0.0001f;
+				if (poten.Count > 3)
+					up.m_fUpLevelPoten = Tables.Int(poten[3], "Value", 0) * 0.0001f;
+			}
+			return m_PowerData;
+		}
+
+		// The power of the player's story party: each hero as the client's DataManager.CalcPower
+		// counts it from its level, grade, rarity and skills (the stand-in counts no items).
+		int PartyPower(PlayerState p)
+		{
+			DataManager d = PowerData();
+			int power = 0;
+			foreach (HeroState h in p.Heroes.Values)
+			{
+				CharacterData ch = d.GetCharacterData(h.TID);
+				int[] stat = new int[9];
+				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] != 0 && d.SetOriginStat(stat, ch, null, h.Grade, h.Rare, h.Level, 0, 0, 0))
+					power += d.GetPowerValue(stat, null, h.Level, h.Rare, h.Grade, d.GetSkillLevelCount(h.SkillLevel, h.Grade, ch));
+			}
+			return power;
+		}
+
 		// The named accounts of this server, 20 a page (a later page starts with the last record
 		// of the page before, as the client reads it). Arena boards (types 1..7) count the arena
-		// wins (odd types 3, 5, 7: losses) the mode rules keep; the power boards (40..45) are by
-		// user level with no count (the stand-in does not compute battle power).
+		// wins (odd types 3, 5, 7: losses) the mode rules keep; the power boards (40..45) count the
+		// party power, those by class (41..45) only of the players whose leader is of that class.
 		void OnRankRecord(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketRankRecordReq req = (JPPacketRankRecordReq)request;
+			bool arena = req.m_RankType < 40;
+			int job = req.m_RankType > 40 && req.m_RankType <= 45 ? s_PowerBoardJobs[req.m_RankType - 41] : 0;
 			List<PlayerState> players = new List<PlayerState>();
 			foreach (PlayerState o in m_Players.Values)
-				if (!string.IsNullOrEmpty(o.NickName))
+				if (!string.IsNullOrEmpty(o.NickName) && (job == 0 || PowerData().GetCharacterData(MakeFriendData(o, null).m_LeaderSlot.m_TID)?.iJobType == job))
 					players.Add(o);
-			bool arena = req.m_RankType < 40;
 			bool losses = arena && req.m_RankType > 1 && req.m_RankType % 2 == 1;
-			Func<PlayerState, int> count = o => !arena ? 0 : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
-			players.Sort((a, b) => arena ? count(b).CompareTo(count(a)) : b.UserLevel.CompareTo(a.UserLevel));
+			Func<PlayerState, int> count = o => !arena ? PartyPower(o) : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
+			players.Sort((a, b) => count(b).CompareTo(count(a)));
 
 			JPPacketRankRecordAck ack = new JPPacketRankRecordAck();
 			ack.m_RankType = req.m_RankType;

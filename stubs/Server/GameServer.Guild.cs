@@ -1,12 +1,25 @@
 // Stand-in for the game's game server: the guild requests. Guilds live in memory beside the
 // accounts; a list the client asks for comes as summary or member pushes ahead of the ack (the
-// client files them under the list its request named). Guilds get no experience here (the
-// stand-in has no donation or attendance tables), so a guild level-up is refused.
+// client files them under the list its request named). A guild's experience is the guild points
+// its members gain (Wallet.Give); a level-up takes the experience of the level's row.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace StandInServer
 {
+	// One attack of the guild war: the attacker and its party (1 or 2), the member attacked and
+	// the party attacked, and the result once it ended.
+	public class GuildWarAttack
+	{
+		public PlayerState Attacker;
+		public PlayerState Defender;
+		public int AttackSlot;
+		public int DefenseSlot;
+		public bool Ended;
+		public bool Won;
+	}
+
 	public partial class GameServer
 	{
 		readonly List<GuildState> m_Guilds = new List<GuildState>();
@@ -22,6 +35,7 @@ namespace StandInServer
 			Add<JPPacketGuildInvitationListReq>(OnGuildInvitationList);
 			Add<JPPacketGuildSelfInvitationListReq>(OnGuildSelfInvitationList);
 			Add<JPPacketGuildMemberAllReq>(OnGuildMemberAll);
+			Add<JPPacketGuildMemberDetailReq>(OnGuildMemberDetail);
 			Add<JPPacketJoinGuildReq>(OnJoinGuild);
 			Add<JPPacketCancelJoinGuildReq>(OnCancelJoinGuild);
 			Add<JPPacketReplyInviteGuildReq>(OnReplyInviteGuild);
@@ -33,6 +47,7 @@ namespace StandInServer
 			Add<JPPacketGuildNameChangeReq>(OnGuildNameChange);
 			Add<JPPacketGuildDelegationStateReq>(OnGuildDelegationState);
 			Add<JPPacketGuildLevelUpReq>(OnGuildLevelUp);
+			Add<JPPacketSetGuildSkillReq>(OnSetGuildSkill);
 			Add<JPPacketGetMyGuildRecordReq>(OnGetMyGuildRecord);
 			Add<JPPacketRecommendUserReq>(OnRecommendUser);
 			Add<JPPacketSearchUserReq>(OnSearchUser);
@@ -189,6 +204,19 @@ namespace StandInServer
 			}
 			SendMemberList(session, g.Members);
 			Empty<JPPacketGuildMemberAllReq>(session, callbackID, 0);
+		}
+
+		// A member of the player's guild (pushed ahead of the ack).
+		void OnGuildMemberDetail(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState m = FindByNick(((JPPacketGuildMemberDetailReq)request).m_NickName);
+			if (m == null || session.Player.Guild == null || m.Guild != session.Player.Guild)
+			{
+				Empty<JPPacketGuildMemberDetailReq>(session, callbackID, (short)EErrorType.EErrorType_NotExistGuildMemberError);
+				return;
+			}
+			SendMemberList(session, new PlayerState[] { m });
+			Empty<JPPacketGuildMemberDetailReq>(session, callbackID, 0);
 		}
 
 		void OnGetMyGuildRecord(Session session, JPPacket request, short callbackID)
@@ -598,18 +626,61 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// A level needs guild experience, which this stand-in never gives.
+		// The next level once the guild's experience reaches the Exp of its level's row (the
+		// guildlevel sheet); the guild gains the next row's skill points.
 		void OnGuildLevelUp(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
-			short error;
+			System.Text.Json.JsonElement? row = p.Guild == null ? null : m_Tables.Find("guildlevel", "Level", p.Guild.Level);
+			System.Text.Json.JsonElement? next = p.Guild == null ? null : m_Tables.Find("guildlevel", "Level", p.Guild.Level + 1);
+			short error = 0;
 			if (p.Guild == null)
 				error = (short)EErrorType.EErrorType_NotGuildError;
 			else if (!IsManager(p))
 				error = (short)EErrorType.EErrorType_NotGuildManager;
-			else
+			else if (row == null || next == null)
+				error = (short)EErrorType.EErrorType_AlreadyMaxGuildLevel;
+			else if (p.Guild.Exp < Tables.Int(row.Value, "Exp"))
 				error = (short)EErrorType.EErrorType_NotEnoughGuildExpPoint;
+			if (error == 0)
+			{
+				p.Guild.Level++;
+				p.Guild.SP += (short)Tables.Int(next.Value, "SP");
+			}
 			Empty<JPPacketGuildLevelUpReq>(session, callbackID, error);
+		}
+
+		// A manager raises one of the seven guild skills a level for a skill point, or resets them
+		// all (their points come back).
+		void OnSetGuildSkill(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketSetGuildSkillReq req = (JPPacketSetGuildSkillReq)request;
+			PlayerState p = session.Player;
+			GuildState g = p.Guild;
+			EGuildManageType cmd = (EGuildManageType)req.m_CommandType;
+			short error = 0;
+			if (g == null)
+				error = (short)EErrorType.EErrorType_NotGuildError;
+			else if (!IsManager(p))
+				error = (short)EErrorType.EErrorType_NotGuildManager;
+			else if (cmd == EGuildManageType.EGuildManagerType_InitGuildSkill)
+			{
+				for (int i = 0; i < g.Skill.Length; i++)
+				{
+					g.SP += g.Skill[i];
+					g.Skill[i] = 0;
+				}
+			}
+			else if (cmd != EGuildManageType.EGuildManagerType_LevelUpGuildSkill || req.m_SkillID < 0 || req.m_SkillID >= g.Skill.Length)
+				error = (short)EErrorType.EErrorType_CommandIsOutofRange;
+			else if (g.SP <= 0)
+				error = (short)EErrorType.EErrorType_NotEnoughGuildSP;
+			else
+			{
+				g.SP--;
+				g.Skill[req.m_SkillID]++;
+			}
+			Empty<JPPacketSetGuildSkillReq>(session, callbackID, error);
 		}
 	
 		// ---------------------------------------------------------------- guild war parties
@@ -630,8 +701,58 @@ namespace StandInServer
 		// ---------------------------------------------------------------- guild war (outside its fights)
 
 		// One war of season 1, step 1, that ends at midnight: a guild meets the guild ranked next
-		// to it (none while it is the only guild). Each member attacks twice.
+		// to it (none while it is the only guild). Each member attacks twice, once with each party.
 		const short GuildWarAttacks = 2;
+
+		readonly List<GuildWarAttack> m_WarAttacks = new List<GuildWarAttack>();
+
+		int WarAttacksBy(PlayerState p)
+		{
+			return m_WarAttacks.Count(a => a.Attacker == p);
+		}
+
+		// The player's parties that have attacked, as the client reads it: 1 the first, 2 the second, 3 both.
+		int UsedWarParties(PlayerState p)
+		{
+			int used = 0;
+			foreach (GuildWarAttack a in m_WarAttacks)
+				if (a.Attacker == p)
+					used |= a.AttackSlot;
+			return used;
+		}
+
+		bool PartyBeaten(PlayerState defender, int slot)
+		{
+			return m_WarAttacks.Any(a => a.Defender == defender && a.DefenseSlot == slot && a.Won);
+		}
+
+		// What is left of the guild's parties, in percent.
+		short WarHp(GuildState g)
+		{
+			if (g == null || g.Members.Count == 0)
+				return 0;
+			int beaten = g.Members.Sum(m => (PartyBeaten(m, 1) ? 1 : 0) + (PartyBeaten(m, 2) ? 1 : 0));
+			return (short)(100 - 50 * beaten / g.Members.Count);
+		}
+
+		// The ended fights of the guild's members against one guild (null: any) that they won and
+		// lost (a defender loses the fight its attacker wins).
+		void WarScore(GuildState g, GuildState against, out short wins, out short losses)
+		{
+			wins = 0;
+			losses = 0;
+			foreach (GuildWarAttack a in m_WarAttacks)
+			{
+				bool attacked = a.Attacker.Guild == g && (against == null || a.Defender.Guild == against);
+				bool defended = a.Defender.Guild == g && (against == null || a.Attacker.Guild == against);
+				if (!a.Ended || !attacked && !defended)
+					continue;
+				if (attacked == a.Won)
+					wins++;
+				else
+					losses++;
+			}
+		}
 
 		GuildState WarEnemy(GuildState g)
 		{
@@ -651,6 +772,10 @@ namespace StandInServer
 			w.m_GuildRank = (short)(RankedGuilds().IndexOf(g) + 1);
 			w.m_GuildMark = g.Mark;
 			w.m_GuildName = g.Name;
+			WarScore(g, null, out w.m_WinCount, out w.m_LoseCount);
+			w.m_TotalWinCount = w.m_WinCount;
+			w.m_TotalLoseCount = w.m_LoseCount;
+			w.m_WarPoint = w.m_WinCount;
 			return w;
 		}
 
@@ -692,12 +817,14 @@ namespace StandInServer
 			}
 			GuildState enemy = WarEnemy(g);
 			GuildState side = req.m_MyTeam == 1 ? enemy : g;
-			ack.m_MyAttackCount = GuildWarAttacks;
+			ack.m_MyAttackCount = (short)Math.Max(0, GuildWarAttacks - WarAttacksBy(session.Player));
 			ack.m_MaxAttackCount = GuildWarAttacks;
+			ack.m_MyTeamFinishAttackCount = (short)m_WarAttacks.Count(a => a.Ended && a.Attacker.Guild == g);
 			ack.m_MyTeamTotalCount = (short)g.Members.Count;
-			ack.m_MyTeamTotalHp = 100;
+			ack.m_MyTeamTotalHp = WarHp(g);
+			ack.m_EnermyFinishAttackCount = (short)m_WarAttacks.Count(a => a.Ended && enemy != null && a.Attacker.Guild == enemy);
 			ack.m_EnermyTotalCount = (short)(enemy == null ? 0 : enemy.Members.Count);
-			ack.m_EnermyTotalHp = 100;
+			ack.m_EnermyTotalHp = WarHp(enemy);
 			if (side != null)
 			{
 				int n = 0;
@@ -711,7 +838,8 @@ namespace StandInServer
 					d.m_AccountUID = uid;
 					d.m_NickName = m.NickName;
 					d.m_Level = m.UserLevel;
-					d.m_DefenseCount = GuildWarAttacks;
+					d.m_AttackCount = (short)m_WarAttacks.Count(a => a.Ended && a.Attacker == m);
+					d.m_DefenseCount = (short)m_WarAttacks.Count(a => a.Ended && a.Defender == m);
 					ack.m_Data[n++] = d;
 				}
 				ack.m_DataCount = (short)n;
@@ -719,7 +847,8 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// A member's two war parties at full health, and the player's own two.
+		// A member's two war parties (a beaten one at 0 HP), and the player's own two with those
+		// that have attacked.
 		void OnGetGuildWarBattleProfile(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketGetGuildWarBattleProfileReq req = (JPPacketGetGuildWarBattleProfileReq)request;
@@ -742,10 +871,11 @@ namespace StandInServer
 			WarParty(target, (int)EPlaySlotType.EPlaySlotType_GuildWar2, ack.m_EnermySlot2);
 			WarParty(p, (int)EPlaySlotType.EPlaySlotType_GuildWar1, ack.m_MyTeamSlot1);
 			WarParty(p, (int)EPlaySlotType.EPlaySlotType_GuildWar2, ack.m_MyTeamSlot2);
+			ack.m_MyTeamAttekedSlotCount = (short)UsedWarParties(p);
 			for (int i = 0; i < 5; i++)
 			{
-				ack.m_EnermyHP1[i] = 100;
-				ack.m_EnermyHP2[i] = 100;
+				ack.m_EnermyHP1[i] = (byte)(PartyBeaten(target, 1) ? 0 : 100);
+				ack.m_EnermyHP2[i] = (byte)(PartyBeaten(target, 2) ? 0 : 100);
 			}
 			session.Send(ack, 0, callbackID);
 		}
@@ -760,7 +890,7 @@ namespace StandInServer
 			}
 		}
 
-		// The guilds by rank (no war has been fought here, so no wins or points).
+		// The guilds by rank, with the fights their members won and lost (a won fight a point).
 		void OnGetGuildWarRank(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketGetGuildWarRankReq req = (JPPacketGetGuildWarRankReq)request;
@@ -774,16 +904,36 @@ namespace StandInServer
 				ack.m_Data[n].m_Rank = i + 1;
 				ack.m_Data[n].m_GuildMark = ranked[i].Mark;
 				ack.m_Data[n].m_GuildName = ranked[i].Name;
+				WarScore(ranked[i], null, out ack.m_Data[n].m_TotalWinCount, out ack.m_Data[n].m_TotalLoseCount);
+				ack.m_Data[n].m_WarPoint = ack.m_Data[n].m_TotalWinCount;
 				n++;
 			}
 			ack.m_DataCount = (short)n;
 			session.Send(ack, 0, callbackID);
 		}
 
-		// No war has ended here: an empty record.
+		// The guilds the player's guild has fought (up to seven), each with the fights won and lost
+		// against it; the guild won where it won more.
 		void OnGetGuildWarRecord(Session session, JPPacket request, short callbackID)
 		{
-			session.Send(new JPPacketGetGuildWarRecordAck(), 0, callbackID);
+			GuildState g = session.Player.Guild;
+			JPPacketGetGuildWarRecordAck ack = new JPPacketGetGuildWarRecordAck();
+			List<GuildState> ranked = RankedGuilds();
+			int n = 0;
+			foreach (GuildState other in ranked)
+			{
+				GUILDWAR_RANKING_DATA r = new GUILDWAR_RANKING_DATA();
+				WarScore(g, other, out r.m_TotalWinCount, out r.m_TotalLoseCount);
+				if (g == null || other == g || r.m_TotalWinCount + r.m_TotalLoseCount == 0 || n == ack.m_Data.Length)
+					continue;
+				r.m_Rank = ranked.IndexOf(other) + 1;
+				r.m_GuildMark = other.Mark;
+				r.m_GuildName = other.Name;
+				r.m_WarPoint = r.m_TotalWinCount;
+				r.m_Win = (byte)(r.m_TotalWinCount > r.m_TotalLoseCount ? 1 : 0);
+				ack.m_Data[n++] = r;
+			}
+			session.Send(ack, 0, callbackID);
 		}
 	}
 }

@@ -83,6 +83,10 @@ namespace StandInServer
 			Add<JPPacketFriendRemoveReq>(OnFriendRemove);
 			Add<JPPacketFriendGiveReq>(OnFriendGive);
 			Add<JPPacketFriendReceiveReq>(OnFriendReceive);
+			Add<JPPacketLineFriendListReq>(OnLineFriendList);
+			Add<JPPacketInviteLineFriendListReq>(OnInviteLineFriendList);
+			Add<JPPacketLineFriendGiveReq>(OnLineFriendGive);
+			Add<JPPacketInviteLineFriendReq>(OnInviteLineFriend);
 			Add<JPPacketUserVisiteReq>(OnUserVisite);
 			Add<JPPacketRankRecordReq>(OnRankRecord);
 			Add<JPPacketEventItemBuyReq>(OnEventItemBuy);
@@ -799,6 +803,36 @@ namespace StandInServer
 			GiveItems(session, p, new List<ITEM_BASE_DATA> { Item(2006, link.RecvGivePoint) });
 			link.RecvGivePoint = 0;
 			session.Send(ack, 0, callbackID);
+		}
+
+		// The LINE friends of the player: a guest sign-in (the only one the LINE stand-in makes)
+		// has none, so both lists come empty and whole, and a gift or an invitation names no friend.
+		void OnLineFriendList(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketLineFriendListAck ack = new JPPacketLineFriendListAck();
+			ack.m_Flag = (int)MODE.RESET | (int)MODE.UPDATE;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnInviteLineFriendList(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketInviteLineFriendListAck ack = new JPPacketInviteLineFriendListAck();
+			ack.m_Flag = (int)MODE.RESET | (int)MODE.UPDATE;
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnLineFriendGive(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketLineFriendGiveAck ack = new JPPacketLineFriendGiveAck();
+			ack.m_FriendAccountID = ((JPPacketLineFriendGiveReq)request).m_FriendAccountID;
+			session.Send(ack, (short)EErrorType.EErrorType_CannotFindUser, callbackID);
+		}
+
+		void OnInviteLineFriend(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketInviteLineFriendAck ack = new JPPacketInviteLineFriendAck();
+			ack.m_FriendAccountID = ((JPPacketInviteLineFriendReq)request).m_FriendAccountID;
+			session.Send(ack, (short)EErrorType.EErrorType_CannotFindUser, callbackID);
 		}
 
 		// ---------------------------------------------------------------- visit

@@ -22,7 +22,6 @@ namespace StandInServer
 		public int DailyDungeonPlays;
 		public int[] RaidPlays = new int[5];
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
-		public int GuildWarAttacksUsed;
 		public int EventStage;				// the last event dungeon stage cleared
 		public int EventStagePlaying;
 	}
@@ -704,35 +703,57 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- guild war fights
 
-		// An attack on a member of the guild met in the war (GameServer.Guild.cs): it takes one of
-		// the member's attacks, and the defenders stand at full HP (the stand-in keeps no HP lost).
+		// An attack on a party of a member of the guild met in the war (GameServer.Guild.cs): each
+		// of the player's two parties attacks once; a beaten party cannot be attacked again.
 		void OnGuildWarStartBattle(Session session, JPPacket request, short callbackID)
 		{
+			JPPacketSetGuildWarStartBattleReq req = (JPPacketSetGuildWarStartBattleReq)request;
 			PlayerState p = session.Player;
-			ModeState m = Modes(p);
+			GuildState enemy = WarEnemy(p.Guild);
 			JPPacketSetGuildWarStartBattleAck ack = new JPPacketSetGuildWarStartBattleAck();
 			short error = 0;
 			if (p.Guild == null)
 				error = (short)EErrorType.EErrorType_NotGuildError;
-			else if (WarEnemy(p.Guild) == null)
+			else if (enemy == null)
 				error = (short)EErrorType.EErrorType_CantFindGuildWar;
-			else if (m.GuildWarAttacksUsed >= GuildWarAttacks)
+			else if (req.m_BattleFieldIndex < 0 || req.m_BattleFieldIndex >= enemy.Members.Count || req.m_DefenseSlot < 1 || req.m_DefenseSlot > 2 || req.m_AttackSlot < 1 || req.m_AttackSlot > 2)
+				error = (short)EErrorType.EErrorType_CannotFoundGuildWarTarget;
+			else if (WarAttacksBy(p) >= GuildWarAttacks)
 				error = (short)EErrorType.EErrorType_NotEnoughtAttackedTicket;
+			else if ((UsedWarParties(p) & req.m_AttackSlot) != 0)
+				error = (short)EErrorType.EErrorType_AlreadyAttackedSlot;
+			else if (PartyBeaten(enemy.Members[req.m_BattleFieldIndex], req.m_DefenseSlot))
+				error = (short)EErrorType.EErrorType_AlreadyDiedTeargetField;
 			if (error != 0)
 			{
 				session.Send(ack, error, callbackID);
 				return;
 			}
-			m.GuildWarAttacksUsed++;
+			GuildWarAttack a = new GuildWarAttack();
+			a.Attacker = p;
+			a.Defender = enemy.Members[req.m_BattleFieldIndex];
+			a.AttackSlot = req.m_AttackSlot;
+			a.DefenseSlot = req.m_DefenseSlot;
+			m_WarAttacks.Add(a);
 			for (int i = 0; i < ack.m_EnermyHP.Length; i++)
 				ack.m_EnermyHP[i] = 100;
 			session.Send(ack, 0, callbackID);
 		}
 
+		// The end of the player's open attack: the stand-in sees no fight, so it counts as won (the
+		// defending party is beaten), as cleared floors do.
 		void OnGuildWarEndBattle(Session session, JPPacket request, short callbackID)
 		{
+			foreach (GuildWarAttack a in m_WarAttacks)
+			{
+				if (a.Attacker == session.Player && !a.Ended)
+				{
+					a.Ended = true;
+					a.Won = true;
+				}
+			}
 			JPPacketSetGuildWarEndBattleAck ack = new JPPacketSetGuildWarEndBattleAck();
-			ack.m_RemainAttackCount = (short)Math.Max(0, GuildWarAttacks - Modes(session.Player).GuildWarAttacksUsed);
+			ack.m_RemainAttackCount = (short)Math.Max(0, GuildWarAttacks - WarAttacksBy(session.Player));
 			session.Send(ack, 0, callbackID);
 		}
 

@@ -218,6 +218,7 @@ namespace StandInServer
 
 			JPPacketGuildPointDataAck guild = new JPPacketGuildPointDataAck();
 			guild.m_GuildPoint = p.GuildPoint;
+			guild.m_GuildExp = p.Guild != null ? p.Guild.Exp : 0;
 			session.Send(guild, 0, 0);
 		}
 

@@ -74,7 +74,16 @@ namespace StandInServer
 				case 2008: p.RaidPoint += amount; return true;
 				case 2009: p.ConquestPoint += amount; return true;
 				case 2011: p.Energy += amount; return true;
-				case 3394: p.GuildPoint += amount; return true;
+				case 3394:
+					// The guild points a member gains are given to the guild as its experience.
+					p.GuildPoint += amount;
+					if (p.Guild != null)
+					{
+						p.Guild.Exp += amount;
+						p.GuildDonatePoint += amount;
+						p.GuildTodayDonatePoint += amount;
+					}
+					return true;
 			}
 			p.AddMaterial(itemTID, amount);
 			return false;

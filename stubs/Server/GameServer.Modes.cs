@@ -3,7 +3,7 @@
 // end requests get the plain data the client shows and fights with: rivals and their rosters
 // made from the playable heroes of the data, the open dungeons and raids, entry counts. The
 // stand-in sees no fight: an end counts as the client reports it (arena, explore) or as cleared
-// (conquest floors, event stages), and gives no rank change, score or reward.
+// (conquest floors, event stages, guild war attacks), and gives no rank change, score or reward.
 using System;
 using System.Collections.Generic;
 

@@ -507,4 +507,28 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		WaitFor(() => UIManager.Instance().IsInputPossible() && !Labels("RankingUI", "UserLabel").Contains("Lv.30 Tester"));
 		BackToLobby();
 	}
+
+	[Fact]
+	public void S11_GuildSkillsSpendTheSkillPointsOfTheLevel()
+	{
+		// No screen asks for guild skills: Delta, master of a guild of level 2 (2 skill points),
+		// raises the first skill three times and resets them.
+		OtherPlayer pDelta = m_pRun.Other("Delta");
+		GuildState pGuild = pDelta.State(m_pRun.m_pServer).Guild;
+		Wallet.Give(pDelta.State(m_pRun.m_pServer), 3394, 1000);
+		pDelta.Send(new JPPacketGuildLevelUpReq());
+		WaitFor(() => pGuild.Level == 2);
+		Assert.Equal(2, pGuild.SP);
+		for (int i = 0; i < 3; i++)
+		{
+			JPPacketSetGuildSkillReq pSkill = new JPPacketSetGuildSkillReq();
+			pSkill.m_CommandType = (int)EGuildManageType.EGuildManagerType_LevelUpGuildSkill;
+			pDelta.Send(pSkill);
+		}
+		JPPacketSetGuildSkillReq pReset = new JPPacketSetGuildSkillReq();
+		pReset.m_CommandType = (int)EGuildManageType.EGuildManagerType_InitGuildSkill;
+		WaitFor(() => pGuild.Skill[0] == 2 && pGuild.SP == 0);
+		pDelta.Send(pReset);
+		WaitFor(() => pGuild.Skill[0] == 0 && pGuild.SP == 2);
+	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game's game server: the guild requests. Guilds live in memory beside the
 // accounts; a list the client asks for comes as summary or member pushes ahead of the ack (the
 // client files them under the list its request named). A guild's experience is the guild points
-// its members gain (Wallet.Give); a level-up takes the experience of the level's row.
+// its members gain (Wallet.Give); a level-up needs the experience its level's row names.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -74,6 +75,26 @@ namespace UnityEngine
 		static readonly string[] AudioExt = { ".wav", ".ogg", ".mp3" };
 		static readonly string[] ImageExt = { ".png", ".jpg", ".jpeg", ".tga" };
 
+		static List<string> s_SoundPaths;
+
+		// A sound that the sound list (soundlist.txt) names: the path ends with one of its PATHs.
+		static bool IsListedSound(string path)
+		{
+			if (s_SoundPaths == null)
+			{
+				s_SoundPaths = new List<string>();
+				string list = Path.Combine(Application.streamingAssetsPath, "soundlist.txt");
+				if (File.Exists(list))
+					foreach (Match m in Regex.Matches(File.ReadAllText(list), "\"PATH\"\\s*:\\s*\"([^\"]+)\""))
+						s_SoundPaths.Add("/" + m.Groups[1].Value.ToLowerInvariant());
+			}
+			string p = "/" + path.Replace('\\', '/').Trim('/').ToLowerInvariant();
+			foreach (string s in s_SoundPaths)
+				if (p.EndsWith(s, StringComparison.Ordinal))
+					return true;
+			return false;
+		}
+
 		static string LastSegment(string path)
 		{
 			string p = path.Replace('\\', '/').TrimEnd('/');
@@ -128,6 +149,13 @@ namespace UnityEngine
 					tex.name = name;
 					return tex;
 				}
+			}
+			// An untyped load of a listed sound with nothing on disk: its blank placeholder clip.
+			if (any && IsListedSound(path))
+			{
+				AudioClip clip = new AudioClip();
+				clip.name = name;
+				return clip;
 			}
 			if (any || type == typeof(TextAsset))
 				return null;

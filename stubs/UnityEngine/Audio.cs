@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: audio. Sources keep their settings and play nothing
-// (isPlaying is always false).
+// Stand-in for the Unity engine: audio. Sources keep their settings and play nothing; a source
+// counts as playing from Play until Stop, or until the clip's length has passed if it does not loop.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -79,21 +79,28 @@ namespace UnityEngine
 		public bool bypassEffects;
 		public AudioRolloffMode rolloffMode;
 
+		bool m_bPlaying;
+		float m_fPlayStart;
+
 		public bool isPlaying
 		{
-			get { return false; }
+			get { return m_bPlaying && clip != null && (loop || Time.unscaledTime - m_fPlayStart < clip.length); }
 		}
 
 		public void Play()
 		{
+			m_bPlaying = true;
+			m_fPlayStart = Time.unscaledTime;
 		}
 
 		public void Play(ulong delay)
 		{
+			Play();
 		}
 
 		public void PlayDelayed(float delay)
 		{
+			Play();
 		}
 
 		public void PlayOneShot(AudioClip clip)
@@ -106,6 +113,7 @@ namespace UnityEngine
 
 		public void Stop()
 		{
+			m_bPlaying = false;
 		}
 
 		public void Pause()

@@ -1,6 +1,6 @@
 // The start: stands in for Unity's player. It loads the first scene (the "Loop" object with the
 // game loop and the managers, and the logo screen), runs frames through the engine stand-in, and
-// stands in for the touch screen and the display: click, type, wait, show, quit.
+// stands in for the touch screen and the display: click, type, wait, pause, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -38,6 +38,8 @@ namespace GameHost
 			loop.AddComponent(GameType("SoundManager"));
 			loop.AddComponent(GameType("ModelManager"));
 			loop.AddComponent<GameLoop>();
+			// The local notices, scheduled when the app goes to the background.
+			loop.AddComponent<LocalNotice>();
 
 			// The lobby level's render node, which the costume shop moves aside while it is open
 			// (GameObject.Find("RenderDepth01")). Levels have no files here, so it is made once and
@@ -149,13 +151,27 @@ namespace GameHost
 						RunFrames(n);
 						return string.Empty;
 					}
+				case "pause":
+					// The app to the background and back, as a phone sends it.
+					SendPause(true);
+					SendPause(false);
+					RunFrames(m_Settings.FramesPerCommand);
+					return string.Empty;
 				case "show":
 					return Show();
 				case "quit":
 					Quitting = true;
 					return string.Empty;
 			}
-			return "unknown command: " + command + " (click NAME, type NAME TEXT, wait N, show, quit)\n";
+			return "unknown command: " + command + " (click NAME, type NAME TEXT, wait N, pause, show, quit)\n";
+		}
+
+		// OnApplicationPause to the scripts of every active object.
+		static void SendPause(bool pause)
+		{
+			foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+				if (go != null && go.activeInHierarchy)
+					go.SendMessage("OnApplicationPause", pause, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// A tap, as NGUI delivers it: press, a frame with the touch held on the widget (hovered),

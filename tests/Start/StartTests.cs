@@ -94,7 +94,7 @@ public class StartTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
-	public void Job02_TitlePlaysMusicAndDoorSoundThenLogin()
+	public void Job02_TitlePlaysMusicThenLogin()
 	{
 		// The title music plays through the patch list, started once.
 		bool bMusic = false;

@@ -213,6 +213,33 @@ public class StartTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
+	public void Job67c_StageTalkPausesFightUntilTapped()
+	{
+		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click StageButton"));
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click Stage1"));
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click StartButton"));
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click StartButton"));
+
+		// The first wave of stage 1-1 opens its talk, which a tap ends.
+		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game) && TutorialManager.IsVisible()
+			&& Host.FindWidget("NextButton") != null, 3000), m_pHost.Show());
+		Assert.Contains("TalkLabel: " + Text("TALK_1_1_1_1"), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
+		Assert.False(TutorialManager.IsVisible());
+
+		// The fight goes on to its end; back through the stage map to the lobby.
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 20000), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click QuitButton"));
+		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("CloseButton") != null, 3000), m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click CloseButton"));
+		Assert.True(m_pHost.RunUntil(AtLobby, 600), m_pHost.Show());
+	}
+
+	[Fact]
 	public void Job68_CreditsTapAsksToCloseThenClose()
 	{
 		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());

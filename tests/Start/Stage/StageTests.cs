@@ -31,6 +31,9 @@ public class StageTests
 			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
 			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
 			Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000), pHost.Show());
+			// Stage 1-1 opens with a talk; a tap ends it and the fight goes on.
+			Assert.True(pHost.RunUntil(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 300), pHost.Show());
+			Assert.Equal(string.Empty, pHost.Run("click NextButton"));
 
 			// The fight runs to its end; the result screen shows what the fight decided.
 			Assert.True(pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 20000), pHost.Show());

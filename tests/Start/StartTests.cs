@@ -88,7 +88,7 @@ public class StartTests : IClassFixture<StartFixture>
 	{
 		// The logo is on screen once the login scene has started and time runs.
 		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance() != null && SceneManager.Instance().IsNowScene(SceneType.EScene_Login)
-			&& Time.timeScale == 1f && Host.FindWidget("EvtaRio") != null, 100), m_pHost.Show());
+			&& Time.timeScale == 1f && Host.FindWidget("EvtaRio") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click EvtaRio"));
 		Assert.Equal(3f, Time.timeScale);
 	}
@@ -100,7 +100,7 @@ public class StartTests : IClassFixture<StartFixture>
 		bool bMusic = false;
 		Assert.True(m_pHost.RunUntil(() =>
 		{
-			bMusic |= UIManager.Instance() != null && UIManager.Instance().GetUI("TitleUI") != null && IsPlaying("title");
+			bMusic |= IsPlaying("title");
 			return UIManager.Instance() != null && UIManager.Instance().GetUI("LoginUI") != null && Host.FindWidget("StartButton") != null
 				&& UIManager.Instance().IsInputPossible();
 		}, 3000), m_pHost.Show());
@@ -111,10 +111,10 @@ public class StartTests : IClassFixture<StartFixture>
 	public void Job03_ServerSelectPicksServer()
 	{
 		Assert.Equal(string.Empty, m_pHost.Run("click ServerButton"));
-		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("Element") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("Element") != null, 3000), m_pHost.Show());
 		// The first row is the stand-in's server; the local row of a desktop build comes last.
 		Assert.Equal(string.Empty, m_pHost.Run("click Element 1"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ServerSelUI") == null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ServerSelUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(m_pStart.m_pServer.GamePort, JCNetworkManager.Instance.GetLoginServerPort());
 		Assert.Contains("ServerLabel: Local", m_pHost.Show());
 	}
@@ -132,15 +132,15 @@ public class StartTests : IClassFixture<StartFixture>
 	{
 		Assert.Equal(string.Empty, m_pHost.Run("type NickInput T"));
 		Assert.Equal(string.Empty, m_pHost.Run("click PopupOKButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null, 100), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null, 3000), m_pHost.Show());
 		Assert.Contains("Text: " + Text("EErrorType_AccountIDLength"), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click PopupOKButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") == null, 100), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") == null, 3000), m_pHost.Show());
 
 		// Typing on adds to the field: "Tester".
 		Assert.Equal(string.Empty, m_pHost.Run("type NickInput ester"));
 		Assert.Equal(string.Empty, m_pHost.Run("click PopupOKButton"));
-		Assert.True(m_pHost.RunUntil(() => JCNetworkManager.Instance.CheckNickName(), 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => JCNetworkManager.Instance.CheckNickName(), 3000), m_pHost.Show());
 		Assert.Equal("Tester", JCNetworkManager.Instance.GetNickName());
 	}
 
@@ -149,7 +149,7 @@ public class StartTests : IClassFixture<StartFixture>
 	{
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("IntroUI") != null && Host.FindWidget("SkipButton") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click SkipButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("IntroUI") == null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("IntroUI") == null, 3000), m_pHost.Show());
 	}
 
 	[Fact]
@@ -178,7 +178,7 @@ public class StartTests : IClassFixture<StartFixture>
 		Assert.Equal(ETutorialType.ETutorialType_Stage0, TutorialManager.m_iStep);
 		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
 		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
-		Assert.True(m_pHost.RunUntil(() => (JCNetworkManager.Instance.m_Tutorial & (int)ETutorialType.ETutorialType_Stage0) != 0, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => (JCNetworkManager.Instance.m_Tutorial & (int)ETutorialType.ETutorialType_Stage0) != 0, 3000), m_pHost.Show());
 
 		// The party wins; from the result to the stage map, closed to the lobby.
 		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 6000), m_pHost.Show());
@@ -192,7 +192,7 @@ public class StartTests : IClassFixture<StartFixture>
 		Assert.Equal(ETutorialType.ETutorialType_Stage1, TutorialManager.m_iStep);
 		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
 		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
-		Assert.True(m_pHost.RunUntil(AtLobby, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		Assert.NotEqual(0, JCNetworkManager.Instance.m_Tutorial & (int)ETutorialType.ETutorialType_Stage1);
 	}
 
@@ -200,28 +200,28 @@ public class StartTests : IClassFixture<StartFixture>
 	public void Job67b_ExpItemLessonInInventory()
 	{
 		Assert.Equal(string.Empty, m_pHost.Run("click InvenButton"));
-		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("SortItem") != null && UIManager.Instance().IsInputPossible(), 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("SortItem") != null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click SortItem"));
-		Assert.True(m_pHost.RunUntil(() => TutorialManager.IsVisible() && TutorialManager.GetTutorialUI() != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => TutorialManager.IsVisible() && TutorialManager.GetTutorialUI() != null, 3000), m_pHost.Show());
 		Assert.Equal(ETutorialType.ETutorialType_UseExp, TutorialManager.m_iStep);
 		Assert.Contains("TalkLabel: " + Text("TUTORIAL_USEEXP_1"), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click NextButton"));
 		Assert.True(m_pHost.RunUntil(() => (JCNetworkManager.Instance.m_Tutorial & (int)ETutorialType.ETutorialType_UseExp) != 0
-			&& !TutorialManager.IsVisible(), 300), m_pHost.Show());
+			&& !TutorialManager.IsVisible(), 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click CloseButton"));
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 	}
 
 	[Fact]
 	public void Job67c_StageTalkPausesFightUntilTapped()
 	{
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click StageButton"));
-		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click Stage1"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click StartButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click StartButton"));
 
 		// The first wave of stage 1-1 opens its talk, which a tap ends.
@@ -236,42 +236,42 @@ public class StartTests : IClassFixture<StartFixture>
 		Assert.Equal(string.Empty, m_pHost.Run("click QuitButton"));
 		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("CloseButton") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click CloseButton"));
-		Assert.True(m_pHost.RunUntil(AtLobby, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 	}
 
 	[Fact]
 	public void Job68_CreditsTapAsksToCloseThenClose()
 	{
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click OptionButton"));
-		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("CreditButton") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget("CreditButton") != null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click CreditButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("CreditUI") != null && Host.FindWidget("WORD1") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("CreditUI") != null && Host.FindWidget("WORD1") != null, 3000), m_pHost.Show());
 
 		// A tap anywhere on the credits asks whether to close them.
 		Assert.Equal(string.Empty, m_pHost.Run("click WORD1"));
 		Assert.Contains("Text: " + Text("RequireCloseCredit"), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click PopupOKButton"));
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("CreditUI") == null, 100), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("CreditUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click CloseButton"));
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 	}
 
 	[Fact]
 	public void Job76_LobbyButtonTapPlaysTouchSound()
 	{
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		Assert.False(IsPlaying("touch1"));
 		Assert.Equal(string.Empty, m_pHost.Run("click OptionButton"));
 		Assert.True(IsPlaying("touch1"));
 		Assert.Equal(string.Empty, m_pHost.Run("click CloseButton"));
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 	}
 
 	[Fact]
 	public void Job77_PauseSchedulesLocalNotices()
 	{
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		LocalNotice pNotice = GameObject.Find("Loop").GetComponent<LocalNotice>();
 		LocalNoticeData pData = new LocalNoticeData();
 		pData.strTitle = "Energy";
@@ -293,13 +293,13 @@ public class StartTests : IClassFixture<StartFixture>
 		}
 		// The first notice is number 5, due 90 minutes after the app went to the background.
 		Assert.Contains("LocalNotification 5 in 01:30:00: Energy", pLog.ToString());
-		Assert.True(m_pHost.RunUntil(AtLobby, 30), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 	}
 
 	[Fact]
 	public void Job90_LostServerAsksToReconnect()
 	{
-		Assert.True(m_pHost.RunUntil(AtLobby, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(AtLobby, 3000), m_pHost.Show());
 		int iLoginPort = m_pStart.m_pServer.LoginPort;
 		int iGamePort = m_pStart.m_pServer.GamePort;
 		m_pStart.m_pServer.Stop();

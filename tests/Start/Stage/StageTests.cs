@@ -87,6 +87,9 @@ public class StageTests
 		Click(pHost, "StartButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
 		Click(pHost, "StartButton");
+		// Stage 1-1 opens with a talk; a tap ends it and the fight goes on.
+		Assert.True(pHost.RunUntil(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 3000), pHost.Show());
+		Click(pHost, "NextButton");
 		RunUntilFight(pHost);
 
 		// The party's summoner skills are ready and none has fired; the first card fires one.

@@ -5,8 +5,9 @@ using System.Collections.Generic;
 /// Friend helper pick before a battle: the friends' leaders are listed ("ListPanel", one
 /// "TogetherButton" per row); picking one puts its leader into the party's friend slot and the
 /// mode's ModeStart. "StartButton" starts the stage from the open stage screen (MapStartUI) with
-/// the chosen helper (or none); other modes just keep the pick and close. The start effect plays
-/// once the server accepted the start, and the stage screen changes scene when it has ended.
+/// the chosen helper (or none); other modes just keep the pick and close. "ContinueButton" starts
+/// the stage's auto-repeat (ContinueUI). The start effect plays once the server accepted the
+/// start, and the stage screen changes scene when it has ended.
 /// </summary>
 public class FriendSelUI : UIBase
 {
@@ -203,6 +204,15 @@ public class FriendSelUI : UIBase
 			else
 			{
 				CloseUI();
+			}
+		}
+		else if (gs.name == "ContinueButton")
+		{
+			// Auto-repeat: ContinueUI presses StartButton here and plays the stage again from its
+			// result screen until it is stopped.
+			if (UIManager.Instance().GetUI("ContinueUI") == null)
+			{
+				UIManager.Instance().AddUI("ContinueUI");
 			}
 		}
 		else if (gs.name == "CloseButton" || gs.name == "PopupCloseButton")

@@ -433,6 +433,14 @@ public partial class JCNetworkManager : JCNetworkSocket
 		m_ClearStageID = Recv.m_ClearStageID;
 	}
 
+	public void SendStageResetReq(JCCallbackFunc Func)
+	{
+		JPPacketStageResetReq kPacket = new JPPacketStageResetReq();
+		kPacket.m_StageTID = GetSelStage();
+
+		Send(Func, kPacket);
+	}
+
 	public void RecvStageResetAck(JPPacket Packet)
 	{
 		JPPacketStageResetAck Recv = Packet as JPPacketStageResetAck;
@@ -606,6 +614,47 @@ public partial class JCNetworkManager : JCNetworkSocket
 #endregion
 
 #region : 광산
+	/// <summary>
+	/// iUseCashPoint is 1 when the clear is paid with gems and 0 when an instant-clear item is
+	/// used; iPlayCount is the number of clears.
+	/// </summary>
+	public void SendMineImmediatelyReq(JCCallbackFunc Func, int iUseCashPoint, int iPlayCount)
+	{
+		JPPacketMineImmediatelyReq kPacket = new JPPacketMineImmediatelyReq();
+		kPacket.m_MineTID = GetSelStage();
+		kPacket.m_UseCashPoint = (byte)iUseCashPoint;
+		kPacket.m_PlayCount = iPlayCount;
+
+		Send(Func, kPacket);
+	}
+
+	/// <summary>
+	/// A mine instant clear fills the same reward slots as a played mine stage, for the clear
+	/// screen.
+	/// </summary>
+	public void RecvMineImmediatelyAck(JPPacket Packet)
+	{
+		JPPacketMineImmediatelyAck kPacket = (JPPacketMineImmediatelyAck)Packet;
+
+		if (kPacket.m_Error != 0)
+			return;
+
+		for (int i = 0; i < 50; i++)
+		{
+			m_RandomReward[i] = kPacket.m_RandomReward[i];
+			m_FixedReward[i] = kPacket.m_FixedReward[i];
+		}
+
+		m_iEndGameScore = kPacket.m_Score;
+
+		RewardFilter();
+
+		LogManager.m_pItemData.StartGetItem(m_RandomReward);
+		LogManager.m_pItemData.EndGetItem(LOG_ITEM_RESULT_CODE.ADV_IMMEDIATE_REWARD, string.Empty);
+		LogManager.m_pItemData.StartGetItem(m_FixedReward);
+		LogManager.m_pItemData.EndGetItem(LOG_ITEM_RESULT_CODE.ADV_IMMEDIATE_REWARD, string.Empty);
+	}
+
 	public void SendMineStartReq(JCCallbackFunc Func, long FriendAccountUID)
 	{
 		JPPacketMineStartReq kPacket = new JPPacketMineStartReq();

@@ -237,6 +237,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		Register(new JPPacketStageImmediatelyAck(), RecvStageImmediatelyAck);
 		Register(new JPPacketMineStartAck(), RecvMineStartAck);
 		Register(new JPPacketMineEndAck(), RecvMineEndAck);
+		Register(new JPPacketMineImmediatelyAck(), RecvMineImmediatelyAck);
 
 		Register(new JPPacketAchievementDataAck(), RecvAchievementDataAck);
 		Register(new JPPacketAchievementReceiveAck(), RecvAchievementReceiveAck);

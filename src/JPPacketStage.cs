@@ -141,6 +141,50 @@ public class JPPacketStageDataAck : JPPacket
 	}
 }
 
+// StageResetReq
+// Buys back the boss plays of a stage.
+public class JPPacketStageResetReq : JPPacket
+{
+	public const short g_Type = 20310;
+	public int m_StageTID;
+
+	public JPPacketStageResetReq() : base() { }
+
+	public override int Write(Byte[] Write, int iOffset)
+	{
+		iOffset += base.Write(Write, iOffset);
+
+		MUtil.Write(Write, m_StageTID, iOffset);
+		iOffset += 4;
+
+		return iOffset;
+	}
+
+	public void Set(JPPacketStageResetReq pIn)
+	{
+		base.Set(pIn);
+
+		m_StageTID = pIn.m_StageTID;
+	}
+
+	public override int Read(Byte[] Read, int iOffset)
+	{
+		iOffset += base.Read(Read, iOffset);
+
+		m_StageTID = System.BitConverter.ToInt32(Read, iOffset);
+		iOffset += 4;
+
+		return iOffset;
+	}
+
+	public override int Size()
+	{
+		int iSize = base.Size();
+		iSize += 4;	// m_StageTID
+		return iSize;
+	}
+}
+
 // StageResetAck
 public class JPPacketStageResetAck : JPPacket
 {

@@ -1198,9 +1198,12 @@ public class MapStartUI : UIBase
         StageInstanceCompleteUI.m_fBeforeExpPer = JCNetworkManager.Instance.GetEXPPercent();
         StageInstanceCompleteUI.m_iBeforeLv = JCNetworkManager.Instance.GetLV();
 
-		// Only non-mine stages send a request. For a mine stage this method sets the wait flags
-		// and sends nothing, so nothing here ever clears them.
-		if( JCNetworkManager.Instance.m_eStagePlayType != eSelStageType.MineStage )
+		// A mine stage sends the mine's own instant clear; OnLeave clears the wait flags for both.
+		if( JCNetworkManager.Instance.m_eStagePlayType == eSelStageType.MineStage )
+		{
+			JCNetworkManager.Instance.SendMineImmediatelyReq(OnLeave, m_bTimeNumberZero ? 1 : 0, 1);
+		}
+		else
 		{
 	        StageInfo pStageInfo = null;
 	        pStageInfo = DataManager.Instance().GetStageInfo(JCNetworkManager.Instance.GetSelStage());

@@ -193,6 +193,7 @@ public class PurchaseUI : UIBase
 		case PurchaseUIType.RAIDPOINT: pNet.SendRaidRechargeReq(OnPurchase, iRaidTID); break;
 		case PurchaseUIType.EXPLOREPOINT: pNet.SendRechargeExplorePointReq(OnPurchase); break;
 		case PurchaseUIType.MINEPOINT: pNet.SendMineRechargeReq(OnPurchase); break;
+		case PurchaseUIType.BOSSATTACK: pNet.SendStageResetReq(OnPurchase); break;
 		case PurchaseUIType.WORLDARENAPOINT: pNet.SendWorldArenaRechargeReq(OnPurchase); break;
 		case PurchaseUIType.SHOPREFRESH:
 			{

@@ -857,5 +857,11 @@ public class RankingUI : UIBase
 	}
 	
 	public void OnFriendUI(UIBase pUI, Int32 iSel)
-	{}
+	{
+		VisitUI pVisitUI = pUI as VisitUI;
+		if (pVisitUI != null)
+		{
+			pVisitUI.SetClassName(ToString());
+		}
+	}
 }

@@ -111,6 +111,16 @@ public class VisitUI : UIBase
 
 	public override bool CloseUI()
 	{
+		// The chat and the ranking hide the lobby menu for the visit and name themselves: the
+		// visit goes back to them over the lobby.
+		if (m_strClassName.Length > 0)
+		{
+			LobbyUI pLobbyUI = UIManager.Instance().GetUI("LobbyUI") as LobbyUI;
+			if (pLobbyUI != null)
+			{
+				pLobbyUI.SetActive(true);
+			}
+		}
 		UIManager.Instance().RemoveUI("VisitPartyInfoUI");
 		UIManager.Instance().RemoveUI(m_strUIPanelName);
 		return false;

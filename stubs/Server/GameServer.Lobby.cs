@@ -825,7 +825,7 @@ namespace StandInServer
 			session.Send(heroes, 0, 0);
 			ack.m_UserLevel = o.UserLevel;
 			ack.m_UserNickName = o.NickName;
-			ack.m_GuildName = string.Empty;
+			ack.m_GuildName = o.Guild != null ? o.Guild.Name : string.Empty;
 			session.Send(ack, 0, callbackID);
 		}
 

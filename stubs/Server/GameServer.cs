@@ -45,6 +45,10 @@ namespace StandInServer
 			Add<JPPacketStageStartReq>(OnStageStart);
 			Add<JPPacketStageEndReq>(OnStageEnd);
 			Add<JPPacketStageImmediatelyReq>(OnStageImmediately);
+			Add<JPPacketStageResetReq>(OnStageReset);
+			Add<JPPacketMineImmediatelyReq>(OnMineImmediately);
+			Add<JPPacketMineRechargeReq>(OnMineRecharge);
+			Add<JPPacketTimeLineReq>(OnTimeLine);
 			Add<JPPacketMineStartReq>(OnMineStart);
 			Add<JPPacketMineEndReq>(OnMineEnd);
 			Add<JPPacketMaterialSellReq>(OnMaterialSell);
@@ -84,6 +88,9 @@ namespace StandInServer
 			{
 				// The rules need a logged-in player (the client sends nothing else before its login).
 				bool loggedIn = session.Player != null || type == PacketCatalog.TypeCode<JPPacketPlayerLoginReq>();
+				// Energy that grew back since the last request (the alive packet comes every 15 s).
+				if (session.Player != null && SettleEnergy(session.Player))
+					SendEnergy(session, session.Player);
 				if (loggedIn && m_Rules.TryGetValue(type, out rule))
 				{
 					JPPacket request = m_Catalog.Read(type, plain);
@@ -187,10 +194,43 @@ namespace StandInServer
 			gold.m_GamePointRechargeCount = p.GamePointRechargeCount;
 			session.Send(gold, 0, 0);
 
+			SendEnergy(session, p);
+		}
+
+		// The energy with the seconds until its next point (0 at the cap).
+		void SendEnergy(Session session, PlayerState p)
+		{
+			SettleEnergy(p);
 			JPPacketEnergyDataAck energy = new JPPacketEnergyDataAck();
 			energy.m_Energy = p.Energy;
+			if (p.Energy < EnergyMax(p))
+				energy.m_EnergyRecoveryTime = Math.Max(1, p.EnergyTime + m_Settings.EnergySeconds - NowSeconds());
 			energy.m_EnergyRechargeCount = p.EnergyRechargeCount;
 			session.Send(energy, 0, 0);
+		}
+
+		// The energy cap of the player's level (userexp Benefit[0], as the top bar shows it).
+		int EnergyMax(PlayerState p)
+		{
+			System.Text.Json.JsonElement? row = m_Tables.Find("userexp", "Level", p.UserLevel);
+			return row == null ? 0 : Tables.Int(row.Value, "Benefit", 0);
+		}
+
+		// Below the cap, energy grows back one point every EnergySeconds; true when it grew.
+		bool SettleEnergy(PlayerState p)
+		{
+			long now = NowSeconds();
+			if (p.EnergyTime == 0 || p.Energy >= EnergyMax(p))
+			{
+				p.EnergyTime = now;
+				return false;
+			}
+			int points = (int)((now - p.EnergyTime) / Math.Max(1, m_Settings.EnergySeconds));
+			if (points <= 0)
+				return false;
+			p.Energy = Math.Min(EnergyMax(p), p.Energy + points);
+			p.EnergyTime += (long)points * m_Settings.EnergySeconds;
+			return true;
 		}
 
 		static void SendPoints(Session session, PlayerState p)
@@ -435,20 +475,31 @@ namespace StandInServer
 			session.Send(play, 0, 0);
 
 			JPPacketStageStartAck ack = new JPPacketStageStartAck();
-			List<ITEM_BASE_DATA> drops = new List<ITEM_BASE_DATA>();
-			foreach (System.Text.Json.JsonElement row in m_Tables.Rows("stagedrop"))
-			{
-				if (Tables.Int(row, "Stage") != req.m_StageTID)
-					continue;
-				foreach (System.Text.Json.JsonElement drop in row.GetProperty("Drop").EnumerateArray())
-				{
-					if (Tables.Int(drop, "ItemTID") != 0 && drops.Count < ack.m_RandomReward.Length && m_Random.Next(10000) < Tables.Int(drop, "Prob"))
-						drops.Add(Item(Tables.Int(drop, "ItemTID"), m_Random.Next(Tables.Int(drop, "Min"), Tables.Int(drop, "Max") + 1)));
-				}
-			}
+			List<ITEM_BASE_DATA> drops = RollDrops("stagedrop", req.m_StageTID, 1);
 			p.StageRewards = drops.ToArray();
 			drops.CopyTo(ack.m_RandomReward);
 			session.Send(ack, 0, callbackID);
+		}
+
+		// Drops of count clears of a stage, rolled from its rows of a drop table (chance in 1/10000;
+		// at most the 50 slots of an ack).
+		List<ITEM_BASE_DATA> RollDrops(string table, int stageTID, int count)
+		{
+			List<ITEM_BASE_DATA> drops = new List<ITEM_BASE_DATA>();
+			for (int i = 0; i < count; i++)
+			{
+				foreach (System.Text.Json.JsonElement row in m_Tables.Rows(table))
+				{
+					if (Tables.Int(row, "Stage") != stageTID)
+						continue;
+					foreach (System.Text.Json.JsonElement drop in row.GetProperty("Drop").EnumerateArray())
+					{
+						if (Tables.Int(drop, "ItemTID") != 0 && drops.Count < 50 && m_Random.Next(10000) < Tables.Int(drop, "Prob"))
+							drops.Add(Item(Tables.Int(drop, "ItemTID"), m_Random.Next(Tables.Int(drop, "Min"), Tables.Int(drop, "Max") + 1)));
+					}
+				}
+			}
+			return drops;
 		}
 
 		// The end of the fight started last, with the score the client's fight gave (stars, 0 when
@@ -474,8 +525,8 @@ namespace StandInServer
 			p.StageRewards = null;
 			if (s.Score < score)
 				s.Score = score;
-			if (s.PlayCount < byte.MaxValue)
-				s.PlayCount++;
+			if (s.PlayCount > 0)
+				s.PlayCount--;
 			SendStages(session, p, req.m_StageTID / 100);
 			SendSpecialMission(session, p);
 
@@ -513,6 +564,7 @@ namespace StandInServer
 			JPPacketMineDataAck mine = new JPPacketMineDataAck();
 			mine.m_MineCoin = p.MineCoin;
 			mine.m_MineTID = p.MineTID;
+			mine.m_MineCoinRechargeCount = p.MineCoinRechargeCount;
 			session.Send(mine, 0, 0);
 		}
 
@@ -559,8 +611,8 @@ namespace StandInServer
 		}
 
 		// An instant clear of a stage cleared with full score: paid with the clear ticket (material
-		// 2000, one a clear) or with gems at the price of the billing table; it counts as plays and
-		// gives no rewards (the stand-in has no drop tables).
+		// 2000, one a clear) or with gems at the price of the billing table, and with the stage's
+		// energy; it counts as plays and gives the drops rolled from the stage's drop rows.
 		void OnStageImmediately(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketStageImmediatelyReq req = (JPPacketStageImmediatelyReq)request;
@@ -572,6 +624,13 @@ namespace StandInServer
 			if (!p.Stages.TryGetValue(req.m_StageTID, out s) || s.Score < 3)
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_StageScore, callbackID);
+				return;
+			}
+			System.Text.Json.JsonElement? stage = m_Tables.Find("stage", "Index", req.m_StageTID);
+			int energy = (stage == null ? 0 : Tables.Int(stage.Value, "Energy")) * count;
+			if (p.Energy < energy)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_EnergyShortage, callbackID);
 				return;
 			}
 
@@ -600,14 +659,124 @@ namespace StandInServer
 				return;
 			}
 
-			s.PlayCount = (byte)Math.Min(byte.MaxValue, s.PlayCount + count);
+			p.Energy -= energy;
+			s.PlayCount = (byte)Math.Max(0, s.PlayCount - count);
 			SendCurrencies(session, p);
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
+			List<ITEM_BASE_DATA> drops = RollDrops("stagedrop", req.m_StageTID, count);
+			GiveDrops(session, p, drops.ToArray());
+			drops.CopyTo(ack.m_RandomReward);
 			SendStages(session, p, req.m_StageTID / 100);
 			ack.m_Score = s.Score;
 			ack.m_PlayCount = s.PlayCount;
 			session.Send(ack, 0, callbackID);
+		}
+
+		// The boss plays of a stage bought back, at the price of the billing row the client shows
+		// (the first); at most the resets of the player's VIP level (Benefit[10]) a stage.
+		void OnStageReset(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketStageResetReq req = (JPPacketStageResetReq)request;
+			PlayerState p = session.Player;
+			JPPacketStageResetAck ack = new JPPacketStageResetAck();
+			ack.m_StageTID = req.m_StageTID;
+			StageState s = p.GetStage(req.m_StageTID);
+			System.Text.Json.JsonElement? vip = m_Tables.Find("vipexp", "Level", p.VipLevel);
+			BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageBossCountReset, 0);
+			short error = 0;
+			if (row == null)
+				error = (short)EErrorType.EErrorType_RechargeInfo;
+			else if (vip == null || s.ResetCount >= Tables.Int(vip.Value, "Benefit", (int)EVIPBenefitType.EVIPBenefitType_StageBossRecharge))
+				error = (short)EErrorType.EErrorType_StageReset;
+			else
+				error = Wallet.Pay(p, row.PriceItemID, row.Price);
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+			s.PlayCount = new StageState().PlayCount;
+			s.ResetCount++;
+			SendCurrencies(session, p);
+			if (!Wallet.IsCurrency(row.PriceItemID))
+				SendMaterials(session, p, new List<int> { row.PriceItemID });
+			ack.m_PlayCount = s.PlayCount;
+			ack.m_ResetCount = s.ResetCount;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A gold mine stage's instant clear, as a stage's: paid with the clear ticket (material 2000,
+		// one a clear) or with gems at the instant clear price the client shows, and with a pickaxe a
+		// clear; it gives the drops rolled from the mine stage's drop rows.
+		void OnMineImmediately(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketMineImmediatelyReq req = (JPPacketMineImmediatelyReq)request;
+			PlayerState p = session.Player;
+			JPPacketMineImmediatelyAck ack = new JPPacketMineImmediatelyAck();
+			int count = Math.Max(1, req.m_PlayCount);
+			if (p.MineCoin < count)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_MineCoinShortage, callbackID);
+				return;
+			}
+			List<int> materials = new List<int>();
+			short error;
+			if (req.m_UseCashPoint != 0)
+			{
+				BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageImmediately, 0);
+				if (row == null)
+					error = (short)EErrorType.EErrorType_RechargeInfo;
+				else
+				{
+					error = Wallet.Pay(p, row.PriceItemID, row.Price * count);
+					if (!Wallet.IsCurrency(row.PriceItemID))
+						materials.Add(row.PriceItemID);
+				}
+			}
+			else
+			{
+				error = Wallet.Pay(p, 2000, count);
+				materials.Add(2000);
+			}
+			if (error != 0)
+			{
+				session.Send(ack, error, callbackID);
+				return;
+			}
+
+			p.MineCoin -= count;
+			SendCurrencies(session, p);
+			if (materials.Count > 0)
+				SendMaterials(session, p, materials);
+			SendMine(session, p);
+			List<ITEM_BASE_DATA> drops = RollDrops("minestagedrop", req.m_MineTID, count);
+			GiveDrops(session, p, drops.ToArray());
+			drops.CopyTo(ack.m_RandomReward);
+			ack.m_RandomRewardCount = drops.Count;
+			ack.m_Score = 3;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// Pickaxes back to the most held, at the price of the day's count-th billing row.
+		void OnMineRecharge(Session session, JPPacket request, short callbackID)
+		{
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_MineRecharge, session.Player.MineCoinRechargeCount);
+		}
+
+		// A post to the player's timeline (level-up or hero summon, ETimeLineType): the stand-in has
+		// no timeline, so it is logged; another feed number is refused.
+		void OnTimeLine(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketTimeLineReq req = (JPPacketTimeLineReq)request;
+			short type = PacketCatalog.TypeCode<JPPacketTimeLineReq>();
+			if (req.m_FeedNo != (int)ETimeLineType.ETimeLineType_Levelup && req.m_FeedNo != (int)ETimeLineType.ETimeLineType_SummonHero)
+			{
+				Acks.SendEmpty(m_Catalog, session, type, callbackID, (short)EErrorType.EErrorType_ValueOutOfRange);
+				return;
+			}
+			Log.Write("timeline of " + session.Player.NickName + ": " + req.m_FeedNo + " " + req.m_Object + " " + req.m_Title);
+			Acks.SendEmpty(m_Catalog, session, type, callbackID);
 		}
 
 		// ---------------------------------------------------------------- items and purchases
@@ -700,6 +869,12 @@ namespace StandInServer
 				p.GamePointRechargeCount = count;
 			else if (action == EUserActionType.EUserActionType_SkillPointRecharge)
 				p.SkillPointRechargeCount = count;
+			else if (action == EUserActionType.EUserActionType_MineRecharge)
+			{
+				p.MineCoinRechargeCount = count;
+				p.MineCoin = (int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin;
+				SendMine(session, p);
+			}
 			SendCurrencies(session, p);
 			SendPoints(session, p);
 			if (materials.Count > 0)

@@ -90,7 +90,8 @@ namespace StandInServer
 	public class StageState
 	{
 		public byte Score;
-		public byte PlayCount;
+		// Boss plays left (GetBossStagePlayCountMax: 3); a play takes one, a reset gives them back.
+		public byte PlayCount = 3;
 		public byte ResetCount;
 	}
 
@@ -109,6 +110,8 @@ namespace StandInServer
 		public int GamePoint = 10000;		// gold (item 2004)
 		public int GamePointRechargeCount;
 		public int Energy = 30;
+		// When the energy point under way started to grow back (seconds, as GetNowTicks).
+		public long EnergyTime;
 		public int EnergyRechargeCount;
 		public int SkillPoint = 10;
 		public int SkillPointRechargeCount;
@@ -121,6 +124,7 @@ namespace StandInServer
 		public int Tutorial;
 		public int MineCoin = 5;			// pickaxes (at most EUserPointZO_Energy_ConstMineCoin)
 		public int MineTID;				// the last gold mine stage won
+		public int MineCoinRechargeCount;
 
 		// Heroes by TID, materials by TID (count), stage progress by stage TID.
 		public SortedDictionary<int, HeroState> Heroes = new SortedDictionary<int, HeroState>();

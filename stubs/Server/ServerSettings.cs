@@ -22,11 +22,15 @@ namespace StandInServer
 		// The length of one hour of an explore voyage, in seconds (a run can shorten it).
 		public int VoyageHourSeconds = 3600;
 
+		// The seconds one point of energy takes to grow back (a run can shorten it).
+		public int EnergySeconds = 300;
+
 		// What a new account starts with (each account gets its own copy).
 		public PlayerState NewPlayer = PlayerState.CreateDefault();
 
 		// Command line: --login-port N, --game-port N, --host NAME, --tutorial FLAGS (the tutorial
-		// flags of a new account; -1 = every lesson done), --level N (a new account's level), --voyage-hour SECONDS, --data DIR. Environment:
+		// flags of a new account; -1 = every lesson done), --level N (a new account's level), --voyage-hour SECONDS,
+		// --energy-seconds SECONDS, --data DIR. Environment:
 		// STANDIN_LOGIN_PORT, STANDIN_GAME_PORT, STANDIN_HOST, STANDIN_TUTORIAL, STANDIN_DATA. The
 		// command line wins.
 		public static ServerSettings Parse(string[] args)
@@ -89,6 +93,7 @@ namespace StandInServer
 				case "--tutorial": NewPlayer.Tutorial = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--level": NewPlayer.UserLevel = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--voyage-hour": VoyageHourSeconds = int.Parse(value, CultureInfo.InvariantCulture); return true;
+				case "--energy-seconds": EnergySeconds = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--data": DataPath = value; return true;
 			}
 			return false;

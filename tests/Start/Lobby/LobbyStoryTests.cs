@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameHost;
+using StandInServer;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+/// <summary>
+/// One program against one stand-in server for the lobby and story jobs, which run in the order
+/// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
+/// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, and a
+/// guild.
+/// </summary>
+public class LobbyRun : IDisposable
+{
+	public StandIn Server;
+	public Host Host;
+
+	public LobbyRun()
+	{
+		ServerSettings pSettings = StartRun.MakeServerSettings(true);
+		pSettings.NewPlayer.UserLevel = 30;
+		pSettings.EnergySeconds = 3000;
+		for (int i = 1; i <= 30; i++)
+		{
+			pSettings.NewPlayer.Stages.Add(i, new StageState { Score = 3 });
+		}
+		pSettings.NewPlayer.Stages[5].PlayCount = 0;
+		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
+		Server = new StandIn(pSettings);
+		Server.Start();
+		Host = StartRun.StartHost(Server, "lobby-tests");
+		StartRun.RegisterName(Host);
+	}
+
+	public void Dispose()
+	{
+		Server.Dispose();
+	}
+}
+
+public class ByNameOrderer : ITestCaseOrderer
+{
+	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+	{
+		return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
+	}
+}
+
+[TestCaseOrderer("ByNameOrderer", "Lobby.Tests")]
+public class LobbyStoryTests : IClassFixture<LobbyRun>
+{
+	readonly Host m_pHost;
+	readonly StandIn m_pServer;
+	JCNetworkManager Net { get { return JCNetworkManager.Instance; } }
+
+	public LobbyStoryTests(LobbyRun pRun)
+	{
+		m_pHost = pRun.Host;
+		m_pServer = pRun.Server;
+		Until(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 6000);
+	}
+
+	void Until(Func<bool> pCondition, int iFrames = 300)
+	{
+		Assert.True(m_pHost.RunUntil(pCondition, iFrames), m_pHost.Show());
+	}
+
+	void Tap(string strName)
+	{
+		Assert.Equal(string.Empty, m_pHost.Run("click " + strName));
+	}
+
+	static bool IsOpen(string strUI)
+	{
+		UIBase pUI = UIManager.Instance().GetUI(strUI);
+		return pUI != null && pUI.GetActive() && UIManager.Instance().IsInputPossible();
+	}
+
+	static string Label(string strUI, string strLabel)
+	{
+		UILabel pLabel = UIManager.Instance().GetUI(strUI).GetParentUI().GetComponentsInChildren<UILabel>(false).FirstOrDefault(l => l.name == strLabel);
+		return pLabel == null ? null : pLabel.text;
+	}
+
+	// The story map from the lobby, and a stage's start screen from it.
+	void OpenStage(string strStage, string strLobbyButton = "StageButton")
+	{
+		Tap(strLobbyButton);
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget(strStage) != null);
+		Tap(strStage);
+		Until(() => IsOpen("MapStartUI"));
+	}
+
+	// From a stage's start screen through the map back to the lobby.
+	void BackToLobby()
+	{
+		Tap("CloseButton");
+		Until(() => IsOpen("MapSelUI") && UIManager.Instance().GetUI("MapStartUI") == null);
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
+	}
+
+	[Fact]
+	public void J09_LobbyShowsThePlayerAndTakesBackFromAContent()
+	{
+		Assert.Equal("Tester", Label("LobbyUI", "NickNameLabel"));
+		Assert.Contains("30", Label("LobbyUI", "UserLevelLabel"));
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI"));
+		Assert.False(UIManager.Instance().GetUI("LobbyUI").GetActive());
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI"));
+	}
+
+	[Fact]
+	public void J10_TopBarEnergyShowsItsRecoveryAndGrowsBack()
+	{
+		int iEnergy = Net.GetEnergy();
+		Assert.True(iEnergy < Net.GetEnergyMax());
+		Assert.Matches(@"^" + iEnergy + "/" + Net.GetEnergyMax() + @" \((50:00|49:[0-5]\d)\)$", Label("ALLBG", "CoinPoint"));
+		// A point a second: the server pushes the grown energy on the client's next request.
+		m_pServer.Settings.EnergySeconds = 1;
+		Until(() => Net.GetEnergy() > iEnergy, 3000);
+		m_pServer.Settings.EnergySeconds = 3000;
+		Until(() => Label("ALLBG", "CoinPoint").StartsWith(Net.GetEnergy() + "/"), 300);
+	}
+
+	[Fact]
+	public void J11_ProfileShowsNameAndLevel()
+	{
+		Tap("MyInfoButton");
+		Until(() => IsOpen("MyInfoUI"));
+		Assert.Equal("Tester", Label("MyInfoUI", "NameLabel"));
+		Assert.Contains("30", Label("MyInfoUI", "LevelLabel"));
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MyInfoUI") == null);
+	}
+
+	[Fact]
+	public void J12_VisitFromTheRankingShowsThePlayerAndGoesBackToTheLobby()
+	{
+		Tap("RankingButton");
+		Until(() => IsOpen("RankingUI") && Host.FindWidget("VisitButton", 1) != null);
+		Assert.Equal(string.Empty, m_pHost.Run("click VisitButton 1"));
+		Until(() => IsOpen("VisitUI"));
+		Assert.False(UIManager.Instance().GetUI("LobbyUI").GetActive());
+		Assert.Equal("Tester", Label("VisitUI", "NameLabel"));
+		Assert.Equal("Knights", Label("VisitUI", "GuildLabel"));
+		Tap("CloseButton");
+		Until(() => UIManager.Instance().GetUI("VisitUI") == null && IsOpen("RankingUI"));
+		Assert.True(UIManager.Instance().GetUI("LobbyUI").GetActive());
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("RankingUI") == null);
+	}
+
+	[Fact]
+	public void J13_ConfirmPopupCancelSendsNothing()
+	{
+		OpenStage("Stage1");
+		int iGems = GameMoney.Instance().CashPoint;
+		Tap("CompleteButton");
+		Until(() => IsOpen("PopupUI"));
+		Tap("PopupCancelButton");
+		Until(() => UIManager.Instance().GetUI("PopupUI") == null, 30);
+		m_pHost.RunFrames(30);
+		Assert.Null(UIManager.Instance().GetUI("StageInstanceCompleteUI"));
+		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J14_StoryMapOpensChapterTwoHardNightmareAndSeasonTwo()
+	{
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage1") != null);
+		Tap("NextButton");
+		Until(() => Host.FindWidget("Stage11") != null);
+		Assert.Equal("Chapter 2 - Dark Woods", Label("MapSelUI", "MapTitleLabel"));
+		Tap("HardButton");
+		Until(() => Host.FindWidget("Stage21") != null);
+		Tap("NightMareButton");
+		Until(() => Host.FindWidget("Stage31") != null);
+		// Nightmare 1-2 is past the next stage: the one mistake the map checks.
+		Tap("Stage32");
+		Until(() => IsOpen("PopupUI"));
+		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_Notreadytostage"), Label("PopupUI", "Text"));
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PopupUI") == null);
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
+
+		OpenStage("Stage361", "Stage2Button");
+		Assert.Equal(361, Net.GetSelStage());
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J15_BossRetriesAreBoughtBack()
+	{
+		OpenStage("Stage5");
+		Assert.Equal(0, Net.GetBossStagePlayCount(5));
+		int iGems = GameMoney.Instance().CashPoint;
+		Tap("ChanceBuyButton");
+		Until(() => IsOpen("PurchaseUI"));
+		int iPrice = DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_StageBossCountReset, 0).m_Amount;
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PurchaseUI") == null);
+		Assert.Equal(Net.GetBossStagePlayCountMax(5), Net.GetBossStagePlayCount(5));
+		Assert.Equal(1, Net.GetBossStageResetCount(5));
+		Assert.Equal(iGems - iPrice, GameMoney.Instance().CashPoint);
+		BackToLobby();
+	}
+
+	// A hero's card in the party editor (its NameLabel names the hero).
+	static GameObject Card(int iTID)
+	{
+		string strName = DataManager.Instance().GetCharacterData(iTID).pItemName;
+		return UIManager.Instance().GetUI("FormationUI").GetParentUI().GetComponentsInChildren<UILabel>(false)
+			.First(l => l.name == "NameLabel" && l.text == strName).transform.parent.gameObject;
+	}
+
+	[Fact]
+	public void J16_PartyEditorTakesAHeroOutAndBack()
+	{
+		OpenStage("Stage1");
+		JCItemCharacter pThird = Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 2);
+		Assert.NotNull(pThird);
+		Tap("HeroIcon3");
+		Until(() => IsOpen("FormationUI") && Host.FindWidget("ItemButton3") != null);
+		m_pHost.Click(Card(pThird.m_TID));
+		Tap("PartyQuitButton");
+		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
+		Assert.Null(Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 2));
+
+		Tap("HeroIcon3");
+		Until(() => IsOpen("FormationUI") && Host.FindWidget("ItemButton3") != null);
+		m_pHost.Click(Card(pThird.m_TID));
+		Tap("PartyQuitButton");
+		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
+		Assert.Same(pThird, Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 2));
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J17_InstantClearSpendsEnergyAndGivesTheDrops()
+	{
+		OpenStage("Stage1");
+		int iEnergy = Net.GetEnergy();
+		int iGems = GameMoney.Instance().CashPoint;
+		int iGold = GameMoney.Instance().GamePoint;
+		Tap("CompleteButton");
+		Until(() => IsOpen("PopupUI"));
+		Tap("PopupOKButton");
+		Until(() => IsOpen("StageInstanceCompleteUI"));
+		int iDropGold = Net.m_RandomReward.Where(d => d.m_ItemTID == 2004).Sum(d => d.m_ItemCount);
+		Assert.True(iDropGold > 0);
+		Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy, Net.GetEnergy());
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_StageImmediately, 0).m_Amount, GameMoney.Instance().CashPoint);
+		Assert.Equal(iGold + iDropGold, GameMoney.Instance().GamePoint);
+		Tap("QuitButton");
+		Until(() => IsOpen("MapStartUI") && UIManager.Instance().GetUI("StageInstanceCompleteUI") == null);
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J18_J20_FriendPickScreenStartsTheStageOnAutoRepeat()
+	{
+		OpenStage("Stage1");
+		int iEnergy = Net.GetEnergy();
+		Tap("StartButton");
+		Until(() => IsOpen("FriendSelUI"));
+		Assert.Equal(string.Empty + DataManager.Instance().GetStageInfo(1).m_Energy, Label("FriendSelUI", "PriceLabel"));
+		Tap("ContinueButton");
+		// The repeat presses the start for the player: the stage starts and its energy is paid.
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000);
+		Assert.NotNull(UIManager.Instance().GetUI("ContinueUI"));
+		Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy, Net.GetEnergy());
+		// A tap stops it; the fight goes on to its result, and the result screen quits to the map.
+		m_pHost.Click(UIManager.Instance().GetUI("ContinueUI").GetParentUI());
+		Until(() => Label("ContinueUI", "StopLabel") != null, 30);
+		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
+		Tap("QuitButton");
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && IsOpen("MapSelUI"), 3000);
+		if (UIManager.Instance().GetUI("ContinueUI") != null)
+		{
+			m_pHost.Click(UIManager.Instance().GetUI("ContinueUI").GetParentUI());
+		}
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
+	}
+
+	[Fact]
+	public void J19_MineInstantClearAndPickaxeRecharge()
+	{
+		OpenStage("Stage1", "MineButton");
+		Assert.Equal(eSelStageType.MineStage, Net.m_eStagePlayType);
+		int iCoins = Net.m_iMineCoin;
+		int iGems = GameMoney.Instance().CashPoint;
+		int iGold = GameMoney.Instance().GamePoint;
+		Tap("CompleteButton");
+		Until(() => IsOpen("PopupUI"));
+		Tap("PopupOKButton");
+		Until(() => IsOpen("StageInstanceCompleteUI"));
+		int iDropGold = Net.m_RandomReward.Where(d => d.m_ItemTID == 2004).Sum(d => d.m_ItemCount);
+		Assert.True(iDropGold > 0);
+		Assert.Equal(iCoins - 1, Net.m_iMineCoin);
+		Assert.Equal(iGold + iDropGold, GameMoney.Instance().GamePoint);
+		iGems -= DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_StageImmediately, 0).m_Amount;
+		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
+		Tap("QuitButton");
+		Until(() => IsOpen("MapStartUI") && UIManager.Instance().GetUI("StageInstanceCompleteUI") == null);
+
+		// The pickaxes are bought back to the most held, for the price of the day's first recharge.
+		Tap("CoinButton");
+		Until(() => IsOpen("PurchaseUI"));
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PurchaseUI") == null);
+		Assert.Equal((int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin, Net.m_iMineCoin);
+		Assert.Equal(1, Net.m_iMineCoinRechargeCount);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_MineRecharge, 0).m_Amount, GameMoney.Instance().CashPoint);
+		BackToLobby();
+	}
+}

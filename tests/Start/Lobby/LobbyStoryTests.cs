@@ -61,7 +61,22 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 	{
 		m_pHost = pRun.Host;
 		m_pServer = pRun.Server;
-		Until(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 6000);
+		m_pHost.RunUntil(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 6000);
+		// A job that failed half way leaves its screens open: they are closed down to the lobby.
+		for (int i = 0; i < 8 && !IsOpen("LobbyUI"); i++)
+		{
+			GameObject pButton = Host.FindWidget("PopupOKButton") ?? Host.FindWidget("QuitButton") ?? Host.FindWidget("CloseButton");
+			if (pButton != null)
+			{
+				m_pHost.Click(pButton);
+			}
+			else
+			{
+				UIManager.Instance().GetUI("LobbyUI").SetActive(true);
+			}
+			m_pHost.RunUntil(() => IsOpen("LobbyUI"), 300);
+		}
+		Until(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 300);
 	}
 
 	void Until(Func<bool> pCondition, int iFrames = 300)

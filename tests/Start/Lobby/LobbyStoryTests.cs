@@ -11,8 +11,8 @@ using Xunit.Sdk;
 /// <summary>
 /// One program against one stand-in server for the lobby and story jobs, which run in the order
 /// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
-/// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, and a
-/// guild.
+/// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, a
+/// guild and one pickaxe.
 /// </summary>
 public class LobbyRun : IDisposable
 {
@@ -30,6 +30,7 @@ public class LobbyRun : IDisposable
 		}
 		pSettings.NewPlayer.Stages[5].PlayCount = 0;
 		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
+		pSettings.NewPlayer.MineCoin = 1;
 		Server = new StandIn(pSettings);
 		Server.Start();
 		Host = StartRun.StartHost(Server, "lobby-tests");
@@ -328,6 +329,15 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
 		Tap("QuitButton");
 		Until(() => IsOpen("MapStartUI") && UIManager.Instance().GetUI("StageInstanceCompleteUI") == null);
+
+		// With no pickaxe left the server refuses the clear and takes nothing.
+		Tap("CompleteButton");
+		Until(() => IsOpen("PopupUI"));
+		Tap("PopupOKButton");
+		Until(() => IsOpen("PopupUI") && Label("PopupUI", "Text") == DataManager.Instance().GetGameText("EErrorType_MineCoinShortage"));
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PopupUI") == null && IsOpen("MapStartUI"));
+		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
 
 		// The pickaxes are bought back to the most held, for the price of the day's first recharge.
 		Tap("CoinButton");

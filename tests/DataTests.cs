@@ -89,9 +89,9 @@ public class DataTests
 		Assert.NotNull(pData.GetItemUpgradeRequirementData(5001));
 		Assert.NotNull(pData.GetItemCostumeData(6001));
 
-		for (int i = 1; i <= 10; i++)
-			Assert.NotEmpty(pData.GetStageInfo(i).m_SpawnList);
-		Assert.Equal(10, pData.GetStageDic().Count);
+		foreach (StageInfo pStage in pData.GetStageDic().Values)
+			Assert.NotEmpty(pStage.m_SpawnList);
+		Assert.Equal(50, pData.GetStageDic().Count);
 		Assert.NotEmpty(pData.GetStageInfo(1).m_DropList);
 		Assert.NotNull(pData.GetMineStageInfo(1));
 		Assert.NotNull(pData.GetEventStageInfo(1));

@@ -208,9 +208,10 @@ public class FriendSelUI : UIBase
 		}
 		else if (gs.name == "ContinueButton")
 		{
-			// Auto-repeat: ContinueUI presses StartButton here and plays the stage again from its
-			// result screen until it is stopped.
-			if (UIManager.Instance().GetUI("ContinueUI") == null)
+			// Auto-repeat of the open stage: ContinueUI presses StartButton here and plays the
+			// stage again from its result screen until it is stopped.
+			MapStartUI pMapStart = UIManager.Instance().GetUI("MapStartUI") as MapStartUI;
+			if (pMapStart != null && pMapStart.GetActive() && UIManager.Instance().GetUI("ContinueUI") == null)
 			{
 				UIManager.Instance().AddUI("ContinueUI");
 			}

@@ -43,6 +43,7 @@ public class LobbyRun : IDisposable
 	}
 }
 
+// The jobs run in the order of their names (J09 first).
 public class ByNameOrderer : ITestCaseOrderer
 {
 	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase

@@ -156,6 +156,9 @@ public class MissionsTests
 		Click(pHost, "StartButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
 		Click(pHost, "StartButton");
+		// Stage 1-1 opens with a talk; a tap ends it and the fight goes on.
+		Assert.True(pHost.RunUntil(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 3000), pHost.Show());
+		Click(pHost, "NextButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("QuitButton") != null, 20000), pHost.Show());
 		Click(pHost, "QuitButton");
 		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("Stage1") != null, 3000), pHost.Show());

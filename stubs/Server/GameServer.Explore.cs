@@ -2,8 +2,8 @@
 // parties and voyages, the sea search). A voyage lasts its hour type in hours (a setting can
 // shorten the hour). A search costs the explore points of the billing table; it finds another
 // player's ship sailing in that sea when there is one, else a pirate and a treasure by turns
-// (the pirate of the sea's number). The stand-in has no voyage or treasure tables, so voyages and
-// treasures bring nothing back.
+// (the pirate of the sea's number). A treasure brings the gold of the sea's row of the explore
+// enemy sheet (MinGold..MaxGold), a voyage that gold for each of its hours.
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,9 @@ namespace StandInServer
 			Add<JPPacketExploreStartVoyageReq>(OnExploreStartVoyage);
 			Add<JPPacketExploreEndVoyageReq>(OnExploreEndVoyage);
 			Add<JPPacketExploreSearchReq>(OnExploreSearch);
+			Add<JPPacketRechargeExplorePointReq>(OnRechargeExplorePoint);
+			Add<JPPacketExploreBattleRecordReq>(OnExploreBattleRecord);
+			Add<JPPacketExploreBattleRecordDetailReq>(OnExploreBattleRecordDetail);
 		}
 
 		static ShipState FindShip(PlayerState p, int uid)
@@ -117,7 +120,14 @@ namespace StandInServer
 			return false;
 		}
 
-		// A ship back from its voyage comes into port (with nothing: no voyage table here).
+		// Gold of a sea's row of the explore enemy sheet (none for a sea it has no row for).
+		ITEM_BASE_DATA SeaGold(int area, int times)
+		{
+			System.Text.Json.JsonElement? sea = m_Tables.Find("exploreenemy", "Stage", area);
+			return Item(2004, sea == null ? 0 : times * m_Random.Next(Tables.Int(sea.Value, "MinGold"), Tables.Int(sea.Value, "MaxGold") + 1));
+		}
+
+		// A ship back from its voyage comes into port with the sea's gold for each hour.
 		void OnExploreEndVoyage(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketExploreEndVoyageReq req = (JPPacketExploreEndVoyageReq)request;
@@ -135,6 +145,9 @@ namespace StandInServer
 				error = (short)EErrorType.EErrorType_InvalidShipState;
 			if (error == 0)
 			{
+				ack.m_Data[0] = SeaGold(ship.Area, ship.HourType);
+				ack.m_DataCount = 1;
+				GiveItems(session, p, new ITEM_BASE_DATA[] { ack.m_Data[0] });
 				ship.State = (short)ExploreShipStatus.ExploreShipStatus_Ready;
 				ship.Area = 0;
 				ship.HourType = 0;
@@ -161,11 +174,10 @@ namespace StandInServer
 			}
 			p.ExplorePoint -= price.Price;
 			p.ExploreSearchCount++;
-
-			JPPacketExplorePointDataAck points = new JPPacketExplorePointDataAck();
-			points.m_ExplorePoint = p.ExplorePoint;
-			points.m_ExplorePointRechrgeCount = (short)p.ExplorePointRechargeCount;
-			session.Send(points, 0, 0);
+			SendExplorePoints(session, p);
+			ModeState m = Modes(p);
+			m.ExploreFound = new EXPLORE_BATTLERECORD();
+			m.ExploreFoundDetail = new EXPLORE_BATTLERECORD_DETAIL();
 
 			PlayerState owner;
 			ShipState target = FindSailingShip(p, req.m_AreaType, out owner);
@@ -187,8 +199,11 @@ namespace StandInServer
 					}
 				}
 				session.Send(enemy, 0, 0);
+				m.ExploreFound.m_NickName = owner.NickName;
+				m.ExploreFound.m_UserLevel = owner.UserLevel;
+				m.ExploreFoundDetail.m_DefenseSlot = enemy.m_DefenseSlot;
 			}
-			else if (p.ExploreSearchCount % 2 == 0)
+			else if (p.ExploreSearchCount % 2 == 1)
 			{
 				JPPacketExploreSearchPirateAck pirate = new JPPacketExploreSearchPirateAck();
 				pirate.m_PirateIndex = req.m_AreaType;
@@ -196,9 +211,63 @@ namespace StandInServer
 			}
 			else
 			{
-				session.Send(new JPPacketExploreSearchGoldAck(), 0, 0);
+				JPPacketExploreSearchGoldAck gold = new JPPacketExploreSearchGoldAck();
+				gold.m_Data[0] = SeaGold(req.m_AreaType, 1);
+				GiveItems(session, p, new ITEM_BASE_DATA[] { gold.m_Data[0] });
+				session.Send(gold, 0, 0);
 			}
 			Empty<JPPacketExploreSearchReq>(session, callbackID, 0);
+		}
+
+		static void SendExplorePoints(Session session, PlayerState p)
+		{
+			JPPacketExplorePointDataAck points = new JPPacketExplorePointDataAck();
+			points.m_ExplorePoint = p.ExplorePoint;
+			points.m_ExplorePointRechrgeCount = (short)p.ExplorePointRechargeCount;
+			session.Send(points, 0, 0);
+		}
+
+		// The explore points back to their most (30), at the price of the billing row (the one the
+		// client shows).
+		void OnRechargeExplorePoint(Session session, JPPacket request, short callbackID)
+		{
+			PlayerState p = session.Player;
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_RechargeExplorePoint, 0))
+				return;
+			p.ExplorePoint = Math.Max(p.ExplorePoint, 30);
+			p.ExplorePointRechargeCount++;
+			SendExplorePoints(session, p);
+			Done(session, request, callbackID);
+		}
+
+		// The player's explore fights, the latest first, ten a page.
+		void OnExploreBattleRecord(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketExploreBattleRecordReq req = (JPPacketExploreBattleRecordReq)request;
+			List<EXPLORE_BATTLERECORD> records = Modes(session.Player).ExploreRecords;
+			JPPacketExploreBattleRecordAck ack = new JPPacketExploreBattleRecordAck();
+			ack.m_Page = Math.Max(1, req.m_Page);
+			int first = (ack.m_Page - 1) * ack.m_BattleRecord.Length;
+			while (ack.m_DataCount < ack.m_BattleRecord.Length && first + ack.m_DataCount < records.Count)
+			{
+				ack.m_BattleRecord[ack.m_DataCount] = records[records.Count - 1 - first - ack.m_DataCount];
+				ack.m_DataCount++;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		void OnExploreBattleRecordDetail(Session session, JPPacket request, short callbackID)
+		{
+			int index = ((JPPacketExploreBattleRecordDetailReq)request).m_RecordIndex;
+			List<EXPLORE_BATTLERECORD_DETAIL> details = Modes(session.Player).ExploreDetails;
+			JPPacketExploreBattleRecordDetailAck ack = new JPPacketExploreBattleRecordDetailAck();
+			if (index < 1 || index > details.Count)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
+				return;
+			}
+			ack.m_BattleRecord = details[index - 1];
+			session.Send(ack, 0, callbackID);
 		}
 
 		// Another player's ship sailing in that sea.

@@ -811,6 +811,11 @@ namespace StandInServer
 			JPPacketUserVisiteReq req = (JPPacketUserVisiteReq)request;
 			PlayerState o = FindByName(req.m_NickName);
 			JPPacketUserVisiteAck ack = new JPPacketUserVisiteAck();
+			if (o == null && FindRival(req.m_NickName) >= 0)
+			{
+				VisitRival(session, FindRival(req.m_NickName), callbackID);
+				return;
+			}
 			if (o == null)
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_CannotFindUser, callbackID);

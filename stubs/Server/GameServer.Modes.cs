@@ -19,9 +19,20 @@ namespace StandInServer
 		public int ArenaWin;
 		public int ArenaLose;
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
+		// The fights fought (their time as NowSeconds) and the rival of the fight started last.
+		public List<ARENA_RECORD_DATA> ArenaRecords = new List<ARENA_RECORD_DATA>();
+		public string ArenaRival;
 		public int DailyDungeonPlays;
 		public int[] RaidPlays = new int[5];
+		public int[] RaidRecharges = new int[5];
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
+		public int WorldArenaFights;
+		public Dictionary<int, int> WorldArenaBans = new Dictionary<int, int>();
+		// The explore fights fought, and the name and level of what the last search found.
+		public List<EXPLORE_BATTLERECORD> ExploreRecords = new List<EXPLORE_BATTLERECORD>();
+		public List<EXPLORE_BATTLERECORD_DETAIL> ExploreDetails = new List<EXPLORE_BATTLERECORD_DETAIL>();
+		public EXPLORE_BATTLERECORD ExploreFound;
+		public EXPLORE_BATTLERECORD_DETAIL ExploreFoundDetail;
 		public int GuildWarAttacksUsed;
 		public int EventStage;				// the last event dungeon stage cleared
 		public int EventStagePlaying;
@@ -47,6 +58,11 @@ namespace StandInServer
 			Add<JPPacketArenaRecordDetailReq>(OnArenaRecordDetail);
 			Add<JPPacketArenaRevengeReq>(OnArenaRevenge);
 			Add<JPPacketArenaStartRevengeReq>(OnArenaStartRevenge);
+			Add<JPPacketArenaFinishRevengeReq>(OnArenaFinishRevenge);
+			Add<JPPacketArenaTopRankListReq>(OnArenaTopRankList);
+			Add<JPPacketArenaPaymentInfoReq>(OnArenaPaymentInfo);
+			Add<JPPacketBuyArenaEnterTicketReq>(OnBuyArenaEnterTicket);
+			Add<JPPacketBuyArenaCoolTimeReq>(OnBuyArenaCoolTime);
 
 			Add<JPPacketDungeonEnterReq>(OnDungeonEnter);
 			Add<JPPacketDungeonSlotReq>(OnDungeonSlot);
@@ -62,6 +78,8 @@ namespace StandInServer
 			Add<JPPacketRaidSlotReq>(OnRaidSlot);
 			Add<JPPacketRaidStartReq>(OnRaidStart);
 			Add<JPPacketRaidEndReq>(OnRaidEnd);
+			Add<JPPacketRaidRechargeReq>(OnRaidRecharge);
+			Add<JPPacketRaidTimeResetReq>(OnRaidTimeReset);
 
 			Add<JPPacketConquestSlotReq>(OnConquestSlot);
 			Add<JPPacketConquestStartReq>(OnConquestStart);
@@ -78,6 +96,12 @@ namespace StandInServer
 			Add<JPPacketWorldArenaSlotReq>(OnWorldArenaSlot);
 			Add<JPPacketWorldArenaBattleStartReq>(OnWorldArenaBattleStart);
 			Add<JPPacketWorldArenaBattleEndReq>(OnWorldArenaBattleEnd);
+			Add<JPPacketWorldArenaRechargeReq>(OnWorldArenaRecharge);
+			Add<JPPacketWorldArenaTopRankReq>(OnWorldArenaTopRank);
+			Add<JPPacketWorldArenaMyRankReq>(OnWorldArenaTopRank);
+			Add<JPPacketWorldArenaDetailReq>(OnWorldArenaDetail);
+			Add<JPPacketWorldArenaGradeReq>(OnWorldArenaGrade);
+			Add<JPPacketWorldArenaBanReq>(OnWorldArenaBan);
 
 			Add<JPPacketSetGuildWarStartBattleReq>(OnGuildWarStartBattle);
 			Add<JPPacketSetGuildWarEndBattleReq>(OnGuildWarEndBattle);
@@ -260,6 +284,93 @@ namespace StandInServer
 			return Modes(p).ArenaCount >= 5 ? (short)EErrorType.EErrorType_DoNotEnterArena : (short)0;
 		}
 
+		// Pays the n-th price of an action (its billing row) and sends the currencies; false, with the
+		// refusal sent, when the table has no such row or the player cannot pay.
+		bool PayAction(Session session, JPPacket request, short callbackID, EUserActionType action, int n)
+		{
+			BillingRow row = m_Billing.Get(action, n);
+			short error = row == null ? (short)EErrorType.EErrorType_RechargeInfo : Wallet.Pay(session.Player, row.PriceItemID, row.Price);
+			if (error != 0)
+			{
+				Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode(request.GetType()), callbackID, error);
+				return false;
+			}
+			SendCurrencies(session, session.Player);
+			SendPoints(session, session.Player);
+			return true;
+		}
+
+		void SendArenaData(Session session)
+		{
+			JPPacketArenaDataAck data = new JPPacketArenaDataAck();
+			data.m_ArenaCount = Modes(session.Player).ArenaCount;
+			session.Send(data, 0, 0);
+		}
+
+		// The day's entries back.
+		void OnBuyArenaEnterTicket(Session session, JPPacket request, short callbackID)
+		{
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaLimitEnter, 0))
+				return;
+			Modes(session.Player).ArenaCount = 0;
+			SendArenaData(session);
+			Done(session, request, callbackID);
+		}
+
+		// The wait before the next fight ends (the stand-in keeps none).
+		void OnBuyArenaCoolTime(Session session, JPPacket request, short callbackID)
+		{
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaCoolTime, 0))
+				return;
+			SendArenaData(session);
+			Done(session, request, callbackID);
+		}
+
+		void OnArenaPaymentInfo(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketArenaPaymentInfoAck ack = new JPPacketArenaPaymentInfoAck();
+			BillingRow cool = m_Billing.Get(EUserActionType.EUserActionType_ArenaCoolTime, 0);
+			BillingRow enter = m_Billing.Get(EUserActionType.EUserActionType_ArenaLimitEnter, 0);
+			if (cool != null)
+			{
+				ack.m_CoolTimePaymentTID = cool.PriceItemID;
+				ack.m_CoolTimePaymentAmount = cool.Price;
+			}
+			if (enter != null)
+			{
+				ack.m_LimitEnterPaymentTID = enter.PriceItemID;
+				ack.m_LimitEnterPaymentAmount = enter.Price;
+			}
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The rivals and the player, by rank.
+		void OnArenaTopRankList(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketArenaTopRankListAck ack = new JPPacketArenaTopRankListAck();
+			for (int i = 0; i < s_RivalNames.Length; i++)
+				ack.m_Data[i] = MakeRival(session.Player, i);
+			ack.m_Data[s_RivalNames.Length] = MakeArenaMine(session.Player);
+			ack.m_DataCount = (short)(s_RivalNames.Length + 1);
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A rival's page (UserVisite): its level and its defence heroes.
+		void VisitRival(Session session, int rival, short callbackID)
+		{
+			ARENA_USER_DATA r = MakeRival(session.Player, rival);
+			JPPacketUserCharacterAck heroes = new JPPacketUserCharacterAck();
+			for (int i = 0; i < r.m_DefenseSlot.Length; i++)
+				heroes.m_Data[i] = r.m_DefenseSlot[i];
+			heroes.m_DataCount = (short)r.m_DefenseSlot.Length;
+			session.Send(heroes, 0, 0);
+			JPPacketUserVisiteAck ack = new JPPacketUserVisiteAck();
+			ack.m_UserLevel = r.m_UserLevel;
+			ack.m_UserNickName = r.m_NickName;
+			ack.m_GuildName = string.Empty;
+			session.Send(ack, 0, callbackID);
+		}
+
 		void OnArenaReservedBattle(Session session, JPPacket request, short callbackID)
 		{
 			short error = FindRival(((JPPacketArenaReservedBattleReq)request).m_TargetNickName) < 0
@@ -267,74 +378,89 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaReservedBattleReq>(), callbackID, error);
 		}
 
-		void StartArenaFight(Session session)
+		void StartArenaFight(Session session, string rival)
 		{
-			PlayerState p = session.Player;
-			ModeState m = Modes(p);
+			ModeState m = Modes(session.Player);
 			m.ArenaCount++;
-			JPPacketArenaDataAck data = new JPPacketArenaDataAck();
-			data.m_ArenaCount = m.ArenaCount;
-			session.Send(data, 0, 0);
+			m.ArenaRival = rival;
+			SendArenaData(session);
 			session.Send(new JPPacketGetTargetGuildSkillAck(), 0, 0);
 		}
 
 		void OnArenaStartBattle(Session session, JPPacket request, short callbackID)
 		{
 			short type = PacketCatalog.TypeCode<JPPacketArenaStartBattleReq>();
-			short error = FindRival(((JPPacketArenaStartBattleReq)request).m_TargetNickName) < 0
-				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
+			string nick = ((JPPacketArenaStartBattleReq)request).m_TargetNickName;
+			short error = FindRival(nick) < 0 ? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
 			if (error == 0)
-				StartArenaFight(session);
+				StartArenaFight(session, nick);
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
 		}
 
-		// The end of an arena fight, won or lost as the client says: no rank change (the stand-in
-		// keeps no ranking).
+		// The end of an arena fight, won or lost as the client says, goes on the player's record
+		// (attack 1, win 1 or 2): no rank change (the stand-in keeps no ranking).
 		void OnArenaEndBattle(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
-			if (((JPPacketArenaEndBattleReq)request).m_Win == 1)
+			bool win = ((JPPacketArenaEndBattleReq)request).m_Win == 1;
+			if (win)
 				m.ArenaWin++;
 			else
 				m.ArenaLose++;
+			int rival = FindRival(m.ArenaRival);
+			if (rival >= 0)
+			{
+				ARENA_USER_DATA r = MakeRival(session.Player, rival);
+				ARENA_RECORD_DATA record = new ARENA_RECORD_DATA();
+				record.m_ArenaIndex = m.ArenaRecords.Count + 1;
+				record.m_NickName = r.m_NickName;
+				record.m_UserLevel = r.m_UserLevel;
+				record.m_LeaderSlot = r.m_LeaderSlot;
+				record.m_Attack = 1;
+				record.m_Win = (byte)(win ? 1 : 2);
+				record.m_BattleTime = NowSeconds();
+				m.ArenaRecords.Add(record);
+			}
+			m.ArenaRival = null;
 			session.Send(new JPPacketArenaEndBattleAck(), 0, callbackID);
 		}
 
-		// The player's record: each rival once beat the player's defence (a revenge is open until
-		// it is fought).
+		// The player's record, the latest fight first; a fight's time goes out as the seconds since.
 		void OnArenaRecord(Session session, JPPacket request, short callbackID)
 		{
-			PlayerState p = session.Player;
+			ModeState m = Modes(session.Player);
 			JPPacketArenaRecordAck ack = new JPPacketArenaRecordAck();
-			ack.m_DataCount = (short)s_RivalNames.Length;
-			for (int i = 0; i < s_RivalNames.Length; i++)
+			int n = Math.Min(m.ArenaRecords.Count, ack.m_Data.Length);
+			for (int i = 0; i < n; i++)
 			{
-				ARENA_USER_DATA rival = MakeRival(p, i);
-				ARENA_RECORD_DATA r = new ARENA_RECORD_DATA();
-				r.m_ArenaIndex = i + 1;
-				r.m_NickName = rival.m_NickName;
-				r.m_UserLevel = rival.m_UserLevel;
-				r.m_LeaderSlot = rival.m_LeaderSlot;
-				r.m_Attack = 2;
-				r.m_Win = 2;
-				r.m_Revenge = (byte)(Modes(p).ArenaRevenged.Contains(r.m_ArenaIndex) ? 1 : 0);
-				r.m_BattleTime = 3600 * (i + 1);
+				ARENA_RECORD_DATA r = m.ArenaRecords[m.ArenaRecords.Count - 1 - i];
+				r.m_Revenge = (byte)(m.ArenaRevenged.Contains(r.m_ArenaIndex) ? 1 : 0);
+				r.m_BattleTime = NowSeconds() - r.m_BattleTime;
 				ack.m_Data[i] = r;
 			}
+			ack.m_DataCount = (short)n;
 			session.Send(ack, 0, callbackID);
+		}
+
+		// The rival of a record (1..), or -1.
+		int RecordRival(PlayerState p, int index)
+		{
+			List<ARENA_RECORD_DATA> records = Modes(p).ArenaRecords;
+			return index < 1 || index > records.Count ? -1 : FindRival(records[index - 1].m_NickName);
 		}
 
 		void OnArenaRecordDetail(Session session, JPPacket request, short callbackID)
 		{
 			int index = ((JPPacketArenaRecordDetailReq)request).m_ArenaIndex;
 			JPPacketArenaRecordDetailAck ack = new JPPacketArenaRecordDetailAck();
-			if (index < 1 || index > s_RivalNames.Length)
+			int rival = RecordRival(session.Player, index);
+			if (rival < 0)
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
 				return;
 			}
 			ack.m_Data.m_ArenaIndex = index;
-			ack.m_Data.m_PartySlot = MakeRival(session.Player, index - 1).m_DefenseSlot;
+			ack.m_Data.m_PartySlot = MakeRival(session.Player, rival).m_DefenseSlot;
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -343,12 +469,13 @@ namespace StandInServer
 		{
 			int index = ((JPPacketArenaRevengeReq)request).m_ArenaIndex;
 			JPPacketArenaRevengeAck ack = new JPPacketArenaRevengeAck();
-			if (index < 1 || index > s_RivalNames.Length || Modes(session.Player).ArenaRevenged.Contains(index))
+			int i = RecordRival(session.Player, index);
+			if (i < 0 || Modes(session.Player).ArenaRevenged.Contains(index))
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
 				return;
 			}
-			ARENA_USER_DATA rival = MakeRival(session.Player, index - 1);
+			ARENA_USER_DATA rival = MakeRival(session.Player, i);
 			ack.m_NickName = rival.m_NickName;
 			ack.m_UserLevel = rival.m_UserLevel;
 			ack.m_Rank = rival.m_ArenaRank;
@@ -361,14 +488,28 @@ namespace StandInServer
 		{
 			int index = ((JPPacketArenaStartRevengeReq)request).m_ArenaIndex;
 			short type = PacketCatalog.TypeCode<JPPacketArenaStartRevengeReq>();
-			short error = index < 1 || index > s_RivalNames.Length || Modes(session.Player).ArenaRevenged.Contains(index)
+			int rival = RecordRival(session.Player, index);
+			short error = rival < 0 || Modes(session.Player).ArenaRevenged.Contains(index)
 				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
 			if (error == 0)
 			{
 				Modes(session.Player).ArenaRevenged.Add(index);
-				StartArenaFight(session);
+				StartArenaFight(session, s_RivalNames[rival]);
 			}
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
+		}
+
+		// The revenge of a record is done.
+		void OnArenaFinishRevenge(Session session, JPPacket request, short callbackID)
+		{
+			int index = ((JPPacketArenaFinishRevengeReq)request).m_ArenaIndex;
+			if (RecordRival(session.Player, index) < 0)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistArenaUser);
+				return;
+			}
+			Modes(session.Player).ArenaRevenged.Add(index);
+			Done(session, request, callbackID);
 		}
 
 		// ---------------------------------------------------------------- dungeons
@@ -501,6 +642,7 @@ namespace StandInServer
 			JPPacketRaidDataAck data = new JPPacketRaidDataAck();
 			ModeState m = Modes(session.Player);
 			data.m_RaidPlayCount[RAID_TID] = Math.Max(0, RAID_PLAYS - m.RaidPlays[RAID_TID]);
+			data.m_RaidRechargeCount[RAID_TID] = m.RaidRecharges[RAID_TID];
 			session.Send(data, 0, 0);
 		}
 
@@ -553,6 +695,33 @@ namespace StandInServer
 		void OnRaidEnd(Session session, JPPacket request, short callbackID)
 		{
 			session.Send(new JPPacketRaidEndAck(), 0, callbackID);
+		}
+
+		// The raid's entries back, at the price of the day's n-th recharge.
+		void OnRaidRecharge(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			if (((JPPacketRaidRechargeReq)request).m_RaidTID != RAID_TID)
+				Refuse(session, request, callbackID, EErrorType.EErrorType_RaidClose);
+			else if (PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidCountReset, m.RaidRecharges[RAID_TID]))
+			{
+				m.RaidPlays[RAID_TID] = 0;
+				m.RaidRecharges[RAID_TID]++;
+				SendRaids(session);
+				Done(session, request, callbackID);
+			}
+		}
+
+		// The wait before the raid's next fight ends (the stand-in keeps none).
+		void OnRaidTimeReset(Session session, JPPacket request, short callbackID)
+		{
+			if (((JPPacketRaidTimeResetReq)request).m_RaidTID != RAID_TID)
+				Refuse(session, request, callbackID, EErrorType.EErrorType_RaidClose);
+			else if (PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidTimeReset, 0))
+			{
+				SendRaids(session);
+				Done(session, request, callbackID);
+			}
 		}
 
 		// ---------------------------------------------------------------- conquest (sky tower)
@@ -637,10 +806,18 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketExploreStartBattleReq>(), callbackID, error);
 		}
 
+		// The fight goes on the player's explore record.
 		void OnExploreEndBattle(Session session, JPPacket request, short callbackID)
 		{
+			ModeState m = Modes(session.Player);
 			JPPacketExploreEndBattleAck ack = new JPPacketExploreEndBattleAck();
 			ack.m_BattleResult = (byte)(((JPPacketExploreEndBattleReq)request).m_Win == 1 ? 2 : 1);
+			EXPLORE_BATTLERECORD record = m.ExploreFound;
+			record.m_RecordIndex = m.ExploreRecords.Count + 1;
+			record.m_Win = (byte)(ack.m_BattleResult == 2 ? 1 : 0);
+			record.m_BattleTime = DateTime.Now.Ticks;
+			m.ExploreRecords.Add(record);
+			m.ExploreDetails.Add(m.ExploreFoundDetail);
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -662,6 +839,13 @@ namespace StandInServer
 		void OnWorldArenaEnter(Session session, JPPacket request, short callbackID)
 		{
 			SendWorldArenaCoins(session);
+			CWorldArenaPlayerData me = WorldArenaMine(session.Player);
+			JPPacketWorldArenaScoreDataAck score = new JPPacketWorldArenaScoreDataAck();
+			score.m_Score = me.m_Score;
+			score.m_Rank = me.m_Rank;
+			score.m_Grade = me.m_Grade;
+			score.m_WeeklyTotal = me.m_WeeklyTotal;
+			session.Send(score, 0, 0);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaEnterReq>(), callbackID);
 		}
 
@@ -696,10 +880,171 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The end of a world arena fight: no score change (the stand-in keeps no league).
+		// The end of a world arena fight (the request names no outcome): the fight counts in the
+		// week's fights and the answer carries the player's standing, its score unchanged (the
+		// stand-in keeps no league).
 		void OnWorldArenaBattleEnd(Session session, JPPacket request, short callbackID)
 		{
-			session.Send(new JPPacketWorldArenaBattleEndAck(), 0, callbackID);
+			ModeState m = Modes(session.Player);
+			m.WorldArenaFights++;
+			CWorldArenaPlayerData me = WorldArenaMine(session.Player);
+			JPPacketWorldArenaBattleEndAck ack = new JPPacketWorldArenaBattleEndAck();
+			ack.m_Score = me.m_Score;
+			ack.m_Rank = me.m_Rank;
+			ack.m_Grade = me.m_Grade;
+			ack.m_WeeklyTotal = m.WorldArenaFights;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The day's coins back, at the price of the billing row (the one the client shows).
+		void OnWorldArenaRecharge(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_WorldArenaCoinRecharge, 0))
+				return;
+			m.WorldArenaCoins = ModeState.WORLD_ARENA_COINS;
+			SendWorldArenaCoins(session);
+			Done(session, request, callbackID);
+		}
+
+		// The grade of a score: the best grade of the world arena reward sheet whose score it reaches.
+		int WorldArenaGrade(int score)
+		{
+			int grade = 0;
+			foreach (System.Text.Json.JsonElement row in m_Tables.Rows("worldarenareward"))
+				if (score >= Tables.Int(row, "Score") && (grade == 0 || Tables.Int(row, "Grade") < grade))
+					grade = Tables.Int(row, "Grade");
+			return grade;
+		}
+
+		// The arena's rivals (their arena score) and the player (no score yet), ranked in that order.
+		CWorldArenaPlayerData WorldArenaRival(PlayerState p, int i)
+		{
+			ARENA_USER_DATA r = MakeRival(p, i);
+			CWorldArenaPlayerData d = new CWorldArenaPlayerData();
+			d.m_WorldCode = 1;
+			d.m_AccountUID = r.m_AccountUID;
+			d.m_UserLevel = r.m_UserLevel;
+			d.m_NickName = r.m_NickName;
+			d.m_GuildName = string.Empty;
+			d.m_LeaderSlot = r.m_LeaderSlot;
+			d.m_ArenaSlot = r.m_DefenseSlot;
+			d.m_Score = r.m_ArenaScore;
+			d.m_Rank = r.m_ArenaRank;
+			d.m_Grade = WorldArenaGrade(d.m_Score);
+			return d;
+		}
+
+		CWorldArenaPlayerData WorldArenaMine(PlayerState p)
+		{
+			ARENA_USER_DATA r = MakeArenaMine(p);
+			CWorldArenaPlayerData d = new CWorldArenaPlayerData();
+			d.m_WorldCode = 1;
+			d.m_AccountUID = r.m_AccountUID;
+			d.m_UserLevel = r.m_UserLevel;
+			d.m_NickName = r.m_NickName;
+			d.m_GuildName = string.Empty;
+			d.m_LeaderSlot = r.m_LeaderSlot;
+			d.m_ArenaSlot = PartyOf(p, EPlaySlotType.EPlaySlotType_WorldArena, 5);
+			d.m_Rank = r.m_ArenaRank;
+			d.m_Grade = WorldArenaGrade(0);
+			d.m_WeeklyTotal = Modes(p).WorldArenaFights;
+			return d;
+		}
+
+		// The top ranks and the ranks near the player's are the same five.
+		void OnWorldArenaTopRank(Session session, JPPacket request, short callbackID)
+		{
+			CWorldArenaPlayerData[] list = new CWorldArenaPlayerData[s_RivalNames.Length + 1];
+			for (int i = 0; i < s_RivalNames.Length; i++)
+				list[i] = WorldArenaRival(session.Player, i);
+			list[s_RivalNames.Length] = WorldArenaMine(session.Player);
+			if (request is JPPacketWorldArenaTopRankReq)
+			{
+				JPPacketWorldArenaTopRankAck top = new JPPacketWorldArenaTopRankAck();
+				top.m_Data = list;
+				top.m_DataCount = (short)list.Length;
+				session.Send(top, 0, callbackID);
+				return;
+			}
+			JPPacketWorldArenaMyRankAck near = new JPPacketWorldArenaMyRankAck();
+			near.m_Data = list;
+			near.m_DataCount = (short)list.Length;
+			session.Send(near, 0, callbackID);
+		}
+
+		// A player of the lists: a rival or the player.
+		void OnWorldArenaDetail(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketWorldArenaDetailReq req = (JPPacketWorldArenaDetailReq)request;
+			PlayerState p = session.Player;
+			int rival = (int)(req.m_TargetAccountUID - 900001);
+			CWorldArenaPlayerData d = rival >= 0 && rival < s_RivalNames.Length ? WorldArenaRival(p, rival)
+				: req.m_TargetAccountUID == long.Parse(p.AccountID) ? WorldArenaMine(p) : null;
+			JPPacketWorldArenaDetailAck ack = new JPPacketWorldArenaDetailAck();
+			if (d == null)
+			{
+				session.Send(ack, (short)EErrorType.EErrorType_CannotFindUser, callbackID);
+				return;
+			}
+			ack.m_TargetWorldCode = d.m_WorldCode;
+			ack.m_TargetAccountUID = d.m_AccountUID;
+			ack.m_TargetUserLevel = d.m_UserLevel;
+			ack.m_TargetNickName = d.m_NickName;
+			ack.m_TargetGuildName = d.m_GuildName;
+			ack.m_TargetLeaderSlot = d.m_LeaderSlot;
+			for (int i = 0; i < ack.m_TargetArenaSlot.Length; i++)
+				ack.m_TargetArenaSlot[i] = i < d.m_ArenaSlot.Length ? d.m_ArenaSlot[i] : MakeHero(0, 1);
+			ack.m_TargetScore = d.m_Score;
+			ack.m_TargetRank = d.m_Rank;
+			ack.m_TargetGrade = d.m_Grade;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// The grades of the world arena reward sheet, each from its score to the next grade's.
+		void OnWorldArenaGrade(Session session, JPPacket request, short callbackID)
+		{
+			JPPacketWorldArenaGradeAck ack = new JPPacketWorldArenaGradeAck();
+			int n = 0;
+			foreach (System.Text.Json.JsonElement row in m_Tables.Rows("worldarenareward"))
+			{
+				if (n == ack.m_Data.Length)
+					break;
+				ack.m_Data[n].m_Grade = Tables.Int(row, "Grade");
+				ack.m_Data[n].m_MinScore = Tables.Int(row, "Score");
+				ack.m_Data[n].m_MaxScore = int.MaxValue;
+				foreach (System.Text.Json.JsonElement other in m_Tables.Rows("worldarenareward"))
+					if (Tables.Int(other, "Score") > ack.m_Data[n].m_MinScore)
+						ack.m_Data[n].m_MaxScore = Math.Min(ack.m_Data[n].m_MaxScore, Tables.Int(other, "Score") - 1);
+				n++;
+			}
+			ack.m_DataCount = (short)n;
+			session.Send(ack, 0, callbackID);
+		}
+
+		// A ban vote: each hero named gets a vote; the votes come back as a push (no hero is banned
+		// in this league).
+		void OnWorldArenaBan(Session session, JPPacket request, short callbackID)
+		{
+			ModeState m = Modes(session.Player);
+			foreach (int tid in ((JPPacketWorldArenaBanReq)request).m_CharacterTID)
+			{
+				int votes;
+				m.WorldArenaBans.TryGetValue(tid, out votes);
+				if (tid > 0)
+					m.WorldArenaBans[tid] = votes + 1;
+			}
+			JPPacketWorldArenaBanDataAck data = new JPPacketWorldArenaBanDataAck();
+			foreach (KeyValuePair<int, int> kv in m.WorldArenaBans)
+			{
+				if (data.m_DataCount == data.m_Data.Length)
+					break;
+				data.m_Data[data.m_DataCount].m_CharacterTID = kv.Key;
+				data.m_Data[data.m_DataCount].m_Count = kv.Value;
+				data.m_DataCount++;
+			}
+			session.Send(data, 0, 0);
+			Done(session, request, callbackID);
 		}
 
 		// ---------------------------------------------------------------- guild war fights

@@ -1,6 +1,7 @@
 // Stand-in for the game's game server: the sky tower outside its fights. Entering sends the
 // tower's state (the floor reached, the recovery rolls left, the Beholder raid's entries, damage
-// and ranking); opening a treasure floor's box opens the next floor; a recovery roll takes one
+// and ranking); opening a treasure floor's box gives the floor's rewards (sky tower reward sheet)
+// and opens the next floor; a recovery roll takes one
 // roll and draws one of the six stones of the recovery table (all equally likely); the raid
 // ranking lists the players with Beholder damage, most first.
 using System;
@@ -73,13 +74,20 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// A treasure floor (every third): its box opens and the next floor opens.
+		// A treasure floor (every third): its box gives the floor's rewards and the next floor opens.
 		void OnConquestOpen(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
+			JPPacketConquestOpenAck ack = new JPPacketConquestOpenAck();
+			System.Text.Json.JsonElement? row = m_Tables.Find("skytowerreward", "Conquest", p.ConquestTID);
+			if (row != null)
+				foreach (System.Text.Json.JsonElement item in row.Value.GetProperty("Reward").EnumerateArray())
+					if (ack.m_RandomRewardCount < ack.m_RandomReward.Length)
+						ack.m_RandomReward[ack.m_RandomRewardCount++] = Item(Tables.Int(item, "ItemTID"), Tables.Int(item, "Count"));
+			GiveItems(session, p, new ArraySegment<ITEM_BASE_DATA>(ack.m_RandomReward, 0, ack.m_RandomRewardCount));
 			p.ConquestTID++;
 			SendConquestData(session, p);
-			session.Send(new JPPacketConquestOpenAck(), 0, callbackID);
+			session.Send(ack, 0, callbackID);
 		}
 
 		void OnConquestRaidRanker(Session session, JPPacket request, short callbackID)

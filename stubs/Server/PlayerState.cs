@@ -162,21 +162,22 @@ namespace StandInServer
 		// Its drops (JPPacketStageStartAck), given when it is won.
 		public ITEM_BASE_DATA[] StageRewards;
 
-		// A new account: the three heroes the first lessons use, in the story party, and the two
-		// explore ships of VIP 0 in port.
+		// A new account: six heroes (the world arena's fewest), the first five (the three the first
+		// lessons use first) in the story party, and the two explore ships of VIP 0 in port.
 		public static PlayerState CreateDefault()
 		{
 			PlayerState p = new PlayerState();
 			for (int i = 0; i < 2; i++)
 				p.Ships.Add(new ShipState { UID = i + 1, SlotType = (short)((int)EPlaySlotType.EPlaySlotType_Explore1 + i) });
-			int[] heroes = { 1029, 1021, 1008 };
+			int[] heroes = { 1029, 1021, 1008, 1001, 1035, 1040 };
 			for (int i = 0; i < heroes.Length; i++)
 			{
 				HeroState h = new HeroState();
 				h.TID = heroes[i];
 				for (int j = 0; j < h.SkillLevel.Length; j++)
 					h.SkillLevel[j] = 1;
-				h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] = (byte)(i + 1);
+				if (i < 5)
+					h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] = (byte)(i + 1);
 				p.Heroes.Add(h.TID, h);
 			}
 			p.Heroes[heroes[0]].PlaySlot[(int)EPlaySlotType.EPlaySlotType_Leader] = 1;

@@ -1,66 +1,288 @@
+using System;
 using GameHost;
 using StandInServer;
 using Xunit;
 
 /// <summary>
-/// An arena fight from the arena screen: a rival of the list is challenged, the arena party is
-/// picked on the start screen, the fight runs to its end, the arena result shows the outcome, and
-/// back in the arena screen the entry is used and the fight counted as the client reported it.
+/// The modes outside the story, one after another from the lobby of one new account (the program
+/// starts once per process): explore (a voyage, the sea search, the explore point purchase), the
+/// sky tower's treasure floor, the world arena, the arena (ranking, top player, a fight, its record,
+/// the day's five entries and the purchase of more) and the raid (its three entries and the
+/// purchase of more). Each part ends back in the lobby.
 /// </summary>
 public class ArenaTests
 {
+	Host m_pHost;
+
 	[Fact]
-	public void ArenaFightFromStartScreenToResultAndBack()
+	public void ModesFromTheLobby()
 	{
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
-		// The arena opens at the level its benefit row names.
+		// The arena opens at the level its benefit row names; the account stands at the sky
+		// tower's first treasure floor, and a voyage hour lasts a second.
 		pServerSettings.NewPlayer.UserLevel = 40;
+		pServerSettings.NewPlayer.ConquestTID = 3;
+		pServerSettings.VoyageHourSeconds = 1;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
 		{
 			pServer.Start();
-			Host pHost = StartRun.StartHost(pServer, "arena-tests");
-			StartRun.RegisterName(pHost);
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("ArenaButton") != null && UIManager.Instance().IsInputPossible(), 6000), pHost.Show());
+			m_pHost = StartRun.StartHost(pServer, "arena-tests");
+			StartRun.RegisterName(m_pHost);
+			Assert.True(m_pHost.RunUntil(() => Host.FindWidget("ArenaButton") != null && UIManager.Instance().IsInputPossible(), 6000), m_pHost.Show());
 
-			// The arena screen lists the rivals; one is challenged and the start screen opens.
-			Assert.Equal(string.Empty, pHost.Run("click ArenaButton"));
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 300), pHost.Show());
-			Assert.Equal(4, JCNetworkManager.Instance.m_pArenaInfo.m_RecommendCount);
-			Assert.Equal(string.Empty, pHost.Run("click BattleButton"));
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaStartUI") != null && Host.FindWidget("HeroIcon1") != null, 300), pHost.Show());
-
-			// No arena party yet: the three heroes join it, then the fight starts.
-			Assert.True(JCNetworkManager.Instance.IsAllEmptyPlaySlot(EPlaySlotType.EPlaySlotType_Arena));
-			Assert.Equal(string.Empty, pHost.Run("click HeroIcon1"));
-			Assert.True(pHost.RunUntil(() => Host.FindWidget("ItemButton3") != null, 300), pHost.Show());
-			foreach (string strCard in new string[] { "ItemButton1", "ItemButton2", "ItemButton3" })
-			{
-				Assert.Equal(string.Empty, pHost.Run("click " + strCard));
-			}
-			Assert.Equal(string.Empty, pHost.Run("click PartyQuitButton"));
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), pHost.Show());
-			Assert.NotNull(JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Arena, 2));
-			Assert.Equal(string.Empty, pHost.Run("click StartButton"));
-			Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000), pHost.Show());
-			string strRival = JCNetworkManager.Instance.m_pArenaInfo.m_BattleUser.m_NickName;
-			Assert.False(string.IsNullOrEmpty(strRival));
-
-			// The fight runs to its end (a side out or the time up); the arena result shows it.
-			Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaResultUI") != null && Host.FindWidget("NextButton") != null, 20000), pHost.Show());
-			GameScene pGame = SceneManager.Instance().GetScene(SceneType.EScene_Game) as GameScene;
-			Assert.True(pGame.IsGameEnd());
-			Assert.Equal(pGame.IsGameWin(), Host.FindWidget("Victory") != null);
-			Assert.Equal(!pGame.IsGameWin(), Host.FindWidget("Defeat") != null);
-
-			// Back in the arena screen: one entry of five is used and the fight is on the record.
-			Assert.Equal(string.Empty, pHost.Run("click NextButton"));
-			Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("ArenaUI") != null
-				&& UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
-			ARENA_USER_DATA pMine = JCNetworkManager.Instance.m_pArenaInfo.m_MyData;
-			Assert.Equal(1, pMine.m_ArenaCount);
-			Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pMine.m_WinCount);
-			Assert.Equal(pGame.IsGameWin() ? 0 : 1, (int)pMine.m_LoseCount);
+			Explore();
+			SkyTowerTreasure();
+			WorldArena();
+			Arena();
+			Raid();
 		}
+	}
+
+	void Click(string strWidget)
+	{
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget(strWidget) != null && UIManager.Instance().IsInputPossible(), 600), strWidget + "\n" + m_pHost.Show());
+		Assert.Equal(string.Empty, m_pHost.Run("click " + strWidget));
+	}
+
+	void WaitUI(string strUI)
+	{
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strUI) != null && UIManager.Instance().IsInputPossible(), 600), strUI + "\n" + m_pHost.Show());
+	}
+
+	void BackToLobby()
+	{
+		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("ArenaButton") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+	}
+
+	// The first five (or all six) heroes into the party of the open formation screen (cards in
+	// rows of four).
+	void PickHeroes(int iCount)
+	{
+		Click("HeroIcon1");
+		string[] pCards = { "ItemButton1", "ItemButton2", "ItemButton3", "ItemButton4", "ItemButton1 2", "ItemButton2 2" };
+		for (int i = 0; i < iCount; i++)
+		{
+			string strCard = pCards[i];
+			Assert.True(m_pHost.RunUntil(() => Host.FindWidget("ItemButton2", 2) != null, 300), m_pHost.Show());
+			Assert.Equal(string.Empty, m_pHost.Run("click " + strCard));
+		}
+		Click("PartyQuitButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), m_pHost.Show());
+	}
+
+	// Job 33: a ship sails for an hour and comes back with gold; the first search of a new
+	// account's points finds a pirate, the second finds its points short and buys them back (the
+	// explore point purchase, priced in gold for the search), the third finds a treasure's gold.
+	void Explore()
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		Click("ExploreButton");
+		WaitUI("ExploreUI");
+		Click("ExploreButton");
+		Click("TimeButton1");
+		Click("StartButton");
+		Click("PopupOKButton");
+		PickHeroes(5);
+		Click("StartButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreStartUI") == null && Host.FindWidget("SearchButton") != null
+			&& UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+
+		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
+		Click("SearchButton");
+		WaitUI("SearchStartUI");
+		Assert.Equal(ExploreSearchData.eSearchType.SearchPirate, pNet.m_pExploreSearchData.eNowSeach);
+		Assert.Equal(10, pNet.m_pExploreMyData.m_ExploreCurPoint);
+		Click("CloseButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("SearchStartUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+
+		int iGems = GameMoney.Instance().CashPoint;
+		Click("SearchButton");
+		Click("PopupOKButton");
+		WaitUI("PurchaseUI");
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RechargeExplorePoint).m_Amount, GameMoney.Instance().CashPoint);
+
+		int iGold = GameMoney.Instance().GamePoint;
+		Click("SearchButton");
+		WaitUI("ExploreRewardUI");
+		Assert.Equal(ExploreSearchData.eSearchType.SearchReward, pNet.m_pExploreSearchData.eNowSeach);
+		int iFound = pNet.m_pExploreSearchData.m_Data[0].m_ItemCount;
+		Assert.True(iFound > 0);
+		Assert.Equal(iGold + iFound, GameMoney.Instance().GamePoint);
+		Click("CloseButton");
+
+		iGold = GameMoney.Instance().GamePoint;
+		Click("ShipButton1");
+		WaitUI("ExploreRewardUI");
+		Assert.Equal(2004, pNet.m_pExploreEndReward.m_Data[0].m_ItemTID);
+		Assert.True(pNet.m_pExploreEndReward.m_Data[0].m_ItemCount > 0);
+		Assert.Equal(iGold + pNet.m_pExploreEndReward.m_Data[0].m_ItemCount, GameMoney.Instance().GamePoint);
+		Click("CloseButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Click("CloseButton");
+		BackToLobby();
+	}
+
+	// Jobs 31 and 32: the treasure floor's box gives the floor's rewards of the sky tower sheet
+	// (floor 3: 30 conquest points and 1500 gold).
+	void SkyTowerTreasure()
+	{
+		JCNetworkManager pNet = JCNetworkManager.Instance;
+		int iGold = GameMoney.Instance().GamePoint;
+		int iPoints = pNet.m_ConquestPoint;
+		Click("ConquestButton");
+		WaitUI("NewconquestUI");
+		Click("Mark3");
+		WaitUI("ConquestRewardUI");
+		Assert.Equal(2, pNet.m_ConquestRewardCount);
+		Assert.Equal(iPoints + 30, pNet.m_ConquestPoint);
+		Assert.Equal(iGold + 1500, GameMoney.Instance().GamePoint);
+		Click("CloseButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ConquestRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Click("CloseButton");
+		BackToLobby();
+	}
+
+	// Job 29: a new account has the six heroes the world arena takes, so its start screen opens;
+	// its ranking lists the rivals and the player.
+	void WorldArena()
+	{
+		Click("WorldArenaButton");
+		WaitUI("CombineArenaLobbyUI");
+		Click("ReadyButton");
+		WaitUI("CombineArenaStartUI");
+		Click("CloseButton");
+		Click("ListButton");
+		WaitUI("CombineArenaPopupUI");
+		Assert.True(m_pHost.RunUntil(() => JCNetworkManager.Instance.m_pWorldArenaInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
+		Assert.Equal("Tester", JCNetworkManager.Instance.m_pWorldArenaInfo.m_pTopRankListData[4].m_NickName);
+		Click("CloseButton");
+		Click("CloseButton");
+		BackToLobby();
+	}
+
+	// Jobs 26 to 28: the ranking holds the rivals and the player, the top player can be visited,
+	// a rival of the list is fought (the arena party picked on the start screen), the result shows
+	// the outcome, the entry is used and the fight is on the record.
+	void Arena()
+	{
+		ArenaInfo pArena = JCNetworkManager.Instance.m_pArenaInfo;
+		Click("ArenaButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 300), m_pHost.Show());
+		Assert.Equal(4, pArena.m_RecommendCount);
+
+		Click("TopRankingButton");
+		WaitUI("ArenaRankingUI");
+		Assert.Equal(5, pArena.m_TopRankListCount);
+		Assert.Equal("Tester", pArena.m_pTopRankListData[4].m_NickName);
+		Click("CloseButton");
+
+		Click("TopUser");
+		WaitUI("VisitUI");
+		Assert.Contains("NameLabel: " + pArena.m_TopData.m_NickName, m_pHost.Show());
+		Click("CloseButton");
+
+		Click("BattleButton");
+		WaitUI("ArenaStartUI");
+		Assert.True(JCNetworkManager.Instance.IsAllEmptyPlaySlot(EPlaySlotType.EPlaySlotType_Arena));
+		PickHeroes(5);
+		Assert.NotNull(JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Arena, 4));
+		GameScene pGame = Fight("ArenaResultUI");
+		string strRival = pArena.m_BattleUser.m_NickName;
+		Assert.False(string.IsNullOrEmpty(strRival));
+		Assert.Equal(pGame.IsGameWin(), Host.FindWidget("Victory") != null);
+		Assert.Equal(!pGame.IsGameWin(), Host.FindWidget("Defeat") != null);
+		Click("NextButton");
+		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("ArenaUI") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		ARENA_USER_DATA pMine = pArena.m_MyData;
+		Assert.Equal(1, pMine.m_ArenaCount);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pMine.m_WinCount);
+		Assert.Equal(pGame.IsGameWin() ? 0 : 1, (int)pMine.m_LoseCount);
+
+		Click("RecordButton");
+		WaitUI("ArenaRecordUI");
+		Assert.Equal(1, pArena.m_RecordCount);
+		Assert.Equal(strRival, pArena.m_pRecordData[0].m_NickName);
+		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 2, (int)pArena.m_pRecordData[0].m_Win);
+		Click("CloseButton");
+
+		// The day's other four entries; then a fight is refused and the entries are bought back.
+		for (int i = 0; i < 4; i++)
+		{
+			Click("BattleButton");
+			WaitUI("ArenaStartUI");
+			Fight("ArenaResultUI");
+			Click("NextButton");
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null
+				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		}
+		Assert.Equal(5, pArena.m_MyData.m_ArenaCount);
+		Click("BattleButton");
+		Assert.Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_ArenaTiket"), m_pHost.Show());
+		Click("PopupOKButton");
+		int iGems = GameMoney.Instance().CashPoint;
+		Click("ArenaResetButton");
+		WaitUI("PurchaseUI");
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.Equal(0, JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaCount);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ArenaLimitEnter).m_Amount, GameMoney.Instance().CashPoint);
+		Click("CloseButton");
+		BackToLobby();
+	}
+
+	// From the start screen open: the fight runs to its end (a side out or the time up) and the
+	// result screen of the mode opens.
+	GameScene Fight(string strResultUI)
+	{
+		Click("StartButton");
+		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strResultUI) != null && Host.FindWidget("NextButton") != null
+			&& UIManager.Instance().IsInputPossible(), 20000), m_pHost.Show());
+		GameScene pGame = SceneManager.Instance().GetScene(SceneType.EScene_Game) as GameScene;
+		Assert.True(pGame.IsGameEnd());
+		return pGame;
+	}
+
+	// Job 30: the raid's three entries are fought (the party of all six heroes), then a start
+	// offers the entries' purchase, which gives them back.
+	void Raid()
+	{
+		Click("RaidButton");
+		WaitUI("RaidUI");
+		for (int i = 0; i < 3; i++)
+		{
+			Click("EnterButton");
+			WaitUI("RaidStartUI");
+			if (i == 0)
+			{
+				PickHeroes(6);
+			}
+			Fight("RaidResultUI");
+			Click("NextButton");
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("RaidUI") != null && Host.FindWidget("EnterButton") != null
+				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		}
+		JCRaid pRaid = JCNetworkManager.Instance.m_pRaidInfos[1];
+		Assert.Equal(0, pRaid.m_RaidPlayCount);
+		int iGems = GameMoney.Instance().CashPoint;
+		Click("EnterButton");
+		WaitUI("RaidStartUI");
+		Click("StartButton");
+		WaitUI("PurchaseUI");
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.Equal(3, pRaid.m_RaidPlayCount);
+		Assert.Equal(1, pRaid.m_RaidRechargeCount);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
+		Click("CloseButton");
+		Click("CloseButton");
+		BackToLobby();
 	}
 }

@@ -19,10 +19,10 @@ public class ArenaTests
 	{
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		// The arena opens at the level its benefit row names; the account stands at the sky
-		// tower's first treasure floor, and a voyage hour lasts a second.
+		// tower's first treasure floor, and a voyage hour lasts three seconds.
 		pServerSettings.NewPlayer.UserLevel = 40;
 		pServerSettings.NewPlayer.ConquestTID = 3;
-		pServerSettings.VoyageHourSeconds = 1;
+		pServerSettings.VoyageHourSeconds = 3;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
 		{
@@ -56,8 +56,8 @@ public class ArenaTests
 			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 	}
 
-	// The first five (or all six) heroes into the party of the open formation screen (cards in
-	// rows of four).
+	// The first iCount heroes listed into the party of the open formation screen (cards in rows of
+	// four).
 	void PickHeroes(int iCount)
 	{
 		Click("HeroIcon1");
@@ -72,30 +72,55 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), m_pHost.Show());
 	}
 
-	// Job 33: a ship sails for an hour and comes back with gold; the first search of a new
-	// account's points finds a pirate, the second finds its points short and buys them back (the
-	// explore point purchase, priced in gold for the search), the third finds a treasure's gold.
+	// Job 33: a ship sails for three hours, another for an hour and comes back with gold (five
+	// heroes each); the first search of a new account's points (while the first ship sails)
+	// finds a pirate, which the second ship's party fights (the fight goes on the explore record);
+	// the second finds its points short and buys them back (the explore point purchase, priced in
+	// gold for the search), the third finds a treasure's gold.
 	void Explore()
 	{
 		JCNetworkManager pNet = JCNetworkManager.Instance;
 		Click("ExploreButton");
 		WaitUI("ExploreUI");
-		Click("ExploreButton");
-		Click("TimeButton1");
-		Click("StartButton");
-		Click("PopupOKButton");
-		PickHeroes(5);
-		Click("StartButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreStartUI") == null && Host.FindWidget("SearchButton") != null
-			&& UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		DateTime pBack = DateTime.Now;
+		for (int i = 0; i < 2; i++)
+		{
+			Click("ExploreButton");
+			Click(i == 0 ? "TimeButton3" : "TimeButton1");
+			Click("StartButton");
+			Click("PopupOKButton");
+			PickHeroes(5);
+			Click("StartButton");
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreStartUI") == null && Host.FindWidget("SearchButton") != null
+				&& UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+			pBack = DateTime.Now.AddSeconds(3.5);
+		}
+
+		Assert.True(m_pHost.RunUntil(() => DateTime.Now > pBack, 100000));
+		int iGold = GameMoney.Instance().GamePoint;
+		Click("ShipButton2");
+		WaitUI("ExploreRewardUI");
+		Assert.Equal(2004, pNet.m_pExploreEndReward.m_Data[0].m_ItemTID);
+		Assert.True(pNet.m_pExploreEndReward.m_Data[0].m_ItemCount > 0);
+		Assert.Equal(iGold + pNet.m_pExploreEndReward.m_Data[0].m_ItemCount, GameMoney.Instance().GamePoint);
+		Click("CloseButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
 
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
 		Click("SearchButton");
 		WaitUI("SearchStartUI");
 		Assert.Equal(ExploreSearchData.eSearchType.SearchPirate, pNet.m_pExploreSearchData.eNowSeach);
 		Assert.Equal(10, pNet.m_pExploreMyData.m_ExploreCurPoint);
+		GameScene pGame = Fight("ExploreResultUI", "StartButton2");
+		Click("NextButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreUI") != null && Host.FindWidget("RecordButton") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		Click("RecordButton");
+		WaitUI("ExploreRecordUI");
+		Assert.Equal(1, pNet.m_pExploreRecord.m_DataCount);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pNet.m_pExploreRecord.m_BattleRecord[0].m_Win);
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("SearchStartUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRecordUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
 
 		int iGems = GameMoney.Instance().CashPoint;
 		Click("SearchButton");
@@ -106,21 +131,13 @@ public class ArenaTests
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RechargeExplorePoint).m_Amount, GameMoney.Instance().CashPoint);
 
-		int iGold = GameMoney.Instance().GamePoint;
+		iGold = GameMoney.Instance().GamePoint;
 		Click("SearchButton");
 		WaitUI("ExploreRewardUI");
 		Assert.Equal(ExploreSearchData.eSearchType.SearchReward, pNet.m_pExploreSearchData.eNowSeach);
 		int iFound = pNet.m_pExploreSearchData.m_Data[0].m_ItemCount;
 		Assert.True(iFound > 0);
 		Assert.Equal(iGold + iFound, GameMoney.Instance().GamePoint);
-		Click("CloseButton");
-
-		iGold = GameMoney.Instance().GamePoint;
-		Click("ShipButton1");
-		WaitUI("ExploreRewardUI");
-		Assert.Equal(2004, pNet.m_pExploreEndReward.m_Data[0].m_ItemTID);
-		Assert.True(pNet.m_pExploreEndReward.m_Data[0].m_ItemCount > 0);
-		Assert.Equal(iGold + pNet.m_pExploreEndReward.m_Data[0].m_ItemCount, GameMoney.Instance().GamePoint);
 		Click("CloseButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
 		Click("CloseButton");
@@ -239,9 +256,9 @@ public class ArenaTests
 
 	// From the start screen open: the fight runs to its end (a side out or the time up) and the
 	// result screen of the mode opens.
-	GameScene Fight(string strResultUI)
+	GameScene Fight(string strResultUI, string strStart = "StartButton")
 	{
-		Click("StartButton");
+		Click(strStart);
 		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000), m_pHost.Show());
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strResultUI) != null && Host.FindWidget("NextButton") != null
 			&& UIManager.Instance().IsInputPossible(), 20000), m_pHost.Show());

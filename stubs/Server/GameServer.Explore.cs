@@ -1,8 +1,8 @@
 // Stand-in for the game's game server: explore outside its fights (the ships' state, their
 // parties and voyages, the sea search). A voyage lasts its hour type in hours (a setting can
 // shorten the hour). A search costs the explore points of the billing table; it finds another
-// player's ship sailing in that sea when there is one, else a pirate and a treasure by turns
-// (the pirate of the sea's number). A treasure brings the gold of the sea's row of the explore
+// player's ship sailing in that sea when there is one, else a pirate and a treasure by turns,
+// the pirate first (the pirate of the sea's number). A treasure brings the gold of the sea's row of the explore
 // enemy sheet (MinGold..MaxGold), a voyage that gold for each of its hours.
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,11 @@
 // Stand-in for the game's game server: the modes that fight outside the story (arena, dungeons,
 // raids, conquest, explore, guild war, world arena, event dungeons). Each mode's enter, start and
 // end requests get the plain data the client shows and fights with: rivals and their rosters
-// made from the playable heroes of the data, the open dungeons and raids, entry counts. The
-// stand-in sees no fight: an end counts as the client reports it (arena, explore) or as cleared
-// (conquest floors, event stages), and gives no rank change, score or reward.
+// made from the playable heroes of the data, the open dungeons and raids, entry counts, the
+// rankings (the rivals and the player) and the records of the fights fought; entries and waits
+// are bought at their billing rows. The stand-in sees no fight: an end counts as the client
+// reports it (arena, explore) or as cleared (conquest floors, event stages), and gives no rank
+// change, score or reward.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +30,7 @@ namespace StandInServer
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
 		public int WorldArenaFights;
 		public Dictionary<int, int> WorldArenaBans = new Dictionary<int, int>();
-		// The explore fights fought, and the name and level of what the last search found.
+		// The explore fights fought, and the name, level and defence of what the last search found.
 		public List<EXPLORE_BATTLERECORD> ExploreRecords = new List<EXPLORE_BATTLERECORD>();
 		public List<EXPLORE_BATTLERECORD_DETAIL> ExploreDetails = new List<EXPLORE_BATTLERECORD_DETAIL>();
 		public EXPLORE_BATTLERECORD ExploreFound;

@@ -1,9 +1,9 @@
 // Stand-in for the game's game server: the sky tower outside its fights. Entering sends the
 // tower's state (the floor reached, the recovery rolls left, the Beholder raid's entries, damage
 // and ranking); opening a treasure floor's box gives the floor's rewards (sky tower reward sheet)
-// and opens the next floor; a recovery roll takes one
-// roll and draws one of the six stones of the recovery table (all equally likely); the raid
-// ranking lists the players with Beholder damage, most first.
+// and opens the next floor; a recovery roll takes one roll and draws one of the six stones of the
+// recovery table (all equally likely); the raid ranking lists the players with Beholder damage,
+// most first.
 using System;
 using System.Collections.Generic;
 

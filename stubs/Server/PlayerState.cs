@@ -162,8 +162,9 @@ namespace StandInServer
 		// Its drops (JPPacketStageStartAck), given when it is won.
 		public ITEM_BASE_DATA[] StageRewards;
 
-		// A new account: six heroes (the world arena's fewest), the first five (the three the first
-		// lessons use first) in the story party, and the two explore ships of VIP 0 in port.
+		// A new account: six heroes (the fewest the world arena takes), the first five in the story
+		// party (a full one, so a story stage starts without asking for more), and the two explore
+		// ships of VIP 0 in port.
 		public static PlayerState CreateDefault()
 		{
 			PlayerState p = new PlayerState();

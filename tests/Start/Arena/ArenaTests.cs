@@ -5,10 +5,11 @@ using Xunit;
 
 /// <summary>
 /// The modes outside the story, one after another from the lobby of one new account (the program
-/// starts once per process): explore (a voyage, the sea search, the explore point purchase), the
-/// sky tower's treasure floor, the world arena, the arena (ranking, top player, a fight, its record,
-/// the day's five entries and the purchase of more) and the raid (its three entries and the
-/// purchase of more). Each part ends back in the lobby.
+/// starts once per process): explore (voyages, the sea search, a fight, the explore point
+/// purchase), the sky tower's treasure floor, the world arena (ranking, the day's five fights and
+/// the purchase of more), the arena (ranking, top player, a fight, its record, the day's five
+/// entries and the purchase of more) and the raid (its three entries and the purchase of more).
+/// Each part ends back in the lobby.
 /// </summary>
 public class ArenaTests
 {
@@ -164,19 +165,42 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Job 29: a new account has the six heroes the world arena takes, so its start screen opens;
-	// its ranking lists the rivals and the player.
+	// Job 29: its ranking lists the rivals and the player; a new account has the six heroes the
+	// world arena takes, so its start screen opens and the day's five coins are fought (each end
+	// answers the player's standing: the fights of the week, the grade of the sheet for the
+	// score), then a start offers the coins' purchase, which gives them back.
 	void WorldArena()
 	{
+		WorldArenaInfo pInfo = JCNetworkManager.Instance.m_pWorldArenaInfo;
 		Click("WorldArenaButton");
 		WaitUI("CombineArenaLobbyUI");
-		Click("ReadyButton");
-		WaitUI("CombineArenaStartUI");
-		Click("CloseButton");
 		Click("ListButton");
 		WaitUI("CombineArenaPopupUI");
-		Assert.True(m_pHost.RunUntil(() => JCNetworkManager.Instance.m_pWorldArenaInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
-		Assert.Equal("Tester", JCNetworkManager.Instance.m_pWorldArenaInfo.m_pTopRankListData[4].m_NickName);
+		Assert.True(m_pHost.RunUntil(() => pInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
+		Assert.Equal("Tester", pInfo.m_pTopRankListData[4].m_NickName);
+		Click("CloseButton");
+
+		Click("ReadyButton");
+		WaitUI("CombineArenaStartUI");
+		PickHeroes(6);
+		for (int i = 1; i <= 5; i++)
+		{
+			Fight("CombineArenaResultUI");
+			Assert.Equal(i, pInfo.m_MyData.m_WeeklyTotal);
+			Assert.Equal(4, pInfo.m_MyData.m_Grade);
+			Click("NextButton");
+			WaitUI("CombineArenaStartUI");
+			// The screen opens again as the world arena's data comes back.
+			m_pHost.RunFrames(60);
+		}
+		Assert.Equal(0, pInfo.m_WorldArenaCoin);
+		int iGems = GameMoney.Instance().CashPoint;
+		Click("StartButton");
+		WaitUI("PurchaseUI");
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.Equal(5, pInfo.m_WorldArenaCoin);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_WorldArenaCoinRecharge).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
 		Click("CloseButton");
 		BackToLobby();

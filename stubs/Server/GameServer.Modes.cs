@@ -29,7 +29,6 @@ namespace StandInServer
 		public int[] RaidRecharges = new int[5];
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
 		public int WorldArenaFights;
-		public Dictionary<int, int> WorldArenaBans = new Dictionary<int, int>();
 		// The explore fights fought, and the name, level and defence of what the last search found.
 		public List<EXPLORE_BATTLERECORD> ExploreRecords = new List<EXPLORE_BATTLERECORD>();
 		public List<EXPLORE_BATTLERECORD_DETAIL> ExploreDetails = new List<EXPLORE_BATTLERECORD_DETAIL>();
@@ -47,6 +46,8 @@ namespace StandInServer
 		static readonly string[] s_RivalNames = { "Arden", "Brisk", "Corin", "Dalia" };
 
 		readonly Dictionary<PlayerState, ModeState> m_Modes = new Dictionary<PlayerState, ModeState>();
+		// The world arena's ban votes of all players, by hero TID.
+		readonly Dictionary<int, int> m_WorldArenaBans = new Dictionary<int, int>();
 
 		void AddModeRules()
 		{
@@ -848,6 +849,7 @@ namespace StandInServer
 			score.m_Grade = me.m_Grade;
 			score.m_WeeklyTotal = me.m_WeeklyTotal;
 			session.Send(score, 0, 0);
+			SendWorldArenaBans(session);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaEnterReq>(), callbackID);
 		}
 
@@ -1024,20 +1026,11 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// A ban vote: each hero named gets a vote; the votes come back as a push (no hero is banned
-		// in this league).
-		void OnWorldArenaBan(Session session, JPPacket request, short callbackID)
+		// The votes so far (no hero is banned in this league).
+		void SendWorldArenaBans(Session session)
 		{
-			ModeState m = Modes(session.Player);
-			foreach (int tid in ((JPPacketWorldArenaBanReq)request).m_CharacterTID)
-			{
-				int votes;
-				m.WorldArenaBans.TryGetValue(tid, out votes);
-				if (tid > 0)
-					m.WorldArenaBans[tid] = votes + 1;
-			}
 			JPPacketWorldArenaBanDataAck data = new JPPacketWorldArenaBanDataAck();
-			foreach (KeyValuePair<int, int> kv in m.WorldArenaBans)
+			foreach (KeyValuePair<int, int> kv in m_WorldArenaBans)
 			{
 				if (data.m_DataCount == data.m_Data.Length)
 					break;
@@ -1046,6 +1039,19 @@ namespace StandInServer
 				data.m_DataCount++;
 			}
 			session.Send(data, 0, 0);
+		}
+
+		// A ban vote: each hero named gets a vote.
+		void OnWorldArenaBan(Session session, JPPacket request, short callbackID)
+		{
+			foreach (int tid in ((JPPacketWorldArenaBanReq)request).m_CharacterTID)
+			{
+				int votes;
+				m_WorldArenaBans.TryGetValue(tid, out votes);
+				if (tid > 0)
+					m_WorldArenaBans[tid] = votes + 1;
+			}
+			SendWorldArenaBans(session);
 			Done(session, request, callbackID);
 		}
 

@@ -165,10 +165,11 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Job 29: its ranking lists the rivals and the player; a new account has the six heroes the
-	// world arena takes, so its start screen opens and the day's five coins are fought (each end
-	// answers the player's standing: the fights of the week, the grade of the sheet for the
-	// score), then a start offers the coins' purchase, which gives them back.
+	// Job 29: its ranking lists the rivals and the player; a ban vote for two heroes comes back as
+	// a vote each; a new account has the six heroes the world arena takes, so its start screen
+	// opens and the day's five coins are fought (each end answers the player's standing: the
+	// fights of the week, the grade of the sheet for the score), then a start offers the coins'
+	// purchase, which gives them back.
 	void WorldArena()
 	{
 		WorldArenaInfo pInfo = JCNetworkManager.Instance.m_pWorldArenaInfo;
@@ -179,6 +180,15 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => pInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
 		Assert.Equal("Tester", pInfo.m_pTopRankListData[4].m_NickName);
 		Click("CloseButton");
+
+		Click("VoteButton");
+		WaitUI("VotePopupUI");
+		Click("HeroIcon1");
+		Click("HeroIcon2");
+		Click("VoteOkButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 600), m_pHost.Show());
+		Assert.Equal(2, pInfo.m_BanCharacterInfo.Length);
+		Assert.Equal(1, pInfo.m_BanCharacterInfo[0].m_Count);
 
 		Click("ReadyButton");
 		WaitUI("CombineArenaStartUI");

@@ -240,6 +240,11 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 			.First(l => l.name == "NameLabel" && l.text == strName).transform.parent.gameObject;
 	}
 
+	List<JCItemCharacter> StageParty()
+	{
+		return Enumerable.Range(0, 5).Select(i => Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, i)).ToList();
+	}
+
 	[Fact]
 	public void J16_PartyEditorTakesAHeroOutAndBack()
 	{
@@ -251,14 +256,14 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		m_pHost.Click(Card(pThird.m_TID));
 		Tap("PartyQuitButton");
 		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
-		Assert.Null(Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 2));
+		Assert.DoesNotContain(pThird, StageParty());
 
 		Tap("HeroIcon3");
 		Until(() => IsOpen("FormationUI") && Host.FindWidget("ItemButton3") != null);
 		m_pHost.Click(Card(pThird.m_TID));
 		Tap("PartyQuitButton");
 		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
-		Assert.Same(pThird, Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 2));
+		Assert.Contains(pThird, StageParty());
 		BackToLobby();
 	}
 

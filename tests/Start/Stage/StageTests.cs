@@ -162,7 +162,9 @@ public class StageTests
 	{
 		Click(pHost, "PartyEditButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("ItemButton3") != null, 300), pHost.Show());
-		Click(pHost, "ItemButton1", "ItemButton2", "ItemButton3", "PartyQuitButton");
+		// Five of the six heroes (the cards come in rows of four): a party short of heroes while more
+		// are held would be asked about first.
+		Click(pHost, "ItemButton1", "ItemButton2", "ItemButton3", "ItemButton4", "ItemButton1 2", "PartyQuitButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), pHost.Show());
 	}
 

@@ -676,24 +676,7 @@ namespace StandInServer
 			}
 
 			List<int> materials = new List<int>();
-			short error;
-			if (req.m_UseCashPoint != 0)
-			{
-				BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageImmediately, 0);
-				if (row == null)
-					error = (short)EErrorType.EErrorType_RechargeInfo;
-				else
-				{
-					error = Wallet.Pay(p, row.PriceItemID, row.Price * count);
-					if (!Wallet.IsCurrency(row.PriceItemID))
-						materials.Add(row.PriceItemID);
-				}
-			}
-			else
-			{
-				error = Wallet.Pay(p, 2000, count);
-				materials.Add(2000);
-			}
+			short error = PayImmediately(p, req.m_UseCashPoint != 0, count, materials);
 			if (error != 0)
 			{
 				session.Send(ack, error, callbackID);
@@ -748,6 +731,23 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
+		// An instant clear's price: the clear ticket (material 2000, one a clear), or gems at the
+		// instant clear price the client shows; the materials paid are added to the list.
+		short PayImmediately(PlayerState p, bool useCash, int count, List<int> materials)
+		{
+			if (!useCash)
+			{
+				materials.Add(2000);
+				return Wallet.Pay(p, 2000, count);
+			}
+			BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageImmediately, 0);
+			if (row == null)
+				return (short)EErrorType.EErrorType_RechargeInfo;
+			if (!Wallet.IsCurrency(row.PriceItemID))
+				materials.Add(row.PriceItemID);
+			return Wallet.Pay(p, row.PriceItemID, row.Price * count);
+		}
+
 		// A gold mine stage's instant clear, as a stage's: paid with the clear ticket (material 2000,
 		// one a clear) or with gems at the instant clear price the client shows, and with a pickaxe a
 		// clear; it gives the drops rolled from the mine stage's drop rows.
@@ -763,24 +763,7 @@ namespace StandInServer
 				return;
 			}
 			List<int> materials = new List<int>();
-			short error;
-			if (req.m_UseCashPoint != 0)
-			{
-				BillingRow row = m_Billing.Get(EUserActionType.EUserActionType_StageImmediately, 0);
-				if (row == null)
-					error = (short)EErrorType.EErrorType_RechargeInfo;
-				else
-				{
-					error = Wallet.Pay(p, row.PriceItemID, row.Price * count);
-					if (!Wallet.IsCurrency(row.PriceItemID))
-						materials.Add(row.PriceItemID);
-				}
-			}
-			else
-			{
-				error = Wallet.Pay(p, 2000, count);
-				materials.Add(2000);
-			}
+			short error = PayImmediately(p, req.m_UseCashPoint != 0, count, materials);
 			if (error != 0)
 			{
 				session.Send(ack, error, callbackID);
@@ -796,6 +779,7 @@ namespace StandInServer
 			GiveDrops(session, p, drops.ToArray());
 			drops.CopyTo(ack.m_RandomReward);
 			ack.m_RandomRewardCount = drops.Count;
+			GiveExperience(session, p, EPlaySlotType.EPlaySlotType_Stage, Energy("minestage", req.m_MineTID) * count);
 			ack.m_Score = 3;
 			session.Send(ack, 0, callbackID);
 		}

@@ -2251,9 +2251,8 @@ public class GameUI : UIBase
                 }
 				else if( DataManager.Instance().IsGuildWarType(m_NowStageType) )
 				{
-					ls.m_iReplayStageType = EPlaySlotType.EPlaySlotType_Stage;
+					ls.m_iReplayStageType = m_NowStageType;	// the lobby reopens the guild for a guild war slot
 
-                    UIManager.Instance().m_pReplayInfo.bExitStage = true;   // 길드전 화면으로 이동시키는 플래그 설정
                     JCNetworkManager.Instance.SetSelStage(-1);              // 길드전 화면을 활성화 하기 위한 스테이지 번호 설정                  
 				}
                 else

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameHost;
 using StandInServer;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 /// <summary>
 /// The start as the start tests run it: the stand-in server on free ports of this machine, the
@@ -56,5 +60,17 @@ public static class StartRun
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("NickInput") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 		Assert.Equal(string.Empty, pHost.Run("type NickInput Tester"));
 		Assert.Equal(string.Empty, pHost.Run("click PopupOKButton"));
+	}
+}
+
+/// <summary>
+/// Runs the jobs in the order of their names: each goes on from where the one before left the
+/// program.
+/// </summary>
+public class JobOrderer : ITestCaseOrderer
+{
+	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+	{
+		return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
 	}
 }

@@ -35,18 +35,6 @@ public class StartFixture : IDisposable
 }
 
 /// <summary>
-/// Runs the jobs in the order of their names: each goes on from where the one before left the
-/// program.
-/// </summary>
-public class JobOrderer : ITestCaseOrderer
-{
-	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
-	{
-		return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
-	}
-}
-
-/// <summary>
 /// The start, as a player taps it: logos, title and patch list, server select, login, name,
 /// intro, loading, the tutorial fight, then from the lobby the tap sound, the credits, the EXP
 /// item lesson, the app going to the background, and a lost connection.

@@ -123,22 +123,12 @@ public sealed class OtherPlayer : IDisposable
 }
 
 /// <summary>
-/// The jobs run in the order of their names (each builds on the state the one before left).
-/// </summary>
-public class ByName : ITestCaseOrderer
-{
-	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> pCases) where TTestCase : ITestCase
-	{
-		return pCases.OrderBy(c => c.TestMethod.Method.Name, StringComparer.Ordinal);
-	}
-}
-
-/// <summary>
 /// The guild jobs (hub, create, info and join, member records, guild war, season rewards) and the
 /// social ones (chat, chat user actions, friends, ranking), played from the lobby; the other
 /// players are plain clients of the same server.
 /// </summary>
-[TestCaseOrderer("ByName", "Guild.Tests")]
+// The jobs run in the order of their names: each builds on the state the one before left.
+[TestCaseOrderer("JobOrderer", "Guild.Tests")]
 public class GuildSocialTests : IClassFixture<GuildSocialRun>
 {
 	readonly GuildSocialRun m_pRun;

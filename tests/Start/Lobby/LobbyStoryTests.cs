@@ -44,15 +44,7 @@ public class LobbyRun : IDisposable
 }
 
 // The jobs run in the order of their names (J09 first).
-public class ByNameOrderer : ITestCaseOrderer
-{
-	public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
-	{
-		return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
-	}
-}
-
-[TestCaseOrderer("ByNameOrderer", "Lobby.Tests")]
+[TestCaseOrderer("JobOrderer", "Lobby.Tests")]
 public class LobbyStoryTests : IClassFixture<LobbyRun>
 {
 	readonly Host m_pHost;

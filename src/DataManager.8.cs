@@ -400,7 +400,8 @@ public partial class DataManager : MonoBehaviour
 
 	/// <summary>
 	/// One step of the load after patching: loads the config lists one after another, requests
-	/// every data sheet, then parses the sheets in slot order as they arrive.
+	/// every data sheet, then parses one sheet a step in slot order as they arrive, so the lists
+	/// are loaded before the title's progress (FilePatchManager) reaches the steps that use them.
 	/// </summary>
 	public void UpdateReadDSFile()
 	{
@@ -426,7 +427,7 @@ public partial class DataManager : MonoBehaviour
 			}
 		}
 
-		while (m_iNowReadDSFile < (int)DSFiles.DS_Max)
+		if (m_iNowReadDSFile < (int)DSFiles.DS_Max)
 		{
 			if (m_iNowReadDSFile == (int)DSFiles.DS_Text)
 			{
@@ -434,7 +435,7 @@ public partial class DataManager : MonoBehaviour
 					return;
 
 				m_iNowReadDSFile++;
-				continue;
+				return;
 			}
 
 			DSDataFile pFile = m_DSFiles[m_iNowReadDSFile];

@@ -82,6 +82,13 @@ public class StartTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
+	public void Job01b_TitleDoorOpensWithItsSound()
+	{
+		// Near the end of the data load the title's door opens, with its sound.
+		Assert.True(m_pHost.RunUntil(() => IsPlaying("titleani01"), 3000), m_pHost.Show());
+	}
+
+	[Fact]
 	public void Job02_TitlePlaysMusicThenLogin()
 	{
 		// The title music plays through the patch list, started once.

@@ -242,7 +242,14 @@ public class CharacterInfoUI : UIBase
 				continue;
 			}
 			SetIconUI(m_pPrevCostumeList[i], m_pSkinSlots[i]);
-			m_pSkinSlots[i].GetComponentsInChildren<UILabel>(true)[0].text = m_pPrevCostumeList[i].pItemName;
+			UILabel[] pSkinLabels = m_pSkinSlots[i].GetComponentsInChildren<UILabel>(true);
+			for (int j = 0; j < pSkinLabels.Length; j++)
+			{
+				if (pSkinLabels[j].name == "SkinNameLabel")
+				{
+					pSkinLabels[j].text = m_pPrevCostumeList[i].pItemName;
+				}
+			}
 			SetNewIcon(m_pSkinSlots[i], "CheckSprite", m_pServerData != null && m_pServerData.m_CostumeTID == m_pPrevCostumeList[i].iID);
 		}
 	}
@@ -297,10 +304,12 @@ public class CharacterInfoUI : UIBase
 	}
 
 	/// <summary>
-	/// Back from the costume shop: the skin tab again.
+	/// Back from the costume shop: the held costumes listed again (one may have been bought
+	/// there) and the skin tab again.
 	/// </summary>
 	public void BackCostumeShopUI()
 	{
+		ChangeUnit(m_pServerData, m_pClientData);
 		GoSkinMenu();
 	}
 
@@ -378,10 +387,10 @@ public class CharacterInfoUI : UIBase
 		if (m_iCloseCount > 0)
 		{
 			m_iCloseCount--;
+			// LobbyScene keeps this screen and opens it again; HeroUI removes both when it closes.
 			if (m_iCloseCount == 0)
 			{
-				UIManager.Instance().RemoveUI(m_strUIPanelName);
-				return false;
+				SetActive(false);
 			}
 		}
 		return true;

@@ -7,16 +7,18 @@ using Xunit;
 
 /// <summary>
 /// The stand-in server and the program, started once for the hero and item jobs: a level 30
-/// account that has done its lessons, with Mira's costume, three stones of the highest grade to
-/// sell, Elka at the end of the hero level cap of level 30 but one potion, and an Iron Sword at
-/// its upgrade limit with an enchant (the forge takes it), then the lobby. Each job picks its own
-/// items, so the jobs may run in any order.
+/// account that has done its lessons, with Mira's costume, the gems for Bran's (500 more than a
+/// new account's), three stones of the highest grade to sell, Elka at the end of the hero level
+/// cap of level 30 but one potion, and an Iron Sword at its upgrade limit with an enchant (the
+/// forge takes it), then the lobby. Each job picks its own items, so the jobs may run in any
+/// order.
 /// </summary>
 public class HeroesRun : IDisposable
 {
 	public const int MIRA = 1029;
 	public const int ELKA = 1008;
 	public const int COSTUME = 6002;
+	public const int BRAN_COSTUME = 6001;
 	public const int ENCHANT_BASE = 7;
 	public const int RADIANT_STONE = 5004;
 
@@ -29,6 +31,7 @@ public class HeroesRun : IDisposable
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		PlayerState pNew = pServerSettings.NewPlayer;
 		pNew.UserLevel = 30;
+		pNew.CashPoint += 500;
 		pNew.Materials.Add(COSTUME, 1);
 		pNew.Materials.Add(RADIANT_STONE, 3);
 		// Level 30 caps heroes at 40; chexp's level 40 row ends at 50800.
@@ -187,7 +190,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	[Fact]
 	public void HeroDetailPutsThePickedPieceOnAnEmptySlot()
 	{
-		OpenMira();
+		OpenHero("SortSorcerer", "Mira");
 		m_pRun.Tap("EquipTab", "EquipSlot1");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
 		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
@@ -210,7 +213,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	public void CostumeShopFromTheHeroScreenPutsOnAHeldCostume()
 	{
 		string strCostume = DataManager.Instance().GetItemCostumeData(HeroesRun.COSTUME).pItemName;
-		OpenMira();
+		OpenHero("SortSorcerer", "Mira");
 		m_pRun.Tap("SkinTab");
 		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		Assert.Null(Host.FindWidget("CheckSprite"));
@@ -227,6 +230,34 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI") && UIManager.Instance().GetUI("CostumeShopUI") == null), m_pRun.m_pHost.Show());
 		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		Assert.NotNull(Host.FindWidget("CheckSprite"));
+		CloseHero();
+	}
+
+	// Issue 18: a costume bought in the costume shop that the hero screen opened is in its skin tab
+	// on return; the hero screen closed and opened again from the same list shows the hero again.
+	[Fact]
+	public void HeroScreenReopensAndListsACostumeBoughtFromIt()
+	{
+		string strCostume = DataManager.Instance().GetItemCostumeData(HeroesRun.BRAN_COSTUME).pItemName;
+		OpenHero("SortWarrior", "Bran");
+		m_pRun.Tap("SkinTab", "CostumeShopButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopUI") && !HeroesRun.Shown("CharacterInfoUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("SortWarrior", "ItemButton1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopInfoUI") && Host.FindWidget("itembutton2") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("itembutton2", "BuyButton", "PopupOKButton");
+		Assert.True(m_pRun.Until(() => Count(HeroesRun.BRAN_COSTUME) == 1), m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CostumeShopUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI") && UIManager.Instance().GetUI("CostumeShopUI") == null), m_pRun.m_pHost.Show());
+		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => !HeroesRun.Shown("CharacterInfoUI") && HeroesRun.Shown("HeroUI")), m_pRun.m_pHost.Show());
+		m_pRun.Tap("ItemButton1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI")), m_pRun.m_pHost.Show());
+		Assert.Contains("Bran", HeroesRun.Label("NameLabel").text);
+		m_pRun.Tap("SkinTab");
+		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		CloseHero();
 	}
 
@@ -255,13 +286,35 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		OpenInventory();
 		m_pRun.Tap("SellAllButton");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
-		// The highest grade first.
-		m_pRun.Tap("ItemButton1");
+		Pick(HeroesRun.RADIANT_STONE);
 		Assert.Contains(DataManager.Instance().GetItemData(HeroesRun.RADIANT_STONE).pItemName, HeroesRun.Label("ItemNameLabel").text);
 		Assert.Contains("PriceLabel: " + iPrice + "\n", m_pRun.m_pHost.Show());
 		m_pRun.Tap("SellButton", "PopupOKButton");
 		Assert.True(m_pRun.Until(() => Count(HeroesRun.RADIANT_STONE) == 0), m_pRun.m_pHost.Show());
 		Assert.Equal(iGold + iPrice, GameMoney.Instance().GamePoint);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenPopupUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// Issue 18: the equipment tab's bulk break popup lists the pieces held; one picked there breaks.
+	[Fact]
+	public void BulkBreakListsThePiecesAndBreaksThePickedOne()
+	{
+		const int PIECE = 4004;
+		OpenInventory();
+		m_pRun.Tap("SortEquip", "BreakAllButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		int iCount = Net.GetEquipItemMaterialDic().Count;
+		Pick(PIECE);
+		m_pRun.Tap("BreakButton", "PopupOKButton");
+		Assert.True(m_pRun.Until(() => Net.GetEquipItemMaterialDic().Count == iCount - 1), m_pRun.m_pHost.Show());
+		foreach (JCItemEquip pEquip in Net.GetEquipItemMaterialDic().Values)
+		{
+			Assert.NotEqual(PIECE, pEquip.m_TID);
+		}
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenBreakAllUI") == null && HeroesRun.Shown("InvenPopupUI")), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenPopupUI") == null), m_pRun.m_pHost.Show());
 		CloseInventory();
@@ -426,20 +479,37 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
 	}
 
-	// The hero list's mages, then Mira's detail.
-	void OpenMira()
+	// The hero list's class strSort, then the detail of its first hero, strName.
+	void OpenHero(string strSort, string strName)
 	{
 		m_pRun.Tap("HeroButton");
-		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && Host.FindWidget("SortSorcerer") != null), m_pRun.m_pHost.Show());
-		m_pRun.Tap("SortSorcerer", "ItemButton1");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && Host.FindWidget(strSort) != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap(strSort, "ItemButton1");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI")), m_pRun.m_pHost.Show());
-		Assert.Contains("Mira", HeroesRun.Label("NameLabel").text);
+		Assert.Contains(strName, HeroesRun.Label("NameLabel").text);
+	}
+
+	// Taps the bulk popup's rows until the one of iTID is picked (a row picked by the way is
+	// tapped again, which unpicks it).
+	void Pick(int iTID)
+	{
+		InvenPopupUI pPopup = UIManager.Instance().GetUI("InvenPopupUI") as InvenPopupUI;
+		foreach (string strRow in HeroesRun.Rows())
+		{
+			m_pRun.Tap(strRow);
+			if (pPopup.GetSelectItemTID() == iTID)
+			{
+				break;
+			}
+			m_pRun.Tap(strRow);
+		}
+		Assert.Equal(iTID, pPopup.GetSelectItemTID());
 	}
 
 	void CloseHero()
 	{
 		m_pRun.Tap("CloseButton");
-		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("CharacterInfoUI") == null && HeroesRun.Shown("HeroUI")), m_pRun.m_pHost.Show());
+		Assert.True(m_pRun.Until(() => !HeroesRun.Shown("CharacterInfoUI") && HeroesRun.Shown("HeroUI")), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
 	}

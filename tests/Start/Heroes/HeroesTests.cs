@@ -242,7 +242,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		string strName = DataManager.Instance().GetItemEquipData(Net.GetEquipItemMaterialDic()[pInven.GetSelectItemUID()].m_TID).pItemName;
 		Assert.Contains(strName, HeroesRun.Label("ItemNameLabel").text);
 		m_pRun.Tap("SortItem", "ItemButton2");
-		Assert.Equal("Item number : " + Count(pInven.GetSelectItemTID()), HeroesRun.Label("ItemQuantityLabel").text);
+		Assert.Equal("Quantity : " + Count(pInven.GetSelectItemTID()), HeroesRun.Label("ItemQuantityLabel").text);
 		CloseInventory();
 	}
 
@@ -388,6 +388,28 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.Equal(iGold - 1000, GameMoney.Instance().GamePoint);
 		m_pRun.Tap("OKButton", "CloseButton");
 		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("ForgeUI") == null && HeroesRun.Shown("InvenUI")), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// A transcend of the tower sword (rarity 17, grade 1): the screen tells its result in words,
+	// success when the grade went up, failure when it stayed.
+	[Fact]
+	public void TranscendTellsItsResult()
+	{
+		const int STONE = 5002;
+		int iStones = Count(STONE);
+		OpenInventory();
+		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+		m_pRun.Tap("SortEquip");
+		m_pRun.Select(p => p.GetSelectItemTID() == 4031);
+		int iUID = pInven.GetSelectItemUID();
+		m_pRun.Tap("EnhanceButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("EquipEnhanceTranscendUI") && Host.FindWidget("TranscendButton") != null), m_pRun.m_pHost.Show());
+		m_pRun.Tap("TranscendButton");
+		Assert.True(m_pRun.Until(() => Count(STONE) == iStones - 3 && Host.FindWidget("ResultLabel") != null), m_pRun.m_pHost.Show());
+		Assert.Equal(Net.GetEquipItemInfo(iUID).m_Grade == 2 ? "Transcend succeeded! The grade went up." : "The transcend failed. The grade stays.", HeroesRun.Label("ResultLabel").text);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("EquipEnhanceTranscendUI") == null), m_pRun.m_pHost.Show());
 		CloseInventory();
 	}
 

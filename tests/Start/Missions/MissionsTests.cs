@@ -99,7 +99,7 @@ public class MissionsTests
 		Click(pHost, "AcceptButton");
 		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.GetEnergy() != iEnergy, 300), pHost.Show());
 		Assert.Equal(iEnergy + 30, JCNetworkManager.Instance.GetEnergy());
-		Assert.Contains("Reward count 3 / 1 / 4", pHost.Show());
+		Assert.Contains("Claims left today: 3 (1/4)", pHost.Show());
 		Click(pHost, "AcceptCloseButton");
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());

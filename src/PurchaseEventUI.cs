@@ -143,7 +143,7 @@ public class PurchaseEventUI : UIBase
                 // receives the request and gives the final result.
                 if(GetEventCoinCount() < m_pEventList[iIndex].m_iPrice)
                 {
-                    UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("Songpyeon_Alert1"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+                    UIManager.Instance().OpenPopup(null, null, string.Format(DataManager.Instance().GetGameText("Songpyeon_Alert1"), m_pEventList[iIndex].m_iPrice), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
                 }
                 else
                 {

@@ -113,14 +113,14 @@ public class MissionsTests
 		int iGem = GameMoney.Instance().CashPoint;
 		Click(pHost, "AchievementButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("CompleteButton") != null, 300), pHost.Show());
-		Assert.Equal("Hero Collector 1", Label("AchievementUI", "TitleLabel"));
+		Assert.Equal("Player Level 1", Label("AchievementUI", "TitleLabel"));
 		Click(pHost, "CompleteButton");
-		Assert.True(pHost.RunUntil(() => Label("AchievementUI", "TitleLabel") == "Hero Collector 2", 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Label("AchievementUI", "TitleLabel") == "Player Level 2", 300), pHost.Show());
 		Assert.Equal(iGem + 20, GameMoney.Instance().CashPoint);
 		Click(pHost, "PopupOKButton");
 
 		Click(pHost, "SortNormal");
-		Assert.Equal("Daily Battles 1", Label("AchievementUI", "TitleLabel"));
+		Assert.Equal("Heroes Owned 1", Label("AchievementUI", "TitleLabel"));
 		Click(pHost, "AllAcept");
 		Assert.True(pHost.RunUntil(() => Label("AchievementUI", "AcheiveCountLabel") == "0/0", 300), pHost.Show());
 		Assert.Equal(iGem + 40, GameMoney.Instance().CashPoint);
@@ -143,7 +143,7 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 		Click(pHost, "AchievementButton");
 		Click(pHost, "SortGuild");
-		Assert.Equal("Guild Expedition 1", Label("AchievementUI", "TitleLabel"));
+		Assert.Equal("Stage Plays 1", Label("AchievementUI", "TitleLabel"));
 		Assert.Equal("0 / 3", Label("AchievementUI", "ProgressLabel"));
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
@@ -166,7 +166,7 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 
 		Click(pHost, "AchievementButton");
-		Assert.Contains("TitleLabel: Adventurer 1\n  DescriptionLabel: Adventurer: reach 5.\n  ProgressLabel: 1 / 5", pHost.Show());
+		Assert.Contains("TitleLabel: Stages Today 1\n  DescriptionLabel: Play 5 stages today.\n  ProgressLabel: 1 / 5", pHost.Show());
 		Click(pHost, "SortGuild");
 		Assert.Equal("1 / 3", Label("AchievementUI", "ProgressLabel"));
 		Click(pHost, "CloseButton");

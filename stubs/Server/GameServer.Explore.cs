@@ -228,11 +228,12 @@ namespace StandInServer
 		}
 
 		// The explore points back to their most (30), at the price of the billing row (the one the
-		// client shows).
+		// client shows), as many times a day as the player's VIP level allows.
 		void OnRechargeExplorePoint(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
-			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_RechargeExplorePoint, 0))
+			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_ExplorePointRecharge, p.ExplorePointRechargeCount)
+				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_RechargeExplorePoint, 0))
 				return;
 			p.ExplorePoint = Math.Max(p.ExplorePoint, 30);
 			p.ExplorePointRechargeCount++;

@@ -19,6 +19,9 @@ namespace StandInServer
 		public const int WORLD_ARENA_COINS = 5;
 
 		public int ArenaCount;
+		// The day's buys of arena entries and world arena coins.
+		public int ArenaTicketBuys;
+		public int WorldArenaCoinBuys;
 		public int ArenaWin;
 		public int ArenaLose;
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
@@ -317,12 +320,16 @@ namespace StandInServer
 			session.Send(data, 0, 0);
 		}
 
-		// The day's entries back.
+		// The day's entries back, at the billing row the client shows (the first), as many times a
+		// day as the player's VIP level allows.
 		void OnBuyArenaEnterTicket(Session session, JPPacket request, short callbackID)
 		{
-			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaLimitEnter, 0))
+			ModeState m = Modes(session.Player);
+			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_ArenaEnterTicket, m.ArenaTicketBuys)
+				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaLimitEnter, 0))
 				return;
-			Modes(session.Player).ArenaCount = 0;
+			m.ArenaTicketBuys++;
+			m.ArenaCount = 0;
 			SendArenaData(session);
 			Done(session, request, callbackID);
 		}
@@ -802,7 +809,8 @@ namespace StandInServer
 			ModeState m = Modes(session.Player);
 			if (((JPPacketRaidRechargeReq)request).m_RaidTID != RAID_TID)
 				Refuse(session, request, callbackID, EErrorType.EErrorType_RaidClose);
-			else if (PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidCountReset, m.RaidRecharges[RAID_TID]))
+			else if (CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_RaidRecharge, m.RaidRecharges[RAID_TID])
+				&& PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidCountReset, m.RaidRecharges[RAID_TID]))
 			{
 				m.RaidPlays[RAID_TID] = 0;
 				m.RaidRecharges[RAID_TID]++;
@@ -997,12 +1005,15 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The day's coins back, at the price of the billing row (the one the client shows).
+		// The day's coins back, at the price of the billing row (the one the client shows), as many
+		// times a day as the player's VIP level allows.
 		void OnWorldArenaRecharge(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
-			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_WorldArenaCoinRecharge, 0))
+			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_WorldArenaCoinRecharge, m.WorldArenaCoinBuys)
+				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_WorldArenaCoinRecharge, 0))
 				return;
+			m.WorldArenaCoinBuys++;
 			m.WorldArenaCoins = ModeState.WORLD_ARENA_COINS;
 			SendWorldArenaCoins(session);
 			Done(session, request, callbackID);
@@ -1220,16 +1231,23 @@ namespace StandInServer
 			session.Send(data, 0, 0);
 		}
 
-		// Only the stage after the last cleared one can be fought.
+		// Only the stage after the last cleared one can be fought; its start spends the energy of its
+		// row, as a story stage's does.
 		void OnEventDungeonStart(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
 			int stage = ((JPPacketEventDungeonStartReq)request).m_EventDungeonStage;
+			short error = 0;
 			if (stage != m.EventStage + 1)
+				error = (short)EErrorType.EErrorType_EventDungeonPlay;
+			else
+				error = Wallet.Pay(session.Player, 2011, Energy("eventstage", stage));
+			if (error != 0)
 			{
-				session.Send(new JPPacketEventDungeonStartAck(), (short)EErrorType.EErrorType_EventDungeonPlay, callbackID);
+				session.Send(new JPPacketEventDungeonStartAck(), error, callbackID);
 				return;
 			}
+			SendCurrencies(session, session.Player);
 			m.EventStagePlaying = stage;
 			session.Send(new JPPacketEventDungeonStartAck(), 0, callbackID);
 		}

@@ -568,24 +568,38 @@ namespace StandInServer
 
 		// Experience of a won fight or an instant clear, one rule for every mode: no table names a
 		// fight's experience, so the player and each hero of the fight's party gain the energy of
-		// its table row; levels follow the userexp and chexp steps. The level and the heroes come
-		// as pushes before the end ack, as at the login.
+		// its table row; levels follow the userexp and chexp steps. Each level gained gives the
+		// energy of its userexp row (as UserLevelUpUI adds it up), sent before the level; a hero
+		// stops at the hero level cap of the player's level, as with EXP potions. The level and the
+		// heroes come as pushes before the end ack, as at the login.
 		void GiveExperience(Session session, PlayerState p, EPlaySlotType slot, int exp)
 		{
+			int before = p.UserLevel;
 			p.UserExp += exp;
 			p.UserLevel = Math.Max(p.UserLevel, m_Tables.Level("userexp", p.UserExp));
+			for (int i = before + 1; i <= p.UserLevel; i++)
+			{
+				System.Text.Json.JsonElement? gained = m_Tables.Find("userexp", "Level", i);
+				p.Energy += gained == null ? 0 : Tables.Int(gained.Value, "Benefit", (int)EUserBenefitType.EUserBenefitType_LevelUpEnergy);
+			}
+			if (p.UserLevel > before)
+				SendEnergy(session, p);
 			JPPacketUserLevelDataAck level = new JPPacketUserLevelDataAck();
 			level.m_UserLevel = p.UserLevel;
 			level.m_UserEXP = p.UserExp;
 			session.Send(level, 0, 0);
 
+			System.Text.Json.JsonElement? user = m_Tables.Find("userexp", "Level", p.UserLevel);
+			int cap = user == null ? 0 : Tables.Int(user.Value, "Benefit", (int)EUserBenefitType.EUserBenefitType_CharacterLevelMax);
+			System.Text.Json.JsonElement? last = m_Tables.Find("chexp", "Level", cap);
+			int maxExp = last == null ? int.MaxValue : Tables.Int(last.Value, "NextExp");
 			List<int> changed = new List<int>();
 			foreach (HeroState h in p.Heroes.Values)
 			{
 				if (h.PlaySlot[(int)slot] == 0)
 					continue;
-				h.Exp += exp;
-				h.Level = (byte)Math.Max(h.Level, m_Tables.HeroLevel(h.Exp));
+				h.Exp = Math.Max(h.Exp, (int)Math.Min((long)h.Exp + exp, maxExp));
+				h.Level = (byte)Math.Max(h.Level, Math.Min(m_Tables.HeroLevel(h.Exp), cap));
 				changed.Add(h.TID);
 			}
 			SendHeroes(session, p, changed);
@@ -784,10 +798,14 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// Pickaxes back to the most held, at the price of the day's count-th billing row.
+		// Pickaxes back to the most held, at the price of the day's count-th billing row; refused
+		// while every pickaxe is held.
 		void OnMineRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_MineRecharge, session.Player.MineCoinRechargeCount);
+			if (session.Player.MineCoin >= (int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin)
+				Refuse(session, request, callbackID, EErrorType.EErrorType_MineCoinFull);
+			else
+				Recharge(session, request, callbackID, EUserActionType.EUserActionType_MineRecharge, session.Player.MineCoinRechargeCount, EVIPBenefitType.EVIPBenefitType_MineCoinRecharge);
 		}
 
 		// A post to the player's timeline (level-up or hero summon, ETimeLineType): the stand-in has
@@ -848,25 +866,28 @@ namespace StandInServer
 
 		void OnEnergyRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_EnergyRecharge, session.Player.EnergyRechargeCount);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_EnergyRecharge, session.Player.EnergyRechargeCount, EVIPBenefitType.EVIPBenefitType_EnergyRecharge);
 		}
 
 		void OnGamePointRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_GamePointRecharge, session.Player.GamePointRechargeCount);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_GamePointRecharge, session.Player.GamePointRechargeCount, EVIPBenefitType.EVIPBenefitType_GamePointRecharge);
 		}
 
 		void OnSkillPointRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_SkillPointRecharge, session.Player.SkillPointRechargeCount);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_SkillPointRecharge, session.Player.SkillPointRechargeCount, EVIPBenefitType.EVIPBenefitType_SkillPointRecharge);
 		}
 
 		// The count-th recharge of the day at the price of the billing row, which also says what it
-		// gives. Refused when the table has no such row or the player cannot pay.
-		void Recharge(Session session, JPPacket request, short callbackID, EUserActionType action, int count)
+		// gives. Refused past the day's count of the player's VIP level, when the table has no such
+		// row or the player cannot pay.
+		void Recharge(Session session, JPPacket request, short callbackID, EUserActionType action, int count, EVIPBenefitType benefit)
 		{
 			PlayerState p = session.Player;
 			short type = PacketCatalog.TypeCode(request.GetType());
+			if (!CheckDailyBuy(session, request, callbackID, benefit, count))
+				return;
 			BillingRow row = m_Billing.Get(action, count);
 			if (row == null)
 			{
@@ -906,6 +927,17 @@ namespace StandInServer
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
 			Acks.SendEmpty(m_Catalog, session, type, callbackID);
+		}
+
+		// A buy of the day: at most the day's count of the player's VIP level (vipexp Benefit); false,
+		// with the refusal sent, once the day's buys reach it.
+		bool CheckDailyBuy(Session session, JPPacket request, short callbackID, EVIPBenefitType benefit, int count)
+		{
+			System.Text.Json.JsonElement? vip = m_Tables.Find("vipexp", "Level", session.Player.VipLevel);
+			if (vip != null && count < Tables.Int(vip.Value, "Benefit", (int)benefit))
+				return true;
+			Refuse(session, request, callbackID, EErrorType.EErrorType_RechargeInfo);
+			return false;
 		}
 
 		// No store here: a purchase in real money is never verified as paid (one in an in-game

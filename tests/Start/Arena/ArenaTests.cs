@@ -20,9 +20,10 @@ public class ArenaTests
 	{
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		// The arena opens at the level its benefit row names; the account stands at the sky
-		// tower's first treasure floor, and a voyage hour lasts three seconds.
+		// tower's first treasure floor, holds 1000 gems, and a voyage hour lasts three seconds.
 		pServerSettings.NewPlayer.UserLevel = 40;
 		pServerSettings.NewPlayer.ConquestTID = 3;
+		pServerSettings.NewPlayer.CashPoint = 1000;
 		pServerSettings.VoyageHourSeconds = 3;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
@@ -302,7 +303,7 @@ public class ArenaTests
 	}
 
 	// Job 30: the raid's three entries are fought (the party of all six heroes), then a start
-	// offers the entries' purchase, which gives them back.
+	// offers the entries' purchase, which gives them back, once a day at VIP 0.
 	void Raid()
 	{
 		Click("RaidButton");
@@ -332,6 +333,32 @@ public class ArenaTests
 		Assert.Equal(3, pRaid.m_RaidPlayCount);
 		Assert.Equal(1, pRaid.m_RaidRechargeCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
+
+		// The entries bought are fought; the day's second purchase shows the price of its count's
+		// row, and VIP 0's one purchase a day is used, so it is refused.
+		for (int i = 0; i < 3; i++)
+		{
+			if (i > 0)
+			{
+				Click("EnterButton");
+				WaitUI("RaidStartUI");
+			}
+			Fight("RaidResultUI");
+			Click("NextButton");
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("RaidUI") != null && Host.FindWidget("EnterButton") != null
+				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		}
+		Click("EnterButton");
+		WaitUI("RaidStartUI");
+		Click("StartButton");
+		WaitUI("PurchaseUI");
+		Assert.Contains("PriceLabel: " + DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, m_pHost.Show());
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_RechargeInfo")), 600), m_pHost.Show());
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
+		Click("PopupOKButton");
+		Click("PopupCancelButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
 		Click("CloseButton");
 		Click("CloseButton");
 		BackToLobby();

@@ -12,7 +12,7 @@ using Xunit.Sdk;
 /// One program against one stand-in server for the lobby and story jobs, which run in the order
 /// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
 /// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, a
-/// guild and one pickaxe.
+/// guild, one pickaxe and 1000 gems.
 /// </summary>
 public class LobbyRun : IDisposable
 {
@@ -31,6 +31,7 @@ public class LobbyRun : IDisposable
 		pSettings.NewPlayer.Stages[5].PlayCount = 0;
 		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
 		pSettings.NewPlayer.MineCoin = 1;
+		pSettings.NewPlayer.CashPoint = 1000;
 		Server = new StandIn(pSettings);
 		Server.Start();
 		Host = StartRun.StartHost(Server, "lobby-tests");
@@ -347,6 +348,99 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.Equal((int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin, Net.m_iMineCoin);
 		Assert.Equal(1, Net.m_iMineCoinRechargeCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_MineRecharge, 0).m_Amount, GameMoney.Instance().CashPoint);
+
+		// With every pickaxe held a top-up is refused.
+		Tap("CoinButton");
+		Until(() => IsOpen("PurchaseUI"));
+		Tap("PopupOKButton");
+		Until(() => IsOpen("PopupUI") && Label("PopupUI", "Text") == DataManager.Instance().GetGameText("EErrorType_MineCoinFull"));
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PopupUI") == null);
+		Assert.Equal(1, Net.m_iMineCoinRechargeCount);
+		Tap("PopupCancelButton");
+		Until(() => UIManager.Instance().GetUI("PurchaseUI") == null && IsOpen("MapStartUI"));
 		BackToLobby();
+	}
+
+	[Fact]
+	public void J21_LevelUpGivesItsEnergyAndHeroesStopAtTheCap()
+	{
+		// One point short of level 31; the party's first hero one point short of the end of level
+		// 41, the hero level cap of level 31.
+		PlayerState pPlayer = m_pServer.Game.FindPlayer(LineManager.Instance().m_sAccessToken);
+		JCItemCharacter pHero = Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 0);
+		int iCap = DataManager.Instance().GetUserExpData(31).Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax];
+		int iCapExp = DataManager.Instance().GetCharacterExpData(iCap).iNextExp;
+		pPlayer.UserExp = DataManager.Instance().GetUserExpData(30).iNextExp - 1;
+		pPlayer.Heroes[pHero.m_TID].Level = (byte)iCap;
+		pPlayer.Heroes[pHero.m_TID].Exp = iCapExp - 1;
+
+		OpenStage("Stage1");
+		int iEnergy = Net.GetEnergy();
+		Tap("CompleteButton");
+		Until(() => IsOpen("PopupUI"));
+		Tap("PopupOKButton");
+		Until(() => IsOpen("UserLevelUpUI"));
+		int iLevelUpEnergy = DataManager.Instance().GetUserExpData(31).Benefit[(int)EUserBenefitType.EUserBenefitType_LevelUpEnergy];
+		Assert.Equal(31, Net.GetLV());
+		Assert.Equal(string.Format("{0:00}", iLevelUpEnergy), Label("UserLevelUpUI", "GetCoinLabel"));
+		Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy + iLevelUpEnergy, Net.GetEnergy());
+		pHero = Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, 0);
+		Assert.Equal(iCap, pHero.m_Level);
+		Assert.Equal(iCapExp, pHero.m_EXP);
+		for (int i = 0; i < 5 && UIManager.Instance().GetUI("UserLevelUpUI") != null; i++)
+		{
+			Tap("CloseButton");
+			m_pHost.RunFrames(30);
+		}
+		Until(() => IsOpen("StageInstanceCompleteUI"));
+		Tap("QuitButton");
+		Until(() => IsOpen("MapStartUI") && UIManager.Instance().GetUI("StageInstanceCompleteUI") == null);
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J22_TopBarBuysCostTheirCountsRowUpToTheVipLimit()
+	{
+		// VIP 0's buys of gold a day, each at the billing row of the day's count; one more is refused.
+		int iLimit = DataManager.Instance().GetVIPExpData(0).Benefit[(int)EVIPBenefitType.EVIPBenefitType_GamePointRecharge];
+		for (int i = 0; i <= iLimit; i++)
+		{
+			int iGems = GameMoney.Instance().CashPoint;
+			Tap("GoldButton");
+			Until(() => IsOpen("PurchaseUI"));
+			Tap("PopupOKButton");
+			if (i == iLimit)
+			{
+				break;
+			}
+			Until(() => UIManager.Instance().GetUI("PurchaseUI") == null);
+			Assert.Equal(i + 1, Net.m_GamePointRechargeCount);
+			Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_GamePointRecharge, i).m_Amount, GameMoney.Instance().CashPoint);
+		}
+		Until(() => IsOpen("PopupUI") && Label("PopupUI", "Text") == DataManager.Instance().GetGameText("EErrorType_RechargeInfo"));
+		Tap("PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PopupUI") == null);
+		Assert.Equal(iLimit, Net.m_GamePointRechargeCount);
+		Tap("PopupCancelButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("PurchaseUI") == null);
+	}
+
+	[Fact]
+	public void J23_EventStageStartSpendsItsEnergy()
+	{
+		int iEnergy = Net.GetEnergy();
+		Tap("EventButton");
+		Until(() => IsOpen("EventUI"));
+		Tap("EventDungeonButton");
+		Until(() => IsOpen("EventStartUI"));
+		Tap("StartButton");
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000);
+		Assert.Equal(iEnergy - DataManager.Instance().GetEventStageInfo(1).m_Energy, Net.GetEnergy());
+		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
+		Tap("QuitButton");
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && IsOpen("EventStartUI"), 3000);
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("EventStartUI") == null);
 	}
 }

@@ -293,9 +293,9 @@ namespace StandInServer
 				month = Int(r, "Month");
 				lastDay = Math.Max(lastDay, Int(r, "Day"));
 			}
-			if (l.AttendanceLast.Date != DateTime.Now.Date && l.AttendanceDays < lastDay)
+			if (l.AttendanceLast.Date != Today() && l.AttendanceDays < lastDay)
 			{
-				l.AttendanceLast = DateTime.Now;
+				l.AttendanceLast = Today();
 				l.AttendanceDays++;
 				List<ITEM_BASE_DATA> items = new List<ITEM_BASE_DATA>();
 				foreach (Dictionary<string, JsonElement> r in m_AttendanceRows)

@@ -92,6 +92,8 @@ namespace StandInServer
 				// Energy that grew back since the last request (the alive packet comes every 15 s).
 				if (session.Player != null && SettleEnergy(session.Player))
 					SendEnergy(session, session.Player);
+				if (session.Player != null && NewDay(session.Player))
+					SendDayCounts(session, session.Player);
 				if (loggedIn && m_Rules.TryGetValue(type, out rule))
 				{
 					JPPacket request = m_Catalog.Read(type, plain);
@@ -122,11 +124,13 @@ namespace StandInServer
 				player.AccountToken = token;
 				player.AccountID = (m_NextAccountID++).ToString();
 				player.Newbie = true;
+				player.Day = Today();
 				m_Players.Add(token, player);
 			}
 			else
 			{
 				player.Newbie = false;
+				NewDay(player);
 			}
 			session.Player = player;
 			player.LastLoginTime = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
@@ -428,6 +432,75 @@ namespace StandInServer
 				session.Player.Tutorial |= type;
 			SendTutorial(session, session.Player);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketTutorialClearReq>(), callbackID);
+		}
+
+		// ---------------------------------------------------------------- a new day
+
+		// The server's date (the machine's, moved by ClockDays), as attendance counts its days.
+		DateTime Today()
+		{
+			return DateTime.Now.Date.AddDays(m_Settings.ClockDays);
+		}
+
+		// The first request of a new day starts the day's counts again: recharges and buys, entries
+		// (boss plays and resets, arena, dungeons, raids, world arena coins, the tower's Beholder and
+		// recovery rolls), the daily missions, the daily rewards and friend gifts; true when it did.
+		bool NewDay(PlayerState p)
+		{
+			if (p.Day == Today())
+				return false;
+			p.Day = Today();
+			p.GamePointRechargeCount = 0;
+			p.EnergyRechargeCount = 0;
+			p.SkillPointRechargeCount = 0;
+			p.MineCoinRechargeCount = 0;
+			p.ExplorePointRechargeCount = 0;
+			p.ConquestRaidPlayCount = 0;
+			System.Text.Json.JsonElement? vip = m_Tables.Find("vipexp", "Level", p.VipLevel);
+			p.ConquestRefreshCount = vip == null ? 0 : Tables.Int(vip.Value, "Benefit", (int)EVIPBenefitType.EVIPBenefitType_ConquestReset);
+			p.GuildTodayDonatePoint = 0;
+			foreach (StageState s in p.Stages.Values)
+			{
+				s.PlayCount = new StageState().PlayCount;
+				s.ResetCount = 0;
+			}
+			ModeState m = Modes(p);
+			m.ArenaCount = 0;
+			m.ArenaTicketBuys = 0;
+			m.DailyDungeonPlays = 0;
+			m.DungeonPlays = new int[5];
+			m.RaidPlays = new int[5];
+			m.RaidRecharges = new int[5];
+			m.WorldArenaCoins = ModeState.WORLD_ARENA_COINS;
+			m.WorldArenaCoinBuys = 0;
+			LobbyState l = Lobby(p);
+			l.DailyRecvCount = new int[5];
+			l.DailyRecvTime = new long[5];
+			foreach (FriendLink link in l.Friends.Values)
+				link.GiveFlag = 0;
+			foreach (Dictionary<string, System.Text.Json.JsonElement> r in m_AchievementRows)
+			{
+				if (Int(r, "MainType") != (int)EAchievementMainType.EAchievementMainType_Daily)
+					continue;
+				l.AchievementsDone.Remove(Int(r, "TID"));
+				l.AchievementCounts.Remove(Int(r, "SubType"));
+			}
+			return true;
+		}
+
+		// The pushes that carry the day's counts.
+		void SendDayCounts(Session session, PlayerState p)
+		{
+			SendCurrencies(session, p);
+			SendPoints(session, p);
+			SendMine(session, p);
+			SendExplorePoints(session, p);
+			SendStages(session, p, -1);
+			SendRaids(session);
+			SendArenaData(session);
+			SendWorldArenaCoins(session);
+			SendDailyRewards(session, p);
+			SendAchievements(session, p);
 		}
 
 		// ---------------------------------------------------------------- story stages

@@ -125,6 +125,8 @@ namespace StandInServer
 		public int MineCoin = 5;			// pickaxes (at most EUserPointZO_Energy_ConstMineCoin)
 		public int MineTID;				// the last gold mine stage won
 		public int MineCoinRechargeCount;
+		// The day the day's counts (recharges, entries, daily missions) belong to.
+		public DateTime Day;
 
 		// Heroes by TID, materials by TID (count), stage progress by stage TID.
 		public SortedDictionary<int, HeroState> Heroes = new SortedDictionary<int, HeroState>();

@@ -25,6 +25,9 @@ namespace StandInServer
 		// The seconds one point of energy takes to grow back (a run can shorten it).
 		public int EnergySeconds = 300;
 
+		// The days the server's date runs ahead of this machine's (a test moves it to a new day).
+		public int ClockDays;
+
 		// What a new account starts with (each account gets its own copy).
 		public PlayerState NewPlayer = PlayerState.CreateDefault();
 

@@ -52,6 +52,7 @@ public class MissionsTests
 			Achievements(pHost);
 			Options(pHost, pServer);
 			BoardGame(pHost);
+			NewDay(pHost, pServer);
 		}
 	}
 
@@ -227,6 +228,33 @@ public class MissionsTests
 			pHost.RunFrames(150);
 		}
 		Click(pHost, "CloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// The server's date a day on: the next request (the attendance board's) starts the day's
+	// counts again, as attendance counts its second day: the daily tab's missions claimed the day
+	// before are open again, its counts start from 0, and the time energy reward has its claims back.
+	static void NewDay(Host pHost, StandIn pServer)
+	{
+		pServer.Settings.ClockDays = 1;
+		Click(pHost, "AttendButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("AttendUI") != null && Host.FindWidget("DayCountLabel") != null, 300), pHost.Show());
+		Assert.Equal("02/28", Label("AttendUI", "DayCountLabel"));
+		Click(pHost, "PopupOKButton");
+		Click(pHost, "CloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		Click(pHost, "AchievementButton");
+		Assert.True(pHost.RunUntil(() => pHost.Show().Contains("TitleLabel: Hero Collector 1\n"), 300), pHost.Show());
+		Assert.Contains("TitleLabel: Adventurer 1\n  DescriptionLabel: Adventurer: reach 5.\n  ProgressLabel: 0 / 5", pHost.Show());
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+
+		Click(pHost, "RewardButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("AcceptButton") != null, 300), pHost.Show());
+		Assert.Contains("Reward count 4 / 0 / 4", pHost.Show());
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}

@@ -70,7 +70,8 @@ public class StageTests
 	/// <summary>
 	/// Jobs 21 and 23: stage 1-1 from the map. A tapped skill card fires its hero's summoner skill,
 	/// 2X doubles the speed; the won fight gives the player and the party the stage's energy in
-	/// experience, which raises the level: the level-up popup opens over the result.
+	/// experience, which raises the level (and gives its level-up energy): the level-up popup opens
+	/// over the result.
 	/// </summary>
 	static void StageWithSkillCardTo2XAndResult(Host pHost)
 	{
@@ -103,7 +104,8 @@ public class StageTests
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") != null, 20000), pHost.Show());
 		Assert.True(Game().IsGameWin());
 		int iStageEnergy = DataManager.Instance().GetStageInfo(1).m_Energy;
-		Assert.Equal(iEnergy - iStageEnergy, pNet.GetEnergy());
+		int iLevelUpEnergy = DataManager.Instance().GetUserExpData(iLevel + 1).Benefit[(int)EUserBenefitType.EUserBenefitType_LevelUpEnergy];
+		Assert.Equal(iEnergy - iStageEnergy + iLevelUpEnergy, pNet.GetEnergy());
 		Assert.Equal(iExp + iStageEnergy, pNet.GetEXP());
 		Assert.Equal(iLevel + 1, pNet.GetLV());
 		Assert.Equal(iHeroExp + iStageEnergy, pHero.m_EXP);

@@ -37,6 +37,7 @@ namespace StandInServer
 		public int[] RaidRecharges = new int[5];
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
 		public int WorldArenaFights;
+		public long WorldArenaVoteWeek = -1;		// the week of the last ban vote
 		// The explore fights fought, and the name, level and defence of what the last search found.
 		public List<EXPLORE_BATTLERECORD> ExploreRecords = new List<EXPLORE_BATTLERECORD>();
 		public List<EXPLORE_BATTLERECORD_DETAIL> ExploreDetails = new List<EXPLORE_BATTLERECORD_DETAIL>();
@@ -947,6 +948,11 @@ namespace StandInServer
 			score.m_WeeklyTotal = me.m_WeeklyTotal;
 			session.Send(score, 0, 0);
 			SendWorldArenaBans(session);
+			JPPacketWorldArenaRankerDataAck rankers = new JPPacketWorldArenaRankerDataAck();
+			rankers.m_DataCount = 3;
+			for (int i = 0; i < rankers.m_DataCount; i++)
+				rankers.m_Data[i] = WorldArenaRival(session.Player, i);
+			session.Send(rankers, 0, 0);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaEnterReq>(), callbackID);
 		}
 
@@ -956,7 +962,8 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketWorldArenaSlotReq>(), callbackID);
 		}
 
-		// A fight takes a coin; the rival is the first of the arena's, with six heroes.
+		// A fight takes a coin; the rival is a listed one, each in turn (by rank), with its listed
+		// party.
 		void OnWorldArenaBattleStart(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
@@ -969,15 +976,17 @@ namespace StandInServer
 			m.WorldArenaCoins--;
 			SendWorldArenaCoins(session);
 
-			ARENA_USER_DATA rival = MakeRival(session.Player, 0);
-			ack.m_TargetWorldCode = 1;
+			CWorldArenaPlayerData rival = WorldArenaRival(session.Player, m.WorldArenaFights % s_RivalNames.Length);
+			ack.m_TargetWorldCode = rival.m_WorldCode;
 			ack.m_TargetAccountUID = rival.m_AccountUID;
 			ack.m_TargetUserLevel = rival.m_UserLevel;
 			ack.m_TargetNickName = rival.m_NickName;
-			ack.m_TargetGuildName = string.Empty;
-			for (int i = 0; i < ack.m_TargetArenaSlot.Length; i++)
-				ack.m_TargetArenaSlot[i] = MakeHero(s_RivalHeroes[i % s_RivalHeroes.Length], rival.m_DefenseSlot[0].m_Level);
-			ack.m_TargetLeaderSlot = ack.m_TargetArenaSlot[0];
+			ack.m_TargetGuildName = rival.m_GuildName;
+			ack.m_TargetArenaSlot = rival.m_ArenaSlot;
+			ack.m_TargetLeaderSlot = rival.m_LeaderSlot;
+			ack.m_TargetScore = rival.m_Score;
+			ack.m_TargetRank = rival.m_Rank;
+			ack.m_TargetGrade = rival.m_Grade;
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -1018,7 +1027,8 @@ namespace StandInServer
 			return grade;
 		}
 
-		// The arena's rivals (their arena score) and the player (no score yet), ranked in that order.
+		// The arena's rivals (their arena score, six heroes) and the player (no score yet), ranked
+		// in that order.
 		CWorldArenaPlayerData WorldArenaRival(PlayerState p, int i)
 		{
 			ARENA_USER_DATA r = MakeRival(p, i);
@@ -1029,7 +1039,9 @@ namespace StandInServer
 			d.m_NickName = r.m_NickName;
 			d.m_GuildName = string.Empty;
 			d.m_LeaderSlot = r.m_LeaderSlot;
-			d.m_ArenaSlot = r.m_DefenseSlot;
+			d.m_ArenaSlot = new DB_CHARACTER_DATA[6];
+			for (int j = 0; j < d.m_ArenaSlot.Length; j++)
+				d.m_ArenaSlot[j] = MakeHero(s_RivalHeroes[(i + j) % s_RivalHeroes.Length], r.m_LeaderSlot.m_Level);
 			d.m_Score = r.m_ArenaScore;
 			d.m_Rank = r.m_ArenaRank;
 			d.m_Grade = WorldArenaGrade(d.m_Score);
@@ -1138,9 +1150,16 @@ namespace StandInServer
 			session.Send(data, 0, 0);
 		}
 
-		// A ban vote: each hero named gets a vote.
+		// A ban vote, one a week: each hero named gets a vote.
 		void OnWorldArenaBan(Session session, JPPacket request, short callbackID)
 		{
+			long week = (DateTime.Now.Date - DateTime.MinValue).Days / 7;
+			if (Modes(session.Player).WorldArenaVoteWeek == week)
+			{
+				Refuse(session, request, callbackID, EErrorType.EErrorType_WorldArenaBan);
+				return;
+			}
+			Modes(session.Player).WorldArenaVoteWeek = week;
 			foreach (int tid in ((JPPacketWorldArenaBanReq)request).m_CharacterTID)
 			{
 				int votes;

@@ -165,16 +165,18 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Job 29: its ranking lists the rivals and the player; a ban vote for two heroes comes back as
-	// a vote each; a new account has the six heroes the world arena takes, so its start screen
-	// opens and the day's five coins are fought (each end answers the player's standing: the
-	// fights of the week, the grade of the sheet for the score), then a start offers the coins'
-	// purchase, which gives them back.
+	// Job 29: the lobby shows the top three; its ranking lists the rivals and the player; a ban
+	// vote for two heroes comes back as a vote each, and a second vote of the week is refused; a
+	// new account has the six heroes the world arena takes, so its start screen opens and the
+	// day's five coins are fought, each against the next listed rival with its listed party (each
+	// end answers the player's standing: the fights of the week, the grade of the sheet for the
+	// score), then a start offers the coins' purchase, which gives them back.
 	void WorldArena()
 	{
 		WorldArenaInfo pInfo = JCNetworkManager.Instance.m_pWorldArenaInfo;
 		Click("WorldArenaButton");
 		WaitUI("CombineArenaLobbyUI");
+		Assert.Equal(3, pInfo.m_RankerCount);
 		Click("ListButton");
 		WaitUI("CombineArenaPopupUI");
 		Assert.True(m_pHost.RunUntil(() => pInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
@@ -189,6 +191,16 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 600), m_pHost.Show());
 		Assert.Equal(2, pInfo.m_BanCharacterInfo.Length);
 		Assert.Equal(1, pInfo.m_BanCharacterInfo[0].m_Count);
+		Click("VoteButton");
+		WaitUI("VotePopupUI");
+		Click("HeroIcon3");
+		Click("VoteOkButton");
+		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_WorldArenaBan")), 600), m_pHost.Show());
+		Click("PopupOKButton");
+		Click("CloseButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 600), m_pHost.Show());
+		Assert.Equal(2, pInfo.m_BanCharacterInfo.Length);
+		Assert.Equal(pInfo.m_pTopRankListData[0].m_NickName, pInfo.m_pRankerData[0].m_NickName);
 
 		Click("ReadyButton");
 		WaitUI("CombineArenaStartUI");
@@ -196,6 +208,9 @@ public class ArenaTests
 		for (int i = 1; i <= 5; i++)
 		{
 			Fight("CombineArenaResultUI");
+			CWorldArenaPlayerData pListed = pInfo.m_pTopRankListData[(i - 1) % 4];
+			Assert.Equal(pListed.m_NickName, pInfo.m_BattleUser.m_NickName);
+			Assert.Equal(pListed.m_ArenaSlot[4].m_TID, pInfo.m_BattleUser.m_ArenaSlot[4].m_TID);
 			Assert.Equal(i, pInfo.m_MyData.m_WeeklyTotal);
 			Assert.Equal(4, pInfo.m_MyData.m_Grade);
 			Click("NextButton");

@@ -4,9 +4,9 @@
 // made from the playable heroes of the data, the open dungeons and raids, entry counts, the
 // rankings (the rivals and the player) and the records of the fights fought; entries and waits
 // are bought at their billing rows. The stand-in sees no fight: an end counts as the client
-// reports it (arena, explore) or as cleared (conquest floors, event stages, dungeons, guild war
-// attacks), and gives no rank change or score; dungeons give their drops, dungeons and event
-// stages experience.
+// reports it (arena, explore; an arena end moves the score) or as cleared (conquest floors, event
+// stages, dungeons, guild war attacks); dungeons give their drops, dungeons and event stages
+// experience.
 using System;
 using System.Collections.Generic;
 
@@ -17,12 +17,20 @@ namespace StandInServer
 	{
 		// The world arena's daily coins (one a fight).
 		public const int WORLD_ARENA_COINS = 5;
+		// The arena score of a new account, and what a won and a lost fight move it by (no table
+		// names them).
+		public const int ARENA_SCORE = 800;
+		public const int ARENA_WIN_SCORE = 60;
+		public const int ARENA_LOSE_SCORE = 30;
 
 		public int ArenaCount;
 		public int ArenaWin;
 		public int ArenaLose;
+		public int ArenaScore = ARENA_SCORE;
+		public long ArenaNextTime;			// when the wait after a fight ends (seconds)
 		public HashSet<int> ArenaRevenged = new HashSet<int>();
-		// The fights fought (their time as NowSeconds) and the rival of the fight started last.
+		// The fights fought and defended (their time as NowSeconds) and the rival of the fight
+		// started last.
 		public List<ARENA_RECORD_DATA> ArenaRecords = new List<ARENA_RECORD_DATA>();
 		public string ArenaRival;
 		public int DailyDungeonPlays;
@@ -35,6 +43,7 @@ namespace StandInServer
 		public int DungeonExp;
 		public int[] RaidPlays = new int[5];
 		public int[] RaidRecharges = new int[5];
+		public long[] RaidPlayTime = new long[5];	// when the wait after a raid fight ends (seconds)
 		public int WorldArenaCoins = WORLD_ARENA_COINS;
 		public int WorldArenaFights;
 		public long WorldArenaVoteWeek = -1;		// the week of the last ban vote
@@ -211,7 +220,7 @@ namespace StandInServer
 		// ---------------------------------------------------------------- arena
 
 		// Rival i: five of the playable heroes at the level of the player's best hero, ranked above
-		// the player.
+		// a new account.
 		static ARENA_USER_DATA MakeRival(PlayerState p, int i)
 		{
 			int level = 1;
@@ -235,43 +244,93 @@ namespace StandInServer
 			return Array.IndexOf(s_RivalNames, nick ?? string.Empty);
 		}
 
-		ARENA_USER_DATA MakeArenaMine(PlayerState p)
+		// A player of the server as the arena lists carry it.
+		ARENA_USER_DATA MakeArenaUser(PlayerState o)
 		{
-			ModeState m = Modes(p);
-			ARENA_USER_DATA me = new ARENA_USER_DATA();
-			me.m_AccountUID = long.Parse(p.AccountID);
-			me.m_NickName = p.NickName;
-			me.m_UserLevel = p.UserLevel;
-			me.m_ArenaRank = s_RivalNames.Length + 1;
-			me.m_ArenaGrade = 1;
-			me.m_WinCount = (short)m.ArenaWin;
-			me.m_LoseCount = (short)m.ArenaLose;
-			me.m_ArenaCount = m.ArenaCount;
-			me.m_DefenseSlot = PartyOf(p, EPlaySlotType.EPlaySlotType_Arena, 5);
-			me.m_LeaderSlot = me.m_DefenseSlot[0];
-			return me;
+			ModeState m = Modes(o);
+			ARENA_USER_DATA u = new ARENA_USER_DATA();
+			u.m_AccountUID = long.Parse(o.AccountID);
+			u.m_NickName = o.NickName;
+			u.m_UserLevel = o.UserLevel;
+			u.m_ArenaScore = m.ArenaScore;
+			u.m_ArenaGrade = 1;
+			u.m_WinCount = (short)m.ArenaWin;
+			u.m_LoseCount = (short)m.ArenaLose;
+			u.m_ArenaCount = m.ArenaCount;
+			u.m_DefenseSlot = PartyOf(o, EPlaySlotType.EPlaySlotType_Arena, 5);
+			u.m_LeaderSlot = u.m_DefenseSlot[0];
+			return u;
 		}
 
+		// The rivals, the player and the other players of the server that set an arena party, by
+		// score (the rivals first on a tie), each with its rank.
+		List<ARENA_USER_DATA> ArenaRanking(PlayerState p)
+		{
+			List<ARENA_USER_DATA> all = new List<ARENA_USER_DATA>();
+			for (int i = 0; i < s_RivalNames.Length; i++)
+				all.Add(MakeRival(p, i));
+			foreach (PlayerState o in m_Players.Values)
+				if (o == p || PartyOf(o, EPlaySlotType.EPlaySlotType_Arena, 5)[0].m_TID != 0)
+					all.Add(MakeArenaUser(o));
+			List<ARENA_USER_DATA> ranking = new List<ARENA_USER_DATA>();
+			foreach (ARENA_USER_DATA u in all)
+			{
+				int at = 0;
+				while (at < ranking.Count && ranking[at].m_ArenaScore >= u.m_ArenaScore)
+					at++;
+				ranking.Insert(at, u);
+			}
+			for (int i = 0; i < ranking.Count; i++)
+				ranking[i].m_ArenaRank = i + 1;
+			return ranking;
+		}
+
+		// A rival or another player of the ranking by name, or null.
+		ARENA_USER_DATA FindArenaUser(PlayerState p, string nick)
+		{
+			foreach (ARENA_USER_DATA u in ArenaRanking(p))
+				if (u.m_NickName == nick && u.m_AccountUID != long.Parse(p.AccountID))
+					return u;
+			return null;
+		}
+
+		// The player's standing, with the seconds left of the wait after a fight.
+		ARENA_USER_DATA MakeArenaMine(PlayerState p)
+		{
+			foreach (ARENA_USER_DATA u in ArenaRanking(p))
+			{
+				if (u.m_AccountUID != long.Parse(p.AccountID))
+					continue;
+				u.m_ArenaEnterNextTime = Math.Max(0, Modes(p).ArenaNextTime - NowSeconds());
+				return u;
+			}
+			return null;
+		}
+
+		// Four rivals: the other players of the ranking first, then the stand-in rivals.
 		JPPacketArenaRecommendListAck MakeRecommendList(PlayerState p)
 		{
 			JPPacketArenaRecommendListAck list = new JPPacketArenaRecommendListAck();
-			list.m_DataCount = (short)s_RivalNames.Length;
-			for (int i = 0; i < s_RivalNames.Length; i++)
-				list.m_Data[i] = MakeRival(p, i);
+			List<ARENA_USER_DATA> ranking = ArenaRanking(p);
+			foreach (bool rival in new bool[] { false, true })
+				foreach (ARENA_USER_DATA u in ranking)
+					if (list.m_DataCount < list.m_Data.Length && u.m_AccountUID != long.Parse(p.AccountID) && (FindRival(u.m_NickName) >= 0) == rival)
+						list.m_Data[list.m_DataCount++] = u;
 			return list;
 		}
 
-		// The arena screen's data: the player's own standing, the top player and the rivals.
+		// The arena screen's data: the player's own standing, the top player and the rivals; the
+		// reward comes at the day's end.
 		void OnArenaMain(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
 			JPPacketArenaMyInfoAck mine = new JPPacketArenaMyInfoAck();
 			mine.m_Data = MakeArenaMine(p);
-			mine.m_RewardRemainSecond = 24 * 3600;
+			mine.m_RewardRemainSecond = (long)(DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds;
 			session.Send(mine, 0, 0);
 
 			JPPacketArenaTopPlayerInfoAck top = new JPPacketArenaTopPlayerInfoAck();
-			top.m_Data = MakeRival(p, 0);
+			top.m_Data = ArenaRanking(p)[0];
 			session.Send(top, 0, 0);
 
 			session.Send(MakeRecommendList(p), 0, 0);
@@ -289,10 +348,13 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaSetDefenseSlotReq>(), callbackID);
 		}
 
-		// A fight against a rival of the list; one entry of five a day is used when it starts.
+		// A fight against a rival of the list; one entry of five a day is used when it starts, and
+		// a wait follows (no table names it).
+		const long ARENA_WAIT = 600;
+
 		short CheckArenaEntry(PlayerState p)
 		{
-			return Modes(p).ArenaCount >= 5 ? (short)EErrorType.EErrorType_DoNotEnterArena : (short)0;
+			return Modes(p).ArenaCount >= 5 || Modes(p).ArenaNextTime > NowSeconds() ? (short)EErrorType.EErrorType_DoNotEnterArena : (short)0;
 		}
 
 		// Pays the n-th price of an action (its billing row) and sends the currencies; false, with the
@@ -315,6 +377,7 @@ namespace StandInServer
 		{
 			JPPacketArenaDataAck data = new JPPacketArenaDataAck();
 			data.m_ArenaCount = Modes(session.Player).ArenaCount;
+			data.m_ArenaEnterNextTime = Math.Max(0, Modes(session.Player).ArenaNextTime - NowSeconds());
 			session.Send(data, 0, 0);
 		}
 
@@ -328,11 +391,12 @@ namespace StandInServer
 			Done(session, request, callbackID);
 		}
 
-		// The wait before the next fight ends (the stand-in keeps none).
+		// The wait before the next fight ends.
 		void OnBuyArenaCoolTime(Session session, JPPacket request, short callbackID)
 		{
 			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaCoolTime, 0))
 				return;
+			Modes(session.Player).ArenaNextTime = 0;
 			SendArenaData(session);
 			Done(session, request, callbackID);
 		}
@@ -355,14 +419,13 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The rivals and the player, by rank.
+		// The first five of the ranking.
 		void OnArenaTopRankList(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketArenaTopRankListAck ack = new JPPacketArenaTopRankListAck();
-			for (int i = 0; i < s_RivalNames.Length; i++)
-				ack.m_Data[i] = MakeRival(session.Player, i);
-			ack.m_Data[s_RivalNames.Length] = MakeArenaMine(session.Player);
-			ack.m_DataCount = (short)(s_RivalNames.Length + 1);
+			List<ARENA_USER_DATA> ranking = ArenaRanking(session.Player);
+			ack.m_DataCount = (short)Math.Min(ranking.Count, ack.m_Data.Length);
+			ranking.CopyTo(0, ack.m_Data, 0, ack.m_DataCount);
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -384,7 +447,7 @@ namespace StandInServer
 
 		void OnArenaReservedBattle(Session session, JPPacket request, short callbackID)
 		{
-			short error = FindRival(((JPPacketArenaReservedBattleReq)request).m_TargetNickName) < 0
+			short error = FindArenaUser(session.Player, ((JPPacketArenaReservedBattleReq)request).m_TargetNickName) == null
 				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketArenaReservedBattleReq>(), callbackID, error);
 		}
@@ -393,6 +456,7 @@ namespace StandInServer
 		{
 			ModeState m = Modes(session.Player);
 			m.ArenaCount++;
+			m.ArenaNextTime = NowSeconds() + ARENA_WAIT;
 			m.ArenaRival = rival;
 			SendArenaData(session);
 			session.Send(new JPPacketGetTargetGuildSkillAck(), 0, 0);
@@ -402,39 +466,52 @@ namespace StandInServer
 		{
 			short type = PacketCatalog.TypeCode<JPPacketArenaStartBattleReq>();
 			string nick = ((JPPacketArenaStartBattleReq)request).m_TargetNickName;
-			short error = FindRival(nick) < 0 ? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
+			short error = FindArenaUser(session.Player, nick) == null ? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
 			if (error == 0)
 				StartArenaFight(session, nick);
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
 		}
 
-		// The end of an arena fight, won or lost as the client says, goes on the player's record
-		// (attack 1, win 1 or 2): no rank change (the stand-in keeps no ranking).
+		// The end of an arena fight, won or lost as the client says, moves the player's score and
+		// goes on the player's record (attack 1, win 1 or 2) with the ranks it moved by; a fight
+		// against another player goes on that player's record as a defence (attack 2).
 		void OnArenaEndBattle(Session session, JPPacket request, short callbackID)
 		{
-			ModeState m = Modes(session.Player);
+			PlayerState p = session.Player;
+			ModeState m = Modes(p);
 			bool win = ((JPPacketArenaEndBattleReq)request).m_Win == 1;
+			ARENA_USER_DATA r = FindArenaUser(p, m.ArenaRival);
+			PlayerState o = FindRival(m.ArenaRival) < 0 ? FindByName(m.ArenaRival) : null;
+			int rank = MakeArenaMine(p).m_ArenaRank;
+			int theirs = o != null ? MakeArenaMine(o).m_ArenaRank : 0;
 			if (win)
 				m.ArenaWin++;
 			else
 				m.ArenaLose++;
+			m.ArenaScore = Math.Max(0, m.ArenaScore + (win ? ModeState.ARENA_WIN_SCORE : -ModeState.ARENA_LOSE_SCORE));
 			CountAchievement(session, EAchievementSubType.EAchievementSubType_ArenaPlay);
-			int rival = FindRival(m.ArenaRival);
-			if (rival >= 0)
-			{
-				ARENA_USER_DATA r = MakeRival(session.Player, rival);
-				ARENA_RECORD_DATA record = new ARENA_RECORD_DATA();
-				record.m_ArenaIndex = m.ArenaRecords.Count + 1;
-				record.m_NickName = r.m_NickName;
-				record.m_UserLevel = r.m_UserLevel;
-				record.m_LeaderSlot = r.m_LeaderSlot;
-				record.m_Attack = 1;
-				record.m_Win = (byte)(win ? 1 : 2);
-				record.m_BattleTime = NowSeconds();
-				m.ArenaRecords.Add(record);
-			}
+			JPPacketArenaEndBattleAck ack = new JPPacketArenaEndBattleAck();
+			ack.m_ModifyRank = rank - MakeArenaMine(p).m_ArenaRank;
+			if (r != null)
+				AddArenaRecord(m, r, 1, win, ack.m_ModifyRank);
+			if (o != null)
+				AddArenaRecord(Modes(o), MakeArenaMine(p), 2, !win, theirs - MakeArenaMine(o).m_ArenaRank);
 			m.ArenaRival = null;
-			session.Send(new JPPacketArenaEndBattleAck(), 0, callbackID);
+			session.Send(ack, 0, callbackID);
+		}
+
+		void AddArenaRecord(ModeState m, ARENA_USER_DATA rival, byte attack, bool win, int moved)
+		{
+			ARENA_RECORD_DATA record = new ARENA_RECORD_DATA();
+			record.m_ArenaIndex = m.ArenaRecords.Count + 1;
+			record.m_NickName = rival.m_NickName;
+			record.m_UserLevel = rival.m_UserLevel;
+			record.m_LeaderSlot = rival.m_LeaderSlot;
+			record.m_Attack = attack;
+			record.m_Win = (byte)(win ? 1 : 2);
+			record.m_ModifyRank = Math.Abs(moved);
+			record.m_BattleTime = NowSeconds();
+			m.ArenaRecords.Add(record);
 		}
 
 		// The player's record, the latest fight first; a fight's time goes out as the seconds since.
@@ -454,25 +531,25 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The rival of a record (1..), or -1.
-		int RecordRival(PlayerState p, int index)
+		// The rival of a record (1..), or null.
+		ARENA_USER_DATA RecordRival(PlayerState p, int index)
 		{
 			List<ARENA_RECORD_DATA> records = Modes(p).ArenaRecords;
-			return index < 1 || index > records.Count ? -1 : FindRival(records[index - 1].m_NickName);
+			return index < 1 || index > records.Count ? null : FindArenaUser(p, records[index - 1].m_NickName);
 		}
 
 		void OnArenaRecordDetail(Session session, JPPacket request, short callbackID)
 		{
 			int index = ((JPPacketArenaRecordDetailReq)request).m_ArenaIndex;
 			JPPacketArenaRecordDetailAck ack = new JPPacketArenaRecordDetailAck();
-			int rival = RecordRival(session.Player, index);
-			if (rival < 0)
+			ARENA_USER_DATA rival = RecordRival(session.Player, index);
+			if (rival == null)
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
 				return;
 			}
 			ack.m_Data.m_ArenaIndex = index;
-			ack.m_Data.m_PartySlot = MakeRival(session.Player, rival).m_DefenseSlot;
+			ack.m_Data.m_PartySlot = rival.m_DefenseSlot;
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -481,16 +558,17 @@ namespace StandInServer
 		{
 			int index = ((JPPacketArenaRevengeReq)request).m_ArenaIndex;
 			JPPacketArenaRevengeAck ack = new JPPacketArenaRevengeAck();
-			int i = RecordRival(session.Player, index);
-			if (i < 0 || Modes(session.Player).ArenaRevenged.Contains(index))
+			ARENA_USER_DATA rival = RecordRival(session.Player, index);
+			if (rival == null || Modes(session.Player).ArenaRevenged.Contains(index))
 			{
 				session.Send(ack, (short)EErrorType.EErrorType_ValueOutOfRange, callbackID);
 				return;
 			}
-			ARENA_USER_DATA rival = MakeRival(session.Player, i);
 			ack.m_NickName = rival.m_NickName;
 			ack.m_UserLevel = rival.m_UserLevel;
 			ack.m_Rank = rival.m_ArenaRank;
+			ack.m_WinCount = rival.m_WinCount;
+			ack.m_LoseCount = rival.m_LoseCount;
 			ack.m_LeaderSlot = rival.m_LeaderSlot;
 			ack.m_DefenseSlot = rival.m_DefenseSlot;
 			session.Send(ack, 0, callbackID);
@@ -500,13 +578,13 @@ namespace StandInServer
 		{
 			int index = ((JPPacketArenaStartRevengeReq)request).m_ArenaIndex;
 			short type = PacketCatalog.TypeCode<JPPacketArenaStartRevengeReq>();
-			int rival = RecordRival(session.Player, index);
-			short error = rival < 0 || Modes(session.Player).ArenaRevenged.Contains(index)
+			ARENA_USER_DATA rival = RecordRival(session.Player, index);
+			short error = rival == null || Modes(session.Player).ArenaRevenged.Contains(index)
 				? (short)EErrorType.EErrorType_NotExistArenaUser : CheckArenaEntry(session.Player);
 			if (error == 0)
 			{
 				Modes(session.Player).ArenaRevenged.Add(index);
-				StartArenaFight(session, s_RivalNames[rival]);
+				StartArenaFight(session, rival.m_NickName);
 			}
 			Acks.SendEmpty(m_Catalog, session, type, callbackID, error);
 		}
@@ -515,7 +593,7 @@ namespace StandInServer
 		void OnArenaFinishRevenge(Session session, JPPacket request, short callbackID)
 		{
 			int index = ((JPPacketArenaFinishRevengeReq)request).m_ArenaIndex;
-			if (RecordRival(session.Player, index) < 0)
+			if (RecordRival(session.Player, index) == null)
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_NotExistArenaUser);
 				return;
@@ -713,8 +791,9 @@ namespace StandInServer
 		// ---------------------------------------------------------------- raids
 
 		// One raid boss, raid 1 of the data, is up all day at level 1 with full HP (the HP the
-		// raid sheet gives raid 1 at level 1) and three entries. The list and the counts are kept
-		// at the raid's TID, where the client looks them up.
+		// raid sheet gives raid 1 at level 1) and three entries, each fight followed by the wait of
+		// its row (WaitTime). The list and the counts are kept at the raid's TID, where the client
+		// looks them up.
 		const int RAID_TID = 1;
 		const long RAID_HP = 1000000;
 		const int RAID_PLAYS = 3;
@@ -742,6 +821,7 @@ namespace StandInServer
 			ModeState m = Modes(session.Player);
 			data.m_RaidPlayCount[RAID_TID] = Math.Max(0, RAID_PLAYS - m.RaidPlays[RAID_TID]);
 			data.m_RaidRechargeCount[RAID_TID] = m.RaidRecharges[RAID_TID];
+			data.m_RaidPlayTime[RAID_TID] = Math.Max(0, m.RaidPlayTime[RAID_TID] - NowSeconds());
 			session.Send(data, 0, 0);
 		}
 
@@ -772,7 +852,7 @@ namespace StandInServer
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketRaidSlotReq>(), callbackID, error);
 		}
 
-		// One entry of the raid is used when the fight starts.
+		// One entry of the raid is used when the fight starts, and its wait begins.
 		void OnRaidStart(Session session, JPPacket request, short callbackID)
 		{
 			int tid = ((JPPacketRaidStartReq)request).m_RaidTID;
@@ -782,9 +862,13 @@ namespace StandInServer
 				error = (short)EErrorType.EErrorType_RaidClose;
 			else if (m.RaidPlays[RAID_TID] >= RAID_PLAYS)
 				error = (short)EErrorType.EErrorType_RaidPlayCount;
+			else if (m.RaidPlayTime[RAID_TID] > NowSeconds())
+				error = (short)EErrorType.EErrorType_RaidPlayTime;
 			if (error == 0)
 			{
 				m.RaidPlays[RAID_TID]++;
+				System.Text.Json.JsonElement? row = m_Tables.Find("raid", "Index", RAID_TID);
+				m.RaidPlayTime[RAID_TID] = NowSeconds() + (row == null ? 0 : Tables.Int(row.Value, "WaitTime"));
 				SendRaids(session);
 			}
 			Acks.SendEmpty(m_Catalog, session, PacketCatalog.TypeCode<JPPacketRaidStartReq>(), callbackID, error);
@@ -812,13 +896,14 @@ namespace StandInServer
 			}
 		}
 
-		// The wait before the raid's next fight ends (the stand-in keeps none).
+		// The wait before the raid's next fight ends.
 		void OnRaidTimeReset(Session session, JPPacket request, short callbackID)
 		{
 			if (((JPPacketRaidTimeResetReq)request).m_RaidTID != RAID_TID)
 				Refuse(session, request, callbackID, EErrorType.EErrorType_RaidClose);
 			else if (PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidTimeReset, 0))
 			{
+				Modes(session.Player).RaidPlayTime[RAID_TID] = 0;
 				SendRaids(session);
 				Done(session, request, callbackID);
 			}
@@ -1059,7 +1144,7 @@ namespace StandInServer
 			d.m_GuildName = string.Empty;
 			d.m_LeaderSlot = r.m_LeaderSlot;
 			d.m_ArenaSlot = PartyOf(p, EPlaySlotType.EPlaySlotType_WorldArena, 5);
-			d.m_Rank = r.m_ArenaRank;
+			d.m_Rank = s_RivalNames.Length + 1;
 			d.m_Grade = WorldArenaGrade(0);
 			d.m_WeeklyTotal = Modes(p).WorldArenaFights;
 			return d;

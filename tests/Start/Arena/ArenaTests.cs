@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using GameHost;
 using StandInServer;
 using Xunit;
@@ -7,13 +10,14 @@ using Xunit;
 /// The modes outside the story, one after another from the lobby of one new account (the program
 /// starts once per process): explore (voyages, the sea search, a fight, the explore point
 /// purchase), the sky tower's treasure floor, the world arena (ranking, the day's five fights and
-/// the purchase of more), the arena (ranking, top player, a fight, its record, the day's five
-/// entries and the purchase of more) and the raid (its three entries and the purchase of more).
-/// Each part ends back in the lobby.
+/// the purchase of more), the arena (ranking, top player, a fight, its record, a revenge, the
+/// day's five entries and the purchase of more) and the raid (its three entries and the purchase
+/// of more). Each part ends back in the lobby.
 /// </summary>
 public class ArenaTests
 {
 	Host m_pHost;
+	StandIn m_pServer;
 
 	[Fact]
 	public void ModesFromTheLobby()
@@ -24,9 +28,12 @@ public class ArenaTests
 		pServerSettings.NewPlayer.UserLevel = 40;
 		pServerSettings.NewPlayer.ConquestTID = 3;
 		pServerSettings.VoyageHourSeconds = 3;
+		// Gems for the waits bought after the arena's and the raid's fights.
+		pServerSettings.NewPlayer.CashPoint = 1000;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
 		{
+			m_pServer = pServer;
 			pServer.Start();
 			m_pHost = StartRun.StartHost(pServer, "arena-tests");
 			StartRun.RegisterName(m_pHost);
@@ -233,13 +240,16 @@ public class ArenaTests
 
 	// Jobs 26 to 28: the ranking holds the rivals and the player, the top player can be visited,
 	// a rival of the list is fought (the arena party picked on the start screen), the result shows
-	// the outcome, the entry is used and the fight is on the record.
+	// the outcome and the ranks it moved the player by (its score moved), the entry is used, a
+	// wait follows, the reward timer runs on and the fight is on the record. Another player's won
+	// fight against the player is on the record as a lost defence, which the player revenges.
 	void Arena()
 	{
 		ArenaInfo pArena = JCNetworkManager.Instance.m_pArenaInfo;
 		Click("ArenaButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 300), m_pHost.Show());
 		Assert.Equal(4, pArena.m_RecommendCount);
+		long lRewardTime = pArena.m_ArenaRewardTime;
 
 		Click("TopRankingButton");
 		WaitUI("ArenaRankingUI");
@@ -269,6 +279,12 @@ public class ArenaTests
 		Assert.Equal(1, pMine.m_ArenaCount);
 		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pMine.m_WinCount);
 		Assert.Equal(pGame.IsGameWin() ? 0 : 1, (int)pMine.m_LoseCount);
+		// A new account stands last (800 below the rivals' 850 to 1000): a win passes the last.
+		Assert.Equal(ModeState.ARENA_SCORE + (pGame.IsGameWin() ? ModeState.ARENA_WIN_SCORE : -ModeState.ARENA_LOSE_SCORE), pMine.m_ArenaScore);
+		Assert.Equal(pGame.IsGameWin() ? 4 : 5, pMine.m_ArenaRank);
+		Assert.Equal(5 - pMine.m_ArenaRank, ArenaResultUI.m_iChangeRank);
+		Assert.True(DataManager.Instance().GetRemainTime(pMine.m_ArenaEnterNextTime) > 0);
+		Assert.InRange(pArena.m_ArenaRewardTime - lRewardTime, -2, 2);
 
 		Click("RecordButton");
 		WaitUI("ArenaRecordUI");
@@ -278,9 +294,52 @@ public class ArenaTests
 		Assert.Equal(pGame.IsGameWin() ? 1 : 2, (int)pArena.m_pRecordData[0].m_Win);
 		Click("CloseButton");
 
-		// The day's other four entries; then a fight is refused and the entries are bought back.
-		for (int i = 0; i < 4; i++)
+		// Bravo, another player, sets its party and beats the player (its last request, a game
+		// option, shows when the server has taken them all).
+		using (OtherPlayer pBravo = new OtherPlayer(m_pServer, "Bravo"))
 		{
+			JPPacketArenaSetDefenseSlotReq pSlot = new JPPacketArenaSetDefenseSlotReq();
+			pSlot.m_DefenseSlot = new int[] { 1029, 1021, 1008, 1001, 1035 };
+			pBravo.Send(pSlot);
+			JPPacketArenaStartBattleReq pStart = new JPPacketArenaStartBattleReq();
+			pStart.m_TargetNickName = "Tester";
+			pBravo.Send(pStart);
+			JPPacketArenaEndBattleReq pEnd = new JPPacketArenaEndBattleReq();
+			pEnd.m_Win = 1;
+			pBravo.Send(pEnd);
+			JPPacketGameOptionReq pDone = new JPPacketGameOptionReq();
+			pDone.m_GameOption = 7;
+			pBravo.Send(pDone);
+			Assert.True(m_pHost.RunUntil(() => pBravo.State(m_pServer) != null && pBravo.State(m_pServer).GameOption == 7, 600));
+		}
+
+		// The wait is bought off; the lost defence is revenged.
+		BuyArenaWait();
+		Click("RecordButton");
+		WaitUI("ArenaRecordUI");
+		Assert.Equal(2, pArena.m_RecordCount);
+		Assert.Equal("Bravo", pArena.m_pRecordData[0].m_NickName);
+		Assert.Equal(2, (int)pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(2, (int)pArena.m_pRecordData[0].m_Win);
+		Click("RevengeButton");
+		WaitUI("ArenaStartUI");
+		Fight("ArenaResultUI");
+		Click("NextButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null
+			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
+		Click("RecordButton");
+		WaitUI("ArenaRecordUI");
+		Assert.Equal(3, pArena.m_RecordCount);
+		Assert.Equal("Bravo", pArena.m_pRecordData[0].m_NickName);
+		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(1, (int)pArena.m_pRecordData[1].m_Revenge);
+		Click("CloseButton");
+
+		// The day's other three entries, each after its wait is bought; then a fight is refused
+		// and the entries are bought back.
+		for (int i = 0; i < 3; i++)
+		{
+			BuyArenaWait();
 			Click("BattleButton");
 			WaitUI("ArenaStartUI");
 			Fight("ArenaResultUI");
@@ -288,6 +347,7 @@ public class ArenaTests
 			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null
 				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		}
+		BuyArenaWait();
 		Assert.Equal(5, pArena.m_MyData.m_ArenaCount);
 		Click("BattleButton");
 		Assert.Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_ArenaTiket"), m_pHost.Show());
@@ -303,6 +363,18 @@ public class ArenaTests
 		BackToLobby();
 	}
 
+	// The reset button offers the wait's purchase, which ends the wait at its price.
+	void BuyArenaWait()
+	{
+		int iGems = GameMoney.Instance().CashPoint;
+		Click("ArenaResetButton");
+		WaitUI("PurchaseUI");
+		Click("PopupOKButton");
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(DataManager.Instance().GetRemainTime(JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaEnterNextTime) <= 0);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ArenaCoolTime).m_Amount, GameMoney.Instance().CashPoint);
+	}
+
 	// From the start screen open: the fight runs to its end (a side out or the time up) and the
 	// result screen of the mode opens.
 	GameScene Fight(string strResultUI, string strStart = "StartButton")
@@ -316,10 +388,12 @@ public class ArenaTests
 		return pGame;
 	}
 
-	// Job 30: the raid's three entries are fought (the party of all six heroes), then a start
-	// offers the entries' purchase, which gives them back.
+	// Job 30: the raid's three entries are fought (the party of all six heroes), each after the
+	// wait of the one before is bought off, then a start offers the entries' purchase, which
+	// gives them back.
 	void Raid()
 	{
+		JCRaid pRaid = JCNetworkManager.Instance.m_pRaidInfos[1];
 		Click("RaidButton");
 		WaitUI("RaidUI");
 		for (int i = 0; i < 3; i++)
@@ -330,12 +404,22 @@ public class ArenaTests
 			{
 				PickHeroes(6);
 			}
+			else
+			{
+				Assert.True(DataManager.Instance().GetRemainTime(pRaid.m_RaidPlayTime) > 0);
+				int iWaitGems = GameMoney.Instance().CashPoint;
+				Click("StartButton");
+				WaitUI("PurchaseUI");
+				Click("PopupOKButton");
+				Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+				Assert.True(DataManager.Instance().GetRemainTime(pRaid.m_RaidPlayTime) <= 0);
+				Assert.Equal(iWaitGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidTimeReset).m_Amount, GameMoney.Instance().CashPoint);
+			}
 			Fight("RaidResultUI");
 			Click("NextButton");
 			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("RaidUI") != null && Host.FindWidget("EnterButton") != null
 				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		}
-		JCRaid pRaid = JCNetworkManager.Instance.m_pRaidInfos[1];
 		Assert.Equal(0, pRaid.m_RaidPlayCount);
 		int iGems = GameMoney.Instance().CashPoint;
 		Click("EnterButton");
@@ -350,5 +434,60 @@ public class ArenaTests
 		Click("CloseButton");
 		Click("CloseButton");
 		BackToLobby();
+	}
+}
+
+/// <summary>
+/// Another player of the same server: a plain client of the game's own packet classes on a socket
+/// to the game server, which logs in, takes a name and sends requests (its replies are dropped).
+/// </summary>
+public sealed class OtherPlayer : IDisposable
+{
+	readonly Socket m_pSocket;
+	readonly string m_strToken;
+	short m_sCallbackID;
+
+	public OtherPlayer(StandIn pServer, string strName)
+	{
+		m_strToken = "other-" + strName;
+		m_pSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+		m_pSocket.Connect(IPAddress.Loopback, pServer.GamePort);
+		Thread pReader = new Thread(() =>
+		{
+			byte[] pBuffer = new byte[65536];
+			try
+			{
+				while (m_pSocket.Receive(pBuffer) > 0)
+				{
+				}
+			}
+			catch (Exception)
+			{
+			}
+		});
+		pReader.IsBackground = true;
+		pReader.Start();
+
+		JPPacketPlayerLoginReq pLogin = new JPPacketPlayerLoginReq();
+		pLogin.m_AccountToken = m_strToken;
+		Send(pLogin);
+		JPPacketPlayerRegisterReq pName = new JPPacketPlayerRegisterReq();
+		pName.m_NickName = strName;
+		Send(pName);
+	}
+
+	public PlayerState State(StandIn pServer)
+	{
+		return pServer.Game.FindPlayer(m_strToken);
+	}
+
+	public void Send<T>(T pPacket) where T : JPPacket
+	{
+		m_pSocket.Send(Wire.Encode(pPacket, PacketCatalog.TypeCode<T>(), 0, ++m_sCallbackID));
+	}
+
+	public void Dispose()
+	{
+		m_pSocket.Close();
 	}
 }

@@ -439,6 +439,7 @@ public class ArenaTests
 			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("RaidUI") != null && Host.FindWidget("EnterButton") != null
 				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		}
+		iGems = GameMoney.Instance().CashPoint;
 		Click("EnterButton");
 		WaitUI("RaidStartUI");
 		Click("StartButton");
@@ -446,7 +447,7 @@ public class ArenaTests
 		Assert.Contains("PriceLabel: " + DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, m_pHost.Show());
 		Click("PopupOKButton");
 		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_RechargeInfo")), 600), m_pHost.Show());
-		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
+		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
 		Click("PopupOKButton");
 		Click("PopupCancelButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());

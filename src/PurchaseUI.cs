@@ -238,6 +238,15 @@ public class PurchaseUI : UIBase
 			return;
 		}
 		RefreshTopPoint();
+		if (m_eType == PurchaseUIType.BOSSATTACK)
+		{
+			// The stage screen shows the boss plays the server gave back.
+			MapStartUI pMapStart = UIManager.Instance().GetUI("MapStartUI") as MapStartUI;
+			if (pMapStart != null)
+			{
+				pMapStart.RefreshBossChance();
+			}
+		}
 		UIManager.Instance().RemoveUI(m_strUIPanelName);
 	}
 

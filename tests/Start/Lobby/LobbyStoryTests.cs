@@ -221,6 +221,9 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.Equal(Net.GetBossStagePlayCountMax(5), Net.GetBossStagePlayCount(5));
 		Assert.Equal(1, Net.GetBossStageResetCount(5));
 		Assert.Equal(iGems - iPrice, GameMoney.Instance().CashPoint);
+		// The stage screen reads the plays given back.
+		string strCount = string.Format(DataManager.Instance().GetGameText("BossStage_RemainCount"), Net.GetBossStagePlayCountMax(5), Net.GetBossStagePlayCountMax(5));
+		Assert.Equal(strCount, Label("MapStartUI", "ChanceLeftLabel"));
 		BackToLobby();
 	}
 

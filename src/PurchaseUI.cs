@@ -119,8 +119,8 @@ public class PurchaseUI : UIBase
 	}
 
 	/// <summary>
-	/// Item of the resource bought: gold 2004, energy 2011, explore points 2012, mine coins 3799
-	/// (0 when it is no item).
+	/// Item of the resource bought: gold 2004, energy 2011, mine coins 3799 (0 when it is no item;
+	/// explore points are none, item 2012 is the costume token).
 	/// </summary>
 	protected int GetBuyItemTID()
 	{
@@ -128,7 +128,6 @@ public class PurchaseUI : UIBase
 		{
 		case PurchaseUIType.GAMEPOINT: return 2004;
 		case PurchaseUIType.ENERGY: return 2011;
-		case PurchaseUIType.EXPLOREPOINT: return 2012;
 		case PurchaseUIType.MINEPOINT: return 3799;
 		}
 		return 0;
@@ -140,10 +139,20 @@ public class PurchaseUI : UIBase
 		m_pPrice = DataManager.Instance().GetUserActionPrice(GetAction(), iCount);
 		if (m_pTextLabel != null)
 		{
-			// "Buy {0}?" with the bought resource's item name, where the resource is an item.
+			// "Buy {0}?" with the bought resource's item name, where the resource is an item;
+			// explore points are compasses, as the not-enough popup (PopupUI) calls them.
 			ItemBase pItem = DataManager.Instance().GetItemData(GetBuyItemTID());
+			string strName = (pItem != null) ? pItem.pItemName : null;
+			if (m_eType == PurchaseUIType.EXPLOREPOINT)
+			{
+				strName = DataManager.Instance().GetGameText("PurchaseUI_Compass");
+				if (string.IsNullOrEmpty(strName) == true)
+				{
+					strName = "Compass";
+				}
+			}
 			string strFormat = DataManager.Instance().GetGameText("PurchasePopup");
-			m_pTextLabel.text = (pItem != null && !string.IsNullOrEmpty(strFormat)) ? string.Format(strFormat, pItem.pItemName) : string.Empty;
+			m_pTextLabel.text = (strName != null && !string.IsNullOrEmpty(strFormat)) ? string.Format(strFormat, strName) : string.Empty;
 		}
 		if (m_pPriceLabel != null)
 		{

@@ -51,6 +51,11 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strUI) != null && UIManager.Instance().IsInputPossible(), 600), strUI + "\n" + m_pHost.Show());
 	}
 
+	static string Text(string strLabel)
+	{
+		return Host.FindWidget(strLabel).GetComponent<UILabel>().text;
+	}
+
 	void BackToLobby()
 	{
 		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("ArenaButton") != null
@@ -127,6 +132,8 @@ public class ArenaTests
 		Click("SearchButton");
 		Click("PopupOKButton");
 		WaitUI("PurchaseUI");
+		// The popup names the explore points compasses, as the not-enough popup does.
+		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Compass"), Text("TextLabel"));
 		Click("PopupOKButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);

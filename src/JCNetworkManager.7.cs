@@ -817,6 +817,12 @@ public partial class JCNetworkManager : JCNetworkSocket
 		m_ConquestData.m_RaidDamage = kPacket.m_ConquestRaidDamage;
 		m_ConquestData.m_RaidResetTime = kPacket.m_ResetTime;
 		
+		// The top bar shows these while the tower is up: the player's own values.
+		m_ConquestData.iGamePoint = GameMoney.Instance().GamePoint;
+		m_ConquestData.iCashPoint = GameMoney.Instance().CashPoint;
+		m_ConquestData.iSocialPoint = m_SocialPoint;
+		m_ConquestData.iEnergyPoint = GetEnergy();
+		
 		// The ranking array is reallocated to the length of the packet, so its size follows the
 		// server.
 		m_ConquestData.m_RaidRank = new CONQUEST_RANKING_DATA[ kPacket.m_RankingData.Length ];

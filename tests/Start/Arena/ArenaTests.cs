@@ -161,6 +161,9 @@ public class ArenaTests
 		int iPoints = pNet.m_ConquestPoint;
 		Click("ConquestButton");
 		WaitUI("NewconquestUI");
+		// The top bar shows the player's own gems, gold and energy while the tower is up.
+		Assert.True(m_pHost.RunUntil(() => Text("GemPoint") == "" + GameMoney.Instance().CashPoint && Text("GoldPoint") == "" + GameMoney.Instance().GamePoint
+			&& Text("CoinPoint").Replace("[1FFFFC]", "").Replace("[FFFFFF]", "").StartsWith(pNet.GetEnergy() + "/"), 300), m_pHost.Show());
 		Click("Mark3");
 		WaitUI("ConquestRewardUI");
 		Assert.Equal(2, pNet.m_ConquestRewardCount);

@@ -178,14 +178,14 @@ public class PurchaseUI : UIBase
 				return false;
 			}
 		}
-		else if (m_pPrice.m_Type == 2007 || m_pPrice.m_Type == 2008 || m_pPrice.m_Type == 2009)
+		else if (m_pPrice.m_Type == 2007 || m_pPrice.m_Type == 2008 || m_pPrice.m_Type == 2009 || m_pPrice.m_Type == 3394)
 		{
-			// Arena, raid and conquest points have no top-up page: the shortage is told as the server tells it.
+			// Arena, raid, conquest and guild points have no top-up page: the shortage is told as the server tells it.
 			JCNetworkManager pNet = JCNetworkManager.Instance;
-			int iPoint = (m_pPrice.m_Type == 2007) ? pNet.m_ArenaPoint : (m_pPrice.m_Type == 2008) ? pNet.m_RaidPoint : pNet.m_ConquestPoint;
+			int iPoint = (m_pPrice.m_Type == 2007) ? pNet.m_ArenaPoint : (m_pPrice.m_Type == 2008) ? pNet.m_RaidPoint : (m_pPrice.m_Type == 3394) ? pNet.m_GuildPoint : pNet.m_ConquestPoint;
 			if (iPoint < m_pPrice.m_Amount)
 			{
-				EErrorType eError = (m_pPrice.m_Type == 2007) ? EErrorType.EErrorType_NotEnoughArenaPoint : (m_pPrice.m_Type == 2008) ? EErrorType.EErrorType_NotEnoughRaidPoint : EErrorType.EErrorType_NotEnoughConquestPoint;
+				EErrorType eError = (m_pPrice.m_Type == 2007) ? EErrorType.EErrorType_NotEnoughArenaPoint : (m_pPrice.m_Type == 2008) ? EErrorType.EErrorType_NotEnoughRaidPoint : (m_pPrice.m_Type == 3394) ? EErrorType.EErrorType_NotEnoughGuildPoint : EErrorType.EErrorType_NotEnoughConquestPoint;
 				UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText(eError.ToString()), ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0);
 				return false;
 			}

@@ -188,6 +188,9 @@ namespace StandInServer
 			if (p.Guild != null)
 			{
 				SendSummaries(session, new GuildState[] { p.Guild });
+				// The client takes this summary's guild points for the player's own (the guild
+				// shop's currency): the player's own follow it.
+				SendPoints(session, p);
 				ack.m_GuildUID = p.Guild.UID;
 				ack.m_DelegationState = p.GuildDelegation;
 			}

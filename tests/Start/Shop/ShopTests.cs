@@ -7,8 +7,9 @@ using Xunit;
 
 /// <summary>
 /// The program and the stand-in server, started once for the gacha and shop tests: a player of
-/// level 40 with 1000 gems, an equipment box ten-draw ticket, 30 event coins and Haien bless
-/// owned (set here: the store stand-in never pays a purchase), named and at the lobby.
+/// level 40 with 1000 gems, 110000 gold (a guild's price and more), 60 guild points, an equipment
+/// box ten-draw ticket, 30 event coins and Haien bless owned (set here: the store stand-in never
+/// pays a purchase), named and at the lobby.
 /// </summary>
 public class ShopRun : IDisposable
 {
@@ -23,6 +24,8 @@ public class ShopRun : IDisposable
 		pSettings.NewPlayer.Materials.Add(3797, 1);
 		pSettings.NewPlayer.Materials.Add(2012, 30);
 		pSettings.NewPlayer.MissionPackage = 1;
+		pSettings.NewPlayer.GamePoint = 110000;
+		pSettings.NewPlayer.GuildPoint = 60;
 		Server = new StandIn(pSettings);
 		Server.Start();
 		Host = StartRun.StartHost(Server, "shop-tests");
@@ -207,6 +210,39 @@ public class ShopTests : IClassFixture<ShopRun>
 		TapIn("ArenaShopUI", "CloseButton");
 		TapIn("ArenaUI", "CloseButton");
 		AtLobby("ArenaUI");
+	}
+
+	[Fact]
+	public void GuildShopRestockIsPaidInGuildPointsAndTooFewSendNothing()
+	{
+		PriceData pPrice = DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ShopGuildRefresh);
+		Assert.Equal(3394, pPrice.m_Type);
+		int iPoints = JCNetworkManager.Instance.m_GuildPoint;
+		Tap("GuildButton");
+		TapIn("GuildUI", "CreateButton");
+		TapIn("GuildPopupUI", "Banner3");
+		TapIn("GuildPopupUI", "PopupOKButton");
+		Until(() => Widget("GuildCreatePopupUI", "GuildNameButton") != null);
+		Assert.Equal(string.Empty, m_pHost.Run("type GuildNameButton ShopKnights"));
+		TapIn("GuildCreatePopupUI", "PopupOKButton");
+		TapIn("PopupUI", "PopupOKButton");
+		TapIn("GuildUI", "ShopButton");
+		TapIn("GuildShopUI", "RefreshButton");
+		TapIn("PurchaseUI", "PopupOKButton");
+		Until(() => UIManager.Instance().GetUI("PurchaseUI") == null);
+		Assert.Equal(iPoints - pPrice.m_Amount, JCNetworkManager.Instance.m_GuildPoint);
+
+		// The points left are fewer than the price: told as the server tells it, no request.
+		TapIn("GuildShopUI", "RefreshButton");
+		TapIn("PurchaseUI", "PopupOKButton");
+		Until(() => PopupText() != null);
+		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_NotEnoughGuildPoint"), PopupText());
+		Assert.True(Shown("PurchaseUI"));
+		TapIn("PopupUI", "PopupOKButton");
+		TapIn("PurchaseUI", "PopupCancelButton");
+		TapIn("GuildShopUI", "CloseButton");
+		TapIn("GuildUI", "CloseButton");
+		AtLobby("GuildUI");
 	}
 
 	[Fact]

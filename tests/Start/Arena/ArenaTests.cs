@@ -57,6 +57,11 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strUI) != null && UIManager.Instance().IsInputPossible(), 600), strUI + "\n" + m_pHost.Show());
 	}
 
+	static string Text(string strLabel)
+	{
+		return Host.FindWidget(strLabel).GetComponent<UILabel>().text;
+	}
+
 	void BackToLobby()
 	{
 		Assert.True(m_pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && Host.FindWidget("ArenaButton") != null
@@ -133,6 +138,8 @@ public class ArenaTests
 		Click("SearchButton");
 		Click("PopupOKButton");
 		WaitUI("PurchaseUI");
+		// The popup names the explore points compasses, as the not-enough popup does.
+		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Compass"), Text("TextLabel"));
 		Click("PopupOKButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
@@ -160,6 +167,9 @@ public class ArenaTests
 		int iPoints = pNet.m_ConquestPoint;
 		Click("ConquestButton");
 		WaitUI("NewconquestUI");
+		// The top bar shows the player's own gems, gold and energy while the tower is up.
+		Assert.True(m_pHost.RunUntil(() => Text("GemPoint") == "" + GameMoney.Instance().CashPoint && Text("GoldPoint") == "" + GameMoney.Instance().GamePoint
+			&& Text("CoinPoint").Replace("[1FFFFC]", "").Replace("[FFFFFF]", "").StartsWith(pNet.GetEnergy() + "/"), 300), m_pHost.Show());
 		Click("Mark3");
 		WaitUI("ConquestRewardUI");
 		Assert.Equal(2, pNet.m_ConquestRewardCount);

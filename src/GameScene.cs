@@ -32,6 +32,7 @@ public class GameScene : SceneBase
 	public bool m_bIsSummonerSkillUse;
 	public bool m_bPlayStageReady;
 	public bool m_bStageLastTalkMode;
+	public bool m_bStageFirstPlay;
 	public GameUnitInfo m_pSummonerSkillUnit;
 
 	protected EPlaySlotType m_NowStageType = EPlaySlotType.EPlaySlotType_Stage;
@@ -161,7 +162,8 @@ public class GameScene : SceneBase
 		}
 
 		LogManager.m_pPlayEndData.Start(m_NowStageType);
-		if (m_NowStageType == EPlaySlotType.EPlaySlotType_Stage && pNet.GetStageScore(pNet.GetSelStage()) == 0)
+		m_bStageFirstPlay = (m_NowStageType == EPlaySlotType.EPlaySlotType_Stage && pNet.GetStageScore(pNet.GetSelStage()) == 0);
+		if (m_bStageFirstPlay)
 		{
 			LogManager.m_pPlayEndData.SetFirstPlay();
 		}
@@ -934,8 +936,8 @@ public class GameScene : SceneBase
 			m_pBattleMgr.RefreshPassiveSkill();
 		}
 
-		// The story stages may open a dialogue at the start of a wave.
-		if (m_NowStageType == EPlaySlotType.EPlaySlotType_Stage && m_eStagePlayType == eSelStageType.NormalStage && pGameUI != null)
+		// The story stages may open a dialogue at the start of a wave, until the stage has a score.
+		if (m_bStageFirstPlay && m_eStagePlayType == eSelStageType.NormalStage && pGameUI != null)
 		{
 			int iTheme, iStage;
 			GetTalkStage(out iTheme, out iStage);
@@ -1350,7 +1352,7 @@ public class GameScene : SceneBase
 		}
 		LogManager.m_pPlayEndData.End(JCNetworkManager.Instance.m_iEndGameScore, m_bGameWin ? EBattleResultType.EBattleResultType_Win : EBattleResultType.EBattleResultType_Lose);
 
-		if (m_bGameWin && m_NowStageType == EPlaySlotType.EPlaySlotType_Stage && m_eStagePlayType == eSelStageType.NormalStage)
+		if (m_bGameWin && m_bStageFirstPlay && m_eStagePlayType == eSelStageType.NormalStage)
 		{
 			int iTheme, iStage;
 			GetTalkStage(out iTheme, out iStage);

@@ -294,10 +294,11 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000);
 		Assert.NotNull(UIManager.Instance().GetUI("ContinueUI"));
 		Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy, Net.GetEnergy());
-		// Stage 1-1 opens with a talk. A tap ends it and, as any tap, stops the repeat; the fight goes
-		// on to its result, and the result screen quits to the map.
-		Until(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 3000);
-		Tap("NextButton");
+		// Stage 1-1 has a score, so no talk opens: the repeat wins it and starts it again. A tap
+		// stops the repeat; the fight goes on to its result, and the result screen quits to the map.
+		Until(() => Net.GetEnergy() == iEnergy - 2 * DataManager.Instance().GetStageInfo(1).m_Energy, 30000);
+		Assert.False(TutorialManager.IsVisible());
+		m_pHost.Click(UIManager.Instance().GetUI("ContinueUI").GetParentUI());
 		Until(() => Label("ContinueUI", "StopLabel") != null, 30);
 		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
 		Tap("QuitButton");

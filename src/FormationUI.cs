@@ -126,6 +126,10 @@ public class FormationUI : UIBase
 			if (m_fMoveTime <= 0.0f)
 			{
 				m_pMoveIcon.SetActive(false);
+				if (m_pModeStart != null)
+				{
+					m_pModeStart.RefreshUnitSlotImg();
+				}
 			}
 		}
 		return true;

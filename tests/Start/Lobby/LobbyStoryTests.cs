@@ -238,6 +238,12 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		return Enumerable.Range(0, 5).Select(i => Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, i)).ToList();
 	}
 
+	// The heroes the start screen's party row shows (a slot with a hero shows its level).
+	static int RowHeroes()
+	{
+		return Enumerable.Range(1, 5).Count(i => Host.FindWidget("HeroIcon" + i).GetComponentsInChildren<UILabel>(true).Any(l => l.name == "LevelLabel" && l.text != string.Empty));
+	}
+
 	[Fact]
 	public void J16_PartyEditorTakesAHeroOutAndBack()
 	{
@@ -247,6 +253,8 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Tap("HeroIcon3");
 		Until(() => IsOpen("FormationUI") && Host.FindWidget("ItemButton3") != null);
 		m_pHost.Click(Card(pThird.m_TID));
+		// The heroes behind it move up; the row shows the four once they are in place.
+		Until(() => RowHeroes() == 4, 60);
 		Tap("PartyQuitButton");
 		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
 		Assert.DoesNotContain(pThird, StageParty());

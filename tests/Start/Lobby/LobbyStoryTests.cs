@@ -11,8 +11,8 @@ using Xunit.Sdk;
 /// <summary>
 /// One program against one stand-in server for the lobby and story jobs, which run in the order
 /// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
-/// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, a
-/// guild, one pickaxe and 1000 gems.
+/// and 2 on Normal (but 2-1, which J13b wins) and chapter 1 on Hard won with three stars, the boss
+/// of 1-5 out of plays, a guild, one pickaxe and 1000 gems.
 /// </summary>
 public class LobbyRun : IDisposable
 {
@@ -26,7 +26,10 @@ public class LobbyRun : IDisposable
 		pSettings.EnergySeconds = 3000;
 		for (int i = 1; i <= 30; i++)
 		{
-			pSettings.NewPlayer.Stages.Add(i, new StageState { Score = 3 });
+			if (i != 11)
+			{
+				pSettings.NewPlayer.Stages.Add(i, new StageState { Score = 3 });
+			}
 		}
 		pSettings.NewPlayer.Stages[5].PlayCount = 0;
 		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
@@ -179,6 +182,36 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		m_pHost.RunFrames(30);
 		Assert.Null(UIManager.Instance().GetUI("StageInstanceCompleteUI"));
 		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
+		BackToLobby();
+	}
+
+	[Fact]
+	public void J13b_ChapterTwoOpensWithItsIntro()
+	{
+		// Chapter 2's first stage, never won: its intro plays and goes on by itself to the stage's
+		// screen. The stage is then won, as the later jobs expect, and 1-1 chosen again.
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage1") != null);
+		Tap("NextButton");
+		Until(() => Host.FindWidget("Stage11") != null);
+		Tap("Stage11");
+		Until(() => UIManager.Instance().GetUI("IntroUI") != null);
+		Until(() => UIManager.Instance().GetUI("IntroUI") == null && IsOpen("MapStartUI"), 3000);
+		Tap("StartButton");
+		Until(() => IsOpen("FriendSelUI"));
+		Tap("StartButton");
+		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
+		Assert.True(Net.GetStageScore(11) > 0);
+		Tap("QuitButton");
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && IsOpen("MapSelUI"), 3000);
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("PrevButton") != null);
+		Tap("PrevButton");
+		Until(() => Host.FindWidget("Stage1") != null);
+		Tap("Stage1");
+		Until(() => IsOpen("MapStartUI"));
 		BackToLobby();
 	}
 

@@ -393,6 +393,11 @@ public class MapSelUI : UIBase
 			else
 			{
 				pLastStage = DataManager.Instance().GetStageInfo( JCNetworkManager.Instance.GetSelStage() );
+				// A stage of the other season is no stage to focus on here.
+				if( IsSeaonType( pLastStage, m_eSelSeasonType ) == false )
+				{
+					pLastStage = null;
+				}
 			}
 		}
 			
@@ -417,6 +422,11 @@ public class MapSelUI : UIBase
 				m_iCurChapter = pLastStage.m_Theme;
 			}
 		}				
+		// Season two has no Normal tab (SetModeButton): its map opens on Hard.
+		if( m_eSelSeasonType == SeasonMapType.SeasonTwoMap && m_iDifferMode == Differ.Normal )
+		{
+			m_iDifferMode = Differ.Hard;
+		}
 		
 		if( JCNetworkManager.Instance.m_bMineMapMode == true )
 		{

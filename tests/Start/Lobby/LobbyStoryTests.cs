@@ -236,7 +236,14 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Tap("CloseButton");
 		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
 
-		OpenStage("Stage361", "Stage2Button");
+		// Season two's first stage, never won, opens its intro talk (stage_13_1) before its screen.
+		Tap("Stage2Button");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage361") != null);
+		Tap("Stage361");
+		Until(() => TutorialManager.IsVisible() && TutorialManager.m_bIntroTalkMode);
+		Assert.Equal(DataManager.Instance().GetGameText("TALK_STAGE_13_1_1"), Label("TutorialUI", "TalkLabel"));
+		Tap("NextButton");
+		Until(() => IsOpen("MapStartUI"));
 		Assert.Equal(361, Net.GetSelStage());
 		BackToLobby();
 	}

@@ -11,8 +11,8 @@ using Xunit.Sdk;
 /// <summary>
 /// One program against one stand-in server for the lobby and story jobs, which run in the order
 /// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
-/// and 2 on Normal and chapter 1 on Hard won with three stars, the boss of 1-5 out of plays, a
-/// guild, one pickaxe and 1000 gems.
+/// and 2 on Normal (but 2-1, which J13b wins) and chapter 1 on Hard won with three stars, the boss
+/// of 1-5 out of plays, a guild, one pickaxe and 1000 gems.
 /// </summary>
 public class LobbyRun : IDisposable
 {
@@ -26,7 +26,10 @@ public class LobbyRun : IDisposable
 		pSettings.EnergySeconds = 3000;
 		for (int i = 1; i <= 30; i++)
 		{
-			pSettings.NewPlayer.Stages.Add(i, new StageState { Score = 3 });
+			if (i != 11)
+			{
+				pSettings.NewPlayer.Stages.Add(i, new StageState { Score = 3 });
+			}
 		}
 		pSettings.NewPlayer.Stages[5].PlayCount = 0;
 		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
@@ -183,6 +186,36 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 	}
 
 	[Fact]
+	public void J13b_ChapterTwoOpensWithItsIntro()
+	{
+		// Chapter 2's first stage, never won: its intro plays and goes on by itself to the stage's
+		// screen. The stage is then won, as the later jobs expect, and 1-1 chosen again.
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage1") != null);
+		Tap("NextButton");
+		Until(() => Host.FindWidget("Stage11") != null);
+		Tap("Stage11");
+		Until(() => UIManager.Instance().GetUI("IntroUI") != null);
+		Until(() => UIManager.Instance().GetUI("IntroUI") == null && IsOpen("MapStartUI"), 3000);
+		Tap("StartButton");
+		Until(() => IsOpen("FriendSelUI"));
+		Tap("StartButton");
+		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
+		Assert.True(Net.GetStageScore(11) > 0);
+		Tap("QuitButton");
+		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && IsOpen("MapSelUI"), 3000);
+		Tap("CloseButton");
+		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
+		Tap("StageButton");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("PrevButton") != null);
+		Tap("PrevButton");
+		Until(() => Host.FindWidget("Stage1") != null);
+		Tap("Stage1");
+		Until(() => IsOpen("MapStartUI"));
+		BackToLobby();
+	}
+
+	[Fact]
 	public void J14_StoryMapOpensChapterTwoHardNightmareAndSeasonTwo()
 	{
 		Tap("StageButton");
@@ -203,7 +236,14 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Tap("CloseButton");
 		Until(() => IsOpen("LobbyUI") && UIManager.Instance().GetUI("MapSelUI") == null);
 
-		OpenStage("Stage361", "Stage2Button");
+		// Season two's first stage, never won, opens its intro talk (stage_13_1) before its screen.
+		Tap("Stage2Button");
+		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage361") != null);
+		Tap("Stage361");
+		Until(() => TutorialManager.IsVisible() && TutorialManager.m_bIntroTalkMode);
+		Assert.Equal(DataManager.Instance().GetGameText("TALK_STAGE_13_1_1"), Label("TutorialUI", "TalkLabel"));
+		Tap("NextButton");
+		Until(() => IsOpen("MapStartUI"));
 		Assert.Equal(361, Net.GetSelStage());
 		BackToLobby();
 	}
@@ -241,6 +281,12 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		return Enumerable.Range(0, 5).Select(i => Net.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Stage, i)).ToList();
 	}
 
+	// The heroes the start screen's party row shows (a slot with a hero shows its level).
+	static int RowHeroes()
+	{
+		return Enumerable.Range(1, 5).Count(i => Host.FindWidget("HeroIcon" + i).GetComponentsInChildren<UILabel>(true).Any(l => l.name == "LevelLabel" && l.text != string.Empty));
+	}
+
 	[Fact]
 	public void J16_PartyEditorTakesAHeroOutAndBack()
 	{
@@ -250,6 +296,8 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Tap("HeroIcon3");
 		Until(() => IsOpen("FormationUI") && Host.FindWidget("ItemButton3") != null);
 		m_pHost.Click(Card(pThird.m_TID));
+		// The heroes behind it move up; the row shows the four once they are in place.
+		Until(() => RowHeroes() == 4, 60);
 		Tap("PartyQuitButton");
 		Until(() => UIManager.Instance().GetUI("FormationUI") == null);
 		Assert.DoesNotContain(pThird, StageParty());
@@ -297,10 +345,11 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Until(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Game), 3000);
 		Assert.NotNull(UIManager.Instance().GetUI("ContinueUI"));
 		Assert.Equal(iEnergy - DataManager.Instance().GetStageInfo(1).m_Energy, Net.GetEnergy());
-		// Stage 1-1 opens with a talk. A tap ends it and, as any tap, stops the repeat; the fight goes
-		// on to its result, and the result screen quits to the map.
-		Until(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 3000);
-		Tap("NextButton");
+		// Stage 1-1 has a score, so no talk opens: the repeat wins it and starts it again. A tap
+		// stops the repeat; the fight goes on to its result, and the result screen quits to the map.
+		Until(() => Net.GetEnergy() == iEnergy - 2 * DataManager.Instance().GetStageInfo(1).m_Energy, 30000);
+		Assert.False(TutorialManager.IsVisible());
+		m_pHost.Click(UIManager.Instance().GetUI("ContinueUI").GetParentUI());
 		Until(() => Label("ContinueUI", "StopLabel") != null, 30);
 		Until(() => Host.FindWidget("QuitButton") != null && UIManager.Instance().GetUI("GameResultUI") != null, 20000);
 		Tap("QuitButton");

@@ -247,14 +247,14 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 
 		Click(pHost, "AchievementButton");
-		Assert.True(pHost.RunUntil(() => pHost.Show().Contains("TitleLabel: Hero Collector 1\n"), 300), pHost.Show());
-		Assert.Contains("TitleLabel: Adventurer 1\n  DescriptionLabel: Adventurer: reach 5.\n  ProgressLabel: 0 / 5", pHost.Show());
+		Assert.True(pHost.RunUntil(() => pHost.Show().Contains("TitleLabel: Player Level 1\n"), 300), pHost.Show());
+		Assert.Contains("TitleLabel: Stages Today 1\n  DescriptionLabel: Play 5 stages today.\n  ProgressLabel: 0 / 5", pHost.Show());
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 
 		Click(pHost, "RewardButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("AcceptButton") != null, 300), pHost.Show());
-		Assert.Contains("Reward count 4 / 0 / 4", pHost.Show());
+		Assert.Contains("Claims left today: 4 (0/4)", pHost.Show());
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}

@@ -148,12 +148,14 @@ namespace StandInServer
 
 		// ---------------------------------------------------------------- the player's guild
 
-		// A name no other guild has; the player becomes its master.
+		// A name no other guild has, for the price of the billing row of CreateGuild; the player
+		// becomes its master.
 		void OnCreateGuild(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketCreateGuildReq req = (JPPacketCreateGuildReq)request;
 			PlayerState p = session.Player;
 			JPPacketCreateGuildAck ack = new JPPacketCreateGuildAck();
+			BillingRow price = m_Billing.Get(EUserActionType.EUserActionType_CreateGuild, 0);
 			short error = 0;
 			if (p.Guild != null)
 				error = (short)EErrorType.EErrorType_AlreadyGuildError;
@@ -161,11 +163,16 @@ namespace StandInServer
 				error = (short)EErrorType.EErrorType_GuildNameError;
 			else if (FindGuild(req.m_GuildName) != null)
 				error = (short)EErrorType.EErrorType_AlreadyExistGuildName;
+			else if (price == null)
+				error = (short)EErrorType.EErrorType_RechargeInfo;
+			else
+				error = Wallet.Pay(p, price.PriceItemID, price.Price);
 			if (error != 0)
 			{
 				session.Send(ack, error, callbackID);
 				return;
 			}
+			SendCurrencies(session, p);
 			GuildState g = new GuildState();
 			g.UID = m_NextGuildUID++;
 			g.Name = req.m_GuildName;
@@ -838,6 +845,7 @@ namespace StandInServer
 					d.m_AccountUID = uid;
 					d.m_NickName = m.NickName;
 					d.m_Level = m.UserLevel;
+					d.m_BattlePower = PartyPower(m);
 					d.m_AttackCount = (short)m_WarAttacks.Count(a => a.Ended && a.Attacker == m);
 					d.m_DefenseCount = (short)m_WarAttacks.Count(a => a.Ended && a.Defender == m);
 					ack.m_Data[n++] = d;

@@ -282,6 +282,24 @@ namespace StandInServer
 				Refuse(session, request, callbackID, EErrorType.EErrorType_EquipItemError);
 				return;
 			}
+			// A piece fits a hero of its level (ReqLevel) and class (ReqSubJob, bit SubJobType - 1),
+			// on the slot of its item type (slot n: ItemType n + 1).
+			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
+			JsonElement? ch = m_Tables.Find("character", "ID", h.TID);
+			EErrorType error = EErrorType.EErrorType_None;
+			if (item == null || ch == null)
+				error = EErrorType.EErrorType_None;
+			else if (Tables.Int(item.Value, "ReqLevel") > h.Level)
+				error = EErrorType.EErrorType_EquipmentReqLevel;
+			else if ((Tables.Int(item.Value, "ReqSubJob") & (1 << (Tables.Int(ch.Value, "SubJobType") - 1))) == 0)
+				error = EErrorType.EErrorType_EquipmentReqSubJob;
+			else if (Tables.Int(item.Value, "ItemType") != req.m_Index + 1)
+				error = EErrorType.EErrorType_EquipmentReqEquipType;
+			if (error != EErrorType.EErrorType_None)
+			{
+				Refuse(session, request, callbackID, error);
+				return;
+			}
 			List<EquipmentState> gone = new List<EquipmentState>();
 			List<EquipmentState> back = new List<EquipmentState>();
 			if (h.Equipment[req.m_Index] != null)

@@ -1199,8 +1199,10 @@ namespace StandInServer
 				rival.m_bCatch = 1;
 				rival.m_TargetPos = 0;
 				g.m_UserPos = 0;
+				// The move carries the catch sheet's loss, which the client takes and shows.
 				Dictionary<string, JsonElement> caught = m_CatchRows.Count > 1 ? m_CatchRows[1] : null;
-				int lose = caught == null ? 0 : RowItems(caught)[0].m_ItemCount;
+				rival.m_Item = RowItems(caught);
+				int lose = caught == null ? 0 : rival.m_Item[0].m_ItemCount;
 				p.AddMaterial(MiniGameToken, -Math.Min(lose, p.GetMaterial(MiniGameToken)));
 			}
 			actions.Add(rival);

@@ -860,10 +860,12 @@ namespace StandInServer
 		void OnConquestEnd(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
+			JPPacketConquestEndAck ack = new JPPacketConquestEndAck();
+			ack.m_RandomRewardCount = GiveFloorReward(session, p, ack.m_RandomReward);
 			p.ConquestTID++;
 			SendConquestData(session, p);
 			CountAchievement(session, EAchievementSubType.EAchievementSubType_ConquestPlay);
-			session.Send(new JPPacketConquestEndAck(), 0, callbackID);
+			session.Send(ack, 0, callbackID);
 		}
 
 		// The tower's Beholder raid: each start counts as a play; no damage is counted (the

@@ -1,9 +1,9 @@
 // Stand-in for the game's game server: the sky tower outside its fights. Entering sends the
 // tower's state (the floor reached, the recovery rolls left, the Beholder raid's entries, damage
-// and ranking); opening a treasure floor's box gives the floor's rewards (sky tower reward sheet)
-// and opens the next floor; a recovery roll takes one roll and draws one of the six stones of the
-// recovery table (all equally likely); the raid ranking lists the players with Beholder damage,
-// most first.
+// and ranking); opening a treasure floor's box, as winning a fight floor, gives the floor's rewards
+// (sky tower reward sheet) and opens the next floor; a recovery roll takes one roll and draws one
+// of the six stones of the recovery table (all equally likely); the raid ranking lists the players
+// with Beholder damage, most first.
 using System;
 using System.Collections.Generic;
 
@@ -74,17 +74,26 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
+		// The floor's rewards (its row of the sky tower reward sheet), given and written into
+		// rewards; their count.
+		int GiveFloorReward(Session session, PlayerState p, ITEM_BASE_DATA[] rewards)
+		{
+			int count = 0;
+			System.Text.Json.JsonElement? row = m_Tables.Find("skytowerreward", "Conquest", p.ConquestTID);
+			if (row != null)
+				foreach (System.Text.Json.JsonElement item in row.Value.GetProperty("Reward").EnumerateArray())
+					if (count < rewards.Length)
+						rewards[count++] = Item(Tables.Int(item, "ItemTID"), Tables.Int(item, "Count"));
+			GiveItems(session, p, new ArraySegment<ITEM_BASE_DATA>(rewards, 0, count));
+			return count;
+		}
+
 		// A treasure floor (every third): its box gives the floor's rewards and the next floor opens.
 		void OnConquestOpen(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
 			JPPacketConquestOpenAck ack = new JPPacketConquestOpenAck();
-			System.Text.Json.JsonElement? row = m_Tables.Find("skytowerreward", "Conquest", p.ConquestTID);
-			if (row != null)
-				foreach (System.Text.Json.JsonElement item in row.Value.GetProperty("Reward").EnumerateArray())
-					if (ack.m_RandomRewardCount < ack.m_RandomReward.Length)
-						ack.m_RandomReward[ack.m_RandomRewardCount++] = Item(Tables.Int(item, "ItemTID"), Tables.Int(item, "Count"));
-			GiveItems(session, p, new ArraySegment<ITEM_BASE_DATA>(ack.m_RandomReward, 0, ack.m_RandomRewardCount));
+			ack.m_RandomRewardCount = GiveFloorReward(session, p, ack.m_RandomReward);
 			p.ConquestTID++;
 			SendConquestData(session, p);
 			session.Send(ack, 0, callbackID);

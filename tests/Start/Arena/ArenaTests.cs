@@ -5,8 +5,8 @@ using Xunit;
 
 /// <summary>
 /// The modes outside the story, one after another from the lobby of one new account (the program
-/// starts once per process): explore (voyages, the sea search, a fight, the explore point
-/// purchase), the sky tower's treasure floor, the world arena (ranking, the day's five fights and
+/// starts once per process): the sky tower's treasure floor and the fight floor after it, explore
+/// (voyages, the sea search, a fight, the explore point purchase), the world arena (ranking, the day's five fights and
 /// the purchase of more), the arena (ranking, top player, a fight, its record, the day's five
 /// entries and the purchase of more) and the raid (its three entries and the purchase of more).
 /// Each part ends back in the lobby.
@@ -20,9 +20,14 @@ public class ArenaTests
 	{
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		// The arena opens at the level its benefit row names; the account stands at the sky
-		// tower's first treasure floor, and a voyage hour lasts three seconds.
+		// tower's first treasure floor (its heroes at full HP), and a voyage hour lasts three
+		// seconds.
 		pServerSettings.NewPlayer.UserLevel = 40;
 		pServerSettings.NewPlayer.ConquestTID = 3;
+		foreach (HeroState pHero in pServerSettings.NewPlayer.Heroes.Values)
+		{
+			pHero.PlaySlot[(int)EPlaySlotType.EPlaySlotType_ConquestHP] = 100;
+		}
 		pServerSettings.VoyageHourSeconds = 3;
 
 		using (StandIn pServer = new StandIn(pServerSettings))
@@ -32,8 +37,8 @@ public class ArenaTests
 			StartRun.RegisterName(m_pHost);
 			Assert.True(m_pHost.RunUntil(() => Host.FindWidget("ArenaButton") != null && UIManager.Instance().IsInputPossible(), 6000), m_pHost.Show());
 
-			Explore();
 			SkyTowerTreasure();
+			Explore();
 			WorldArena();
 			Arena();
 			Raid();
@@ -146,7 +151,7 @@ public class ArenaTests
 	}
 
 	// Jobs 31 and 32: the treasure floor's box gives the floor's rewards of the sky tower sheet
-	// (floor 3: 30 conquest points and 1500 gold).
+	// (floor 3: 30 conquest points and 1500 gold), and so does a fight floor's end.
 	void SkyTowerTreasure()
 	{
 		JCNetworkManager pNet = JCNetworkManager.Instance;
@@ -161,6 +166,20 @@ public class ArenaTests
 		Assert.Equal(iGold + 1500, GameMoney.Instance().GamePoint);
 		Click("CloseButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ConquestRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+
+		// The fight floor after it gives its row too (floor 4: 40 conquest points and 2000 gold;
+		// before the voyages, which take five of the six heroes).
+		iGold = GameMoney.Instance().GamePoint;
+		iPoints = pNet.m_ConquestPoint;
+		Click("Mark4");
+		WaitUI("ConquestStartUI");
+		PickHeroes(5);
+		Fight("ConquestResultUI");
+		Assert.Equal(2, pNet.m_ConquestRewardCount);
+		Assert.Equal(iPoints + 40, pNet.m_ConquestPoint);
+		Assert.Equal(iGold + 2000, GameMoney.Instance().GamePoint);
+		Click("NextButton");
+		WaitUI("NewconquestUI");
 		Click("CloseButton");
 		BackToLobby();
 	}

@@ -190,6 +190,7 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 	public void S01_GuildInfoShowsTheMembersAndJoins()
 	{
 		OtherPlayer pDelta = m_pRun.Other("Delta");
+		Wallet.Give(pDelta.State(m_pRun.m_pServer), 2004, 100000);
 		JPPacketCreateGuildReq pCreate = new JPPacketCreateGuildReq();
 		pCreate.m_GuildName = "DeltaWolves";
 		pCreate.m_GuildJoinType = (short)EGuildJoinType.EGuildJoinType_Free;
@@ -248,10 +249,21 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		Click("PopupOKButton");
 		WaitForUI("GuildCreatePopupUI", "GuildNameButton");
 		Assert.Equal(string.Empty, m_pHost.Run("type GuildNameButton TesterKnights"));
+
+		// A new account's gold is short of the 100000 of the billing row: the game's error, no
+		// guild; with it, the guild takes it.
+		Click("PopupOKButton");
+		WaitFor(() => Labels("PopupUI", "Text").Contains(DataManager.Instance().GetGameText("EErrorType_GamePointShortage")));
+		Click("PopupOKButton");
+		Assert.Null(m_pRun.Me().Guild);
+		Wallet.Give(m_pRun.Me(), 2004, 100000);
+		int iGold = m_pRun.Me().GamePoint;
+		WaitForUI("GuildCreatePopupUI", "PopupOKButton");
 		Click("PopupOKButton");
 		WaitForUI("PopupUI", "PopupOKButton");
 		Click("PopupOKButton");
 		WaitFor(() => Labels("GuildUI", "GuildNameLabel").Contains("TesterKnights"));
+		Assert.Equal(iGold - 100000, m_pRun.Me().GamePoint);
 		Assert.Equal("TesterKnights", m_pRun.Me().Guild.Name);
 		Assert.Equal((short)EGuildMemberType.eGuildMemberType_Master, m_pRun.Me().GuildMemberType);
 		BackToLobby();
@@ -372,6 +384,8 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		WaitFor(() => Labels("GuildWarUI", "AttackCountLabel").Count > 0 && UIManager.Instance().IsInputPossible());
 		Assert.Equal("1/2", Labels("GuildWarUI", "AttackCountLabel").Single());
 		Assert.Equal("1", Labels("GuildWarUI", "DefenseLabel")[0]);
+		// Each member shows its party power.
+		Assert.True(int.Parse(Labels("GuildWarUI", "PowerLabel")[0]) > 0, m_pHost.Show());
 		Click("CloseButton");
 
 		// The record holds the war against Delta's guild.

@@ -183,19 +183,38 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	}
 
 	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
-	// picked there goes on the hero when it closes, and its stat shows beside the hero's.
+	// picked there goes on the hero when it closes, and its stat shows beside the hero's. A piece
+	// above the hero's level (level 1 Mira, the level 30 Relic Blade) or of another slot (a ring on
+	// the weapon slot) is refused with the game's error, and stays in the bag.
 	[Fact]
 	public void HeroDetailPutsThePickedPieceOnAnEmptySlot()
 	{
 		OpenMira();
-		m_pRun.Tap("EquipTab", "EquipSlot1");
-		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
-		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
-		// The Relic Blade, which no other job takes.
-		m_pRun.Select(p => p.GetSelectItemTID() == 4031);
-		int iUID = pInven.GetSelectItemUID();
-		int iTID = 4031;
-		m_pRun.Tap("CloseButton");
+		m_pRun.Tap("EquipTab");
+		string[] pErrors = { "EErrorType_EquipmentReqLevel", "EErrorType_EquipmentReqEquipType", null };
+		int[] pTIDs = { 4031, 4004, 4001 };
+		int iUID = 0;
+		int iTID = 0;
+		for (int i = 0; i < pTIDs.Length; i++)
+		{
+			m_pRun.Tap("EquipSlot1");
+			Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+			InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+			// The Relic Blade and the Copper Ring, which no other job takes, and an Iron Sword
+			// other than the forge's.
+			iTID = pTIDs[i];
+			m_pRun.Select(p => p.GetSelectItemTID() == iTID && p.GetSelectItemUID() != m_pRun.m_iForgeUID);
+			iUID = pInven.GetSelectItemUID();
+			m_pRun.Tap("CloseButton");
+			if (pErrors[i] != null)
+			{
+				Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI") && HeroesRun.Label("Text") != null), m_pRun.m_pHost.Show());
+				Assert.Equal(DataManager.Instance().GetGameText(pErrors[i]), HeroesRun.Label("Text").text);
+				m_pRun.Tap("PopupOKButton");
+				Assert.Equal(0, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID);
+				Assert.True(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+			}
+		}
 		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID == iUID), m_pRun.m_pHost.Show());
 		Assert.Equal(iTID, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_TID);
 		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));

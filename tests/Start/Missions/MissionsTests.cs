@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using GameHost;
 using StandInServer;
 using UnityEngine;
@@ -39,6 +40,8 @@ public class MissionsTests
 	{
 		ServerSettings pServerSettings = StartRun.MakeServerSettings(true);
 		pServerSettings.NewPlayer.UserLevel = 30;
+		// Founding the guild (achievements) takes 100000 gold.
+		pServerSettings.NewPlayer.GamePoint = 110000;
 		using (StandIn pServer = new StandIn(pServerSettings))
 		{
 			pServer.Start();
@@ -51,7 +54,17 @@ public class MissionsTests
 			RewardsBoard(pHost);
 			Achievements(pHost);
 			Options(pHost, pServer);
-			BoardGame(pHost);
+			BoardGame(pHost, pServer);
+			HaienBless(pHost);
+		}
+	}
+
+	// Dice that always throw 2.
+	class TwoDice : System.Random
+	{
+		public override int Next(int iMin, int iMax)
+		{
+			return 2;
 		}
 	}
 
@@ -137,7 +150,8 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("GuildNameButton") != null, 300), pHost.Show());
 		Assert.Equal(string.Empty, pHost.Run("type GuildNameButton Misfits"));
 		Click(pHost, "PopupOKButton");
-		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.m_pMyGuild != null && JCNetworkManager.Instance.m_pMyGuild.m_GuildUID != 0, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.m_pMyGuild != null && JCNetworkManager.Instance.m_pMyGuild.m_GuildUID != 0
+			&& UIManager.Instance().GetUI("GuildCreatePopupUI") == null && UIManager.Instance().GetUI("PopupUI") != null, 300), pHost.Show());
 		Click(pHost, "PopupOKButton");
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
@@ -206,27 +220,47 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}
 
-	// A throw of the board game takes four of the new account's tokens, no warning popup.
-	static void BoardGame(Host pHost)
+	// A throw of the board game takes four of the new account's tokens, no warning popup; the
+	// rival's piece lands on the player's (both throw 2), which takes two more (the catch sheet),
+	// on the server and on the screen.
+	static void BoardGame(Host pHost, StandIn pServer)
 	{
+		typeof(GameServer).GetField("m_BoardDice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pServer.Game, new TwoDice());
 		Click(pHost, "EventButton");
 		Click(pHost, "MiniGameButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("UseButton") != null, 300), pHost.Show());
 		Assert.Equal(20, JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count);
 		Click(pHost, "UseButton");
 		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count != 20, 300), pHost.Show());
-		// Four a throw, and two more when the rival's piece lands on the player's (the catch sheet).
-		Assert.Contains(JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count, new int[] { 16, 14 });
+		Assert.Equal(14, JCNetworkManager.Instance.GetItemMaterialInfo(3660).m_Count);
 		Assert.Null(UIManager.Instance().GetUI("PopupUI"));
 
-		// The throw plays out: the box's reward, then the rival's move (and a catch's popup).
+		// The throw plays out: the box's reward, then the rival's move, the catch's portrait (a tap
+		// ends it) and popup.
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("AcceptAllUI") != null, 900), pHost.Show());
-		for (int i = 0; i < 3 && (UIManager.Instance().GetUI("AcceptAllUI") != null || UIManager.Instance().GetUI("PopupUI") != null); i++)
-		{
-			Click(pHost, "PopupOKButton");
-			pHost.RunFrames(150);
-		}
+		Click(pHost, "PopupOKButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("LabelText") != null, 900), pHost.Show());
+		Click(pHost, "LabelText");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null, 900), pHost.Show());
+		Assert.Equal(string.Format(DataManager.Instance().GetGameText("Minigame_Caught_Text"), 2), Label("PopupUI", "Text"));
+		Assert.Equal(14, (UIManager.Instance().GetUI("EventNewYearUI") as EventNewyearUI).m_iYutCount);
+		Click(pHost, "PopupOKButton");
 		Click(pHost, "CloseButton");
+		Click(pHost, "CloseButton");
+		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
+	}
+
+	// Haien bless, not owned: the mission view (the data comes to every player); a mission row's
+	// reward button asks for it and meets the game's error, as the package is not owned.
+	static void HaienBless(Host pHost)
+	{
+		Click(pHost, "HaienBlessButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("HaienBlessUI") != null && Host.FindWidget("RewardButton") != null, 300), pHost.Show());
+		Assert.Equal(0, JCNetworkManager.Instance.m_pMissionPackageData[0].m_Group);
+		Click(pHost, "RewardButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null, 300), pHost.Show());
+		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_MissionPackageReceive"), Label("PopupUI", "Text"));
+		Click(pHost, "PopupOKButton");
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}

@@ -287,14 +287,15 @@ namespace StandInServer
 			JsonElement? item = e == null ? null : m_Tables.Find("itemequip", "ID", e.TID);
 			JsonElement? ch = m_Tables.Find("character", "ID", h.TID);
 			EErrorType error = EErrorType.EErrorType_None;
-			if (item == null || ch == null)
-				error = EErrorType.EErrorType_None;
-			else if (Tables.Int(item.Value, "ReqLevel") > h.Level)
-				error = EErrorType.EErrorType_EquipmentReqLevel;
-			else if ((Tables.Int(item.Value, "ReqSubJob") & (1 << (Tables.Int(ch.Value, "SubJobType") - 1))) == 0)
-				error = EErrorType.EErrorType_EquipmentReqSubJob;
-			else if (Tables.Int(item.Value, "ItemType") != req.m_Index + 1)
-				error = EErrorType.EErrorType_EquipmentReqEquipType;
+			if (item != null && ch != null)
+			{
+				if (Tables.Int(item.Value, "ReqLevel") > h.Level)
+					error = EErrorType.EErrorType_EquipmentReqLevel;
+				else if ((Tables.Int(item.Value, "ReqSubJob") & (1 << (Tables.Int(ch.Value, "SubJobType") - 1))) == 0)
+					error = EErrorType.EErrorType_EquipmentReqSubJob;
+				else if (Tables.Int(item.Value, "ItemType") != req.m_Index + 1)
+					error = EErrorType.EErrorType_EquipmentReqEquipType;
+			}
 			if (error != EErrorType.EErrorType_None)
 			{
 				Refuse(session, request, callbackID, error);

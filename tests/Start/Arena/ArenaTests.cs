@@ -6,10 +6,10 @@ using Xunit;
 /// <summary>
 /// The modes outside the story, one after another from the lobby of one new account (the program
 /// starts once per process): the sky tower's treasure floor and the fight floor after it, explore
-/// (voyages, the sea search, a fight, the explore point purchase), the world arena (ranking, the day's five fights and
-/// the purchase of more), the arena (ranking, top player, a fight, its record, the day's five
-/// entries and the purchase of more) and the raid (its three entries and the purchase of more).
-/// Each part ends back in the lobby.
+/// (voyages, the sea search, a fight, the explore point purchase), the world arena (ranking, the
+/// day's five fights and the purchase of more), the arena (ranking, top player, a fight, its
+/// record, the day's five entries and the purchase of more) and the raid (its three entries and
+/// the purchase of more). Each part ends back in the lobby.
 /// </summary>
 public class ArenaTests
 {

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// The lobby's own jobs one after another, each from the lobby and back to it: attendance and the
 /// mail its reward comes in, the rewards board, achievements (claims, claim-all, the guild tab and
-/// progress from a stage fight), options and language, and the new-year board game.
+/// progress from a stage fight), options and language, the new-year board game and Haien bless.
 /// </summary>
 public class MissionsTests
 {

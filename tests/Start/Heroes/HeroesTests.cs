@@ -9,8 +9,8 @@ using Xunit;
 /// The stand-in server and the program, started once for the hero and item jobs: a level 30
 /// account that has done its lessons, with Mira's costume, the gems for Bran's (500 more than a
 /// new account's), three stones of the highest grade to sell, Elka at the end of the hero level
-/// cap of level 30 but one potion, and an Iron Sword at its upgrade limit with an enchant (the
-/// forge takes it), then the lobby. Each job picks its own items, so the jobs may run in any
+/// cap of level 30 but one potion, a second Copper Ring (the bulk break takes one), and an Iron
+/// Sword at its upgrade limit with an enchant (the forge takes it), then the lobby. Each job picks its own items, so the jobs may run in any
 /// order.
 /// </summary>
 public class HeroesRun : IDisposable
@@ -37,6 +37,7 @@ public class HeroesRun : IDisposable
 		// Level 30 caps heroes at 40; chexp's level 40 row ends at 50800.
 		pNew.Heroes[ELKA].Level = 40;
 		pNew.Heroes[ELKA].Exp = 50800 - 100;
+		pNew.AddEquipment(4004);
 		EquipmentState pSword = pNew.AddEquipment(4001);
 		pSword.Level = 10;
 		pSword.ExpandOption[0].m_Type = 1;
@@ -186,19 +187,38 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	}
 
 	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
-	// picked there goes on the hero when it closes, and its stat shows beside the hero's.
+	// picked there goes on the hero when it closes, and its stat shows beside the hero's. A piece
+	// above the hero's level (level 1 Mira, the level 30 Relic Blade) or of another slot (a ring on
+	// the weapon slot) is refused with the game's error, and stays in the bag.
 	[Fact]
 	public void HeroDetailPutsThePickedPieceOnAnEmptySlot()
 	{
 		OpenHero("SortSorcerer", "Mira");
-		m_pRun.Tap("EquipTab", "EquipSlot1");
-		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
-		InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
-		// The Relic Blade, which no other job takes.
-		m_pRun.Select(p => p.GetSelectItemTID() == 4031);
-		int iUID = pInven.GetSelectItemUID();
-		int iTID = 4031;
-		m_pRun.Tap("CloseButton");
+		m_pRun.Tap("EquipTab");
+		string[] pErrors = { "EErrorType_EquipmentReqLevel", "EErrorType_EquipmentReqEquipType", null };
+		int[] pTIDs = { 4031, 4004, 4001 };
+		int iUID = 0;
+		int iTID = 0;
+		for (int i = 0; i < pTIDs.Length; i++)
+		{
+			m_pRun.Tap("EquipSlot1");
+			Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+			InvenUI pInven = UIManager.Instance().GetUI("InvenUI") as InvenUI;
+			// The Relic Blade (the transcend keeps it), a Copper Ring and an Iron Sword other than
+			// the forge's.
+			iTID = pTIDs[i];
+			m_pRun.Select(p => p.GetSelectItemTID() == iTID && p.GetSelectItemUID() != m_pRun.m_iForgeUID);
+			iUID = pInven.GetSelectItemUID();
+			m_pRun.Tap("CloseButton");
+			if (pErrors[i] != null)
+			{
+				Assert.True(m_pRun.Until(() => HeroesRun.Shown("PopupUI") && HeroesRun.Label("Text") != null), m_pRun.m_pHost.Show());
+				Assert.Equal(DataManager.Instance().GetGameText(pErrors[i]), HeroesRun.Label("Text").text);
+				m_pRun.Tap("PopupOKButton");
+				Assert.Equal(0, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID);
+				Assert.True(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+			}
+		}
 		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID == iUID), m_pRun.m_pHost.Show());
 		Assert.Equal(iTID, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_TID);
 		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
@@ -233,7 +253,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseHero();
 	}
 
-	// Issue 18: a costume bought in the costume shop that the hero screen opened is in its skin tab
+	// A costume bought in the costume shop that the hero screen opened is in its skin tab
 	// on return; the hero screen closed and opened again from the same list shows the hero again.
 	[Fact]
 	public void HeroScreenReopensAndListsACostumeBoughtFromIt()
@@ -297,7 +317,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Issue 18: the equipment tab's bulk break popup lists the pieces held; one picked there breaks.
+	// The equipment tab's bulk break popup lists the pieces held; one picked there breaks.
 	[Fact]
 	public void BulkBreakListsThePiecesAndBreaksThePickedOne()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using GameHost;
 using StandInServer;
@@ -326,13 +327,11 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		m_pRun.Tap("SortEquip", "BreakAllButton");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
 		int iCount = Net.GetEquipItemMaterialDic().Count;
+		int iPieces = Net.GetEquipItemMaterialDic().Values.Count(p => p.m_TID == PIECE);
 		Pick(PIECE);
 		m_pRun.Tap("BreakButton", "PopupOKButton");
 		Assert.True(m_pRun.Until(() => Net.GetEquipItemMaterialDic().Count == iCount - 1), m_pRun.m_pHost.Show());
-		foreach (JCItemEquip pEquip in Net.GetEquipItemMaterialDic().Values)
-		{
-			Assert.NotEqual(PIECE, pEquip.m_TID);
-		}
+		Assert.Equal(iPieces - 1, Net.GetEquipItemMaterialDic().Values.Count(p => p.m_TID == PIECE));
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenBreakAllUI") == null && HeroesRun.Shown("InvenPopupUI")), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");

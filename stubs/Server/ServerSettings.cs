@@ -95,6 +95,7 @@ namespace StandInServer
 				case "--host": Host = value; return true;
 				case "--tutorial": NewPlayer.Tutorial = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--level": NewPlayer.UserLevel = int.Parse(value, CultureInfo.InvariantCulture); return true;
+				case "--gold": NewPlayer.GamePoint = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--voyage-hour": VoyageHourSeconds = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--energy-seconds": EnergySeconds = int.Parse(value, CultureInfo.InvariantCulture); return true;
 				case "--data": DataPath = value; return true;

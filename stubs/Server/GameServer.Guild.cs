@@ -155,7 +155,6 @@ namespace StandInServer
 			JPPacketCreateGuildReq req = (JPPacketCreateGuildReq)request;
 			PlayerState p = session.Player;
 			JPPacketCreateGuildAck ack = new JPPacketCreateGuildAck();
-			BillingRow price = m_Billing.Get(EUserActionType.EUserActionType_CreateGuild, 0);
 			short error = 0;
 			if (p.Guild != null)
 				error = (short)EErrorType.EErrorType_AlreadyGuildError;
@@ -163,16 +162,13 @@ namespace StandInServer
 				error = (short)EErrorType.EErrorType_GuildNameError;
 			else if (FindGuild(req.m_GuildName) != null)
 				error = (short)EErrorType.EErrorType_AlreadyExistGuildName;
-			else if (price == null)
-				error = (short)EErrorType.EErrorType_RechargeInfo;
-			else
-				error = Wallet.Pay(p, price.PriceItemID, price.Price);
 			if (error != 0)
 			{
 				session.Send(ack, error, callbackID);
 				return;
 			}
-			SendCurrencies(session, p);
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_CreateGuild, 0))
+				return;
 			GuildState g = new GuildState();
 			g.UID = m_NextGuildUID++;
 			g.Name = req.m_GuildName;

@@ -1251,7 +1251,7 @@ namespace StandInServer
 		// A ban vote, one a week: each hero named gets a vote.
 		void OnWorldArenaBan(Session session, JPPacket request, short callbackID)
 		{
-			long week = (DateTime.Now.Date - DateTime.MinValue).Days / 7;
+			long week = (Today() - DateTime.MinValue).Days / 7;
 			if (Modes(session.Player).WorldArenaVoteWeek == week)
 			{
 				Refuse(session, request, callbackID, EErrorType.EErrorType_WorldArenaBan);
@@ -1343,11 +1343,8 @@ namespace StandInServer
 		{
 			ModeState m = Modes(session.Player);
 			int stage = ((JPPacketEventDungeonStartReq)request).m_EventDungeonStage;
-			short error = 0;
-			if (stage != m.EventStage + 1)
-				error = (short)EErrorType.EErrorType_EventDungeonPlay;
-			else
-				error = Wallet.Pay(session.Player, 2011, Energy("eventstage", stage));
+			short error = stage != m.EventStage + 1 ? (short)EErrorType.EErrorType_EventDungeonPlay
+				: Wallet.Pay(session.Player, 2011, Energy("eventstage", stage));
 			if (error != 0)
 			{
 				session.Send(new JPPacketEventDungeonStartAck(), error, callbackID);

@@ -146,10 +146,6 @@ public class PurchaseUI : UIBase
 			if (m_eType == PurchaseUIType.EXPLOREPOINT)
 			{
 				strName = DataManager.Instance().GetGameText("PurchaseUI_Compass");
-				if (string.IsNullOrEmpty(strName) == true)
-				{
-					strName = "Compass";
-				}
 			}
 			string strFormat = DataManager.Instance().GetGameText("PurchasePopup");
 			m_pTextLabel.text = (strName != null && !string.IsNullOrEmpty(strFormat)) ? string.Format(strFormat, strName) : string.Empty;

@@ -202,6 +202,11 @@ public class CharacterInfoUI : UIBase
 					SetActive(pCards[j], m_pServerData.m_Equipment[i].m_TID != 0);
 				}
 			}
+			ItemCostumeData pCostumeData = DataManager.Instance().GetItemCostumeData(m_pServerData.m_CostumeTID);
+			if (pCostumeData != null)
+			{
+				DataManager.Instance().AddItemStat(m_iOptionalStat, pCostumeData.iStatType, pCostumeData.iStatBaseValue, null, 1);
+			}
 		}
 		for (int i = 0; i < m_pStatLabels.Length; i++)
 		{

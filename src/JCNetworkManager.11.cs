@@ -23,6 +23,12 @@ public partial class JCNetworkManager : JCNetworkSocket
 
 		LogManager.m_pItemData.StartGetItem(Recv.m_Data);
 		LogManager.m_pItemData.EndGetItem(LOG_ITEM_RESULT_CODE.BREAK_RESULT, string.Empty);
+
+		InvenBreakAllUI pUI = UIManager.Instance().GetUI("InvenBreakAllUI") as InvenBreakAllUI;
+		if (pUI != null)
+		{
+			pUI.SetData(Recv.m_Data, Recv.m_DataCount);
+		}
 	}
 
 	/// <summary>

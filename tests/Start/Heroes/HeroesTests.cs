@@ -229,12 +229,16 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	}
 
 	// Job 42: the costume shop from the hero screen comes up; Mira's costume the player holds is
-	// worn from its card, and back on the hero screen the skin tab lists it, checked.
+	// worn from its card, and back on the hero screen the skin tab lists it, checked, and the info
+	// tab adds its stat.
 	[Fact]
 	public void CostumeShopFromTheHeroScreenPutsOnAHeldCostume()
 	{
-		string strCostume = DataManager.Instance().GetItemCostumeData(HeroesRun.COSTUME).pItemName;
+		ItemCostumeData pCostume = DataManager.Instance().GetItemCostumeData(HeroesRun.COSTUME);
+		string strCostume = pCostume.pItemName;
 		OpenHero("SortSorcerer", "Mira");
+		string strStat = "StatLabel" + pCostume.iStatType[0];
+		string strBefore = HeroesRun.Label(strStat).text;
 		m_pRun.Tap("SkinTab");
 		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		Assert.Null(Host.FindWidget("CheckSprite"));
@@ -251,6 +255,8 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("CharacterInfoUI") && UIManager.Instance().GetUI("CostumeShopUI") == null), m_pRun.m_pHost.Show());
 		Assert.Equal(strCostume, HeroesRun.Label("SkinNameLabel").text);
 		Assert.NotNull(Host.FindWidget("CheckSprite"));
+		m_pRun.Tap("InfoTab");
+		Assert.Equal(strBefore + " (+" + pCostume.iStatBaseValue[0] + ")", HeroesRun.Label(strStat).text);
 		CloseHero();
 	}
 
@@ -318,11 +324,14 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// The equipment tab's bulk break popup lists the pieces held; one picked there breaks.
+	// The equipment tab's bulk break popup lists the pieces held; one picked there breaks, and the
+	// result popup lists the materials got.
 	[Fact]
 	public void BulkBreakListsThePiecesAndBreaksThePickedOne()
 	{
 		const int PIECE = 4004;
+		const int STONE = 5001;
+		int iStones = Count(STONE);
 		OpenInventory();
 		m_pRun.Tap("SortEquip", "BreakAllButton");
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
@@ -332,6 +341,8 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		m_pRun.Tap("BreakButton", "PopupOKButton");
 		Assert.True(m_pRun.Until(() => Net.GetEquipItemMaterialDic().Count == iCount - 1), m_pRun.m_pHost.Show());
 		Assert.Equal(iPieces - 1, Net.GetEquipItemMaterialDic().Values.Count(p => p.m_TID == PIECE));
+		string strGot = "\n  NameLabel: " + DataManager.Instance().GetItemData(STONE).pItemName + "\n";
+		Assert.True(m_pRun.Until(() => m_pRun.m_pHost.Show().Contains("InvenBreakAllUI\n  QuantityLabel: x" + (Count(STONE) - iStones) + strGot)), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenBreakAllUI") == null && HeroesRun.Shown("InvenPopupUI")), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");

@@ -844,7 +844,7 @@ namespace StandInServer
 					d.m_AccountUID = uid;
 					d.m_NickName = m.NickName;
 					d.m_Level = m.UserLevel;
-					d.m_BattlePower = PartyPower(m);
+					d.m_BattlePower = PartyPower(m, EPlaySlotType.EPlaySlotType_GuildWar1) + PartyPower(m, EPlaySlotType.EPlaySlotType_GuildWar2);
 					d.m_AttackCount = (short)m_WarAttacks.Count(a => a.Ended && a.Attacker == m);
 					d.m_DefenseCount = (short)m_WarAttacks.Count(a => a.Ended && a.Defender == m);
 					ack.m_Data[n++] = d;

@@ -33,7 +33,7 @@ namespace StandInServer
 		public Dictionary<int, int> AchievementCounts = new Dictionary<int, int>();	// the player's actions, by achievement sub type
 		public HashSet<int> EventAchievementsComplete = new HashSet<int>();
 		public HashSet<int> ConnectionRewards = new HashSet<int>();
-		public long ConnectedAt;	// seconds, first login of the server's run
+		public long ConnectedAt;	// seconds, first login or first request of the day
 		public Dictionary<string, FriendLink> Friends = new Dictionary<string, FriendLink>();
 		public int ChatChannel = 1;
 		public Dictionary<long, int> EventGoodsBought = new Dictionary<long, int>();	// event << 32 | goods
@@ -967,26 +967,33 @@ namespace StandInServer
 			return m_PowerData;
 		}
 
-		// The power of the player's story party: each hero as the client's DataManager.CalcPower
-		// counts it from its level, grade, rarity and skills (the stand-in counts no items).
-		int PartyPower(PlayerState p)
+		// The power of a party: each hero as the client's DataManager.CalcPower counts it from its
+		// level, grade, rarity and skills (the stand-in counts no items; an empty place counts none).
+		int PartyPower(IEnumerable<DB_CHARACTER_DATA> party)
 		{
 			DataManager d = PowerData();
 			int power = 0;
-			foreach (HeroState h in p.Heroes.Values)
+			foreach (DB_CHARACTER_DATA h in party)
 			{
-				CharacterData ch = d.GetCharacterData(h.TID);
+				CharacterData ch = d.GetCharacterData(h.m_TID);
 				int[] stat = new int[9];
-				if (h.PlaySlot[(int)EPlaySlotType.EPlaySlotType_Stage] != 0 && d.SetOriginStat(stat, ch, null, h.Grade, h.Rare, h.Level, 0, 0, 0))
-					power += d.GetPowerValue(stat, null, h.Level, h.Rare, h.Grade, d.GetSkillLevelCount(h.SkillLevel, h.Grade, ch));
+				if (d.SetOriginStat(stat, ch, null, h.m_Grade, h.m_Rare, h.m_Level, 0, 0, 0))
+					power += d.GetPowerValue(stat, null, h.m_Level, h.m_Rare, h.m_Grade, d.GetSkillLevelCount(h.m_SkillLevel, h.m_Grade, ch));
 			}
 			return power;
 		}
 
+		// The power of one of the player's parties (the story party's unless named).
+		int PartyPower(PlayerState p, EPlaySlotType slot = EPlaySlotType.EPlaySlotType_Stage)
+		{
+			return PartyPower(p.Heroes.Values.Where(h => h.PlaySlot[(int)slot] != 0).Select(p.HeroData));
+		}
+
 		// The named accounts of this server, 20 a page (a later page starts with the last record
-		// of the page before, as the client reads it). Arena boards (types 1..7) count the arena
-		// wins (odd types 3, 5, 7: losses) the mode rules keep; the power boards (40..45) count the
-		// party power, those by class (41..45) only of the players whose leader is of that class.
+		// of the page before, as the client reads it). The arena rank board (type 1) counts the
+		// arena rank, the first rank first; the other arena boards (2..7) count the arena wins (odd
+		// types 3, 5, 7: losses) the mode rules keep; the power boards (40..45) count the party
+		// power, those by class (41..45) only of the players whose leader is of that class.
 		void OnRankRecord(Session session, JPPacket request, short callbackID)
 		{
 			JPPacketRankRecordReq req = (JPPacketRankRecordReq)request;
@@ -997,8 +1004,8 @@ namespace StandInServer
 				if (!string.IsNullOrEmpty(o.NickName) && (job == 0 || PowerData().GetCharacterData(MakeFriendData(o, null).m_LeaderSlot.m_TID)?.iJobType == job))
 					players.Add(o);
 			bool losses = arena && req.m_RankType > 1 && req.m_RankType % 2 == 1;
-			Func<PlayerState, int> count = o => !arena ? PartyPower(o) : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
-			players.Sort((a, b) => count(b).CompareTo(count(a)));
+			Func<PlayerState, int> count = o => !arena ? PartyPower(o) : req.m_RankType == 1 ? MakeArenaMine(o).m_ArenaRank : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
+			players.Sort((a, b) => req.m_RankType == 1 ? count(a).CompareTo(count(b)) : count(b).CompareTo(count(a)));
 
 			JPPacketRankRecordAck ack = new JPPacketRankRecordAck();
 			ack.m_RankType = req.m_RankType;

@@ -436,10 +436,10 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// A rival's page (UserVisite): its level and its defence heroes.
+		// A rival's page (UserVisite): its level, its rank and its defence heroes.
 		void VisitRival(Session session, int rival, short callbackID)
 		{
-			ARENA_USER_DATA r = MakeRival(session.Player, rival);
+			ARENA_USER_DATA r = FindArenaUser(session.Player, s_RivalNames[rival]);
 			JPPacketUserCharacterAck heroes = new JPPacketUserCharacterAck();
 			for (int i = 0; i < r.m_DefenseSlot.Length; i++)
 				heroes.m_Data[i] = r.m_DefenseSlot[i];
@@ -449,6 +449,7 @@ namespace StandInServer
 			ack.m_UserLevel = r.m_UserLevel;
 			ack.m_UserNickName = r.m_NickName;
 			ack.m_GuildName = string.Empty;
+			ack.m_ArenaRank = r.m_ArenaRank;
 			session.Send(ack, 0, callbackID);
 		}
 
@@ -514,6 +515,7 @@ namespace StandInServer
 			record.m_NickName = rival.m_NickName;
 			record.m_UserLevel = rival.m_UserLevel;
 			record.m_LeaderSlot = rival.m_LeaderSlot;
+			record.m_BattlePower = PartyPower(rival.m_DefenseSlot);
 			record.m_Attack = attack;
 			record.m_Win = (byte)(win ? 1 : 2);
 			record.m_ModifyRank = Math.Abs(moved);

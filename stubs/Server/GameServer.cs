@@ -444,7 +444,8 @@ namespace StandInServer
 
 		// The first request of a new day starts the day's counts again: recharges and buys, entries
 		// (boss plays and resets, arena, dungeons, raids, world arena coins, the tower's Beholder and
-		// recovery rolls), the daily missions, the daily rewards and friend gifts; true when it did.
+		// recovery rolls), the daily missions, the daily rewards, the login reward and friend gifts;
+		// true when it did.
 		bool NewDay(PlayerState p)
 		{
 			if (p.Day == Today())
@@ -476,6 +477,8 @@ namespace StandInServer
 			LobbyState l = Lobby(p);
 			l.DailyRecvCount = new int[5];
 			l.DailyRecvTime = new long[5];
+			l.ConnectionRewards.Clear();
+			l.ConnectedAt = NowSeconds();
 			foreach (FriendLink link in l.Friends.Values)
 				link.GiveFlag = 0;
 			foreach (Dictionary<string, System.Text.Json.JsonElement> r in m_AchievementRows)
@@ -500,6 +503,7 @@ namespace StandInServer
 			SendArenaData(session);
 			SendWorldArenaCoins(session);
 			SendDailyRewards(session, p);
+			SendConnectionRewards(session, p);
 			SendAchievements(session, p);
 		}
 

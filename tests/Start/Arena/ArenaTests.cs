@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameHost;
 using StandInServer;
 using Xunit;
@@ -263,14 +264,20 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Jobs 26 to 28: the ranking holds the rivals and the player, the top player can be visited,
-	// a rival of the list is fought (the arena party picked on the start screen), the result shows
-	// the outcome and the ranks it moved the player by (its score moved), the entry is used, a
-	// wait follows, the reward timer runs on and the fight is on the record. Another player's won
-	// fight against the player is on the record as a lost defence, which the player revenges.
+	// Jobs 26 to 28: the lobby's arena rank board shows the player's rank, the ranking holds the
+	// rivals and the player, the top player can be visited (its rank shown), a rival of the list
+	// is fought (the arena party picked on the start screen), the result shows the outcome and the
+	// ranks it moved the player by (its score moved), the entry is used, a wait follows, the reward
+	// timer runs on and the fight is on the record (with the rival's party power). Another player's
+	// won fight against the player is on the record as a lost defence, which the player revenges.
 	void Arena()
 	{
 		ArenaInfo pArena = JCNetworkManager.Instance.m_pArenaInfo;
+		// A new account stands fifth, below the four rivals.
+		Click("RankingButton");
+		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("RecordLabel: Arena rank : 5"), 300), m_pHost.Show());
+		Click("CloseButton");
+		BackToLobby();
 		Click("ArenaButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 300), m_pHost.Show());
 		Assert.Equal(4, pArena.m_RecommendCount);
@@ -285,6 +292,7 @@ public class ArenaTests
 		Click("TopUser");
 		WaitUI("VisitUI");
 		Assert.Contains("NameLabel: " + pArena.m_TopData.m_NickName, m_pHost.Show());
+		Assert.Contains("ArenaRankLabel: 1", m_pHost.Show());
 		Click("CloseButton");
 
 		Click("BattleButton");
@@ -317,6 +325,7 @@ public class ArenaTests
 		Assert.Equal(strRival, pArena.m_pRecordData[0].m_NickName);
 		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
 		Assert.Equal(pGame.IsGameWin() ? 1 : 2, (int)pArena.m_pRecordData[0].m_Win);
+		Assert.Equal(pArena.m_BattleUser.m_DefenseSlot.Sum(h => DataManager.Instance().CalcPower(h)), pArena.m_pRecordData[0].m_BattlePower);
 		Click("CloseButton");
 
 		// Bravo, another player, sets its party and beats the player (its last request, a game

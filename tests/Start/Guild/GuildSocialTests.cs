@@ -277,12 +277,12 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 	[Fact]
 	public void S06_GuildWarAttackIsKeptAndLeadsBackToTheGuild()
 	{
-		// The guild met: Delta's, with a party of Delta's heroes.
+		// The guild met: Delta's, with a war party of four of Delta's heroes (its story party has five).
 		OtherPlayer pDelta = m_pRun.Other("Delta");
 		JPPacketSetGuildWarSlotReq pSlot = new JPPacketSetGuildWarSlotReq();
 		pSlot.m_SlotType = (int)EPlaySlotType.EPlaySlotType_GuildWar1;
 		int[] pHeroes = pDelta.State(m_pRun.m_pServer).Heroes.Keys.ToArray();
-		Array.Copy(pHeroes, pSlot.m_Slot, Math.Min(5, pHeroes.Length));
+		Array.Copy(pHeroes, pSlot.m_Slot, Math.Min(4, pHeroes.Length));
 		pDelta.Send(pSlot);
 
 		Click("GuildButton");
@@ -326,8 +326,9 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		WaitFor(() => Labels("GuildWarUI", "AttackCountLabel").Count > 0 && UIManager.Instance().IsInputPossible());
 		Assert.Equal("1/2", Labels("GuildWarUI", "AttackCountLabel").Single());
 		Assert.Equal("1", Labels("GuildWarUI", "DefenseLabel")[0]);
-		// Each member shows its party power.
-		Assert.True(int.Parse(Labels("GuildWarUI", "PowerLabel")[0]) > 0, m_pHost.Show());
+		// Each member shows the power of the two war parties that an attack on it fights.
+		GuildWarPlayerData pFought = JCNetworkManager.Instance.m_GuildWarPlayerData;
+		Assert.Equal(pFought.m_EnermySlot1.Concat(pFought.m_EnermySlot2).Sum(h => DataManager.Instance().CalcPower(h)).ToString(), Labels("GuildWarUI", "PowerLabel")[0]);
 		Click("CloseButton");
 
 		// The record holds the war against Delta's guild.

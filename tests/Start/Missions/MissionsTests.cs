@@ -104,7 +104,8 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}
 
-	// The time energy reward (the first claim of the board): 30 energy, one of four taken.
+	// The time energy reward (the first claim of the board): 30 energy, one of four taken; then
+	// the first login reward, once the player has been on for its time.
 	static void RewardsBoard(Host pHost)
 	{
 		int iEnergy = JCNetworkManager.Instance.GetEnergy();
@@ -114,6 +115,10 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(() => JCNetworkManager.Instance.GetEnergy() != iEnergy, 300), pHost.Show());
 		Assert.Equal(iEnergy + 30, JCNetworkManager.Instance.GetEnergy());
 		Assert.Contains("Claims left today: 3 (1/4)", pHost.Show());
+		Click(pHost, "AcceptCloseButton");
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("AcceptButton") != null, 100000), pHost.Show());
+		Click(pHost, "AcceptButton");
+		Assert.True(pHost.RunUntil(() => pHost.Show().Contains("Claims left today: 5 (1/6)"), 300), pHost.Show());
 		Click(pHost, "AcceptCloseButton");
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
@@ -268,7 +273,8 @@ public class MissionsTests
 
 	// The server's date a day on: the next request (the attendance board's) starts the day's
 	// counts again, as attendance counts its second day: the daily tab's missions claimed the day
-	// before are open again, its counts start from 0, and the time energy reward has its claims back.
+	// before are open again, its counts start from 0, and the time energy and login rewards have
+	// their claims back.
 	static void NewDay(Host pHost, StandIn pServer)
 	{
 		pServer.Settings.ClockDays = 1;
@@ -289,6 +295,7 @@ public class MissionsTests
 		Click(pHost, "RewardButton");
 		Assert.True(pHost.RunUntil(() => Host.FindWidget("AcceptButton") != null, 300), pHost.Show());
 		Assert.Contains("Claims left today: 4 (0/4)", pHost.Show());
+		Assert.Contains("Claims left today: 6 (0/6)", pHost.Show());
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}

@@ -110,7 +110,7 @@ public class GuildMemberSettingUI : UIBase
                 return;
             case "KickButton":
                 m_eCommand = EGuildManageType.EGuildManageType_KickOut;
-                UIManager.Instance().OpenPopup(new PopupCallBack(PopupCallBack_Confirm), null, m_pMember.m_NickName, ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
+                UIManager.Instance().OpenPopup(new PopupCallBack(PopupCallBack_Confirm), null, string.Format(DataManager.Instance().GetGameText("GuildUI_PopupKick"), m_pMember.m_NickName), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
                 return;
         }
     }

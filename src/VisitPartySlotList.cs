@@ -83,15 +83,15 @@ public class VisitPartySlotList
             if(labels[i].name == "DeckNameLabel")
             {
                 if (slot == EPlaySlotType.EPlaySlotType_Arena)
-                    labels[i].text = "Visit_Partyinfo_Tab1";
+                    labels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab1");
                 else if (slot == EPlaySlotType.EPlaySlotType_WorldArena)
                     labels[i].text = "Visit_Partyinfo_Tab5";
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid1)
-                    labels[i].text = "Visit_Partyinfo_Tab2";
+                    labels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab2");
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid2)
-                    labels[i].text = "Visit_Partyinfo_Tab3";
+                    labels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab3");
                 else if (slot == EPlaySlotType.EPlaySlotType_Raid3)
-                    labels[i].text = "Visit_Partyinfo_Tab4";
+                    labels[i].text = DataManager.Instance().GetGameText("Visit_Partyinfo_Tab4");
                 break;
             }
         }

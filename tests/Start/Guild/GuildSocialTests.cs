@@ -244,10 +244,18 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 	}
 
 	[Fact]
-	public void S04_MemberRecordsListTheMembers()
+	public void S04_MemberRecordsListTheMembersAndAKickAsksByName()
 	{
 		m_pRun.Other("Bravo").State(m_pRun.m_pServer).UserLevel = 45;
 		Click("GuildButton");
+		// Kicking the member asks first, by the member's name (cancelled here).
+		WaitFor(() => Labels("GuildUI", "UserLabel").Contains("Bravo") && UIManager.Instance().IsInputPossible());
+		Click("MemberButton " + (Labels("GuildUI", "UserLabel").IndexOf("Bravo") + 1));
+		WaitForUI("GuildMemberSettingUI", "KickButton");
+		Click("KickButton");
+		WaitFor(() => Labels("PopupUI", "Text").Contains(string.Format(DataManager.Instance().GetGameText("GuildUI_PopupKick"), "Bravo")));
+		Click("PopupCancelButton");
+		Click("CloseButton");
 		WaitForUI("GuildUI", "ScriptoriumButton");
 		Click("ScriptoriumButton");
 		WaitFor(() => Labels("GuildScriptoriumUI", "UserNameLabel").Count == 2);

@@ -163,6 +163,12 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.False(UIManager.Instance().GetUI("LobbyUI").GetActive());
 		Assert.Equal("Tester", Label("VisitUI", "NameLabel"));
 		Assert.Equal("Knights", Label("VisitUI", "GuildLabel"));
+		// The player's parties, each named from its text row.
+		Tap("PartyInfoButton");
+		Until(() => IsOpen("VisitPartyInfoUI"));
+		Assert.Equal(DataManager.Instance().GetGameText("Visit_Partyinfo_Tab1"), Label("VisitPartyInfoUI", "DeckNameLabel"));
+		Tap("CloseButton");
+		Until(() => UIManager.Instance().GetUI("VisitPartyInfoUI") == null && IsOpen("VisitUI"));
 		Tap("CloseButton");
 		Until(() => UIManager.Instance().GetUI("VisitUI") == null && IsOpen("RankingUI"));
 		Assert.True(UIManager.Instance().GetUI("LobbyUI").GetActive());

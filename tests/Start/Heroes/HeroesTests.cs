@@ -10,7 +10,8 @@ using Xunit;
 /// The stand-in server and the program, started once for the hero and item jobs: a level 30
 /// account that has done its lessons, with Mira's costume, the gems for Bran's (500 more than a
 /// new account's), three stones of the highest grade to sell, Elka at the end of the hero level
-/// cap of level 30 but one potion, a second Copper Ring (the bulk break takes one), and an Iron
+/// cap of level 30 but one potion, a second Copper Ring (the bulk break takes one), a second
+/// Leather Armor (Mira puts one on), and an Iron
 /// Sword at its upgrade limit with an enchant (the forge takes it), then the lobby. Each job picks its own items, so the jobs may run in any
 /// order.
 /// </summary>
@@ -39,6 +40,7 @@ public class HeroesRun : IDisposable
 		pNew.Heroes[ELKA].Level = 40;
 		pNew.Heroes[ELKA].Exp = 50800 - 100;
 		pNew.AddEquipment(4004);
+		pNew.AddEquipment(4002);
 		EquipmentState pSword = pNew.AddEquipment(4001);
 		pSword.Level = 10;
 		pSword.ExpandOption[0].m_Type = 1;
@@ -190,7 +192,8 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
 	// picked there goes on the hero when it closes, and its stat shows beside the hero's. A piece
 	// above the hero's level (level 1 Mira, the level 30 Relic Blade) or of another slot (a ring on
-	// the weapon slot) is refused with the game's error, and stays in the bag.
+	// the weapon slot) is refused with the game's error, and stays in the bag. Leather Armor goes
+	// on the armour slot (the third).
 	[Fact]
 	public void HeroDetailPutsThePickedPieceOnAnEmptySlot()
 	{
@@ -223,6 +226,11 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_UID == iUID), m_pRun.m_pHost.Show());
 		Assert.Equal(iTID, Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[0].m_TID);
 		Assert.False(Net.GetEquipItemMaterialDic().ContainsKey(iUID));
+		m_pRun.Tap("EquipSlot3");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		m_pRun.Select(p => p.GetSelectItemTID() == 4002);
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => Net.GetCharacterItemTID(HeroesRun.MIRA).m_Equipment[2].m_TID == 4002), m_pRun.m_pHost.Show());
 		// The info tab (a tap before the ack is dropped) shows the piece's stat beside the hero's.
 		Assert.True(m_pRun.Until(() => m_pRun.m_pHost.Run("click InfoTab") == string.Empty && m_pRun.m_pHost.Show().Contains("(+")), m_pRun.m_pHost.Show());
 		CloseHero();

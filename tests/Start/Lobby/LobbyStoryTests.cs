@@ -395,6 +395,7 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		// The pickaxes are bought back to the most held, for the price of the day's first recharge.
 		Tap("CoinButton");
 		Until(() => IsOpen("PurchaseUI"));
+		Assert.Equal("Buy Mine Coin?", Label("PurchaseUI", "TextLabel"));
 		Tap("PopupOKButton");
 		Until(() => UIManager.Instance().GetUI("PurchaseUI") == null);
 		Assert.Equal((int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin, Net.m_iMineCoin);

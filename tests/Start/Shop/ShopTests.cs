@@ -8,8 +8,8 @@ using Xunit;
 /// <summary>
 /// The program and the stand-in server, started once for the gacha and shop tests: a player of
 /// level 40 with 1000 gems, 110000 gold (a guild's price and more), 60 guild points, an equipment
-/// box ten-draw ticket, 30 event coins and Haien bless owned (set here: the store stand-in never
-/// pays a purchase), named and at the lobby.
+/// box ten-draw ticket, 30 Songpyeon (the event shop's coin) and Haien bless owned (set here: the
+/// store stand-in never pays a purchase), named and at the lobby.
 /// </summary>
 public class ShopRun : IDisposable
 {
@@ -22,7 +22,7 @@ public class ShopRun : IDisposable
 		pSettings.NewPlayer.UserLevel = 40;
 		pSettings.NewPlayer.CashPoint = 1000;
 		pSettings.NewPlayer.Materials.Add(3797, 1);
-		pSettings.NewPlayer.Materials.Add(2012, 30);
+		pSettings.NewPlayer.Materials[3660] = 30;
 		pSettings.NewPlayer.MissionPackage = 1;
 		pSettings.NewPlayer.GamePoint = 110000;
 		pSettings.NewPlayer.GuildPoint = 60;
@@ -282,8 +282,15 @@ public class ShopTests : IClassFixture<ShopRun>
 	[Fact]
 	public void PackageBoughtWithGemsGivesItsItems()
 	{
+		// The first tab, of hero packages, has none; the Starter Package (gold and potions) is the
+		// other packages' second.
 		Tap("PackageShopButton");
-		TapIn("PackageShopUI", "VipBuyButton");
+		Until(() => Shown("PackageShopUI") && UIManager.Instance().IsInputPossible());
+		m_pHost.RunFrames(30);
+		Assert.Null(Widget("PackageShopUI", "VipBuyButton"));
+		TapIn("PackageShopUI", "List3");
+		Until(() => Widget("PackageShopUI", "VipBuyButton") != null);
+		Assert.Equal(string.Empty, m_pHost.Run("click VipBuyButton 2"));
 		Until(() => Widget("BuyPopupUI", "TitleLabel") != null);
 		string strName = Widget("BuyPopupUI", "TitleLabel").GetComponent<UILabel>().text;
 		BillingInfo pPackage = null;
@@ -330,15 +337,16 @@ public class ShopTests : IClassFixture<ShopRun>
 	[Fact]
 	public void EventShopSellsGoodsForEventCoins()
 	{
+		const int SONGPYEON = 3660;
 		EventData pGoods = DataManager.Instance().m_pEventList[0];
-		int iCoins = Material(pGoods.m_iSellTID);
+		int iCoins = Material(SONGPYEON);
 		int iItems = Material(pGoods.m_iItemTID);
 		Tap("EventButton");
 		TapIn("EventUI", "EventShopButton");
 		TapIn("PurchaseEventUI", "ItemButton1");
 		TapIn("PurchaseEventUI", "PopupOKButton");
 		TapIn("AcceptAllUI", "PopupOKButton");
-		Assert.Equal(iCoins - pGoods.m_iPrice, Material(pGoods.m_iSellTID));
+		Assert.Equal(iCoins - pGoods.m_iPrice, Material(SONGPYEON));
 		Assert.Equal(iItems + pGoods.m_iNumber, Material(pGoods.m_iItemTID));
 		TapIn("PurchaseEventUI", "CloseButton");
 		TapIn("EventUI", "CloseButton");

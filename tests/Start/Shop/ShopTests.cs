@@ -226,6 +226,8 @@ public class ShopTests : IClassFixture<ShopRun>
 		Assert.Equal(string.Empty, m_pHost.Run("type GuildNameButton ShopKnights"));
 		TapIn("GuildCreatePopupUI", "PopupOKButton");
 		TapIn("PopupUI", "PopupOKButton");
+		// The guild screen drops taps until its member list, asked for once the guild is made, is in.
+		Until(() => !UIManager.Instance().GetUI("GuildUI").m_bWaitServer);
 		TapIn("GuildUI", "ShopButton");
 		TapIn("GuildShopUI", "RefreshButton");
 		TapIn("PurchaseUI", "PopupOKButton");

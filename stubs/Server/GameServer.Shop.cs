@@ -234,15 +234,16 @@ namespace StandInServer
 			return Tables.Int(row, "MissionType") == (int)ESpecialMissionType.ESpecialMissionType_UserLevel && p.UserLevel >= Tables.Int(row, "Req", 0) ? 1 : 0;
 		}
 
-		// Sent to every player, owned or not (group 0), as the bless screen reads it in both its
-		// views.
+		// Sent only to an owner of the package (the client offers the package to the others).
 		void SendMissionPackage(Session session, PlayerState p)
 		{
 			List<JsonElement> rows = MissionPackageRows(p);
+			if (p.MissionPackage == 0 || rows.Count == 0)
+				return;
 			JPPacketMissionPackageDataAck ack = new JPPacketMissionPackageDataAck();
 			ack.m_Data[0].m_Group = p.MissionPackage;
 			ack.m_Data[0].m_Index = p.MissionPackageIndex;
-			ack.m_Data[0].m_Value = rows.Count == 0 ? 0 : MissionPackageValue(p, rows[Math.Min(p.MissionPackageIndex, rows.Count) - 1]);
+			ack.m_Data[0].m_Value = MissionPackageValue(p, rows[Math.Min(p.MissionPackageIndex, rows.Count) - 1]);
 			ack.m_Data[0].m_State = p.MissionPackageState;
 			ack.m_DataCount = 1;
 			session.Send(ack, 0, 0);

@@ -251,16 +251,20 @@ public class MissionsTests
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());
 	}
 
-	// Haien bless, not owned: the mission view (the data comes to every player); a mission row's
-	// reward button asks for it and meets the game's error, as the package is not owned.
+	// Haien bless, not owned: no mission data comes, and the buy view offers the package at its
+	// price; the buy (as a guest) ends unpaid, as the store stand-in never pays.
 	static void HaienBless(Host pHost)
 	{
 		Click(pHost, "HaienBlessButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("HaienBlessUI") != null && Host.FindWidget("RewardButton") != null, 300), pHost.Show());
-		Assert.Equal(0, JCNetworkManager.Instance.m_pMissionPackageData[0].m_Group);
-		Click(pHost, "RewardButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null, 300), pHost.Show());
-		Assert.Equal(DataManager.Instance().GetGameText("EErrorType_MissionPackageReceive"), Label("PopupUI", "Text"));
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("HaienBlessUI") != null && Host.FindWidget("VipBuyButton") != null, 300), pHost.Show());
+		Assert.Null(JCNetworkManager.Instance.m_pMissionPackageData);
+		Assert.Equal(HaienBlessUI.m_pBillingInfo.m_PriceString, Label("HaienBlessUI", "PriceLabel2"));
+		int iGems = GameMoney.Instance().CashPoint;
+		Click(pHost, "VipBuyButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null && Label("PopupUI", "Text") == DataManager.Instance().GetGameText("Memberjoin_info"), 300), pHost.Show());
+		Click(pHost, "PopupCancelButton");
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null && Label("PopupUI", "Text") == DataManager.Instance().GetGameText("EErrorType_BillingFailed"), 300), pHost.Show());
+		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
 		Click(pHost, "PopupOKButton");
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(AtLobby, 300), pHost.Show());

@@ -227,13 +227,12 @@ namespace StandInServer
 			session.Send(points, 0, 0);
 		}
 
-		// The explore points back to their most (30), at the price of the billing row (the one the
-		// client shows), as many times a day as the player's VIP level allows.
+		// The explore points back to their most (30), at the price of the day's n-th buy (billing
+		// row).
 		void OnRechargeExplorePoint(Session session, JPPacket request, short callbackID)
 		{
 			PlayerState p = session.Player;
-			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_ExplorePointRecharge, p.ExplorePointRechargeCount)
-				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_RechargeExplorePoint, 0))
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_RechargeExplorePoint, p.ExplorePointRechargeCount))
 				return;
 			p.ExplorePoint = Math.Max(p.ExplorePoint, 30);
 			p.ExplorePointRechargeCount++;

@@ -384,13 +384,11 @@ namespace StandInServer
 			session.Send(data, 0, 0);
 		}
 
-		// The day's entries back, at the billing row the client shows (the first), as many times a
-		// day as the player's VIP level allows.
+		// The day's entries back, at the price of the day's n-th buy (billing row).
 		void OnBuyArenaEnterTicket(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
-			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_ArenaEnterTicket, m.ArenaTicketBuys)
-				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaLimitEnter, 0))
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_ArenaLimitEnter, m.ArenaTicketBuys))
 				return;
 			m.ArenaTicketBuys++;
 			m.ArenaCount = 0;
@@ -894,8 +892,7 @@ namespace StandInServer
 			ModeState m = Modes(session.Player);
 			if (((JPPacketRaidRechargeReq)request).m_RaidTID != RAID_TID)
 				Refuse(session, request, callbackID, EErrorType.EErrorType_RaidClose);
-			else if (CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_RaidRecharge, m.RaidRecharges[RAID_TID])
-				&& PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidCountReset, m.RaidRecharges[RAID_TID]))
+			else if (PayAction(session, request, callbackID, EUserActionType.EUserActionType_RaidCountReset, m.RaidRecharges[RAID_TID]))
 			{
 				m.RaidPlays[RAID_TID] = 0;
 				m.RaidRecharges[RAID_TID]++;
@@ -1101,13 +1098,11 @@ namespace StandInServer
 			session.Send(ack, 0, callbackID);
 		}
 
-		// The day's coins back, at the price of the billing row (the one the client shows), as many
-		// times a day as the player's VIP level allows.
+		// The day's coins back, at the price of the day's n-th buy (billing row).
 		void OnWorldArenaRecharge(Session session, JPPacket request, short callbackID)
 		{
 			ModeState m = Modes(session.Player);
-			if (!CheckDailyBuy(session, request, callbackID, EVIPBenefitType.EVIPBenefitType_WorldArenaCoinRecharge, m.WorldArenaCoinBuys)
-				|| !PayAction(session, request, callbackID, EUserActionType.EUserActionType_WorldArenaCoinRecharge, 0))
+			if (!PayAction(session, request, callbackID, EUserActionType.EUserActionType_WorldArenaCoinRecharge, m.WorldArenaCoinBuys))
 				return;
 			m.WorldArenaCoinBuys++;
 			m.WorldArenaCoins = ModeState.WORLD_ARENA_COINS;

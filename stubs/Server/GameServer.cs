@@ -878,7 +878,7 @@ namespace StandInServer
 			if (session.Player.MineCoin >= (int)EUserPointZO.EUserPointZO_Energy_ConstMineCoin)
 				Refuse(session, request, callbackID, EErrorType.EErrorType_MineCoinFull);
 			else
-				Recharge(session, request, callbackID, EUserActionType.EUserActionType_MineRecharge, session.Player.MineCoinRechargeCount, EVIPBenefitType.EVIPBenefitType_MineCoinRecharge);
+				Recharge(session, request, callbackID, EUserActionType.EUserActionType_MineRecharge, session.Player.MineCoinRechargeCount);
 		}
 
 		// A post to the player's timeline (level-up or hero summon, ETimeLineType): the stand-in has
@@ -939,28 +939,25 @@ namespace StandInServer
 
 		void OnEnergyRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_EnergyRecharge, session.Player.EnergyRechargeCount, EVIPBenefitType.EVIPBenefitType_EnergyRecharge);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_EnergyRecharge, session.Player.EnergyRechargeCount);
 		}
 
 		void OnGamePointRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_GamePointRecharge, session.Player.GamePointRechargeCount, EVIPBenefitType.EVIPBenefitType_GamePointRecharge);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_GamePointRecharge, session.Player.GamePointRechargeCount);
 		}
 
 		void OnSkillPointRecharge(Session session, JPPacket request, short callbackID)
 		{
-			Recharge(session, request, callbackID, EUserActionType.EUserActionType_SkillPointRecharge, session.Player.SkillPointRechargeCount, EVIPBenefitType.EVIPBenefitType_SkillPointRecharge);
+			Recharge(session, request, callbackID, EUserActionType.EUserActionType_SkillPointRecharge, session.Player.SkillPointRechargeCount);
 		}
 
 		// The count-th recharge of the day at the price of the billing row, which also says what it
-		// gives. Refused past the day's count of the player's VIP level, when the table has no such
-		// row or the player cannot pay.
-		void Recharge(Session session, JPPacket request, short callbackID, EUserActionType action, int count, EVIPBenefitType benefit)
+		// gives. Refused when the table has no such row or the player cannot pay.
+		void Recharge(Session session, JPPacket request, short callbackID, EUserActionType action, int count)
 		{
 			PlayerState p = session.Player;
 			short type = PacketCatalog.TypeCode(request.GetType());
-			if (!CheckDailyBuy(session, request, callbackID, benefit, count))
-				return;
 			BillingRow row = m_Billing.Get(action, count);
 			if (row == null)
 			{
@@ -1000,17 +997,6 @@ namespace StandInServer
 			if (materials.Count > 0)
 				SendMaterials(session, p, materials);
 			Acks.SendEmpty(m_Catalog, session, type, callbackID);
-		}
-
-		// A buy of the day: at most the day's count of the player's VIP level (vipexp Benefit); false,
-		// with the refusal sent, once the day's buys reach it.
-		bool CheckDailyBuy(Session session, JPPacket request, short callbackID, EVIPBenefitType benefit, int count)
-		{
-			System.Text.Json.JsonElement? vip = m_Tables.Find("vipexp", "Level", session.Player.VipLevel);
-			if (vip != null && count < Tables.Int(vip.Value, "Benefit", (int)benefit))
-				return true;
-			Refuse(session, request, callbackID, EErrorType.EErrorType_RechargeInfo);
-			return false;
 		}
 
 		// No store here: a purchase in real money is never verified as paid (one in an in-game

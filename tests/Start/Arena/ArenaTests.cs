@@ -415,7 +415,7 @@ public class ArenaTests
 
 	// Job 30: the raid's three entries are fought (the party of all six heroes), each after the
 	// wait of the one before is bought off, then a start offers the entries' purchase, which
-	// gives them back, once a day at VIP 0.
+	// gives them back, each at its count's billing row.
 	void Raid()
 	{
 		JCRaid pRaid = JCNetworkManager.Instance.m_pRaidInfos[1];
@@ -450,8 +450,8 @@ public class ArenaTests
 		Assert.Equal(1, pRaid.m_RaidRechargeCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
 
-		// The entries bought are fought; the day's second purchase shows the price of its count's
-		// row, and VIP 0's one purchase a day is used, so it is refused.
+		// The entries bought are fought; the day's second purchase costs the price of its count's
+		// row.
 		for (int i = 0; i < 3; i++)
 		{
 			if (i > 0)
@@ -472,11 +472,9 @@ public class ArenaTests
 		WaitUI("PurchaseUI");
 		Assert.Contains("PriceLabel: " + DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, m_pHost.Show());
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_RechargeInfo")), 600), m_pHost.Show());
-		Assert.Equal(iGems, GameMoney.Instance().CashPoint);
-		Click("PopupOKButton");
-		Click("PopupCancelButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.Equal(2, pRaid.m_RaidRechargeCount);
+		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
 		Click("CloseButton");
 		BackToLobby();

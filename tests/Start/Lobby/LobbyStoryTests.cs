@@ -12,7 +12,7 @@ using Xunit.Sdk;
 /// One program against one stand-in server for the lobby and story jobs, which run in the order
 /// of their names, each from the lobby and back to it. The account is at level 30 with chapter 1
 /// and 2 on Normal (but 2-1, which J13b wins) and chapter 1 on Hard won with three stars, the boss
-/// of 1-5 out of plays, a guild, one pickaxe and 1000 gems.
+/// of 1-5 out of plays, a guild, one pickaxe and 4000 gems.
 /// </summary>
 public class LobbyRun : IDisposable
 {
@@ -34,7 +34,7 @@ public class LobbyRun : IDisposable
 		pSettings.NewPlayer.Stages[5].PlayCount = 0;
 		pSettings.NewPlayer.Guild = new GuildState { Name = "Knights" };
 		pSettings.NewPlayer.MineCoin = 1;
-		pSettings.NewPlayer.CashPoint = 1000;
+		pSettings.NewPlayer.CashPoint = 4000;
 		Server = new StandIn(pSettings);
 		Server.Start();
 		Host = StartRun.StartHost(Server, "lobby-tests");
@@ -452,10 +452,11 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 	}
 
 	[Fact]
-	public void J22_TopBarBuysCostTheirCountsRowUpToTheVipLimit()
+	public void J22_TopBarBuysCostTheirCountsRowUpToTheLastRow()
 	{
-		// VIP 0's buys of gold a day, each at the billing row of the day's count; one more is refused.
-		int iLimit = DataManager.Instance().GetVIPExpData(0).Benefit[(int)EVIPBenefitType.EVIPBenefitType_GamePointRecharge];
+		// The day's buys of gold, each at the billing row of the day's count; one past the last row
+		// is refused.
+		int iLimit = DataManager.Instance().GetBillingInfo(EUserActionType.EUserActionType_GamePointRecharge).Count;
 		for (int i = 0; i <= iLimit; i++)
 		{
 			int iGems = GameMoney.Instance().CashPoint;

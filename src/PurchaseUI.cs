@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -139,10 +140,11 @@ public class PurchaseUI : UIBase
 		m_pPrice = DataManager.Instance().GetUserActionPrice(GetAction(), iCount);
 		if (m_pTextLabel != null)
 		{
-			// "Buy {0}?" with the bought resource's item name, where the resource is an item;
-			// explore points are compasses, as the not-enough popup (PopupUI) calls them.
+			// "Buy {0}?" with the bought resource's item name, where the resource is an item, else the
+			// name of its billing row; explore points are compasses, as the not-enough popup (PopupUI) calls them.
 			ItemBase pItem = DataManager.Instance().GetItemData(GetBuyItemTID());
-			string strName = (pItem != null) ? pItem.pItemName : null;
+			List<BillingInfo> pBills = DataManager.Instance().GetBillingInfo(GetAction());
+			string strName = (pItem != null) ? pItem.pItemName : (pBills != null && pBills.Count > 0) ? pBills[0].m_Name : null;
 			if (m_eType == PurchaseUIType.EXPLOREPOINT)
 			{
 				strName = DataManager.Instance().GetGameText("PurchaseUI_Compass");

@@ -390,7 +390,7 @@ public class ArenaTests
 		Click("ArenaResetButton");
 		WaitUI("PurchaseUI");
 		// The popup names what it buys by its billing row, as the other purchases without an item.
-		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Arena Tickets"), Text("TextLabel"));
+		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Arena Entries"), Text("TextLabel"));
 		Click("PopupOKButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
 		Assert.Equal(0, JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaCount);

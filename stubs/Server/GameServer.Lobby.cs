@@ -1005,7 +1005,8 @@ namespace StandInServer
 					players.Add(o);
 			bool losses = arena && req.m_RankType > 1 && req.m_RankType % 2 == 1;
 			Func<PlayerState, int> count = o => !arena ? PartyPower(o) : req.m_RankType == 1 ? MakeArenaMine(o).m_ArenaRank : (losses ? Modes(o).ArenaLose : Modes(o).ArenaWin);
-			players.Sort((a, b) => req.m_RankType == 1 ? count(a).CompareTo(count(b)) : count(b).CompareTo(count(a)));
+			Dictionary<PlayerState, int> counts = players.ToDictionary(o => o, count);
+			players.Sort((a, b) => req.m_RankType == 1 ? counts[a].CompareTo(counts[b]) : counts[b].CompareTo(counts[a]));
 
 			JPPacketRankRecordAck ack = new JPPacketRankRecordAck();
 			ack.m_RankType = req.m_RankType;
@@ -1019,7 +1020,7 @@ namespace StandInServer
 				r.m_Rank = i + 1;
 				r.m_NickName = o.NickName;
 				r.m_Level = o.UserLevel;
-				r.m_Count = count(o);
+				r.m_Count = counts[o];
 				r.m_LeaderSlot = MakeFriendData(o, null).m_LeaderSlot;
 				ack.m_RankRecord[n++] = r;
 			}

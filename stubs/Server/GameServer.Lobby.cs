@@ -924,6 +924,7 @@ namespace StandInServer
 			ack.m_UserLevel = o.UserLevel;
 			ack.m_UserNickName = o.NickName;
 			ack.m_GuildName = o.Guild != null ? o.Guild.Name : string.Empty;
+			ack.m_ArenaRank = MakeArenaMine(o).m_ArenaRank;
 			session.Send(ack, 0, callbackID);
 		}
 

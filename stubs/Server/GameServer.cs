@@ -444,8 +444,8 @@ namespace StandInServer
 
 		// The first request of a new day starts the day's counts again: recharges and buys, entries
 		// (boss plays and resets, arena, dungeons, raids, world arena coins, the tower's Beholder and
-		// recovery rolls), the daily missions, the daily rewards, the login reward and friend gifts;
-		// true when it did.
+		// recovery rolls), the daily missions, the daily rewards, the login reward, friend gifts and the
+		// board game; true when it did.
 		bool NewDay(PlayerState p)
 		{
 			if (p.Day == Today())
@@ -479,6 +479,7 @@ namespace StandInServer
 			l.DailyRecvTime = new long[5];
 			l.ConnectionRewards.Clear();
 			l.ConnectedAt = NowSeconds();
+			l.MiniGame = new MINIGAME_DATA();
 			foreach (FriendLink link in l.Friends.Values)
 				link.GiveFlag = 0;
 			foreach (Dictionary<string, System.Text.Json.JsonElement> r in m_AchievementRows)

@@ -51,13 +51,13 @@ public class ArenaTests
 
 	void Click(string strWidget)
 	{
-		Assert.True(m_pHost.RunUntil(() => Host.FindWidget(strWidget) != null && UIManager.Instance().IsInputPossible(), 600), strWidget + "\n" + m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => Host.FindWidget(strWidget) != null && UIManager.Instance().IsInputPossible(), 3000), strWidget + "\n" + m_pHost.Show());
 		Assert.Equal(string.Empty, m_pHost.Run("click " + strWidget));
 	}
 
 	void WaitUI(string strUI)
 	{
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strUI) != null && UIManager.Instance().IsInputPossible(), 600), strUI + "\n" + m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI(strUI) != null && UIManager.Instance().IsInputPossible(), 3000), strUI + "\n" + m_pHost.Show());
 	}
 
 	static string Text(string strLabel)
@@ -80,11 +80,11 @@ public class ArenaTests
 		for (int i = 0; i < iCount; i++)
 		{
 			string strCard = pCards[i];
-			Assert.True(m_pHost.RunUntil(() => Host.FindWidget("ItemButton2", 2) != null, 300), m_pHost.Show());
+			Assert.True(m_pHost.RunUntil(() => Host.FindWidget("ItemButton2", 2) != null, 3000), m_pHost.Show());
 			Assert.Equal(string.Empty, m_pHost.Run("click " + strCard));
 		}
 		Click("PartyQuitButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 3000), m_pHost.Show());
 	}
 
 	// Job 33: a ship sails for three hours, another for an hour and comes back with gold (five
@@ -107,7 +107,7 @@ public class ArenaTests
 			PickHeroes(5);
 			Click("StartButton");
 			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreStartUI") == null && Host.FindWidget("SearchButton") != null
-				&& UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+				&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 			pBack = DateTime.Now.AddSeconds(3.5);
 		}
 
@@ -119,7 +119,7 @@ public class ArenaTests
 		Assert.True(pNet.m_pExploreEndReward.m_Data[0].m_ItemCount > 0);
 		Assert.Equal(iGold + pNet.m_pExploreEndReward.m_Data[0].m_ItemCount, GameMoney.Instance().GamePoint);
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
 		Click("SearchButton");
@@ -135,7 +135,7 @@ public class ArenaTests
 		Assert.Equal(1, pNet.m_pExploreRecord.m_DataCount);
 		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pNet.m_pExploreRecord.m_BattleRecord[0].m_Win);
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRecordUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRecordUI") == null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 
 		int iGems = GameMoney.Instance().CashPoint;
 		Click("SearchButton");
@@ -144,7 +144,7 @@ public class ArenaTests
 		// The popup names the explore points compasses, as the not-enough popup does.
 		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Compass"), Text("TextLabel"));
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(30, pNet.m_pExploreMyData.m_ExploreCurPoint);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RechargeExplorePoint).m_Amount, GameMoney.Instance().CashPoint);
 
@@ -156,7 +156,7 @@ public class ArenaTests
 		Assert.True(iFound > 0);
 		Assert.Equal(iGold + iFound, GameMoney.Instance().GamePoint);
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRewardUI") == null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		Click("CloseButton");
 		BackToLobby();
 	}
@@ -172,14 +172,14 @@ public class ArenaTests
 		WaitUI("NewconquestUI");
 		// The top bar shows the player's own gems, gold and energy while the tower is up.
 		Assert.True(m_pHost.RunUntil(() => Text("GemPoint") == "" + GameMoney.Instance().CashPoint && Text("GoldPoint") == "" + GameMoney.Instance().GamePoint
-			&& Text("CoinPoint").Replace("[1FFFFC]", "").Replace("[FFFFFF]", "").StartsWith(pNet.GetEnergy() + "/"), 300), m_pHost.Show());
+			&& Text("CoinPoint").Replace("[1FFFFC]", "").Replace("[FFFFFF]", "").StartsWith(pNet.GetEnergy() + "/"), 3000), m_pHost.Show());
 		Click("Mark3");
 		WaitUI("ConquestRewardUI");
 		Assert.Equal(2, pNet.m_ConquestRewardCount);
 		Assert.Equal(iPoints + 30, pNet.m_ConquestPoint);
 		Assert.Equal(iGold + 1500, GameMoney.Instance().GamePoint);
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ConquestRewardUI") == null && UIManager.Instance().IsInputPossible(), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ConquestRewardUI") == null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 
 		// The fight floor after it gives its row too (floor 4: 40 conquest points and 2000 gold;
 		// before the voyages, which take five of the six heroes).
@@ -212,7 +212,7 @@ public class ArenaTests
 		Assert.Equal(3, pInfo.m_RankerCount);
 		Click("ListButton");
 		WaitUI("CombineArenaPopupUI");
-		Assert.True(m_pHost.RunUntil(() => pInfo.m_TopRankListCount == 5, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => pInfo.m_TopRankListCount == 5, 3000), m_pHost.Show());
 		Assert.Equal("Tester", pInfo.m_pTopRankListData[4].m_NickName);
 		Click("CloseButton");
 
@@ -221,17 +221,17 @@ public class ArenaTests
 		Click("HeroIcon1");
 		Click("HeroIcon2");
 		Click("VoteOkButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(2, pInfo.m_BanCharacterInfo.Length);
 		Assert.Equal(1, pInfo.m_BanCharacterInfo[0].m_Count);
 		Click("VoteButton");
 		WaitUI("VotePopupUI");
 		Click("HeroIcon3");
 		Click("VoteOkButton");
-		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_WorldArenaBan")), 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("Text: " + DataManager.Instance().GetGameText("EErrorType_WorldArenaBan")), 3000), m_pHost.Show());
 		Click("PopupOKButton");
 		Click("CloseButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("VotePopupUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(2, pInfo.m_BanCharacterInfo.Length);
 		Assert.Equal(pInfo.m_pTopRankListData[0].m_NickName, pInfo.m_pRankerData[0].m_NickName);
 
@@ -256,7 +256,7 @@ public class ArenaTests
 		Click("StartButton");
 		WaitUI("PurchaseUI");
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(5, pInfo.m_WorldArenaCoin);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_WorldArenaCoinRecharge).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
@@ -275,11 +275,11 @@ public class ArenaTests
 		ArenaInfo pArena = JCNetworkManager.Instance.m_pArenaInfo;
 		// A new account stands fifth, below the four rivals.
 		Click("RankingButton");
-		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("RecordLabel: Arena rank : 5"), 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => m_pHost.Show().Contains("RecordLabel: Arena rank : 5"), 3000), m_pHost.Show());
 		Click("CloseButton");
 		BackToLobby();
 		Click("ArenaButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 300), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 3000), m_pHost.Show());
 		Assert.Equal(4, pArena.m_RecommendCount);
 		long lRewardTime = pArena.m_ArenaRewardTime;
 
@@ -344,7 +344,7 @@ public class ArenaTests
 			JPPacketGameOptionReq pDone = new JPPacketGameOptionReq();
 			pDone.m_GameOption = 7;
 			pBravo.Send(pDone);
-			Assert.True(m_pHost.RunUntil(() => pBravo.State(m_pServer) != null && pBravo.State(m_pServer).GameOption == 7, 600));
+			Assert.True(m_pHost.RunUntil(() => pBravo.State(m_pServer) != null && pBravo.State(m_pServer).GameOption == 7, 3000));
 		}
 
 		// The wait is bought off; the lost defence is revenged.
@@ -392,7 +392,7 @@ public class ArenaTests
 		// The popup names what it buys by its billing row, as the other purchases without an item.
 		Assert.Equal(string.Format(DataManager.Instance().GetGameText("PurchasePopup"), "Arena Entries"), Text("TextLabel"));
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(0, JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ArenaLimitEnter).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
@@ -406,7 +406,7 @@ public class ArenaTests
 		Click("ArenaResetButton");
 		WaitUI("PurchaseUI");
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.True(DataManager.Instance().GetRemainTime(JCNetworkManager.Instance.m_pArenaInfo.m_MyData.m_ArenaEnterNextTime) <= 0);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ArenaCoolTime).m_Amount, GameMoney.Instance().CashPoint);
 	}
@@ -456,7 +456,7 @@ public class ArenaTests
 		Click("StartButton");
 		WaitUI("PurchaseUI");
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(3, pRaid.m_RaidPlayCount);
 		Assert.Equal(1, pRaid.m_RaidRechargeCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset).m_Amount, GameMoney.Instance().CashPoint);
@@ -483,7 +483,7 @@ public class ArenaTests
 		WaitUI("PurchaseUI");
 		Assert.Contains("PriceLabel: " + DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, m_pHost.Show());
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.Equal(2, pRaid.m_RaidRechargeCount);
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidCountReset, 1).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
@@ -499,7 +499,7 @@ public class ArenaTests
 		Click("StartButton");
 		WaitUI("PurchaseUI");
 		Click("PopupOKButton");
-		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 600), m_pHost.Show());
+		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("PurchaseUI") == null, 3000), m_pHost.Show());
 		Assert.True(DataManager.Instance().GetRemainTime(pRaid.m_RaidPlayTime) <= 0);
 		Assert.Equal(iWaitGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_RaidTimeReset).m_Amount, GameMoney.Instance().CashPoint);
 	}

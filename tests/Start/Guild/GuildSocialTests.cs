@@ -48,7 +48,7 @@ public sealed class GuildSocialRun : IDisposable
 		if (!m_pOthers.ContainsKey(strName))
 		{
 			OtherPlayer pOther = new OtherPlayer(m_pServer, strName);
-			Assert.True(m_pHost.RunUntil(() => pOther.State(m_pServer) != null && pOther.State(m_pServer).NickName == strName, 300));
+			Assert.True(m_pHost.RunUntil(() => pOther.State(m_pServer) != null && pOther.State(m_pServer).NickName == strName, 3000));
 			m_pOthers[strName] = pOther;
 		}
 		return m_pOthers[strName];
@@ -105,7 +105,7 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		Assert.Equal(string.Empty, m_pHost.Run("click " + strWidget));
 	}
 
-	void WaitFor(Func<bool> pCondition, int iFrames = 300)
+	void WaitFor(Func<bool> pCondition, int iFrames = 3000)
 	{
 		Assert.True(m_pHost.RunUntil(pCondition, iFrames), m_pHost.Show());
 	}

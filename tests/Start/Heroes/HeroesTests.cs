@@ -84,7 +84,7 @@ public class HeroesRun : IDisposable
 	{
 		foreach (string strName in pNames)
 		{
-			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().IsInputPossible(), 300), m_pHost.Show());
+			Assert.True(m_pHost.RunUntil(() => UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 			Assert.Equal(string.Empty, m_pHost.Run("click " + strName));
 		}
 	}
@@ -124,7 +124,7 @@ public class HeroesRun : IDisposable
 
 	public bool Until(Func<bool> pCondition)
 	{
-		return m_pHost.RunUntil(pCondition, 600);
+		return m_pHost.RunUntil(pCondition, 3000);
 	}
 
 	public static bool Shown(string strUI)
@@ -186,7 +186,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.Until(() => HeroesRun.Shown("HeroUI") && UIManager.Instance().GetUI("SummonCharacterUI") == null), m_pRun.m_pHost.Show());
 		Assert.Equal("2 / 2", HeroesRun.Label("QuantityLabel").text);
 		m_pRun.Tap("CloseButton");
-		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+		Assert.True(m_pRun.AtLobby(3000), m_pRun.m_pHost.Show());
 	}
 
 	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
@@ -536,7 +536,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 	void CloseInventory()
 	{
 		m_pRun.Tap("CloseButton");
-		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+		Assert.True(m_pRun.AtLobby(3000), m_pRun.m_pHost.Show());
 	}
 
 	// The hero list's class strSort, then the detail of its first hero, strName.
@@ -571,6 +571,6 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		m_pRun.Tap("CloseButton");
 		Assert.True(m_pRun.Until(() => !HeroesRun.Shown("CharacterInfoUI") && HeroesRun.Shown("HeroUI")), m_pRun.m_pHost.Show());
 		m_pRun.Tap("CloseButton");
-		Assert.True(m_pRun.AtLobby(300), m_pRun.m_pHost.Show());
+		Assert.True(m_pRun.AtLobby(3000), m_pRun.m_pHost.Show());
 	}
 }

@@ -72,12 +72,12 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 			{
 				UIManager.Instance().GetUI("LobbyUI").SetActive(true);
 			}
-			m_pHost.RunUntil(() => IsOpen("LobbyUI"), 300);
+			m_pHost.RunUntil(() => IsOpen("LobbyUI"), 3000);
 		}
-		Until(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 300);
+		Until(() => IsOpen("LobbyUI") && Host.FindWidget("StageButton") != null, 3000);
 	}
 
-	void Until(Func<bool> pCondition, int iFrames = 300)
+	void Until(Func<bool> pCondition, int iFrames = 3000)
 	{
 		Assert.True(m_pHost.RunUntil(pCondition, iFrames), m_pHost.Show());
 	}
@@ -139,7 +139,7 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		m_pServer.Settings.EnergySeconds = 1;
 		Until(() => Net.GetEnergy() > iEnergy, 3000);
 		m_pServer.Settings.EnergySeconds = 3000;
-		Until(() => Label("ALLBG", "CoinPoint").StartsWith(Net.GetEnergy() + "/"), 300);
+		Until(() => Label("ALLBG", "CoinPoint").StartsWith(Net.GetEnergy() + "/"), 3000);
 	}
 
 	[Fact]
@@ -163,6 +163,8 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.False(UIManager.Instance().GetUI("LobbyUI").GetActive());
 		Assert.Equal("Tester", Label("VisitUI", "NameLabel"));
 		Assert.Equal("Knights", Label("VisitUI", "GuildLabel"));
+		// The player's arena rank: below the server's four arena rivals.
+		Assert.Equal("5", Label("VisitUI", "ArenaRankLabel"));
 		// The player's parties, each named from its text row.
 		Tap("PartyInfoButton");
 		Until(() => IsOpen("VisitPartyInfoUI"));

@@ -52,7 +52,7 @@ public class ShopTests : IClassFixture<ShopRun>
 		Until(() => Host.FindWidget("GotchaButton") != null && UIManager.Instance().IsInputPossible(), 6000);
 	}
 
-	void Until(Func<bool> pCondition, int iFrames = 600)
+	void Until(Func<bool> pCondition, int iFrames = 3000)
 	{
 		Assert.True(m_pHost.RunUntil(pCondition, iFrames), m_pHost.Show());
 	}

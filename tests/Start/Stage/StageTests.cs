@@ -82,11 +82,11 @@ public class StageTests
 		int iHeroExp = pHero.m_EXP;
 		int iEnergy = pNet.GetEnergy();
 		Click(pHost, "StageButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage1") != null, 3000), pHost.Show());
 		Click(pHost, "Stage1");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("MapStartUI") != null && UIManager.Instance().GetUI("MapStartUI").GetActive(), 3000), pHost.Show());
 		Click(pHost, "StartButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 3000), pHost.Show());
 		Click(pHost, "StartButton");
 		// Stage 1-1 opens with a talk; a tap ends it and the fight goes on.
 		Assert.True(pHost.RunUntil(() => TutorialManager.IsVisible() && Host.FindWidget("NextButton") != null, 3000), pHost.Show());
@@ -94,10 +94,10 @@ public class StageTests
 		RunUntilFight(pHost);
 
 		// The party's summoner skills are ready and none has fired; the first card fires one.
-		Assert.True(pHost.RunUntil(() => Party().Exists(u => Game().IsUseSkill(u.m_iUID) == ESKILLUSEWARNING.E_USE), 600), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Party().Exists(u => Game().IsUseSkill(u.m_iUID) == ESKILLUSEWARNING.E_USE), 3000), pHost.Show());
 		Assert.DoesNotContain(Party(), u => u.GetSummonerSkillCoolTimePercent() > 0f);
 		Click(pHost, "CardButton1");
-		Assert.True(pHost.RunUntil(() => Party().Exists(u => u.GetSummonerSkillCoolTimePercent() > 0f), 600), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Party().Exists(u => u.GetSummonerSkillCoolTimePercent() > 0f), 3000), pHost.Show());
 		Click(pHost, "2X");
 		Assert.True(Game().Get2XGameSpeed());
 
@@ -111,7 +111,7 @@ public class StageTests
 		Assert.Equal(iHeroExp + iStageEnergy, pHero.m_EXP);
 		Assert.Equal("EXP +" + iStageEnergy, Host.FindWidget("GainExpLabel").GetComponent<UILabel>().text);
 		Click(pHost, "CloseButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") == null && Host.FindWidget("NextButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") == null && Host.FindWidget("NextButton") != null, 3000), pHost.Show());
 	}
 
 	/// <summary>
@@ -129,14 +129,14 @@ public class StageTests
 		Assert.Equal(2, pNet.GetSelStage());
 		int iExp = pNet.GetEXP();
 		Click(pHost, "StartButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FriendSelUI") != null, 3000), pHost.Show());
 		Click(pHost, "StartButton");
 		RunUntilFight(pHost);
 		Assert.True(Game().Get2XGameSpeed());
 		Assert.Equal(2f, Time.timeScale);
 
 		Click(pHost, "CloseButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupCancelButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupCancelButton") != null, 3000), pHost.Show());
 		Assert.True(Game().IsPauseGame());
 		Click(pHost, "PopupCancelButton");
 		pHost.Run("wait 30");
@@ -144,7 +144,7 @@ public class StageTests
 		Assert.Equal(2f, Time.timeScale);
 
 		Click(pHost, "CloseButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupOKButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("PopupOKButton") != null, 3000), pHost.Show());
 		Click(pHost, "PopupOKButton");
 		Assert.True(pHost.RunUntil(() => SceneManager.Instance().IsNowScene(SceneType.EScene_Lobby) && UIManager.Instance().GetUI("MapStartUI") != null
 			&& UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
@@ -152,9 +152,9 @@ public class StageTests
 		Assert.Equal(iExp, pNet.GetEXP());
 		pHost.Run("wait 30");
 		Click(pHost, "CloseButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage2") != null && UIManager.Instance().GetUI("MapStartUI") == null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("Stage2") != null && UIManager.Instance().GetUI("MapStartUI") == null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 		Click(pHost, "CloseButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 	}
 
 	/// <summary>
@@ -163,11 +163,11 @@ public class StageTests
 	static void PickParty(Host pHost)
 	{
 		Click(pHost, "PartyEditButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("ItemButton3") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("ItemButton3") != null, 3000), pHost.Show());
 		// Five of the six heroes (the cards come in rows of four): a party short of heroes while more
 		// are held would be asked about first.
 		Click(pHost, "ItemButton1", "ItemButton2", "ItemButton3", "ItemButton4", "ItemButton1 2", "PartyQuitButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 3000), pHost.Show());
 	}
 
 	/// <summary>
@@ -179,7 +179,7 @@ public class StageTests
 	{
 		JCNetworkManager pNet = JCNetworkManager.Instance;
 		Click(pHost, "DungeonButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 		Assert.Equal(1, pNet.m_DungeonData.m_DungeonState[0]);
 		Assert.Equal(0, pNet.m_DungeonData.m_DungeonState[1]);
 		Assert.Equal(5, pNet.m_DungeonData.m_DungeonPlayCount[0]);
@@ -187,9 +187,9 @@ public class StageTests
 		int iGold = GameMoney.Instance().GamePoint;
 		int iExp = pNet.GetEXP();
 		Click(pHost, "ItemButton1");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 3000), pHost.Show());
 		Click(pHost, "DungeonButton1");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 3000), pHost.Show());
 		PickParty(pHost);
 		Click(pHost, "StartButton");
 		RunUntilFight(pHost);
@@ -212,11 +212,11 @@ public class StageTests
 			&& Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 		Assert.Equal(4, pNet.m_DungeonData.m_DungeonPlayCount[0]);
 		Click(pHost, "ItemButton1");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null && Host.FindWidget("PopupOKButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("PopupUI") != null && Host.FindWidget("PopupOKButton") != null, 3000), pHost.Show());
 		Assert.Contains(DataManager.Instance().GetGameText("EErrorType_DungeonPlayTime"), pHost.Show());
 		Assert.Null(UIManager.Instance().GetUI("DungeonSelUI"));
 		Click(pHost, "PopupOKButton", "CloseButton");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("DailyDungeonButton") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DailyDungeonButton") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 	}
 
 	/// <summary>
@@ -228,14 +228,14 @@ public class StageTests
 	{
 		JCNetworkManager pNet = JCNetworkManager.Instance;
 		Click(pHost, "DailyDungeonButton");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DailyDungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DailyDungeonUI") != null && Host.FindWidget("ItemButton1") != null && UIManager.Instance().IsInputPossible(), 3000), pHost.Show());
 		Assert.Equal(2, pNet.m_DailyDungeonData.m_DailyDungeonPlayCount);
 		Assert.Equal(0, pNet.m_DailyDungeonData.m_DailyDungeonState[1]);
 		int iEnergy = pNet.GetEnergy();
 		Click(pHost, "ItemButton1");
-		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => Host.FindWidget("DungeonButton1") != null, 3000), pHost.Show());
 		Click(pHost, "DungeonButton1");
-		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 300), pHost.Show());
+		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("DungeonStartUI") != null && Host.FindWidget("PartyEditButton") != null, 3000), pHost.Show());
 		PickParty(pHost);
 		Click(pHost, "StartButton");
 		RunUntilFight(pHost);

@@ -33,8 +33,8 @@ public partial class DataManager : MonoBehaviour
 	public enum EQUIP_TYPE_INDEX
 	{
 		EQUIP_WEAPON = 1,
-		EQUIP_ARMOR,
 		EQUIP_SUBWEAPON,
+		EQUIP_ARMOR,
 		EQUIP_ACCESSORY,
 	}
 

@@ -206,10 +206,10 @@ public class ModelDisplayInfo
 					m_pWeapons[0].strFile = MainWeapon.GetAttribute("File");
 				}
 
-				if ( MainWeapon.HasAttribute("Attach") == true )
+				if ( MainWeapon.HasAttribute("Attach") == true && m_pWeapons[0] != null )
 				{
 					// Attach and Scale write into slot 0 without creating it, so a MainWeapon with
-					// no File attribute needs an earlier entry to exist.
+					// no File attribute and no earlier entry leaves them unset.
 					m_pWeapons[0].strAttachBone	= MainWeapon.GetAttribute("Attach");
 				}
 
@@ -224,7 +224,8 @@ public class ModelDisplayInfo
 					}
 				}
 
-				m_pWeapons[0].fScale = fScaling;
+				if ( m_pWeapons[0] != null )
+					m_pWeapons[0].fScale = fScaling;
 			}
 
 			if ( NodeList[i].Name == "SubWeapon" )
@@ -236,7 +237,7 @@ public class ModelDisplayInfo
 					m_pWeapons[1].strFile = SubWeapon.GetAttribute("File");
 				}
 
-				if ( SubWeapon.HasAttribute("Attach") == true )
+				if ( SubWeapon.HasAttribute("Attach") == true && m_pWeapons[1] != null )
 				{
 					m_pWeapons[1].strAttachBone	= SubWeapon.GetAttribute("Attach");
 				}
@@ -250,7 +251,8 @@ public class ModelDisplayInfo
 					}
 				}
 
-				m_pWeapons[1].fScale = fScaling;
+				if ( m_pWeapons[1] != null )
+					m_pWeapons[1].fScale = fScaling;
 			}
 
 			if ( NodeList[i].Name == "Mesh" )

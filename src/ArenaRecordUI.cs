@@ -269,6 +269,7 @@ public class ArenaRecordUI : UIBase
                 if (pTexInfo != null)
                 {
                     pTextures[i].SetCustomTexture(pTexInfo);
+                    pTextures[i].gameObject.SetActive(true);
                 }
             }
         }

@@ -250,6 +250,7 @@ public class ArenaStartUI : UIBase {
                 if (pTexInfo != null)
                 {
                     pTextures[i].SetCustomTexture(pTexInfo);
+                    pTextures[i].gameObject.SetActive(true);
                 }
             }
         }

@@ -539,7 +539,7 @@ public class CharacterUI : UIBase
 					info.SetScale(fScale);
 					m_pUnitDraw.SetScale(fScale);
 
-					Transform[] bones = m_pBipedOwner.GetComponentsInChildren<Transform>();
+					Transform[] bones = (m_pBipedOwner != null) ? m_pBipedOwner.GetComponentsInChildren<Transform>() : null;
 					if(bones != null)
 					{
 						foreach(var item in bones)
@@ -1705,7 +1705,8 @@ public class CharacterUI : UIBase
 			}
 		}
 
-		m_pUnitDraw.ChangeAniGroup ( eAniGroupType.eAni_GroupBasic ) ;
+		if(m_pUnitDraw != null)
+			m_pUnitDraw.ChangeAniGroup ( eAniGroupType.eAni_GroupBasic ) ;
 
 		m_eNowEditType = eNowPlayStyle.eNone;
 	}

@@ -114,9 +114,9 @@ public class ChatUI : UIBase
 
 		// 기본 화면은 길드
 		m_eCHARTUI = ECHARTUI.EGUiLD;
-		// Seeds one older gap with the full window so the first few sends after opening cannot sum
+		// Seeds the newest gap with the full window so the first few sends after opening cannot sum
 		// below the limit while the other slots are still zero.
-		m_fChatDelay[1] = REPEAT_SANCTION_TIME;
+		m_fChatDelay[REPEAT_SANCTION_NUM - 1] = REPEAT_SANCTION_TIME;
 	}
 	public static void ClearChatList(ECHARTUI eChat)
 	{
@@ -632,7 +632,7 @@ public class ChatUI : UIBase
 	/// </summary>
 	public static void SetSanctionTime(float SanctionTime, SANCTION_TYPE SanctionType)
 	{
-		if (m_fSanctionTime > SanctionTime)
+		if (!m_bChatEnable && m_fSanctionTime > SanctionTime)
 			return;
 		SetChatEnable(false);
 		m_fSanctionTime = SanctionTime;

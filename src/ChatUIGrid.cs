@@ -116,13 +116,13 @@ public class ChatUIGrid : MonoBehaviour
 
 			if (arrangement == Arrangement.Horizontal)
 			{
-				t.localPosition = new Vector3(offsetX, 0f, pos.z);
+				t.localPosition = new Vector3(offsetX, offsetY, pos.z);
 				// The horizontal layout also adds the label's extra height to the width step.
 				offsetX += cellWidth + fYOffset;
 			}
 			else
 			{
-				t.localPosition = new Vector3(0f, offsetY, pos.z);
+				t.localPosition = new Vector3(offsetX, offsetY, pos.z);
 				offsetY -= cellHeight + fYOffset;
 	          
 			}
@@ -130,8 +130,17 @@ public class ChatUIGrid : MonoBehaviour
 			// Increment the column count, and if it exceeds the specified max, reset it back to zero
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
-				offsetY = 0.0f;
-				offsetX = 0.0f;
+				x = 0;
+				if (arrangement == Arrangement.Horizontal)
+				{
+					offsetX = 0.0f;
+					offsetY -= cellHeight;
+				}
+				else
+				{
+					offsetY = 0.0f;
+					offsetX += cellWidth;
+				}
 			}
 		}
 

@@ -260,6 +260,10 @@ public class ConquestUI : UIBase
 
             string sOK = DataManager.Instance().GetGameText("ConquestInited");
             string sText = string.Empty;
+            if (sOK != null)
+            {
+                sText = string.Format(sOK, JCNetworkManager.Instance.m_ConquestData.m_ConquestRefreshCount, iDefaultCount);
+            }
             UIManager.Instance().OpenPopup(null, null, sText, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0);
         }
 
@@ -1074,6 +1078,7 @@ public class ConquestUI : UIBase
         {
             m_pUnit.SetPosition(ABS_X - 10000.0f + m_fStartX, ABS_Y + m_fStartY);
             UnityEngine.Debug.Log("ConquestUI.OnConquestOpen() " + Error);
+            UIManager.Instance().SetUIInteractiveEnable(true);
             return;
         }
 

@@ -538,8 +538,7 @@ public class CostumeListPanel
 						int l = 1, c = 1, cr = 1;
 						int iSourPower = 0, iDestPower = 0;
 						// Both option arrays are shared between the two power calculations and are
-						// not cleared in between. The dest power therefore also includes the
-						// source's equipment options.
+						// cleared in between.
 						int[] iDestOption = new int[9];
 						int[] iSourOption = new int[9];
 						ItemEquipData temp = null;
@@ -579,6 +578,8 @@ public class CostumeListPanel
 						}
 
 						{
+							System.Array.Clear ( iDestOption, 0, iDestOption.Length );
+							System.Array.Clear ( iSourOption, 0, iSourOption.Length );
 							l  = pDest.pServerData.m_Level;
 							cr = pDest.pServerData.m_Rare;
 							c  = pDest.pServerData.m_Grade;

@@ -228,6 +228,7 @@ public class CostumeShopUI : UIBase
 		}
 		
 		SetActive(m_pBannerTexture, false);
+		m_bBannerSetting = false;
 	}
 
 	private void ModelInit()

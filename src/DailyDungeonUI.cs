@@ -152,7 +152,7 @@ public class DailyDungeonUI : UIBase
                 // frame.
                 m_pRemainTimeLabel[iDailyDungeonCount] = uiLabel[i];
             }
-            else if (uiLabel[i].name == "DungeonInfoLabel")
+            else if (uiLabel[i].name == "DungeonInfoLabel" && info != null)
             {
                 uiLabel[i].text = info.m_Desc;
             }

@@ -23,9 +23,9 @@ partial class DataManager
 		int nSize = 0;
 		ds.ReadNumber( out nSize );
 
-		// The array is allocated only on the first load. A later load reuses the existing array,
-		// which keeps its original length.
-		if( m_MiniGameBoard == null )
+		// The array is allocated on the first load. A later load reuses the existing array
+		// unless it is too short for the new row count.
+		if( m_MiniGameBoard == null || m_MiniGameBoard.Length < nSize )
 			m_MiniGameBoard = new MiniGameBoard[nSize];
 
 		for( int i=0; i<nSize; i++ )
@@ -193,16 +193,17 @@ partial class DataManager
 			int id;
 			ds.ReadNumber( out id );
 
-			if( GetItemUpgradeRequirementData( id ) != null )
+			bool bSame = GetItemUpgradeRequirementData( id ) != null;
+			if( bSame )
 			{
 				MonoBehaviour.print( "Same ItemUpgradeRequirement DS ID = " + id );
-				continue;
 			}
 
-			// The object is added to the dictionary before its fields are read, so the stored
-			// entry is filled in place.
+			// A new ID's object is added to the dictionary before its fields are read, so the stored
+			// entry is filled in place; a duplicate's row is read into an object that is not stored.
 			ItemUpgradeRequirementData data = new ItemUpgradeRequirementData();
-			m_ItemUpgradeRequirementDic.Add( id, data );
+			if( bSame == false )
+				m_ItemUpgradeRequirementDic.Add( id, data );
 
 			data.iID = id;
 			data.iItemGroup = (int)EItemGroup.EIG_REQUITE_ITEM;
@@ -233,6 +234,9 @@ partial class DataManager
 			data.pItemName = Instance().GetGameText( data.pItemNameID );
 			ds.ReadString( out data.pItemDescriptionID );
 			data.pItemDescription = Instance().GetGameText( data.pItemDescriptionID );
+
+			if( bSame )
+				continue;
 
 			AddItemData( id, data );
 		}
@@ -444,14 +448,15 @@ partial class DataManager
 			int id;
 			ds.ReadNumber( out id );
 
-			if( GetSummonCharacterData( id ) != null )
+			bool bSame = GetSummonCharacterData( id ) != null;
+			if( bSame )
 			{
 				MonoBehaviour.print( "Same Char DS ID = " + id );
-				continue;
 			}
 
 			SummonCharacterData data = new SummonCharacterData();
-			m_SummonCharacterDic.Add( id, data );
+			if( bSame == false )
+				m_SummonCharacterDic.Add( id, data );
 
 			data.iID = id;
 			int iChar;
@@ -756,20 +761,23 @@ partial class DataManager
 			int id;
 			ds.ReadNumber( out id );
 			
-			if( GetCharacterExpData( id ) != null )
+			bool bSame = GetCharacterExpData( id ) != null;
+			if( bSame )
 			{
 				MonoBehaviour.print( "Same Character Exp DS ID = " + id );
-				continue;
 			}
 			
 			CharacterExpData data = new CharacterExpData();
-			m_ChExpDic.Add( id, data );
+			if( bSame == false )
+				m_ChExpDic.Add( id, data );
 			
 			data.iID = id;
 			ds.ReadNumber( out data.iNextExp );		
 			// These two columns are read only to advance past them.
 			ds.ReadNumber( out temp );
 			ds.ReadNumber( out temp );
+			if( bSame )
+				continue;
 			// Each level begins at the previous row's iNextExp. For example, rows with next values
 			// 100 and 250 give begin values 0 and 100. The first row read always begins at 0.
 			data.iBeginExp = beginExp;

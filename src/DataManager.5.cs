@@ -287,8 +287,16 @@ public partial class DataManager : MonoBehaviour{
         }
         else if (iFrame == 2)
         {
-            // The value -1 leaves the frame rate to the platform default.
-            Application.targetFrameRate = -1;
+            // On mobile the display refresh rate is used. Elsewhere -1 leaves the frame rate to the platform default.
+            if (Application.platform == RuntimePlatform.Android
+                || Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                Application.targetFrameRate = Screen.currentResolution.refreshRate;
+            }
+            else
+            {
+                Application.targetFrameRate = -1;
+            }
         }
 
     }

@@ -1121,7 +1121,7 @@ public partial class DataManager : MonoBehaviour
             }
 
             /* Check the codepoint */
-            if(codepoint >= 0xd800 && codepoint <= 0xefff)
+            if((codepoint >= 0xd800 && codepoint <= 0xefff) || codepoint > 0xffff)
             {
                 return true;
             }

@@ -389,20 +389,20 @@ public partial class DataManager : MonoBehaviour
 			int iID = 0;
 			dsFile.ReadNumber(out iID);			
 			
-            // For a duplicate ID only the ID has been consumed, and the remaining fields of that
-            // record are not read. The next iteration therefore starts mid-record, so the file
-            // must not contain duplicates.
-            if (GetCharacterData(iID) != null)
+            // For a duplicate ID the whole record is still read so the next iteration starts at
+            // the next record, but the duplicate is not stored.
+            bool bSameID = GetCharacterData(iID) != null;
+            if (bSameID)
             {
                 print("Same Char DS ID = " + iID);
-                continue;
             }
             
 			CharacterData pCharData = new CharacterData();
 			
 			// The record goes into the dictionary before its fields are read. A failed read later
 			// in this record leaves a partially filled entry.
-			m_CharacterDic.Add(iID, pCharData);
+			if (!bSameID)
+				m_CharacterDic.Add(iID, pCharData);
 			
 			pCharData.iID = iID;
 			// Heroes are item group 1, etc items group 2, equipment group 3 and costumes group 5.
@@ -450,6 +450,9 @@ public partial class DataManager : MonoBehaviour
             {
                 pCharData.pGetMethodString = Instance().GetGameText(pCharData.pGetMethodStringID);
             }
+
+            if (bSameID)
+                continue;
             
 			AddItemData(iID, pCharData);			
         }		
@@ -808,10 +811,13 @@ public partial class DataManager : MonoBehaviour
 			dsFile.ReadNumber(out iRequiredItem);
 						
             // Four fields have already been read when a duplicate is found. The remaining five are
-            // left unread, which misaligns the records that follow.
+            // read and discarded so the records that follow stay aligned.
             if (GetForgeData(iRequiredItem) != null)
             {
                 print("Same ForgeData DS ID = " + iRequiredItem);
+                int iUnused = 0;
+                for (int k = 0; k < 5; k++)
+                    dsFile.ReadNumber(out iUnused);
                 continue;
             }
             

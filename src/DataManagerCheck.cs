@@ -1314,7 +1314,7 @@ public partial class DataManager : MonoBehaviour
 		{	
 			// Banned words longer than the whole message can never match, so they are skipped
 			// before searching.
-			if (ban.Length > certChat.Length)
+			if (ban.Length > certChat.Length || 0 == ban.Length)
 				continue;
 			
 			iIndex= 0;
@@ -1340,8 +1340,8 @@ public partial class DataManager : MonoBehaviour
 				chat = certChat.ToString();
 
 				// Searching resumes after the masked span, so overlapping repeats are masked only
-				// from the first hit. An empty banned word would match at the same index forever,
-				// because this step adds zero.
+				// from the first hit. Empty banned words are skipped above, because this step
+				// would add zero for them.
 				iIndex = iIndex + ban.Length;		
 			}	
 		}

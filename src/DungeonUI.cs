@@ -133,19 +133,19 @@ public class DungeonUI : UIBase
 				}
 				else
 				{
-					if (componentsInChildren3[i].name == "DungeonNameLabel")
+					if (componentsInChildren3[i].name == "DungeonNameLabel" && dungeonGroupInfo != null)
 					{
 						componentsInChildren3[i].text = dungeonGroupInfo.m_Name;
 					}
 					else
 					{
-						if (componentsInChildren3[i].name == "DungeonEnemyLabel")
+						if (componentsInChildren3[i].name == "DungeonEnemyLabel" && dungeonGroupInfo != null)
 						{
 							componentsInChildren3[i].text = dungeonGroupInfo.m_EnemyDesc;
 						}
 						else
 						{
-							if (componentsInChildren3[i].name == "DungeonInfoLabel")
+							if (componentsInChildren3[i].name == "DungeonInfoLabel" && dungeonGroupInfo != null)
 							{
 								componentsInChildren3[i].text = dungeonGroupInfo.m_Desc;
 							}

@@ -268,7 +268,7 @@ public class FilePatchManager : MonoBehaviour
                             m_TotalPatchString = string.Format("{0:F1}KB / {1:F1}KB ", lNowSize / 1024.0, m_lTotalPatchSize / 1024.0);
                         }
 
-                        m_NowPatchString = m_TotalPatchString + string.Format(comment, ((lNowSize * 100) / m_lTotalPatchSize));
+                        m_NowPatchString = m_TotalPatchString + string.Format(comment, (m_lTotalPatchSize > 0 ? (lNowSize * 100) / m_lTotalPatchSize : 0));
                     }
                 }
             }
@@ -282,7 +282,11 @@ public class FilePatchManager : MonoBehaviour
             {
                 NextStep();
             }
-            else if (m_eNowPatchStep == ePatchStep.eFilePatch)
+            else if (m_eNowPatchStep == ePatchStep.eDownLoadClientFile)
+            {
+                StartCoroutine(DownLoadFile(GetFileServerPath("zip/oriversion.json")));
+            }
+            else if (m_eNowPatchStep == ePatchStep.eFilePatch || m_eNowPatchStep == ePatchStep.eZipFilePatch)
             {
                 if (string.IsNullOrEmpty(m_PatchFileName) == false)
                 {
@@ -314,7 +318,7 @@ public class FilePatchManager : MonoBehaviour
                 float fPer = (float)1.0f;
                 lNowSize += (long)((float)m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
 
-                m_NowPatchString = m_TotalPatchString + string.Format(comment, ((lNowSize * 100) / m_lTotalPatchSize));
+                m_NowPatchString = m_TotalPatchString + string.Format(comment, (m_lTotalPatchSize > 0 ? (lNowSize * 100) / m_lTotalPatchSize : 0));
                 
                 if (m_unzipResult == 1)
                 {
@@ -976,7 +980,7 @@ public class FilePatchManager : MonoBehaviour
                 {
                     m_TotalPatchString = string.Format("{0:F1}KB / {1:F1}KB ", lNowSize / 1024.0, m_lTotalPatchSize / 1024.0);
                 }
-                m_NowPatchString = m_TotalPatchString + string.Format(comment, ((lNowSize * 100) / m_lTotalPatchSize));
+                m_NowPatchString = m_TotalPatchString + string.Format(comment, (m_lTotalPatchSize > 0 ? (lNowSize * 100) / m_lTotalPatchSize : 0));
 
                 string filepath = null;
                 if (m_eNowPatchStep == ePatchStep.eFilePatch)

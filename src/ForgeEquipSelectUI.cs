@@ -137,6 +137,16 @@ public class ForgeEquipSelectUI : UIBase
         SetActive(m_pLabelNone, m_pInfoEquipList.Count <= 0);
         m_pDragPanel.SortEquipItem(m_pInfoEquipList, null, m_iSortType, bReposition, false);
         m_iSortEquipType_ = iEquipType; 
+
+        int iFoundSlot = GetFindSlot(m_iItemUID);
+        if (iFoundSlot >= 0) SelectEquipSlot(iFoundSlot);
+        else if (m_pInfoEquipList.Count > 0) SelectEquipSlot(0);
+        else
+        {
+            m_iItemIndex = -1;
+            m_iItemUID = 0;
+            m_iItemTID = 0;
+        }
     }
 
     protected bool m_bFirstEquip = true;
@@ -497,10 +507,10 @@ public class ForgeEquipSelectUI : UIBase
         if (gs.name == "ChoiceButton")
         {
             ForgeUI pForgeMain = (ForgeUI)UIManager.Instance().GetUI("ForgeUI");
-            if (pForgeMain != null)
+            // The chosen UID is passed back before closing. When nothing is selected (an empty
+            // filter) nothing is passed back, and the forge keeps its choice.
+            if (pForgeMain != null && m_iItemUID > 0)
             {
-                // The chosen UID is passed back before closing. When nothing has been selected it
-                // is still 0.
                 pForgeMain.SelectEquipComplete(m_iItemUID);
             }
 

@@ -478,7 +478,7 @@ public class GameModelDraw
 	/// <param name="fRotZ">z방향 회전 값</param>
 	public void SetRotation(float fRotX, float fRotY, float fRotZ) 
 	{
-		m_iRot = (int)fRotX ;
+		m_iRot = (int)fRotY ;
 
 		if(m_pOwnerTransform == null)
 		{
@@ -2244,7 +2244,7 @@ public class GameModelDraw
 		if (DataManager.bLoadAssetBundle)
 		{
 			// assetObject에 해당되는 애셋중에 기본 모델, 기본 에니메이션, 의상 모델 에니메이션들이 로드 되어 있어야 한다.
-			if (m_pLinkModelInfo.m_pAssetObjs.Length < (m_iDisplayID + 2) ||
+			if (m_pLinkModelInfo.m_pAssetObjs.Length <= (m_iDisplayID + 2) ||
 				m_pLinkModelInfo.m_pAssetObjs[0] == null || m_pLinkModelInfo.m_pAssetObjs[(m_iDisplayID + 2)] == null ||
 				(m_pLinkModelInfo.m_bBasicAniLoad == true && m_pLinkModelInfo.m_pAssetObjs[1] == null) ||
 				(m_pLinkModelInfo.m_bBasicAniLoad == false && m_pLinkModelInfo.m_pAssetObjs[2] == null))

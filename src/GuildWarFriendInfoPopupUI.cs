@@ -146,8 +146,7 @@ public class GuildWarFriendInfoPopupui : UIBase
         {
             if (rAllTex[j].name == "LeaderItemCard")
             {
-                // The card is hidden first and is never reactivated in this method, even when a
-                // texture is set.
+                // The card is hidden first and is shown again only when a texture is set.
                 rAllTex[j].gameObject.SetActive(false);
                 CharacterData pData = DataManager.Instance().GetCharacterData(JCNetworkManager.Instance.m_GuildWarPlayerData.m_LeaderTID);
                 if (pData == null) continue;
@@ -165,6 +164,7 @@ public class GuildWarFriendInfoPopupui : UIBase
                 if (pInfo != null)
                 {
                     rAllTex[j].SetCustomTexture(pInfo);
+                    rAllTex[j].gameObject.SetActive(true);
                 }
             }
         }

@@ -132,10 +132,13 @@ public class InvenBreakAllUI : UIBase
 	{
 		if( m_bCountMode && (Time.time - m_fTimer) > 0.2f )
 		{
-			m_iCurrCount++;
-			// Counting stops exactly at the total; with a total of 0 the first tick makes it 1 and
-			// it never equals 0, so counting keeps going.
-			if(m_iCurrCount == m_iItemCount)
+			if(m_iCurrCount < m_iItemCount)
+			{
+				m_iCurrCount++;
+			}
+			// Counting stops at the total; with a total of 0 the count stays 0 and counting stops
+			// on the first tick.
+			if(m_iCurrCount >= m_iItemCount)
 			{
 				m_bCountMode = false;
 			}

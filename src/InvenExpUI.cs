@@ -59,6 +59,7 @@ class InvenExpUI : UIBase
     protected bool                                  m_bPressed              = false;             
 
     protected UnitSortInfo                          m_pUnitData             = null;
+    protected JCItemCharacter                       m_pSendServerData       = null;
     protected Vector3                               m_vPushPos;
     protected float                                 m_fPushLastTime         = 0.0f;
     protected float                                 m_fUseTimer             = 0.0f;
@@ -230,6 +231,7 @@ class InvenExpUI : UIBase
 
                     // Nothing in the shown code sets m_bSendServer to true, so the guard above
                     // does not by itself hold further requests while one is pending.
+                    m_pSendServerData = m_pUnitData.pServerData;
                     JCNetworkManager.Instance.SendCharacterLevelReq(OnItemUse, m_iItemID, m_pUnitData.pServerData.m_TID, m_iUseCount);
 
                 }
@@ -481,6 +483,7 @@ class InvenExpUI : UIBase
 			}
             else
             {
+                m_pSendServerData = m_pUnitData.pServerData;
                 JCNetworkManager.Instance.SendCharacterLevelReq(OnItemUse, m_iItemID, m_pUnitData.pServerData.m_TID, 1);
                 SoundManager.Instance().PlayEffect( "EXP_POTION", false );
 			}
@@ -546,7 +549,7 @@ class InvenExpUI : UIBase
 
         for (int i = 0; i < m_pExpChanges.Count; i++)
         {
-            if (m_pExpChanges[i].pServer == m_pUnitData.pServerData)
+            if (m_pExpChanges[i].pServer == m_pSendServerData)
             {
                 // 아이템 사용량
                 m_pExpChanges[i].iUseCount += m_iUseCount;
@@ -582,6 +585,9 @@ class InvenExpUI : UIBase
         }
 
         // 로그를 남긴다
-        LogManager.CustomUserInfoChar(m_pUnitData.pServerData.m_TID, LOG_CHARINFO_STATUS.OWN);
+        if (m_pSendServerData != null)
+        {
+            LogManager.CustomUserInfoChar(m_pSendServerData.m_TID, LOG_CHARINFO_STATUS.OWN);
+        }
     }
 }

@@ -559,10 +559,10 @@ public class InvenPopupUI : UIBase {
 	{
 		if (m_iSelectIDList.Count > 0)
 		{
-			for (int i = 0; i < m_iSelectIDList.Count; i--, i++)
+			for (int i = m_iSelectIDList.Count - 1; i >= 0; i--)
 			{
 				int iItemSlot = m_iSelectIDList[i];
-				int iItemIndex = m_iSelectIndexList[i];
+				int iItemIndex = GetFindSlot(iItemSlot);
 				SetSelectIcon(iItemIndex);
 			}
 

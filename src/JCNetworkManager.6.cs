@@ -803,7 +803,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 		{
 			// Entries whose name matches the own guild update m_pMyGuild. Every other entry
 			// overwrites the single enemy record, so with several others the last one wins.
-			if(GetGuildWarMainAck.m_Data[i].m_GuildName == m_pMyGuild.m_GuildName)
+			if(this.m_pMyGuild != null && GetGuildWarMainAck.m_Data[i].m_GuildName == m_pMyGuild.m_GuildName)
 			{
 				if(this.m_pMyGuild == null )
 				{

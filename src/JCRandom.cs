@@ -7,6 +7,8 @@ public class JCRandom
 
     public static void Init(uint Seed)
     {
+        System.Array.Clear(m_State, 0, m_State.Length);
+        m_Index = 0;
         m_State[0] = Seed;
         for (int i = 0; i < 16; i++)
         {

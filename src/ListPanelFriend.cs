@@ -26,8 +26,9 @@ public class ListPanelFriend : DragPanel
 		// while it rebuilds panels.
 		base.ResetUICount(m_iRow, bCreateUIForce);
 		
-		// Rows are appended to m_pItemInfo, never cleared here, so row indexes refer to the first
-		// m_iRow entries only if the list was empty before this call.
+		// m_pItemInfo is cleared before rows are appended, so row indexes refer to the entries
+		// built by this call.
+		m_pItemInfo.Clear();
 		for (int i = 0; i < m_iRow; ++i)
 		{
 			FriendItemInfo	pInfo = new FriendItemInfo();
@@ -397,13 +398,13 @@ public class ListPanelFriend : DragPanel
 						case EFriendState.EFriendState_Line:
 							if (aButtons[k].name == "InviteButton")
 							{
-								// The invite button is hidden for players already in the game, but
-								// the following branches activate it again in every case.
+								// The invite button is hidden for players already in the game, and
+								// shown for everyone else.
 								if (m_pItemInfo[i].pFriendInfo2.m_bGame)
 								{
 									pUI.SetActive(aButtons[k], false);
 								}
-								if (m_pItemInfo[i].pFriendInfo2.m_bInvite)
+								else if (m_pItemInfo[i].pFriendInfo2.m_bInvite)
 								{
 									pUI.SetEnabled(aButtons[k], false, true);
 									pUI.SetActive(aButtons[k], true);
@@ -420,7 +421,7 @@ public class ListPanelFriend : DragPanel
 								{
 									pUI.SetActive(aButtons[k], false);
 								}
-								if (m_pItemInfo[i].pFriendInfo2.m_bGift)
+								else if (m_pItemInfo[i].pFriendInfo2.m_bGift)
 								{
 									pUI.SetEnabled(aButtons[k], false, true);
 									pUI.SetActive(aButtons[k], true);
@@ -524,6 +525,7 @@ public class ListPanelFriendSel : DragPanel
 		if (m_iNumber % m_iIconCnt > 0) m_iRow++;
 		base.ResetUICount(m_iRow, bCreateUIForce);
 		
+		m_pItemInfo.Clear();
 		for (int i = 0; i < m_iRow; ++i)
 		{
 			FriendSelItemInfo pInfo = new FriendSelItemInfo();

@@ -51,8 +51,9 @@ public class ListPanelRanking : DragPanel
 
 		base.ResetUICount(m_iRow, bCreateUIForce);
 
-		// Rows are appended, so entries from an earlier call stay in front of the new ones in
+		// Entries from an earlier call are cleared, then one entry is appended per row in
 		// m_pItemInfo.
+		m_pItemInfo.Clear();
 		for(int i=0; i<m_iRow; i++)
 		{
 			RankingItemInfo item = new RankingItemInfo();

@@ -1246,6 +1246,14 @@ public class MapSelUI : UIBase
 			}
 		}
 		
+		for ( ; iStageIndexCount < STAGEBUTTON_MAXCOUNT ; iStageIndexCount++ )
+		{
+			if ( m_pChangeStageButton[iStageIndexCount] != null && m_pChangeStageButton[iStageIndexCount].GetButton() != null )
+			{
+				m_pChangeStageButton[iStageIndexCount].GetButton().gameObject.SetActive(false);
+			}
+		}
+		
 		if ( bFindFocus == false )
 		{
 			if ( m_pEffectActiveStage != null && m_pEffectActiveStage.m_pEffect != null )
@@ -1566,7 +1574,7 @@ public class MapSelUI : UIBase
 				
 				for ( int i = 0 ; i < 3 ; i++)
 				{
-					if ( i < iScore && pStarSprite[i] != null && pStarSprite[i].activeSelf == true )
+					if ( pStarSprite[i] != null && pStarSprite[i].activeSelf == true )
 					{
 						pStarSprite[i].SetActive(false);
 					}

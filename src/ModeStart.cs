@@ -284,8 +284,8 @@ public class ModeStart
 
 	/// <summary>
 	/// Resets all enemy and reward data, loads the mode's stage info, rebuilds the party snapshot
-	/// and redraws. bOption is used only by the arena, as the revenge flag. Reward IDs and types
-	/// are cleared here, but reward counts are not reset by this loop.
+	/// and redraws. bOption is used only by the arena, as the revenge flag. Reward IDs, types
+	/// and counts are cleared here.
 	/// </summary>
 	public void SetSlotType(EPlaySlotType eType, bool bOption = false)
 	{
@@ -301,6 +301,7 @@ public class ModeStart
 	    {
 		    m_iRewardID[i] = 0;
 		    m_iRewardType[i] = 0;
+		    m_iRewardCount[i] = 0;
 	    }
 	
 	    for (int i = 0; i < SPAWNUNIT_MAX; i++)

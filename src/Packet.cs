@@ -186,7 +186,7 @@ public class Packet
 
     /**
      * 버퍼에 string형 데이터를 추가
-     * 데이터의 길이를 먼저 버퍼에 넣은 후 버퍼에 string형 데이터를 추가 (최대 100바이트)
+     * 데이터의 길이를 먼저 버퍼에 넣은 후 버퍼에 string형 데이터를 추가
      */
     public void Write(string szStr)
     {
@@ -194,12 +194,12 @@ public class Packet
         // once. Example: two Hangul syllables give 6.
         int size = Encoding.UTF8.GetByteCount(szStr);
         Write(size);
-        byte[] bytes = new byte[100];
+        byte[] bytes = new byte[Math.Max(100, size)];
         byte[] szByteArray = new byte[size];
         Encoding.UTF8.GetBytes(szStr, 0, szStr.Length, szByteArray, 0);
 
         Array.Copy(szByteArray, bytes, size);
-        // Only size bytes are appended, so the padding of the 100-byte scratch array never reaches
+        // Only size bytes are appended, so the padding of the scratch array never reaches
         // the wire.
         Write(bytes, size);
     }

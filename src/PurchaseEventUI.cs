@@ -139,6 +139,10 @@ public class PurchaseEventUI : UIBase
                 // Turns a page and slot into a list index. For example, page 2, slot 1 gives 2*4+1
                 // = 9.
                 int iIndex = iPanelIndex * 4 + iButtonIndex;
+                if(iIndex >= m_pEventList.Count)
+                {
+                    return;
+                }
                 // Coin shortage is checked first, then the purchase limit. The server still
                 // receives the request and gives the final result.
                 if(GetEventCoinCount() < m_pEventList[iIndex].m_iPrice)
@@ -209,8 +213,8 @@ public class PurchaseEventUI : UIBase
     }
 
     /// <summary>
-    /// A nonzero error only releases the wait flag. On success the flag is released in
-    /// OnAddItemInfo when the reward UI is created.
+    /// A nonzero error only releases the wait flag. On success the flag is released when the
+    /// rewards are shown, in OnAddItemInfo if the reward UI has to be created.
     /// </summary>
     public void OnEventItemBuy(short sError)
     {
@@ -231,6 +235,8 @@ public class PurchaseEventUI : UIBase
                 {
                     acceptUI.SetActive(true); 
                 }
+
+                m_bWaitServer = false;
 
                 // Only the final AddItem call gets isLast = true, marking the end of the batch.
                 bool isLast = false;

@@ -1017,7 +1017,7 @@ public class RaidStartUI : UIBase
         }
         else
         {
-            return iTemp2 + "." + iTemp1;
+            return iTemp2 + "." + iTemp1.ToString("00");
         }
     }
 }

@@ -369,6 +369,7 @@ public class RaidUI : UIBase
                 }
 
                 int iCount2;
+                int iCountPos = 0;
                 for(iCount2 = 0 ; iCount2 < 5 ; ++ iCount2)
                 {
                     JCRaid pRaid = JCNetworkManager.Instance.m_pRaidInfos[iCount2];
@@ -378,16 +379,15 @@ public class RaidUI : UIBase
                         continue;
                     }
 
-                    // Ranking buttons are matched to a raid by TID, where slot n matches TID n+1,
-                    // the same mapping RefreshRaidTimes uses.
-                    if(pRaid.pData.m_RaidTID != iCount + 1)
+                    // Ranking buttons are matched to a raid by its position among the valid
+                    // entries, counted the same way as in Refresh and RefreshRaidTimes.
+                    if(pRaid.pData.m_RaidTID <= 0 || iCountPos++ != iCount)
                     {
                         continue;
                     }
 
-                    JCNetworkManager.Instance.m_PlayStageType = EPlaySlotType.PlaySlotType_Raid1 + iCount;
-                    this.m_pSelRaid = pRaid;
-                    JCNetworkManager.Instance.SendRaidEnterReq(OnRecvRaid, pRaid.pData.m_RaidTID);
+                    this.m_iRefreshTID = pRaid.pData.m_RaidTID;
+                    JCNetworkManager.Instance.SendRaidRefreshlReq(OnRefresh, this.m_iRefreshTID);
                     return;
                 }
             }
@@ -546,14 +546,13 @@ public class RaidUI : UIBase
     }
 
     /// <summary>
-    /// Runs every frame from Update. Here a raid's slot is its m_RaidTID minus 1, so TID 1..3 map
-    /// to slots 0..2, and any other TID is skipped. Refresh and the enter button instead give slots
-    /// in list order.
+    /// Runs every frame from Update. Here a raid's slot is its position among the valid entries,
+    /// counted in list order as in Refresh and the enter button; positions past slot 2 are skipped.
     /// </summary>
     public void RefreshRaidTimes()
     {
         int iCount;
-        int iCountPos;
+        int iCountPos = -1;
         for(iCount = 0 ; iCount < 5 ; ++iCount)
         {
             if(JCNetworkManager.Instance.m_pRaidInfos[iCount] == null)
@@ -566,7 +565,7 @@ public class RaidUI : UIBase
                 continue;
             }
 
-            iCountPos = JCNetworkManager.Instance.m_pRaidInfos[iCount].pData.m_RaidTID - 1;
+            ++iCountPos;
             if(iCountPos >= 3 || iCountPos < 0)
             {
                 continue;

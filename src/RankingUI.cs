@@ -638,42 +638,29 @@ public class RankingUI : UIBase
 					m_pPanelRecord.gameObject.SetActive(false);
 					m_pPanelEmpty.gameObject.SetActive(true);
 
-					// If Daily is already checked, the request is sent now. Otherwise checking
-					// Daily fires OnActivate, which sends the request. In that path SortDaily has
-					// no case for SUB_ARENA_REAL, and m_iSub is only updated further down.
-					if(m_pCheckDaily.isChecked)
-					{
-						m_bServerWait = true;
-						JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),1,1);
-					}
-					else
-						m_pCheckDaily.isChecked = true;
+					// The request is sent now and Daily is then checked. The wait flag is already
+					// set, so the OnActivate that checking fires sends nothing more.
+					m_bServerWait = true;
+					JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),1,1);
+					m_pCheckDaily.isChecked = true;
 					break;
 					
 				case SUB_ARENA_WIN:
 					m_pPanelRecord.gameObject.SetActive(true);
 					m_pPanelEmpty.gameObject.SetActive(false);
 
-					if(m_pCheckDaily.isChecked)
-					{
-						m_bServerWait = true;
-						JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),2,1);
-					}
-					else
-						m_pCheckDaily.isChecked = true;
+					m_bServerWait = true;
+					JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),2,1);
+					m_pCheckDaily.isChecked = true;
 					break;
 					
 				case SUB_ARENA_LOSE:
 					m_pPanelRecord.gameObject.SetActive(true);
 					m_pPanelEmpty.gameObject.SetActive(false);
 
-					if(m_pCheckDaily.isChecked)
-					{
-						m_bServerWait = true;
-						JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),3,1);
-					}
-					else
-						m_pCheckDaily.isChecked = true;
+					m_bServerWait = true;
+					JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),3,1);
+					m_pCheckDaily.isChecked = true;
 					break;
 				}
 				break;
@@ -687,6 +674,7 @@ public class RankingUI : UIBase
 
 					m_bServerWait = true;
 					JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),40,1);
+					m_pCheckAll.isChecked = true;
 					break;
 				}
 				break;

@@ -142,8 +142,8 @@ public class RewardUI : UIBase
 			if(m_pNoneHaveMonthlyUI != null)
 			{
 				m_pNoneHaveMonthlyUI.SetActive(true);
-				// m_pDailyUI[0] is rebound to whichever panel is active; SetDailyUI adds to the
-				// sprite lists, so calling it again accumulates entries.
+				// m_pDailyUI[0] is rebound to whichever panel is active; SetDailyUI clears the
+				// sprite lists first.
 				SetDailyUI(m_pDailyUI[0], m_pNoneHaveMonthlyUI);
 			}
 			if(m_pMonthlyUI != null)
@@ -351,6 +351,8 @@ public class RewardUI : UIBase
 		}
 
 		UISprite[]	pSprites	= pUI.GetComponentsInChildren<UISprite>(true);
+		pInfo.pCheckSprites.Clear();
+		pInfo.pDeactiveSprites.Clear();
 		for(i=0;i<pSprites.Length;i++)
 		{
 			if(pSprites[i].name == "CheckSprite")

@@ -134,7 +134,7 @@ public class SevenDayAttendUI
         {
             if (m_Rewards[i].m_Count >= 999)
             {
-                CharacterData pChar = DataManager.Instance().GetItemData(m_Rewards[i].m_Count) as CharacterData;
+                CharacterData pChar = DataManager.Instance().GetItemData(m_Rewards[i].m_TID) as CharacterData;
                 if (pChar != null)
                     bUpgrade[i] = true;
             }

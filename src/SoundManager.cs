@@ -169,6 +169,10 @@ class SoundManager : MonoBehaviour
 							model.m_pAssetObjs[0].GetObj(data.strFile, typeof(AudioClip)),
 							pID, string.Empty, 0);
 					}
+					else
+					{
+						return data;
+					}
 				}
 			}
 			else if( data.eType == eSoundType.CV )
@@ -227,6 +231,10 @@ class SoundManager : MonoBehaviour
 						m_pSoundCommentBundle.LoadAsset(data.strFile),
 					pID, string.Empty, 0);
 				}
+				else
+				{
+					return data;
+				}
 			}
 			else if( data.eType == eSoundType.SE )
 			{
@@ -244,6 +252,10 @@ class SoundManager : MonoBehaviour
 					// "hit01" and "hit01" stays "hit01".
 					string strLoad = data.strFile.Substring( iPos + 1, data.strFile.Length - (iPos + 1));
 					SoundLoadCallback( m_pSoundEffectBundle.LoadAsset( strLoad ), pID, string.Empty, 0);
+				}
+				else
+				{
+					return data;
 				}
 			}
 			else if( data.eType == eSoundType.BGM )
@@ -504,7 +516,7 @@ class SoundManager : MonoBehaviour
 		}
 
 		SoundData data = GetSound(pID);
-		if (data == null )
+		if (data == null || (data.pClip == null && data.m_bLoad == false))
 		{
 			return null;
 		}
@@ -601,6 +613,7 @@ class SoundManager : MonoBehaviour
 			return;
 		}
 		m_pAudioSources[0].Stop();
+		m_pAudioSounds[0] = null;
 		m_CurrentBGM = string.Empty;
 	}
 
@@ -643,9 +656,9 @@ class SoundManager : MonoBehaviour
 
 			if (m_pPlaySoundIds[i] == strID.ToLower())
 			{
-				// The sound is silenced rather than stopped and keeps playing at 0.01 volume until
-				// it ends. A looping effect stopped this way never frees its channel.
-				m_pAudioSources[i].volume = 0.01f;
+				// The sound is stopped and its channel is freed.
+				m_pAudioSources[i].Stop();
+				m_pAudioSources[i].clip = null;
 				m_pAudioSounds[i] = null;
 			}
 		}

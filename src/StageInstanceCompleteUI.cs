@@ -656,16 +656,21 @@ public class StageInstanceCompleteUI : ResultUI {
 	                                    // m_bServerWait is set before sending, so other code can
 	                                    // tell a completion request is in flight. Create clears
 	                                    // it.
-	                                    m_bServerWait = true;
-                                        // pMapUI is dereferenced here without the null check used
-                                        // above.
-                                        pMapUI.SendComplete();	                                    
+	                                    // pMapUI is null-checked here, as above.
+	                                    if (pMapUI != null)
+	                                    {
+	                                        m_bServerWait = true;
+	                                        pMapUI.SendComplete();
+	                                    }
 	                                }
 	                            }
 	                            else
 	                            {
-									m_bServerWait = true;
-                                    pMapUI.SendComplete();
+									if (pMapUI != null)
+									{
+										m_bServerWait = true;
+										pMapUI.SendComplete();
+									}
 	                            }
 							}
                         }

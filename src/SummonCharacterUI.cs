@@ -368,8 +368,9 @@ public class SummonCharacterUI : UIBase
             }
 
             UIManager.Instance().RemoveUI("SummonCharacterUI");
-            // Assumes a unit exists; if no model loaded for the last hero this throws.
-            m_pUnit.Release();
+            // No unit exists if no model loaded for the last hero.
+            if (m_pUnit != null)
+                m_pUnit.Release();
 
             if (m_pEffectA != null)
             {
@@ -392,9 +393,13 @@ public class SummonCharacterUI : UIBase
     //	2D
     public void ViewSettingUnit(CharacterData pData, bool bInfo)                        // 뽑기로 나온 캐릭터 설정 정보 표시
     {
-        // With null data nothing changes, including m_nSelectID, so the same index is tried again
-        // on the next advance.
-        if (pData == null) return;
+        // With null data nothing is shown, but m_nSelectID still advances so the next advance
+        // moves past this entry.
+        if (pData == null)
+        {
+            m_nSelectID++;
+            return;
+        }
 
         m_pClientData = pData;
 
@@ -494,7 +499,8 @@ public class SummonCharacterUI : UIBase
     public override bool CloseUI()
     {
         UIManager.Instance().RemoveUI("SummonCharacterUI");
-        m_pUnit.Release();
+        if (m_pUnit != null)
+            m_pUnit.Release();
 
         if (m_pEffectA != null)
         {

@@ -173,8 +173,7 @@ public class ToolTip : MonoBehaviour {
 		{
 			m_pNameLabel.text = m_strNameLabel;
 			m_pSkillTypeLabel.text = m_strSkillType;
-			if(string.IsNullOrEmpty(m_strSkillType))
-				m_pSkillTypeLabel.gameObject.SetActive(false);
+			m_pSkillTypeLabel.gameObject.SetActive( ! string.IsNullOrEmpty(m_strSkillType));
 			m_pDescriptionLabel.text = m_strDescriptionLabel;
 			m_pCycleTimeLabel.text = m_strCycleTimeLabel;
 			

@@ -2301,7 +2301,7 @@ public class UIManager : MonoBehaviour
             return;
         }
 
-        // Colliders inside pCheckUI are not recorded, so enabling again leaves them as set here.
+        // Colliders inside pCheckUI are recorded too, so enabling again restores them.
         m_pUITutorialCheckBox.Clear();
         BoxCollider[] pColiders2 = null;
         if (pCheckUI != null)
@@ -2336,6 +2336,7 @@ public class UIManager : MonoBehaviour
 							{
 								pColiders[i].enabled = false;
 							}
+                            m_pUITutorialCheckBox.Add(pColiders[i]);
                             bFind = true;
                             break;
                         }
@@ -2404,12 +2405,12 @@ public class UIManager : MonoBehaviour
 				switch (DataManager.Instance().m_eLanguageType)
 				{
 				case ELanguageType.ELanguageType_Korea:
-					// These suffixes are capitalized, unlike the ones in Create2DEffect, and
-					// resource names are matched exactly as written.
-					strFileName += "_Kor";
+					// These suffixes match the ones in Create2DEffect, and resource names are
+					// matched exactly as written.
+					strFileName += "_kor";
 					break;
 				case ELanguageType.ELanguageType_English:
-					strFileName += "_Eng";
+					strFileName += "_eng";
 					break;
                 case ELanguageType.ELanguageType_Japan:
                     strFileName += "_jpn";
@@ -2523,15 +2524,16 @@ public class UIManager : MonoBehaviour
 						// In bundle mode, iLocal 0 loads from the shared effect bundle and any
 						// other value from the language bundle. A bundle that has not arrived yet
 						// is still null here.
-						pData.m_pObj = m_pNoneUIEffect.LoadAsset(strFileName, typeof(GameObject)) as GameObject;
+						if (m_pNoneUIEffect != null)
+							pData.m_pObj = m_pNoneUIEffect.LoadAsset(strFileName, typeof(GameObject)) as GameObject;
 					}
-					else
+					else if (m_pLangUIEffect != null)
 					{
 						pData.m_pObj = m_pLangUIEffect.LoadAsset(strFileName, typeof(GameObject)) as GameObject;
 					}
 					// The fallback always looks in the language bundle under the "_eng" name,
 					// whichever bundle the first attempt used.
-					if (pData.m_pObj == null)
+					if (pData.m_pObj == null && m_pLangUIEffect != null)
 					{
 						strFileName = pData.strPath;
 						strFileName += "_eng";

@@ -27,7 +27,7 @@ internal class UIProgress : MonoBehaviour
 			return;
 		}
 
-		if (m_bSmooth == true)
+		if (bSmooth == true)
 		{
 			if (fPercentLast > 0.0f && pSprite.gameObject.activeSelf == false)
 			{
@@ -203,7 +203,9 @@ internal class UIProgress : MonoBehaviour
 
 			m_fTimer = Time.time;
 			
-			if (m_fPercentPos <= 0)
+			// A wrap sets the position to 0 while the fill goes on; only an empty end hides the
+			// bar, as Update no longer runs once the sprite is inactive.
+			if (m_fPercentPos <= 0 && m_bProcessing == false)
 			{
 				if(m_pSprite.gameObject.activeSelf == true)
 				{

@@ -271,7 +271,7 @@ public class ArenaUI : UIBase
         {
             if (textures[i].name == "ItemCard")
             {
-                // The card is hidden first and only shown again through SetCustomTexture. A leader
+                // The card is hidden first and shown again only when a texture is set. A leader
                 // with no character data therefore shows no card.
                 textures[i].gameObject.SetActive(false);
                 CharacterData characterData = DataManager.Instance().GetCharacterData(pData.m_LeaderSlot.m_TID);
@@ -294,6 +294,7 @@ public class ArenaUI : UIBase
                 {
                     textures[i].m_OriginColor = new Color(1.0f, 1.0f, 1.0f);
                     textures[i].SetCustomTexture(_info);
+                    textures[i].gameObject.SetActive(true);
                 }
             }
         }

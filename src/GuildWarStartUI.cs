@@ -371,8 +371,7 @@ public class GuildWarStartUI : UIBase
         {
             if (text[i].name == "LeaderItemCard")
             {
-                // The card stays hidden, and is never shown again here. Only the texture is
-                // replaced when the leader resolves.
+                // The card is hidden first and shown again only when a texture is set.
                 text[i].gameObject.SetActive(false);
                 CharacterData pData = DataManager.Instance().GetCharacterData(JCNetworkManager.Instance.m_GuildWarPlayerData.m_LeaderTID);
                 if (pData == null)
@@ -394,6 +393,7 @@ public class GuildWarStartUI : UIBase
                 if (pInfo != null)
                 {
                     text[i].SetCustomTexture(pInfo);
+                    text[i].gameObject.SetActive(true);
                 }
             }
         }

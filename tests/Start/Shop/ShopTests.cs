@@ -345,6 +345,11 @@ public class ShopTests : IClassFixture<ShopRun>
 		int iItems = Material(pGoods.m_iItemTID);
 		Tap("EventButton");
 		TapIn("EventUI", "EventShopButton");
+		// The fourth slot of the three goods' row is empty: a tap there does nothing.
+		int iExceptions = EngineLoop.ExceptionCount;
+		TapIn("PurchaseEventUI", "ItemButton4");
+		Assert.Equal(iExceptions, EngineLoop.ExceptionCount);
+		Assert.Null(Widget("PurchaseEventUI", "PopupOKButton"));
 		TapIn("PurchaseEventUI", "ItemButton1");
 		TapIn("PurchaseEventUI", "PopupOKButton");
 		TapIn("AcceptAllUI", "PopupOKButton");

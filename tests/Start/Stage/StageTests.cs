@@ -110,6 +110,11 @@ public class StageTests
 		Assert.Equal(iLevel + 1, pNet.GetLV());
 		Assert.Equal(iHeroExp + iStageEnergy, pHero.m_EXP);
 		Assert.Equal("EXP +" + iStageEnergy, Host.FindWidget("GainExpLabel").GetComponent<UILabel>().text);
+		// The result's player EXP bar runs over the full bar into the new level and stays shown.
+		pHost.Run("wait 60");
+		GameResultUI pResult = UIManager.Instance().GetUI("GameResultUI") as GameResultUI;
+		UISprite pUserExpBar = pResult.m_ExpSprite[pResult.m_iMaxSlotCount];
+		Assert.True(pUserExpBar.gameObject.activeSelf && pUserExpBar.transform.localScale.x > 0f, "user EXP bar: active " + pUserExpBar.gameObject.activeSelf + ", x " + pUserExpBar.transform.localScale.x);
 		Click(pHost, "CloseButton");
 		Assert.True(pHost.RunUntil(() => UIManager.Instance().GetUI("UserLevelUpUI") == null && Host.FindWidget("NextButton") != null, 3000), pHost.Show());
 	}

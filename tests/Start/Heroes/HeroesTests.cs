@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using GameHost;
 using StandInServer;
@@ -358,6 +359,30 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
+	// In the bulk break popup, a piece picked and then moved by the part sort is unpicked by the
+	// select-all button: no piece stays checked and the break's total is back to 0.
+	[Fact]
+	public void BulkBreakSelectAllUnpicksAPieceMovedByTheSort()
+	{
+		OpenInventory();
+		m_pRun.Tap("SortEquip", "BreakAllButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenPopupUI") && Host.FindWidget("ItemButton1") != null), m_pRun.m_pHost.Show());
+		InvenPopupUI pPopup = UIManager.Instance().GetUI("InvenPopupUI") as InvenPopupUI;
+		// The Relic Blade heads the list by level; by part the armour and rings come before it.
+		Pick(4031);
+		int iSlot = pPopup.GetSelectItemSlot();
+		m_pRun.Tap("SortPart");
+		Assert.NotEqual(iSlot, pPopup.GetSelectItemSlot());
+		Assert.NotNull(Host.FindWidget("CheckSprite"));
+		// The tap is watched, so a select-all that never returns fails here instead of hanging.
+		Assert.True(Task.Run(() => m_pRun.Tap("AllSellButton")).Wait(30000), "the select-all tap did not return");
+		Assert.Null(Host.FindWidget("CheckSprite"));
+		Assert.Contains("PriceLabel: 0\n  Label: " + DataManager.Instance().GetGameText("Total_Break_Money") + "\n", m_pRun.m_pHost.Show());
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenPopupUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
 	// Job 46: an EXP potion fed to a hero one potion short of the level cap of the player's level
 	// takes it to the cap and no further; another then meets the cap's popup.
 	[Fact]
@@ -384,6 +409,28 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.Equal(iPotions - 1, Count(POTION));
 		m_pRun.Tap("PopupOKButton", "CloseButton");
 		Assert.True(m_pRun.Until(() => UIManager.Instance().GetUI("InvenExpUI") == null), m_pRun.m_pHost.Show());
+		CloseInventory();
+	}
+
+	// A potion tapped on a hero (Bran, the second card) with the screen closed at once, before
+	// the server's answer: the potion is used and its answer is taken without an error.
+	[Fact]
+	public void ExpPotionScreenClosedBeforeTheAnswerTakesItCleanly()
+	{
+		const int POTION = 2102;
+		int iPotions = Count(POTION);
+		int iErrors = EngineLoop.ExceptionCount;
+		OpenInventory();
+		m_pRun.Tap("SortItem");
+		m_pRun.Select(p => p.GetSelectItemTID() == POTION);
+		m_pRun.Tap("UseButton");
+		Assert.True(m_pRun.Until(() => HeroesRun.Shown("InvenExpUI") && Host.FindWidget("ItemButton2") != null), m_pRun.m_pHost.Show());
+		// The hero's tap, with no frames run after it: the close comes before the answer.
+		m_pRun.m_pHost.Click(Host.FindWidget("ItemButton2", 1));
+		m_pRun.Tap("CloseButton");
+		Assert.True(m_pRun.Until(() => Count(POTION) == iPotions - 1 && UIManager.Instance().GetUI("InvenExpUI") == null), m_pRun.m_pHost.Show());
+		m_pRun.m_pHost.RunFrames(30);
+		Assert.Equal(iErrors, EngineLoop.ExceptionCount);
 		CloseInventory();
 	}
 

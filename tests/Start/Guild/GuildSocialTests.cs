@@ -362,6 +362,12 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		pBravo.Send(pLine);
 		WaitFor(() => Labels("ChatUI", "Label").Any(s => s.Contains("Bravo:") && s.EndsWith("Hi from Bravo")));
 		Assert.Contains(Labels("ChatUI", "Label"), s => s.Contains("Tester:") && s.EndsWith("Hello guild"));
+		// Closed and opened again after a line, the chat still lets five lines out before the mute.
+		Click("CloseButton");
+		WaitFor(() => UIManager.Instance().GetUI("ChatUI") == null && Host.FindWidget("ChatBtn") != null && UIManager.Instance().IsInputPossible());
+		Click("ChatBtn");
+		WaitForUI("ChatUI", "SortNormal");
+		Click("SortNormal");
 
 		// Five lines within 8 s: the sixth is held back and the mute is told.
 		foreach (string strLine in new string[] { "one", "two", "three", "four", "five", "six" })
@@ -371,6 +377,8 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		m_pHost.RunFrames(10);
 		Assert.Contains(Labels("ChatUI", "Label"), s => s.Contains(string.Format(DataManager.Instance().GetGameText("Chat_Alert1"), 60)));
 		Assert.DoesNotContain(Labels("ChatUI", "Label"), s => s.EndsWith("six"));
+		m_pHost.RunUntil(() => Labels("ChatUI", "Label").Any(s => s.EndsWith("Tester:[ffffff] five")), 300);
+		Assert.Contains(Labels("ChatUI", "Label"), s => s.EndsWith("Tester:[ffffff] five"));
 	}
 
 	[Fact]
@@ -446,6 +454,15 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 
 		Click("RankingButton");
 		WaitForUI("RankingUI", "MenuPower");
+		// Back on the arena rank board from Win with Weekly checked: the rank board as first shown.
+		string strRank = DataManager.Instance().GetGameText("Ranking_Chart_ArenaRank");
+		WaitFor(() => Labels("RankingUI", "RecordLabel").Count == 3);
+		List<string> pReal = Labels("RankingUI", "RecordLabel");
+		Click("ButtonArenaWin");
+		WaitFor(() => Labels("RankingUI", "RecordLabel").Count == 3 && !Labels("RankingUI", "RecordLabel")[0].StartsWith(strRank));
+		Click("SortWeekly");
+		WaitFor(() => m_pHost.Run("click ButtonArenaReal") == string.Empty && Labels("RankingUI", "RecordLabel").All(s => s.StartsWith(strRank)));
+		Assert.Equal(pReal, Labels("RankingUI", "RecordLabel"));
 		Click("MenuPower");
 		WaitFor(() => Host.FindWidget("SortAll") != null && UIManager.Instance().IsInputPossible());
 		Click("SortAll");
@@ -460,6 +477,12 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		WaitFor(() => UIManager.Instance().IsInputPossible() && Labels("RankingUI", "UserLabel").Contains("Lv.30 Tester"));
 		Click(pTabs[iJob % 5]);
 		WaitFor(() => UIManager.Instance().IsInputPossible() && !Labels("RankingUI", "UserLabel").Contains("Lv.30 Tester"));
+		// Back on the power boards after a class: the all-classes filter goes with the board shown.
+		Click("MenuArena");
+		WaitFor(() => Labels("RankingUI", "RecordLabel").Count == 3 && Labels("RankingUI", "RecordLabel").All(s => s.StartsWith(strRank)));
+		Click("MenuPower");
+		WaitFor(() => Labels("RankingUI", "PowerLabel").Count == 3 && UIManager.Instance().IsInputPossible());
+		Assert.True(Host.FindWidget("SortAll").GetComponent<UICheckbox>().isChecked, "the all-classes filter is not the one checked");
 		BackToLobby();
 	}
 

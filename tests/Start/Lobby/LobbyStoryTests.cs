@@ -202,6 +202,8 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Until(() => IsOpen("MapSelUI") && Host.FindWidget("Stage1") != null);
 		Tap("NextButton");
 		Until(() => Host.FindWidget("Stage11") != null);
+		// 2-1, never won, shows no stars on the map (its button showed 1-1's three before).
+		Assert.DoesNotContain(Host.FindWidget("Stage11").GetComponentsInChildren<Transform>(false), t => t.name.StartsWith("Star"));
 		Tap("Stage11");
 		Until(() => UIManager.Instance().GetUI("IntroUI") != null);
 		Until(() => UIManager.Instance().GetUI("IntroUI") == null && IsOpen("MapStartUI"), 3000);
@@ -233,6 +235,10 @@ public class LobbyStoryTests : IClassFixture<LobbyRun>
 		Assert.Equal("Chapter 2 - Dark Woods", Label("MapSelUI", "MapTitleLabel"));
 		Tap("HardButton");
 		Until(() => Host.FindWidget("Stage21") != null);
+		// Hard chapter 2 has no stages: the map shows none of Hard chapter 1's buttons there.
+		Tap("NextButton");
+		Until(() => Host.FindWidget("PrevButton") != null);
+		Assert.Null(Host.FindWidget("Stage21"));
 		Tap("NightMareButton");
 		Until(() => Host.FindWidget("Stage31") != null);
 		// Nightmare 1-2 is past the next stage: the one mistake the map checks.

@@ -281,6 +281,8 @@ public class ArenaTests
 		Click("ArenaButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ArenaUI") != null && Host.FindWidget("BattleButton") != null, 3000), m_pHost.Show());
 		Assert.Equal(4, pArena.m_RecommendCount);
+		// The top player's row and each rival's row show the leader's card.
+		Assert.Equal(5, ActiveCards("ArenaUI"));
 		long lRewardTime = pArena.m_ArenaRewardTime;
 
 		Click("TopRankingButton");
@@ -297,6 +299,8 @@ public class ArenaTests
 
 		Click("BattleButton");
 		WaitUI("ArenaStartUI");
+		// The start screen shows the rival's leader card.
+		Assert.NotNull(Host.FindWidget("LeaderItemCard"));
 		Assert.True(JCNetworkManager.Instance.IsAllEmptyPlaySlot(EPlaySlotType.EPlaySlotType_Arena));
 		PickHeroes(5);
 		Assert.NotNull(JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Arena, 4));
@@ -326,6 +330,8 @@ public class ArenaTests
 		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
 		Assert.Equal(pGame.IsGameWin() ? 1 : 2, (int)pArena.m_pRecordData[0].m_Win);
 		Assert.Equal(pArena.m_BattleUser.m_DefenseSlot.Sum(h => DataManager.Instance().CalcPower(h)), pArena.m_pRecordData[0].m_BattlePower);
+		// The record's row shows the rival's leader card.
+		Assert.Equal(1, ActiveCards("ArenaRecordUI"));
 		Click("CloseButton");
 
 		// Bravo, another player, sets its party and beats the player (its last request, a game
@@ -397,6 +403,12 @@ public class ArenaTests
 		Assert.Equal(iGems - DataManager.Instance().GetUserActionPrice(EUserActionType.EUserActionType_ArenaLimitEnter).m_Amount, GameMoney.Instance().CashPoint);
 		Click("CloseButton");
 		BackToLobby();
+	}
+
+	// The leader cards shown on the open screen of that name.
+	static int ActiveCards(string strUI)
+	{
+		return UIManager.Instance().GetUI(strUI).GetParentUI().GetComponentsInChildren<UITexture>(false).Count(t => t.name == "ItemCard");
 	}
 
 	// The reset button offers the wait's purchase, which ends the wait at its price.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityJson;
+using SimpleJSON;
 
 namespace ZaldaTra
 {

@@ -1,4 +1,4 @@
-namespace UnityJson{
+namespace LitJson{
 
 	using System;
 	using System.Reflection;

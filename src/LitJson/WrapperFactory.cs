@@ -1,4 +1,4 @@
-namespace UnityJson{
+namespace LitJson{
 	using LitJson;
 	/// <summary>
 	/// Parameterless factory that yields an IJsonWrapper.

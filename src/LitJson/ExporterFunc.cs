@@ -1,4 +1,4 @@
-namespace UnityJson{
+namespace LitJson{
 	using LitJson;
 	/// <summary>
 	/// Typed public form. The internal form below takes a plain object.

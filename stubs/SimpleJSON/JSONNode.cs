@@ -1,6 +1,6 @@
 // Stand-in for SimpleJSON's JSONNode, the type of ZaldaTraResponseModel.RstMsg; the game
 // reads none of its members.
-namespace UnityJson
+namespace SimpleJSON
 {
     public class JSONNode
     {

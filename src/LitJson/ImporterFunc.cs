@@ -1,4 +1,4 @@
-namespace UnityJson{
+namespace LitJson{
 	/// <summary>
 	/// Typed public form. The internal form below works on plain objects.
 	/// </summary>

@@ -1,4 +1,4 @@
-namespace UnityJson{
+namespace LitJson{
 	/// <summary>
 	/// Implicit values run from 0 to 4, and InArray is the default.
 	/// </summary>

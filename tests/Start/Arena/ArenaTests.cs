@@ -87,7 +87,7 @@ public class ArenaTests
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("FormationUI") == null, 3000), m_pHost.Show());
 	}
 
-	// Job 33: a ship sails for three hours, another for an hour and comes back with gold (five
+	// A ship sails for three hours, another for an hour and comes back with gold (five
 	// heroes each); the first search of a new account's points (while the first ship sails)
 	// finds a pirate, which the second ship's party fights (the fight goes on the explore record);
 	// the second finds its points short and buys them back (the explore point purchase, priced in
@@ -161,7 +161,7 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Jobs 31 and 32: the treasure floor's box gives the floor's rewards of the sky tower sheet
+	// The treasure floor's box gives the floor's rewards of the sky tower sheet
 	// (floor 3: 30 conquest points and 1500 gold), and so does a fight floor's end.
 	void SkyTowerTreasure()
 	{
@@ -198,7 +198,7 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Job 29: the lobby shows the top three; its ranking lists the rivals and the player; a ban
+	// The lobby shows the top three; its ranking lists the rivals and the player; a ban
 	// vote for two heroes comes back as a vote each, and a second vote of the week is refused; a
 	// new account has the six heroes the world arena takes, so its start screen opens and the
 	// day's five coins are fought, each against the next listed rival with its listed party (each
@@ -264,7 +264,7 @@ public class ArenaTests
 		BackToLobby();
 	}
 
-	// Jobs 26 to 28: the lobby's arena rank board shows the player's rank, the ranking holds the
+	// The lobby's arena rank board shows the player's rank, the ranking holds the
 	// rivals and the player, the top player can be visited (its rank shown), a rival of the list
 	// is fought (the arena party picked on the start screen), the result shows the outcome and the
 	// ranks it moved the player by (its score moved), the entry is used, a wait follows, the reward
@@ -436,7 +436,7 @@ public class ArenaTests
 		return pGame;
 	}
 
-	// Job 30: the raid's three entries are fought (the party of all six heroes), each after the
+	// The raid's three entries are fought (the party of all six heroes), each after the
 	// wait of the one before is bought off, then a start offers the entries' purchase, which
 	// gives them back, each at its count's billing row.
 	void Raid()

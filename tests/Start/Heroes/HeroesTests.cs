@@ -167,7 +167,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		return pItem == null ? 0 : pItem.m_Count;
 	}
 
-	// Job 40: a hero not owned, whose shards the player holds, is summoned from the hero list.
+	// A hero not owned, whose shards the player holds, is summoned from the hero list.
 	[Fact]
 	public void HeroListSummonsAHeroFromItsShards()
 	{
@@ -190,7 +190,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.True(m_pRun.AtLobby(3000), m_pRun.m_pHost.Show());
 	}
 
-	// Job 41: an empty equipment slot of a hero opens the inventory's equipment tab; the piece
+	// An empty equipment slot of a hero opens the inventory's equipment tab; the piece
 	// picked there goes on the hero when it closes, and its stat shows beside the hero's. A piece
 	// above the hero's level (level 1 Mira, the level 30 Relic Blade) or of another slot (a ring on
 	// the weapon slot) is refused with the game's error, and stays in the bag. Leather Armor goes
@@ -237,7 +237,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseHero();
 	}
 
-	// Job 42: the costume shop from the hero screen comes up; Mira's costume the player holds is
+	// The costume shop from the hero screen comes up; Mira's costume the player holds is
 	// worn from its card, and back on the hero screen the skin tab lists it, checked, and the info
 	// tab adds its stat.
 	[Fact]
@@ -297,7 +297,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseHero();
 	}
 
-	// Job 44: each tab of the inventory lists what the player holds; a row shows its entry.
+	// Each tab of the inventory lists what the player holds; a row shows its entry.
 	[Fact]
 	public void InventoryListsWhatThePlayerHolds()
 	{
@@ -313,7 +313,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Job 45: a stack picked on the bulk sell screen sells whole, for its price times its count.
+	// A stack picked on the bulk sell screen sells whole, for its price times its count.
 	[Fact]
 	public void BulkSellSellsThePickedStack()
 	{
@@ -383,7 +383,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Job 46: an EXP potion fed to a hero one potion short of the level cap of the player's level
+	// An EXP potion fed to a hero one potion short of the level cap of the player's level
 	// takes it to the cap and no further; another then meets the cap's popup.
 	[Fact]
 	public void ExpPotionStopsAHeroAtTheLevelCap()
@@ -434,7 +434,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Job 47: a piece sold alone brings its price, and the inventory no longer lists it.
+	// A piece sold alone brings its price, and the inventory no longer lists it.
 	[Fact]
 	public void SingleSellTakesThePieceOffTheList()
 	{
@@ -460,7 +460,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Job 48: a name change ticket; a one-letter name meets its popup, then the name (typed on
+	// A name change ticket; a one-letter name meets its popup, then the name (typed on
 	// after it) takes the ticket and shows in the lobby.
 	[Fact]
 	public void NameChangeTicketRenamesThePlayer()
@@ -486,7 +486,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		Assert.Contains("NickNameLabel: AHero2\n", m_pRun.m_pHost.Show());
 	}
 
-	// Job 49: an Iron Sword at its upgrade limit, forged with a fixed option: the gauge filled
+	// An Iron Sword at its upgrade limit, forged with a fixed option: the gauge filled
 	// with stones, the popup's gem price paid, the sword becomes the next grade's piece with the
 	// sword's enchant.
 	[Fact]
@@ -551,7 +551,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		CloseInventory();
 	}
 
-	// Job 50: an option reroll at its gem price; the piece then holds the option the screen shows.
+	// An option reroll at its gem price; the piece then holds the option the screen shows.
 	[Fact]
 	public void OptionRerollPaysGemsAndShowsTheNewOption()
 	{

@@ -68,7 +68,7 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// Jobs 21 and 23: stage 1-1 from the map. A tapped skill card fires its hero's summoner skill,
+	/// Stage 1-1 from the map. A tapped skill card fires its hero's summoner skill,
 	/// 2X doubles the speed; the won fight gives the player and the party the stage's energy in
 	/// experience, which raises the level (and gives its level-up energy): the level-up popup opens
 	/// over the result.
@@ -120,7 +120,7 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// Jobs 23 and 22: the result's next stage starts at the speed chosen in the last fight; the
+	/// The result's next stage starts at the speed chosen in the last fight; the
 	/// pause popup's cancel goes on with the fight, its OK leaves it for the stage start screen
 	/// with the stage not cleared and no experience.
 	/// </summary>
@@ -176,7 +176,7 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// Job 24: the first dungeon of the open group (the only group with rows). Its start pays the dungeon's energy and uses one
+	/// The first dungeon of the open group (the only group with rows). Its start pays the dungeon's energy and uses one
 	/// of the group's five entries; the won fight gives the start's drops and the experience; back
 	/// in the dungeon list the group is cooling down, and a tap on it says so.
 	/// </summary>
@@ -225,7 +225,7 @@ public class StageTests
 	}
 
 	/// <summary>
-	/// Job 25: the first weekly dungeon uses one of the day's two entries and its energy; the party
+	/// The first weekly dungeon uses one of the day's two entries and its energy; the party
 	/// falls (the test ends the fight as a loss), and the defeat's quit goes back to the weekly
 	/// dungeon list.
 	/// </summary>

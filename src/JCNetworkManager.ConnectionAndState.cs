@@ -15,16 +15,16 @@ public partial class JCNetworkManager : JCNetworkSocket
     JPPacketPlayerLoginReq jpPacketPlayerLoginReq = new JPPacketPlayerLoginReq();
     jpPacketPlayerLoginReq.m_AccountToken = this.m_AccountToken;
     jpPacketPlayerLoginReq.m_AccessToken = this.m_AccessToken;
-    jpPacketPlayerLoginReq.m_ServiceType = (byte) 1;
+    jpPacketPlayerLoginReq.m_ServiceType = 1;
     jpPacketPlayerLoginReq.m_Country = LineManager.Instance().m_sCountryCode;
     if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
     {
-      jpPacketPlayerLoginReq.m_DeviceType = (byte) 5;
-      jpPacketPlayerLoginReq.m_DeviceType = (byte) 5;
+      jpPacketPlayerLoginReq.m_DeviceType = 5;
+      jpPacketPlayerLoginReq.m_DeviceType = 5;
       this.m_DeviceID = "android";
     }
-    DataManager.Log("SendPlayerLoginReq() " + (object) jpPacketPlayerLoginReq.m_DeviceType + ", " + (object) jpPacketPlayerLoginReq.m_ServiceType + ", " + jpPacketPlayerLoginReq.m_DeviceID + ", " + jpPacketPlayerLoginReq.m_Country);
-    this.Send(new JCCallbackFunc(this.OnLogin), (JPPacket) jpPacketPlayerLoginReq, true);
+    DataManager.Log("SendPlayerLoginReq() " + jpPacketPlayerLoginReq.m_DeviceType + ", " + jpPacketPlayerLoginReq.m_ServiceType + ", " + jpPacketPlayerLoginReq.m_DeviceID + ", " + jpPacketPlayerLoginReq.m_Country);
+    this.Send(new JCCallbackFunc(this.OnLogin), jpPacketPlayerLoginReq, true);
     base.OnConnect();
   }
 
@@ -37,9 +37,9 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     this.m_bIsLoginSuccess = true;
     this.OnLoingToUI(Error);
-    if ((int) Error != 0)
+    if (Error != 0)
     {
-      if ((int) Error == 20 || (int) Error == 22 || ((int) Error == 23 || (int) Error == 24) || ((int) Error == 25 || (int) Error == 21))
+      if (Error == 20 || Error == 22 || (Error == 23 || Error == 24) || (Error == 25 || Error == 21))
         return;
       this.Close();
     }
@@ -133,7 +133,7 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public override void OnResult(short Error)
   {
-    if ((int) Error != 0)
+    if (Error != 0)
     {
       ContinueUI continueUi = UIManager.Instance().GetUI("ContinueUI") as ContinueUI;
       if (continueUi != null)
@@ -141,45 +141,45 @@ public partial class JCNetworkManager : JCNetworkSocket
     }
     switch (Error)
     {
-      case (short) 21:
-        UIManager.Instance().OpenPopup(new PopupCallBack(JCNetworkSocket.AppUpdateFunc), (UICallback) null, DataManager.Instance().GetGameText("AppUpdate_Req"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
+      case 21:
+        UIManager.Instance().OpenPopup(new PopupCallBack(JCNetworkSocket.AppUpdateFunc), null, DataManager.Instance().GetGameText("AppUpdate_Req"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
         return;
-      case (short) 0:
+      case 0:
         break;
-      case (short) 20:
-      case (short) 22:
-      case (short) 23:
-      case (short) 24:
-      case (short) 25:
+      case 20:
+      case 22:
+      case 23:
+      case 24:
+      case 25:
         // Any message already set, such as "GameServerRetry", is kept instead of being replaced by
         // the enum name.
         if (string.IsNullOrEmpty(this.m_ErrorMessage))
           this.m_ErrorMessage = ((EErrorType) Error).ToString();
-        if ((int) Error == 23)
-          LineManager.Instance().Logout((LogoutCallback) null);
+        if (Error == 23)
+          LineManager.Instance().Logout(null);
         // Setting the counter to its maximum makes the next OnClose show the reconnect popup
         // instead of retrying silently.
         this.m_iTryingConnectCount = JCNetworkSocket.m_iAutoTryingCount;
         UIManager.Instance().AddUI("ServerReconnectUI", new UICallback(this.CallBakReconnectUI), 0);
         break;
-      case (short) 816:
+      case 816:
         break;
-      case (short) 860:
+      case 860:
         // The popup text is the game text keyed by the enum name. When no text exists, the enum
         // name itself is shown.
         string text1 = ((EErrorType) Error).ToString();
         string gameText1 = DataManager.Instance().GetGameText(text1);
         if (string.IsNullOrEmpty(gameText1))
           gameText1 = text1;
-        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), (UICallback) null, gameText1, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), null, gameText1, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         return;
       default:
         // Code 201 produces no popup and leaves the input lock untouched.
-        if ((int) Error == 201)
+        if (Error == 201)
           break;
         // On the login scene, code 100 is also passed to the login UI as code 10.
-        if ((int) Error == 100 && SceneManager.Instance().IsNowScene(SceneType.EScene_Login))
-          this.OnLoingToUI((short) 10);
+        if (Error == 100 && SceneManager.Instance().IsNowScene(SceneType.EScene_Login))
+          this.OnLoingToUI(10);
         // Input is unlocked before the popup so the player can dismiss it, whatever waits are
         // still pending.
         this.m_InputLockCount = 0;
@@ -188,7 +188,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         string gameText2 = DataManager.Instance().GetGameText(text2);
         if (string.IsNullOrEmpty(gameText2))
           gameText2 = text2;
-        UIManager.Instance().OpenPopup((PopupCallBack) null, (UICallback) null, gameText2, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        UIManager.Instance().OpenPopup(null, null, gameText2, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         break;
     }
     base.OnResult(Error);
@@ -220,7 +220,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
       if (SceneManager.Instance().IsNowScene(SceneType.EScene_Login))
       {
-        this.OnLoingToUI((short) 10);
+        this.OnLoingToUI(10);
       }
       else
       {
@@ -411,10 +411,10 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (this.m_iNextLVEXP <= 0 || this.m_iBeforeLVEXP < 0)
       return 0.0f;
-    float num1 = (float) (this.m_iNextLVEXP - this.m_iBeforeLVEXP);
+    float num1 = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
     if ((double) num1 == 0.0)
       return 1f;
-    float num2 = (float) ((double) num1 - (double) (this.m_iNextLVEXP - this.m_UserEXP));
+    float num2 = (float) ((double) num1 - (this.m_iNextLVEXP - this.m_UserEXP));
     float num3 = num2 / num1;
     return num3;
   }
@@ -462,7 +462,7 @@ public partial class JCNetworkManager : JCNetworkSocket
   public JCItemCharacter GetCharacterItemByCount(int Index)
   {
     if (Index < 0 || Index >= this.m_ItemCharacterDic.Count)
-      return (JCItemCharacter) null;
+      return null;
     int num = 0;
     using (Dictionary<int, JCItemCharacter>.ValueCollection.Enumerator enumerator = this.m_ItemCharacterDic.Values.GetEnumerator())
     {
@@ -474,7 +474,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         ++num;
       }
     }
-    return (JCItemCharacter) null;
+    return null;
   }
 
   /// <summary>
@@ -491,13 +491,13 @@ public partial class JCNetworkManager : JCNetworkSocket
           return current;
       }
     }
-    return (JCItemCharacter) null;
+    return null;
   }
 
   public JCItemMaterial GetMaterialItemByCount(int Index)
   {
     if (Index < 0 || Index >= this.m_ItemMaterialDic.Count)
-      return (JCItemMaterial) null;
+      return null;
     int num = 0;
     using (Dictionary<int, JCItemMaterial>.ValueCollection.Enumerator enumerator = this.m_ItemMaterialDic.Values.GetEnumerator())
     {
@@ -509,13 +509,13 @@ public partial class JCNetworkManager : JCNetworkSocket
         ++num;
       }
     }
-    return (JCItemMaterial) null;
+    return null;
   }
 
   public JCItemEquip GetEquipItemByCount(int Index)
   {
     if (Index < 0 || Index >= this.m_ItemEquipmentDic.Count)
-      return (JCItemEquip) null;
+      return null;
     int num = 0;
     using (Dictionary<int, JCItemEquip>.ValueCollection.Enumerator enumerator = this.m_ItemEquipmentDic.Values.GetEnumerator())
     {
@@ -527,14 +527,14 @@ public partial class JCNetworkManager : JCNetworkSocket
         ++num;
       }
     }
-    return (JCItemEquip) null;
+    return null;
   }
 
   public JCItemMaterial GetItemMaterialInfo(int iID)
   {
     JCItemMaterial jcItemMaterial;
     if (!this.m_ItemMaterialDic.TryGetValue(iID, out jcItemMaterial))
-      return (JCItemMaterial) null;
+      return null;
     return jcItemMaterial;
   }
 
@@ -543,14 +543,14 @@ public partial class JCNetworkManager : JCNetworkSocket
     JCItemEquip jcItemEquip;
     if (this.m_ItemEquipmentDic.TryGetValue(UID, out jcItemEquip))
       return jcItemEquip;
-    return (JCItemEquip) null;
+    return null;
   }
 
   public JCItemCharacter GetItemCData(int Key)
   {
-    JCItemCharacter jcItemCharacter = (JCItemCharacter) null;
+    JCItemCharacter jcItemCharacter = null;
     if (!this.m_ItemCharacterDic.TryGetValue(Key, out jcItemCharacter))
-      return (JCItemCharacter) null;
+      return null;
     return jcItemCharacter;
   }
 
@@ -564,7 +564,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
   public int GetSelStage()
   {
-    return (int) this.m_StageID;
+    return this.m_StageID;
   }
 
   /// <summary>
@@ -602,7 +602,7 @@ public partial class JCNetworkManager : JCNetworkSocket
       return false;
     if (stageInfo.m_UserLevel > this.m_UserLevel)
       return false;
-    if ((int) this.GetStageScore(iNextStageID - 1) <= 0)
+    if (this.GetStageScore(iNextStageID - 1) <= 0)
       return false;
     return true;
   }
@@ -654,14 +654,14 @@ public partial class JCNetworkManager : JCNetworkSocket
         continue;
       // The stage before a boss is read without a null check, so every boss needs a stage below it
       // in the same season.
-      int num1 = (int) JCNetworkManager.Instance.GetStageScore(array[i - 1].m_Index);
-      if (num1 > 0 && (int) JCNetworkManager.Instance.GetStageScore(array[i].m_Index) == 0)
+      int num1 = JCNetworkManager.Instance.GetStageScore(array[i - 1].m_Index);
+      if (num1 > 0 && JCNetworkManager.Instance.GetStageScore(array[i].m_Index) == 0)
         return array[i];
-      int num2 = (int) JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
-      if (num2 > 0 && (int) JCNetworkManager.Instance.GetBossStagePlayCount(array[i].m_Index) > 0)
+      int num2 = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
+      if (num2 > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[i].m_Index) > 0)
         return array[i];
     }
-    return (StageInfo) null;
+    return null;
   }
 
   public StageInfo GetLastBossMineStageInfo()
@@ -673,15 +673,15 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
       if (array[index] != null && array[index].m_Index % 5 == 0)
       {
-        int num1 = (int) JCNetworkManager.Instance.GetStageScore(array[index - 1].m_Index);
-        if (num1 > 0 && (int) JCNetworkManager.Instance.GetStageScore(array[index].m_Index) == 0)
+        int num1 = JCNetworkManager.Instance.GetStageScore(array[index - 1].m_Index);
+        if (num1 > 0 && JCNetworkManager.Instance.GetStageScore(array[index].m_Index) == 0)
           return array[index];
-        int num2 = (int) JCNetworkManager.Instance.GetStageScore(array[index].m_Index);
-        if (num2 > 0 && (int) JCNetworkManager.Instance.GetBossStagePlayCount(array[index].m_Index) > 0)
+        int num2 = JCNetworkManager.Instance.GetStageScore(array[index].m_Index);
+        if (num2 > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[index].m_Index) > 0)
           return array[index];
       }
     }
-    return (StageInfo) null;
+    return null;
   }
 
   /// <summary>
@@ -691,12 +691,12 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public StageInfo GetLastClearStageInfo(SeasonMapType eSeasonType)
   {
-    StageInfo stageInfo1 = (StageInfo) null;
+    StageInfo stageInfo1 = null;
     foreach (StageInfo stageInfo2 in DataManager.Instance().GetStageDic().Values)
     {
       if (IsSeaonType(stageInfo2, eSeasonType) == false)
         continue;
-      int num = (int) JCNetworkManager.Instance.GetStageScore(stageInfo2.m_Index);
+      int num = JCNetworkManager.Instance.GetStageScore(stageInfo2.m_Index);
       if (num == 0)
         return stageInfo2;
       stageInfo1 = stageInfo2;
@@ -728,7 +728,7 @@ public partial class JCNetworkManager : JCNetworkSocket
       if (array[i] == null)
         continue;
 
-      int num1 = (int) JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
+      int num1 = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
       if (num1 == 0)
         return array[i];
     }
@@ -739,7 +739,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         return array[i];
     }
 
-    return (StageInfo) null;
+    return null;
   }
 
   /// <summary>
@@ -884,7 +884,7 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (StageTID <= 0)
       return 0;
-    return (byte) 3;
+    return 3;
   }
 
   public byte GetBossStageResetCount(int StageTID)
@@ -942,7 +942,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         }
       }
     }
-    return (MineStageInfo) null;
+    return null;
   }
 
   /// <summary>
@@ -959,7 +959,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     }
     for (int index = 0; index < num1; ++index)
     {
-            if ((int)JCNetworkManager.Instance.m_DungeonData.m_DungeonState[index] == 1)
+            if (JCNetworkManager.Instance.m_DungeonData.m_DungeonState[index] == 1)
         return index;
     }
     return -1;
@@ -975,7 +975,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     }
     for (int index = 0; index < num1; ++index)
     {
-            if ((int)JCNetworkManager.Instance.m_DailyDungeonData.m_DailyDungeonState[index] == 1)
+            if (JCNetworkManager.Instance.m_DailyDungeonData.m_DailyDungeonState[index] == 1)
         return index;
     }
     return -1;
@@ -1037,7 +1037,7 @@ public partial class JCNetworkManager : JCNetworkSocket
       if (charUpRareRequirement == null)
         continue;
 
-      if (itemMaterialInfo.m_Count >= (int) charUpRareRequirement.m_ReqCount[0])
+      if (itemMaterialInfo.m_Count >= charUpRareRequirement.m_ReqCount[0])
          return true;
     }
     return false;
@@ -1073,7 +1073,7 @@ public partial class JCNetworkManager : JCNetworkSocket
           {
             // A hero is busy when a ship of a different slot type, in state 2 to 5, already uses
             // that hero.
-            if ((int) eType != (int) JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType && (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == (byte) 2 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == (byte) 3 || (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == (byte) 4 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == (byte) 5)) && characterItemByCount.IsSlotUnit((EPlaySlotType) JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType))
+            if ((int) eType != JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType && (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 2 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 3 || (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 4 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 5)) && characterItemByCount.IsSlotUnit((EPlaySlotType) JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType))
             {
               flag = true;
               break;
@@ -1200,16 +1200,16 @@ public partial class JCNetworkManager : JCNetworkSocket
     JCItemCharacter characterItemTid = JCNetworkManager.Instance.GetCharacterItemTID(characterData.iID);
     if (characterItemTid == null)
       return;
-    DataManager.Instance().SetOriginStat(stat1, characterData, characterItemTid.m_Requirement, (int) characterItemTid.m_Grade, (int) characterItemTid.m_Rare, (int) characterItemTid.m_Level, 0, 0, 0);
+    DataManager.Instance().SetOriginStat(stat1, characterData, characterItemTid.m_Requirement, characterItemTid.m_Grade, characterItemTid.m_Rare, characterItemTid.m_Level, 0, 0, 0);
     for (int index = 0; index < 4; ++index)
     {
       ItemEquipData itemEquipData = DataManager.Instance().GetItemEquipData(characterItemTid.m_Equipment[index].m_TID);
       if (itemEquipData != null)
-        DataManager.Instance().AddItemOptionStat(stat2, characterItemTid.m_Equipment[index], (int) characterItemTid.m_Equipment[index].m_Level, (int[]) null);
+        DataManager.Instance().AddItemOptionStat(stat2, characterItemTid.m_Equipment[index], characterItemTid.m_Equipment[index].m_Level, null);
     }
     ItemCostumeData itemCostumeData = DataManager.Instance().GetItemCostumeData(characterItemTid.m_CostumeTID);
     if (itemCostumeData != null)
-      DataManager.Instance().AddItemStat(stat2, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, (int[]) null, 1, (int[]) null);
+      DataManager.Instance().AddItemStat(stat2, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, null, 1, null);
     iHP = stat1[0] + stat2[0];
     iAttack = stat1[1] + stat1[3] + stat2[1] + stat2[3];
     iDefense = stat1[2] + stat1[4] + stat2[2] + stat2[4];
@@ -1220,21 +1220,21 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     JPPacketCertifyReq jpPacketCertifyReq = new JPPacketCertifyReq();
     jpPacketCertifyReq.m_Request = "{ \"AccountToken\":\"" + this.m_AccountToken + "\"}";
-    this.Send(Func, (JPPacket) jpPacketCertifyReq, false);
+    this.Send(Func, jpPacketCertifyReq, false);
   }
 
   public void RecvCertifyAck(JPPacket Packet)
   {
     JPPacketCertifyAck jpPacketCertifyAck = (JPPacketCertifyAck) Packet;
-    DataManager.Log("RecvAccountTokenAck() " + (object) jpPacketCertifyAck.m_Error);
-    if ((int) jpPacketCertifyAck.m_Error != 0)
+    DataManager.Log("RecvAccountTokenAck() " + jpPacketCertifyAck.m_Error);
+    if (jpPacketCertifyAck.m_Error != 0)
       return;
   }
 
   public void RecvPlayerLogoutAck(JPPacket Packet)
   {
     JPPacketPlayerLogoutAck playerLogoutAck = (JPPacketPlayerLogoutAck) Packet;
-    if ((int) playerLogoutAck.m_Error != 0)
+    if (playerLogoutAck.m_Error != 0)
       return;
   }
 

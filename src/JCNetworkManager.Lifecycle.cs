@@ -164,7 +164,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 	/// </summary>
 	private	JCNetworkManager()
 	{
-		Debug.LogWarning(((float)Time.realtimeSinceStartup).ToString() + "]Network - Initialize");
+		Debug.LogWarning(Time.realtimeSinceStartup.ToString() + "]Network - Initialize");
 		
 		Register(new JPPacketPlayerLoginAck(), RecvPlayerLoginAck);
 		Register(new JPPacketPlayerRegisterAck(), RecvPlayerRegisterAck);
@@ -517,7 +517,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 	/// </summary>
 	public	void	Terminate()
 	{
-		Debug.LogWarning(((float)Time.realtimeSinceStartup).ToString() + "]Network - Terminate");
+		Debug.LogWarning(Time.realtimeSinceStartup.ToString() + "]Network - Terminate");
 		
 		m_bTerminate	=	true;
 		

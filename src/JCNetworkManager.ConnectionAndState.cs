@@ -15,7 +15,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     JPPacketPlayerLoginReq jpPacketPlayerLoginReq = new JPPacketPlayerLoginReq();
     jpPacketPlayerLoginReq.m_AccountToken = this.m_AccountToken;
     jpPacketPlayerLoginReq.m_AccessToken = this.m_AccessToken;
-    jpPacketPlayerLoginReq.m_ServiceType = 1;
+    jpPacketPlayerLoginReq.m_ServiceType = (byte)EServiceType.EServiceType_Line;
     jpPacketPlayerLoginReq.m_Country = LineManager.Instance().m_sCountryCode;
     if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
     {
@@ -39,7 +39,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     this.OnLoingToUI(Error);
     if (Error != 0)
     {
-      if (Error == 20 || Error == 22 || (Error == 23 || Error == 24) || (Error == 25 || Error == 21))
+      if (Error == (short)EErrorType.EErrorType_Packet || Error == (short)EErrorType.EErrorType_ServerShutdown || (Error == (short)EErrorType.EErrorType_LoginDuplication || Error == (short)EErrorType.EErrorType_AccountBlock) || (Error == (short)EErrorType.EErrorType_Player || Error == (short)EErrorType.EErrorType_ServiceVersion))
         return;
       this.Close();
     }
@@ -141,30 +141,30 @@ public partial class JCNetworkManager : JCNetworkSocket
     }
     switch (Error)
     {
-      case 21:
+      case (short)EErrorType.EErrorType_ServiceVersion:
         UIManager.Instance().OpenPopup(new PopupCallBack(JCNetworkSocket.AppUpdateFunc), null, DataManager.Instance().GetGameText("AppUpdate_Req"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
         return;
       case 0:
         break;
-      case 20:
-      case 22:
-      case 23:
-      case 24:
-      case 25:
+      case (short)EErrorType.EErrorType_Packet:
+      case (short)EErrorType.EErrorType_ServerShutdown:
+      case (short)EErrorType.EErrorType_LoginDuplication:
+      case (short)EErrorType.EErrorType_AccountBlock:
+      case (short)EErrorType.EErrorType_Player:
         // Any message already set, such as "GameServerRetry", is kept instead of being replaced by
         // the enum name.
         if (string.IsNullOrEmpty(this.m_ErrorMessage))
           this.m_ErrorMessage = ((EErrorType) Error).ToString();
-        if (Error == 23)
+        if (Error == (short)EErrorType.EErrorType_LoginDuplication)
           LineManager.Instance().Logout(null);
         // Setting the counter to its maximum makes the next OnClose show the reconnect popup
         // instead of retrying silently.
         this.m_iTryingConnectCount = JCNetworkSocket.m_iAutoTryingCount;
         UIManager.Instance().AddUI("ServerReconnectUI", new UICallback(this.CallBakReconnectUI), 0);
         break;
-      case 816:
+      case (short)EErrorType.EErrorType_NotHaveGuildInvitation:
         break;
-      case 860:
+      case (short)EErrorType.EErrorType_CloseThisGuildWar:
         // The popup text is the game text keyed by the enum name. When no text exists, the enum
         // name itself is shown.
         string text1 = ((EErrorType) Error).ToString();
@@ -175,10 +175,10 @@ public partial class JCNetworkManager : JCNetworkSocket
         return;
       default:
         // Code 201 produces no popup and leaves the input lock untouched.
-        if (Error == 201)
+        if (Error == (short)EErrorType.EErrorType_VIPLevelShortage)
           break;
         // On the login scene, code 100 is also passed to the login UI as code 10.
-        if (Error == 100 && SceneManager.Instance().IsNowScene(SceneType.EScene_Login))
+        if (Error == (short)EErrorType.EErrorType_PlayerMax && SceneManager.Instance().IsNowScene(SceneType.EScene_Login))
           this.OnLoingToUI(10);
         // Input is unlocked before the popup so the player can dismiss it, whatever waits are
         // still pending.

@@ -310,7 +310,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(this.m_VIPLevel);
     if (vipExpData == null)
       return 0;
-    return vipExpData.Benefit[9];
+    return vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_GamePointRecharge];
   }
 
   public int GetEnergy()
@@ -326,7 +326,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     UserExpData userExpData = DataManager.Instance().GetUserExpData(this.m_UserLevel);
     if (userExpData == null)
       return 0;
-    return userExpData.Benefit[0];
+    return userExpData.Benefit[(int)EUserBenefitType.EUserBenefitType_Energy];
   }
 
   public long GetEnergyTime()
@@ -344,7 +344,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(this.m_VIPLevel);
     if (vipExpData == null)
       return 0;
-    return vipExpData.Benefit[8];
+    return vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_EnergyRecharge];
   }
 
   public int GetSkillPoint()
@@ -357,7 +357,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(this.m_VIPLevel);
     if (vipExpData == null)
       return 0;
-    return vipExpData.Benefit[3];
+    return vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_SkillPointMax];
   }
 
   public long GetSkillPointTime()
@@ -375,7 +375,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(this.m_VIPLevel);
     if (vipExpData == null)
       return 0;
-    return vipExpData.Benefit[13];
+    return vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_SkillPointRecharge];
   }
 
   public int GetEXP()
@@ -907,7 +907,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(this.m_VIPLevel);
     if (vipExpData == null)
       return 0;
-    return vipExpData.Benefit[10];
+    return vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_StageBossRecharge];
   }
 
   /// <summary>

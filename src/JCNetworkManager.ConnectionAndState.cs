@@ -398,8 +398,7 @@ public partial class JCNetworkManager : JCNetworkSocket
   public int GetNowLevelExp()
   {
     int num1 = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
-    int num2 = num1 - (this.m_iNextLVEXP - this.m_UserEXP);
-    return num2;
+    return num1 - (this.m_iNextLVEXP - this.m_UserEXP);
   }
 
   /// <summary>
@@ -415,8 +414,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     if ((double) num1 == 0.0)
       return 1f;
     float num2 = (float) ((double) num1 - (this.m_iNextLVEXP - this.m_UserEXP));
-    float num3 = num2 / num1;
-    return num3;
+    return num2 / num1;
   }
 
   public int GetLV()

@@ -167,11 +167,11 @@ public partial class JCNetworkManager : JCNetworkSocket
       case (short)EErrorType.EErrorType_CloseThisGuildWar:
         // The popup text is the game text keyed by the enum name. When no text exists, the enum
         // name itself is shown.
-        string text1 = ((EErrorType) Error).ToString();
-        string gameText1 = DataManager.Instance().GetGameText(text1);
-        if (string.IsNullOrEmpty(gameText1))
-          gameText1 = text1;
-        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), null, gameText1, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        string strGuildWarKey = ((EErrorType) Error).ToString();
+        string strGuildWarText = DataManager.Instance().GetGameText(strGuildWarKey);
+        if (string.IsNullOrEmpty(strGuildWarText))
+          strGuildWarText = strGuildWarKey;
+        UIManager.Instance().OpenPopup(new PopupCallBack(this.PopupCallBack_EErrorType_CloseThisGuildWar), null, strGuildWarText, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         return;
       default:
         // Code 201 produces no popup and leaves the input lock untouched.
@@ -184,11 +184,11 @@ public partial class JCNetworkManager : JCNetworkSocket
         // still pending.
         this.m_InputLockCount = 0;
         UIManager.Instance().SetUIInteractiveEnable(true, true);
-        string text2 = ((EErrorType) Error).ToString();
-        string gameText2 = DataManager.Instance().GetGameText(text2);
-        if (string.IsNullOrEmpty(gameText2))
-          gameText2 = text2;
-        UIManager.Instance().OpenPopup(null, null, gameText2, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
+        string strErrorKey = ((EErrorType) Error).ToString();
+        string strErrorText = DataManager.Instance().GetGameText(strErrorKey);
+        if (string.IsNullOrEmpty(strErrorText))
+          strErrorText = strErrorKey;
+        UIManager.Instance().OpenPopup(null, null, strErrorText, ePopupType.ePopup_Basic, ePopupButtonType.eOK, 0, 0, string.Empty);
         break;
     }
     base.OnResult(Error);
@@ -397,8 +397,8 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public int GetNowLevelExp()
   {
-    int num1 = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
-    return num1 - (this.m_iNextLVEXP - this.m_UserEXP);
+    int iLevelExp = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
+    return iLevelExp - (this.m_iNextLVEXP - this.m_UserEXP);
   }
 
   /// <summary>
@@ -410,11 +410,11 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (this.m_iNextLVEXP <= 0 || this.m_iBeforeLVEXP < 0)
       return 0.0f;
-    float num1 = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
-    if ((double) num1 == 0.0)
+    float fLevelExp = this.m_iNextLVEXP - this.m_iBeforeLVEXP;
+    if ((double) fLevelExp == 0.0)
       return 1f;
-    float num2 = (float) ((double) num1 - (this.m_iNextLVEXP - this.m_UserEXP));
-    return num2 / num1;
+    float fNowExp = (float) ((double) fLevelExp - (this.m_iNextLVEXP - this.m_UserEXP));
+    return fNowExp / fLevelExp;
   }
 
   public int GetLV()
@@ -461,15 +461,15 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (Index < 0 || Index >= this.m_ItemCharacterDic.Count)
       return null;
-    int num = 0;
+    int iPos = 0;
     using (Dictionary<int, JCItemCharacter>.ValueCollection.Enumerator enumerator = this.m_ItemCharacterDic.Values.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
         JCItemCharacter current = enumerator.Current;
-        if (num == Index)
+        if (iPos == Index)
           return current;
-        ++num;
+        ++iPos;
       }
     }
     return null;
@@ -496,15 +496,15 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (Index < 0 || Index >= this.m_ItemMaterialDic.Count)
       return null;
-    int num = 0;
+    int iPos = 0;
     using (Dictionary<int, JCItemMaterial>.ValueCollection.Enumerator enumerator = this.m_ItemMaterialDic.Values.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
         JCItemMaterial current = enumerator.Current;
-        if (num == Index)
+        if (iPos == Index)
           return current;
-        ++num;
+        ++iPos;
       }
     }
     return null;
@@ -514,15 +514,15 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (Index < 0 || Index >= this.m_ItemEquipmentDic.Count)
       return null;
-    int num = 0;
+    int iPos = 0;
     using (Dictionary<int, JCItemEquip>.ValueCollection.Enumerator enumerator = this.m_ItemEquipmentDic.Values.GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
         JCItemEquip current = enumerator.Current;
-        if (num == Index)
+        if (iPos == Index)
           return current;
-        ++num;
+        ++iPos;
       }
     }
     return null;
@@ -652,11 +652,11 @@ public partial class JCNetworkManager : JCNetworkSocket
         continue;
       // The stage before a boss is read without a null check, so every boss needs a stage below it
       // in the same season.
-      int num1 = JCNetworkManager.Instance.GetStageScore(array[i - 1].m_Index);
-      if (num1 > 0 && JCNetworkManager.Instance.GetStageScore(array[i].m_Index) == 0)
+      int iBeforeScore = JCNetworkManager.Instance.GetStageScore(array[i - 1].m_Index);
+      if (iBeforeScore > 0 && JCNetworkManager.Instance.GetStageScore(array[i].m_Index) == 0)
         return array[i];
-      int num2 = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
-      if (num2 > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[i].m_Index) > 0)
+      int iBossScore = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
+      if (iBossScore > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[i].m_Index) > 0)
         return array[i];
     }
     return null;
@@ -671,11 +671,11 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
       if (array[index] != null && array[index].m_Index % 5 == 0)
       {
-        int num1 = JCNetworkManager.Instance.GetStageScore(array[index - 1].m_Index);
-        if (num1 > 0 && JCNetworkManager.Instance.GetStageScore(array[index].m_Index) == 0)
+        int iBeforeScore = JCNetworkManager.Instance.GetStageScore(array[index - 1].m_Index);
+        if (iBeforeScore > 0 && JCNetworkManager.Instance.GetStageScore(array[index].m_Index) == 0)
           return array[index];
-        int num2 = JCNetworkManager.Instance.GetStageScore(array[index].m_Index);
-        if (num2 > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[index].m_Index) > 0)
+        int iBossScore = JCNetworkManager.Instance.GetStageScore(array[index].m_Index);
+        if (iBossScore > 0 && JCNetworkManager.Instance.GetBossStagePlayCount(array[index].m_Index) > 0)
           return array[index];
       }
     }
@@ -689,17 +689,17 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public StageInfo GetLastClearStageInfo(SeasonMapType eSeasonType)
   {
-    StageInfo stageInfo1 = null;
-    foreach (StageInfo stageInfo2 in DataManager.Instance().GetStageDic().Values)
+    StageInfo pLastStage = null;
+    foreach (StageInfo pStage in DataManager.Instance().GetStageDic().Values)
     {
-      if (IsSeaonType(stageInfo2, eSeasonType) == false)
+      if (IsSeaonType(pStage, eSeasonType) == false)
         continue;
-      int num = JCNetworkManager.Instance.GetStageScore(stageInfo2.m_Index);
-      if (num == 0)
-        return stageInfo2;
-      stageInfo1 = stageInfo2;
+      int iScore = JCNetworkManager.Instance.GetStageScore(pStage.m_Index);
+      if (iScore == 0)
+        return pStage;
+      pLastStage = pStage;
     }
-    return stageInfo1;
+    return pLastStage;
   }
 
   /// <summary>
@@ -726,8 +726,8 @@ public partial class JCNetworkManager : JCNetworkSocket
       if (array[i] == null)
         continue;
 
-      int num1 = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
-      if (num1 == 0)
+      int iScore = JCNetworkManager.Instance.GetStageScore(array[i].m_Index);
+      if (iScore == 0)
         return array[i];
     }
 
@@ -813,15 +813,15 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public JCStagePlayInfo CreateStagePlayInfo(int startindex)
   {
-    int num = 0;
+    int iOldCount = 0;
     if (this.m_StageData != null)
-      num = this.m_StageData.Length;
-    if (startindex >= num)
+      iOldCount = this.m_StageData.Length;
+    if (startindex >= iOldCount)
     {
       JCStagePlayInfo[] jcStagePlayInfoArray = new JCStagePlayInfo[startindex + 1];
       for (int index = 0; index < jcStagePlayInfoArray.Length; ++index)
         jcStagePlayInfoArray[index] = new JCStagePlayInfo();
-      for (int index = 0; index < num; ++index)
+      for (int index = 0; index < iOldCount; ++index)
         jcStagePlayInfoArray[index] = this.m_StageData[index];
       this.m_StageData = jcStagePlayInfoArray;
     }
@@ -836,13 +836,13 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (StageTID <= 0)
       return 0;
-    int index1 = StageTID / 100;
-    int index2 = StageTID % 100;
+    int iRow = StageTID / 100;
+    int iSlot = StageTID % 100;
     if (this.m_StageData == null)
       return 0;
-    if (index1 >= this.m_StageData.Length)
+    if (iRow >= this.m_StageData.Length)
       return 0;
-    return this.m_StageData[index1].m_Score[index2];
+    return this.m_StageData[iRow].m_Score[iSlot];
   }
 
   /// <summary>
@@ -853,26 +853,26 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (StageTID <= 0)
       return;
-    int index1 = StageTID / 100;
-    int index2 = StageTID % 100;
+    int iRow = StageTID / 100;
+    int iSlot = StageTID % 100;
     if (this.m_StageData == null)
       return;
-    if (index1 >= this.m_StageData.Length)
+    if (iRow >= this.m_StageData.Length)
       return;
-    this.m_StageData[index1].m_Score[index2] = (byte) iScore;
+    this.m_StageData[iRow].m_Score[iSlot] = (byte) iScore;
   }
 
   public byte GetBossStagePlayCount(int StageTID)
   {
     if (StageTID <= 0)
       return 0;
-    int index1 = StageTID / 100;
-    int index2 = StageTID % 100;
+    int iRow = StageTID / 100;
+    int iSlot = StageTID % 100;
     if (this.m_StageData == null)
       return 0;
-    if (index1 >= this.m_StageData.Length)
+    if (iRow >= this.m_StageData.Length)
       return 0;
-    return this.m_StageData[index1].m_PlayCount[index2];
+    return this.m_StageData[iRow].m_PlayCount[iSlot];
   }
 
   /// <summary>
@@ -889,13 +889,13 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     if (StageTID <= 0)
       return 0;
-    int index1 = StageTID / 100;
-    int index2 = StageTID % 100;
+    int iRow = StageTID / 100;
+    int iSlot = StageTID % 100;
     if (this.m_StageData == null)
       return 0;
-    if (index1 >= this.m_StageData.Length)
+    if (iRow >= this.m_StageData.Length)
       return 0;
-    return this.m_StageData[index1].m_ResetCount[index2];
+    return this.m_StageData[iRow].m_ResetCount[iSlot];
   }
 
   public int GetBossStageResetCountMax(int StageTID)
@@ -949,13 +949,13 @@ public partial class JCNetworkManager : JCNetworkSocket
   /// </summary>
   public int GetOpenDungeonSlot()
   {
-    int num1 = 0;
+    int iGroupCount = 0;
     for (int index = 0; index < 5; ++index)
     {
       if (DataManager.Instance().GetDungeonGroupInfo(index) != null)
-        num1 = index + 1;
+        iGroupCount = index + 1;
     }
-    for (int index = 0; index < num1; ++index)
+    for (int index = 0; index < iGroupCount; ++index)
     {
             if (JCNetworkManager.Instance.m_DungeonData.m_DungeonState[index] == 1)
         return index;
@@ -965,13 +965,13 @@ public partial class JCNetworkManager : JCNetworkSocket
 
   public int GetOpenDailyDungeonSlot()
   {
-    int num1 = 0;
+    int iGroupCount = 0;
     for (int index = 0; index < 5; ++index)
     {
       if (DataManager.Instance().GetDailyDungeonGroupInfo(index) != null)
-        num1 = index + 1;
+        iGroupCount = index + 1;
     }
-    for (int index = 0; index < num1; ++index)
+    for (int index = 0; index < iGroupCount; ++index)
     {
             if (JCNetworkManager.Instance.m_DailyDungeonData.m_DailyDungeonState[index] == 1)
         return index;
@@ -988,11 +988,11 @@ public partial class JCNetworkManager : JCNetworkSocket
   {
     int count = JCNetworkManager.Instance.GetCharacterCount();
 
-    List<int> intList = new List<int>();
+    List<int> lstOwnTID = new List<int>();
     for (int index = 0; index < count; ++index)
     {
       JCItemCharacter characterItemByCount = JCNetworkManager.Instance.GetCharacterItemByCount(index);
-        intList.Add(characterItemByCount.m_TID);
+        lstOwnTID.Add(characterItemByCount.m_TID);
 
         if (!DataManager.Instance().IsBeforeHaveUnit(characterItemByCount.m_TID))
             return true;
@@ -1016,7 +1016,7 @@ public partial class JCNetworkManager : JCNetworkSocket
       bool bNotHold = true;
       for (int index = 0; index < count; ++index)
       {
-          if (characterData.iID == intList[index])
+          if (characterData.iID == lstOwnTID[index])
           {
               bNotHold = false;
               break;
@@ -1042,12 +1042,12 @@ public partial class JCNetworkManager : JCNetworkSocket
   }
 
   /// <summary>
-  /// num1 counts the heroes that can be placed. For conquest that means heroes with HP left. For
+  /// iPlaceableCount counts the heroes that can be placed. For conquest that means heroes with HP left. For
   /// explore it means heroes not committed to another ship. For anything else it is all heroes.
   /// </summary>
   public bool IsEmptyPlaySlot(EPlaySlotType eType)
   {
-    int num1 = 0;
+    int iPlaceableCount = 0;
     if (eType == EPlaySlotType.EPlaySlotType_Conquest || eType == EPlaySlotType.EPlaySlotType_ConquestRaid)
     {
       int characterCount = JCNetworkManager.Instance.GetCharacterCount();
@@ -1055,7 +1055,7 @@ public partial class JCNetworkManager : JCNetworkSocket
       {
         JCItemCharacter characterItemByCount = this.GetCharacterItemByCount(index1);
         if (characterItemByCount != null && characterItemByCount.m_ConquestHP > 0)
-          ++num1;
+          ++iPlaceableCount;
       }
     }
     else if (DataManager.Instance().IsExploreType(eType))
@@ -1066,49 +1066,49 @@ public partial class JCNetworkManager : JCNetworkSocket
         JCItemCharacter characterItemByCount = this.GetCharacterItemByCount(index1);
         if (characterItemByCount != null)
         {
-          bool flag = false;
+          bool bBusy = false;
           for (int index2 = 0; index2 < JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc.Length; ++index2)
           {
             // A hero is busy when a ship of a different slot type, in state 2 to 5, already uses
             // that hero.
             if ((int) eType != JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType && (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 2 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 3 || (JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 4 || JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_ShipState == 5)) && characterItemByCount.IsSlotUnit((EPlaySlotType) JCNetworkManager.Instance.m_pExploreMyData.m_ExploreShipDesc[index2].m_PlaySlotType))
             {
-              flag = true;
+              bBusy = true;
               break;
             }
           }
-          if (!flag)
-            ++num1;
+          if (!bBusy)
+            ++iPlaceableCount;
         }
       }
     }
     else
-      num1 = JCNetworkManager.Instance.GetCharacterCount();
-    int index = 0;
-    int num2 = JCNetworkManager.Instance.GetSlotCount(eType);
-    bool flag1 = false;
-    for (int slotnum = 0; slotnum < num2; ++slotnum)
+      iPlaceableCount = JCNetworkManager.Instance.GetCharacterCount();
+    int iFilledCount = 0;
+    int iSlotCount = JCNetworkManager.Instance.GetSlotCount(eType);
+    bool bAnyFilled = false;
+    for (int slotnum = 0; slotnum < iSlotCount; ++slotnum)
     {
       JCItemCharacter slotCharacter = JCNetworkManager.Instance.FindSlotCharacter(eType, slotnum);
       if (slotCharacter != null)
       {
-        flag1 = true;
-        ++index;
+        bAnyFilled = true;
+        ++iFilledCount;
       }
     }
-    if (flag1)
+    if (bAnyFilled)
     {
       // Explore and conquest raid teams have a target of 5 regardless of the slot count.
-      int num3 = num2;
+      int iTargetCount = iSlotCount;
       if (DataManager.Instance().IsExploreType(eType))
-        num3 = 5;
+        iTargetCount = 5;
       else if (eType == EPlaySlotType.EPlaySlotType_ConquestRaid)
-        num3 = 5;
+        iTargetCount = 5;
       // Reports a gap when fewer slots are filled than the target while enough heroes exist, or
       // when there are fewer heroes than the target and not all of them are placed. Example:
       // target 5, 8 heroes, 3 filled gives true; target 5, 3 heroes, 3 filled gives false. Having
       // no filled slot at all always counts as empty.
-      if (num3 != index && num3 <= num1 || num3 > num1 && index != num1)
+      if (iTargetCount != iFilledCount && iTargetCount <= iPlaceableCount || iTargetCount > iPlaceableCount && iFilledCount != iPlaceableCount)
         return true;
     }
     else
@@ -1136,7 +1136,7 @@ public partial class JCNetworkManager : JCNetworkSocket
   public bool IsPlayWorldArena()
   {
     int characterCount = JCNetworkManager.Instance.GetCharacterCount();
-    int num = 0;
+    int iUsableCount = 0;
     for (int index = 0; index < characterCount; ++index)
     {
       JCItemCharacter characterItemByCount = JCNetworkManager.Instance.GetCharacterItemByCount(index);
@@ -1144,24 +1144,24 @@ public partial class JCNetworkManager : JCNetworkSocket
       {
         CharacterData characterData = DataManager.Instance().GetCharacterData(characterItemByCount.m_TID);
         if (characterData != null && !JCNetworkManager.Instance.m_pWorldArenaInfo.IsBanCharacter(characterData.iID))
-          ++num;
+          ++iUsableCount;
       }
     }
-    if (num >= 6)
+    if (iUsableCount >= 6)
       return true;
     return false;
   }
 
   public bool IsAllEmptyPlaySlot(EPlaySlotType eType)
   {
-    bool flag = true;
+    bool bAllEmpty = true;
     for (int slotnum = 0; slotnum < JCNetworkManager.Instance.GetSlotCount(eType); ++slotnum)
     {
       JCItemCharacter slotCharacter = JCNetworkManager.Instance.FindSlotCharacter(eType, slotnum);
       if (slotCharacter != null)
-        flag = false;
+        bAllEmpty = false;
     }
-    return flag;
+    return bAllEmpty;
   }
 
   /// <summary>
@@ -1190,27 +1190,27 @@ public partial class JCNetworkManager : JCNetworkSocket
     iHP = 0;
     iAttack = 0;
     iDefense = 0;
-    int[] stat1 = new int[9];
-    int[] stat2 = new int[9];
+    int[] iOriginStat = new int[9];
+    int[] iBonusStat = new int[9];
     CharacterData characterData = DataManager.Instance().GetCharacterData(iTID);
     if (characterData == null)
       return;
     JCItemCharacter characterItemTid = JCNetworkManager.Instance.GetCharacterItemTID(characterData.iID);
     if (characterItemTid == null)
       return;
-    DataManager.Instance().SetOriginStat(stat1, characterData, characterItemTid.m_Requirement, characterItemTid.m_Grade, characterItemTid.m_Rare, characterItemTid.m_Level, 0, 0, 0);
+    DataManager.Instance().SetOriginStat(iOriginStat, characterData, characterItemTid.m_Requirement, characterItemTid.m_Grade, characterItemTid.m_Rare, characterItemTid.m_Level, 0, 0, 0);
     for (int index = 0; index < 4; ++index)
     {
       ItemEquipData itemEquipData = DataManager.Instance().GetItemEquipData(characterItemTid.m_Equipment[index].m_TID);
       if (itemEquipData != null)
-        DataManager.Instance().AddItemOptionStat(stat2, characterItemTid.m_Equipment[index], characterItemTid.m_Equipment[index].m_Level, null);
+        DataManager.Instance().AddItemOptionStat(iBonusStat, characterItemTid.m_Equipment[index], characterItemTid.m_Equipment[index].m_Level, null);
     }
     ItemCostumeData itemCostumeData = DataManager.Instance().GetItemCostumeData(characterItemTid.m_CostumeTID);
     if (itemCostumeData != null)
-      DataManager.Instance().AddItemStat(stat2, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, null, 1, null);
-    iHP = stat1[0] + stat2[0];
-    iAttack = stat1[1] + stat1[3] + stat2[1] + stat2[3];
-    iDefense = stat1[2] + stat1[4] + stat2[2] + stat2[4];
+      DataManager.Instance().AddItemStat(iBonusStat, itemCostumeData.iStatType, itemCostumeData.iStatBaseValue, null, 1, null);
+    iHP = iOriginStat[0] + iBonusStat[0];
+    iAttack = iOriginStat[1] + iOriginStat[3] + iBonusStat[1] + iBonusStat[3];
+    iDefense = iOriginStat[2] + iOriginStat[4] + iBonusStat[2] + iBonusStat[4];
 
   }
 

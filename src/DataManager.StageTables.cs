@@ -7,7 +7,7 @@ public partial class DataManager : MonoBehaviour
 	#region 장비 분해
 	public void ReadEquipmentDismantle()
 	{
-		int	iFile	= 15;
+		int	iFile	= (int)DSFiles.DS_EquipmentDismantle;
 		if (IsPossibleDataAccess(iFile) == false)
 			return;
 		
@@ -67,7 +67,7 @@ public partial class DataManager : MonoBehaviour
 	#region 장비 마법 인챈트 테이블
 	public void ReadEquipmentMagical()
 	{
-		int	iFile	= 16;
+		int	iFile	= (int)DSFiles.DS_EquipmentMagical;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -120,7 +120,7 @@ public partial class DataManager : MonoBehaviour
 	#region 캐릭터 승급 필요 리스트
 	public void ReadUpgradeCharacterRequirement()
 	{
-		int	iFile	= 17;
+		int	iFile	= (int)DSFiles.DS_UpgradeCharacterRequirement;
 		if (IsPossibleDataAccess(iFile) == false)
 			return;
 		
@@ -178,7 +178,7 @@ public partial class DataManager : MonoBehaviour
 	#region 캐릭터 돌파 필요 리스트
 	public void ReadUpRareCharacterRequirement()
 	{
-		int	iFile	= 18;
+		int	iFile	= (int)DSFiles.DS_UprareCharacterRequirement;
 		if (IsPossibleDataAccess(iFile) == false)
 			return;
 		
@@ -230,7 +230,7 @@ public partial class DataManager : MonoBehaviour
 	#region 캐릭터 각성 포텐셜
 	public void ReadUpCharacterpotential()
 	{
-		int	iFile	= 19;
+		int	iFile	= (int)DSFiles.DS_upcharacter_potential;
 		if (IsPossibleDataAccess(iFile) == false)
 			return;
 		
@@ -290,7 +290,7 @@ public partial class DataManager : MonoBehaviour
 	#region 클라이언트 컨피그
 	public void ReadClientConfig()
 	{
-		int	iFile	= 37;
+		int	iFile	= (int)DSFiles.DS_ClientConfig;
 		if (IsPossibleDataAccess(iFile) == false)
 			return;
 
@@ -470,7 +470,7 @@ public partial class DataManager : MonoBehaviour
 	#region 스테이지
 	public void ReadStage()
 	{
-		int	iFile	= 23;
+		int	iFile	= (int)DSFiles.DS_Stage;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -537,7 +537,7 @@ public partial class DataManager : MonoBehaviour
 	#region 광산
 	public void ReadMineStage()
 	{
-		int	iFile	= 26;
+		int	iFile	= (int)DSFiles.DS_MineStage;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 
@@ -605,7 +605,7 @@ public partial class DataManager : MonoBehaviour
 	//----------------------------------------광산 스테이지 몬스터--------------------------------------//
 	public void ReadMineStageMonster()
 	{
-		int	iFile	= 27;
+		int	iFile	= (int)DSFiles.DS_MineStageMonster;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -664,7 +664,7 @@ public partial class DataManager : MonoBehaviour
 	//-------------------------------------------- 드랍 리스트 ---------------------------------------//
 	public void ReadMineStageDrop()
 	{
-		int	iFile	= 28;
+		int	iFile	= (int)DSFiles.DS_MineStageDrop;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -719,7 +719,7 @@ public partial class DataManager : MonoBehaviour
 	//--------------------------------------스테이지 몬스터--------------------------------------//
 	public void ReadStageMonster()
 	{
-		int	iFile	= 24;
+		int	iFile	= (int)DSFiles.DS_StageMonster;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -775,7 +775,7 @@ public partial class DataManager : MonoBehaviour
 	//-------------------------------------------- 드랍 리스트 ---------------------------------------//
 	public void ReadStageDrop()
 	{
-		int	iFile	= 25;
+		int	iFile	= (int)DSFiles.DS_StageDrop;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -829,7 +829,7 @@ public partial class DataManager : MonoBehaviour
 	#region 이벤트 스테이지
 	public void ReadEventStage()
 	{
-		int	iFile	= 29;
+		int	iFile	= (int)DSFiles.DS_EventStage;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -888,7 +888,7 @@ public partial class DataManager : MonoBehaviour
 
 	public void ReadEventStageMonster()
 	{
-		int	iFile	= 30;
+		int	iFile	= (int)DSFiles.DS_EventStageMonster;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -943,7 +943,7 @@ public partial class DataManager : MonoBehaviour
 
 	public void ReadEventStageDrop()
 	{
-		int	iFile	= 31;
+		int	iFile	= (int)DSFiles.DS_EventStageDrop;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -998,7 +998,7 @@ public partial class DataManager : MonoBehaviour
 	#region 튜토리얼 보상
 	public void ReadTutorialDS()
 	{
-		int	iFile	= 34;
+		int	iFile	= (int)DSFiles.DS_Tutorial;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -1053,7 +1053,7 @@ public partial class DataManager : MonoBehaviour
 	#region 튜토리얼 - 스테이지
 	public void ReadTutorialStage()
 	{
-		int	iFile	= 35;
+		int	iFile	= (int)DSFiles.DS_TutorialStage;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		
@@ -1102,7 +1102,7 @@ public partial class DataManager : MonoBehaviour
 
 	public void ReadTutorialStageMonster()
 	{
-		int	iFile	= 36;
+		int	iFile	= (int)DSFiles.DS_TutorialMonster;
 		if( IsPossibleDataAccess(iFile) == false )
 			return;
 		

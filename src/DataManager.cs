@@ -11,7 +11,7 @@ public partial class DataManager : MonoBehaviour
     {
         // Guards the 72-slot file table. An out-of-range index or an unloaded slot is skipped
         // silently, and the caller's index is not changed here.
-        if (m_iNowReadDSFile < 0 || m_iNowReadDSFile >= 72 || m_DSFiles[m_iNowReadDSFile] == null)
+        if (m_iNowReadDSFile < 0 || m_iNowReadDSFile >= (int)DSFiles.DS_Max || m_DSFiles[m_iNowReadDSFile] == null)
 			return;
 
         // With asset bundles in use, only files flagged as identical to the server copy are parsed
@@ -19,8 +19,8 @@ public partial class DataManager : MonoBehaviour
         if (bLoadAssetBundle && !m_DSFiles[m_iNowReadDSFile].bServerSameFile)
             return;
 
-        // Dispatches on the slot index cast to DSFiles. Each reader looks up its own fixed slot
-        // number, so the enum order and those literals must stay in step.
+        // Dispatches on the slot index cast to DSFiles. Each reader looks up its own slot by its
+        // DSFiles member.
         switch ((DSFiles)m_iNowReadDSFile)
         {
             case DSFiles.DS_Text:
@@ -354,7 +354,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadCharacterDS() 
     {
-		int dsType = 1;
+		int dsType = (int)DSFiles.DS_Character;
 		
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -466,7 +466,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadItemEquipDS() 
     {
-        int dsType = 2;
+        int dsType = (int)DSFiles.DS_ItemEquip;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -545,7 +545,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadItemETCDS() 
     {
-        int dsType = 3;
+        int dsType = (int)DSFiles.DS_ItemEtc;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -634,7 +634,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadItemCostumeDS() 
     {
-        int dsType = 5;
+        int dsType = (int)DSFiles.DS_ItemCostume;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -713,7 +713,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadTranscendenceItem()
     {
-        int dsType = 20;
+        int dsType = (int)DSFiles.DS_TranscendenceItem;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -773,7 +773,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadForgeData()
     {
-        int dsType = 21;
+        int dsType = (int)DSFiles.DS_ForgeData;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -846,7 +846,7 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public void ReadForgeUpgrade()
     {
-        int dsType = 22;
+        int dsType = (int)DSFiles.DS_ForgeUpgrade;
 
 		// no data. return
 		if (!IsPossibleDataAccess(dsType))
@@ -931,7 +931,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadHeroScroll()
     {
-        int dsType = 61;
+        int dsType = (int)DSFiles.DS_HeroScroll;
 
         // no data. return
         if (!IsPossibleDataAccess(dsType))
@@ -986,7 +986,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadEvolution()
     {
-        int dsType = 62;
+        int dsType = (int)DSFiles.DS_Evolution;
 
         // no data. return
         if (!IsPossibleDataAccess(dsType))
@@ -1077,7 +1077,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadSpecialMission()
     {
-        int dsType = 67;
+        int dsType = (int)DSFiles.DS_SpecialMission;
 
         // no data. return
         if (!IsPossibleDataAccess(dsType))
@@ -1149,7 +1149,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadSevenDayAttendance()
     {
-        int dsType = 68;
+        int dsType = (int)DSFiles.DS_SevenDayAttendance;
 
         // no data. return
         if (!IsPossibleDataAccess(dsType))
@@ -1215,7 +1215,7 @@ public partial class DataManager : MonoBehaviour
     /// </summary>
     public void ReadPostNickname()
     {
-        int dsType = 63;
+        int dsType = (int)DSFiles.DS_Postnickname;
 
         // no data. return
         if (!IsPossibleDataAccess(dsType))

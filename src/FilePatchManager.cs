@@ -135,7 +135,7 @@ public class FilePatchManager : MonoBehaviour
             {
                 bool bLoadClear = true;
 
-                m_iPatchPercent = (int)((DataManager.Instance().m_iNowReadDSFile / 72.0f) * 100.0f);
+                m_iPatchPercent = (int)((DataManager.Instance().m_iNowReadDSFile / (float)DataManager.DSFiles.DS_Max) * 100.0f);
 
                 if (DataManager.bLoadAssetBundle && m_iPatchPercent > 10)
                 {

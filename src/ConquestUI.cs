@@ -256,7 +256,7 @@ public class ConquestUI : UIBase
         VIPExpData vipData = DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
         if (vipData != null)
         {
-            int iDefaultCount = vipData.Benefit[4];
+            int iDefaultCount = vipData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ConquestReset];
 
             string sOK = DataManager.Instance().GetGameText("ConquestInited");
             string sText = string.Empty;
@@ -856,7 +856,7 @@ public class ConquestUI : UIBase
                     break;
                 }
 
-                int iDefaultCount = vipData.Benefit[4];
+                int iDefaultCount = vipData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ConquestReset];
                 // With no resets left, a player below the reset VIP level gets an OK/Cancel popup
                 // pointing at VIP benefits, and one at or above it gets a plain notice. With
                 // resets left, confirming calls OnInitializeButton.
@@ -870,7 +870,7 @@ public class ConquestUI : UIBase
                         int vipChangeCount = iDefaultCount;
                         if (mainVIPData != null)
                         {
-                            vipChangeCount = mainVIPData.Benefit[4];
+                            vipChangeCount = mainVIPData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ConquestReset];
                         }
 
                         string sText = DataManager.Instance().GetGameText("ConquestInitMaxTimes");

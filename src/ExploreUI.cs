@@ -790,7 +790,7 @@ public class ExploreUI : UIBase
                 return;
             }
 
-            if (pVipData.Benefit[7] < pTagetData.Benefit[7])
+            if (pVipData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShipCount] < pTagetData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShipCount])
                 break;
         }
         ((PurchaseGemUI)pUi).SettingVip(VIPLevel);

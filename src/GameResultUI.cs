@@ -502,7 +502,7 @@ public class GameResultUI : ResultUI
 			int iMaxLv = 0;
 			UserExpData userexp = DataManager.Instance().GetUserExpData(JCNetworkManager.Instance.m_UserLevel);
 			if(userexp != null)
-				iMaxLv = userexp.Benefit[10];
+				iMaxLv = userexp.Benefit[(int)EUserBenefitType.EUserBenefitType_CharacterLevelMax];
 			// A hero counts as capped if its level is above the cap at this user level, or at the
 			// cap with EXP equal to that level's next-level EXP. The cap is read from Benefit[10]
 			// of the user EXP table. Without that row iMaxLv stays 0, and every hero above level 0

@@ -1849,11 +1849,11 @@ public class InvenUI : UIBase
     public void CheckEquipNumber()
     {
         VIPExpData pVipData = DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
-        if (pVipData != null && JCNetworkManager.Instance.GetEquipItemCount() > pVipData.Benefit[6])
+        if (pVipData != null && JCNetworkManager.Instance.GetEquipItemCount() > pVipData.Benefit[(int)EVIPBenefitType.EquipmentMax])
         {
             if (pVipData != null)
             {
-                m_pLabelOverEquip.text = JCNetworkManager.Instance.GetEquipItemCount() + "/" + pVipData.Benefit[6];
+                m_pLabelOverEquip.text = JCNetworkManager.Instance.GetEquipItemCount() + "/" + pVipData.Benefit[(int)EVIPBenefitType.EquipmentMax];
             }
             m_pObjectOverEquip.SetActive(true);
         }

@@ -220,7 +220,7 @@ public class NewconquestPopupUI : UIBase {
 		if(pVip != null) {
 			// Benefit[4] is the number of rolls this VIP level allows per day. It is shown as the
 			// maximum in the count label.
-			m_iRefreshMax = pVip.Benefit[4];
+			m_iRefreshMax = pVip.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ConquestReset];
 		}
 		//주사위 초기화
 		InitializeDice();
@@ -438,7 +438,7 @@ public class NewconquestPopupUI : UIBase {
 
 				if(iCurvipLevel < iMaxvipLevel) {
 					VIPExpData dataVip = DataManager.Instance().GetVIPExpData(iMaxvipLevel);
-					int iBuyDiceCount = dataVip != null ? dataVip.Benefit[4] : 0;	//최대 레벨의 vip에서 얻을수 있는 구매갯수.
+					int iBuyDiceCount = dataVip != null ? dataVip.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ConquestReset] : 0;	//최대 레벨의 vip에서 얻을수 있는 구매갯수.
 
 					string str = DataManager.Instance().GetGameText("PurchaseUI_Vip1DayInitUp");
 					if(str != null) {

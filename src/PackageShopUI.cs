@@ -443,7 +443,7 @@ public class PackageShopUI : UIBase
 				return;
 			}
 			VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
-			int nDiscount = vipExpData.Benefit[15];
+			int nDiscount = vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShopPackage];
 			// Benefit[15] is the discount in hundredths of a percent. Example: 1000 with 1500
 			// gives 1000 - 1000*1500/10000 = 850.
 			int nPrice = (int)(priceData.m_Amount - priceData.m_Amount * nDiscount / 10000f);
@@ -722,7 +722,7 @@ public class PackageShopUI : UIBase
 		{
 			nextVipData = null;
 		}
-		int nDiscount = vipExpData.Benefit[15];
+		int nDiscount = vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShopPackage];
 		UILabel[] labels = pButtonTrs.GetComponentsInChildren<UILabel>(true);
 		PriceData priceData = DataManager.Instance().GetPriceData(pPackageItem);
 		// A zero price leaves the button labels untouched.
@@ -769,7 +769,7 @@ public class PackageShopUI : UIBase
 				case "NextVipLabel":
 					if (nextVipData != null)
 					{
-						label.text = string.Format(DataManager.Instance().GetGameText("VIP_discountbenefitnext"), nextVipData.iID, nextVipData.Benefit[15] / 100);
+						label.text = string.Format(DataManager.Instance().GetGameText("VIP_discountbenefitnext"), nextVipData.iID, nextVipData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShopPackage] / 100);
 					}
 					else
 					{
@@ -960,7 +960,7 @@ public class PackageShopUI : UIBase
 		}
 		this.SettingSlotItem(pItem, pPackageItem);
 		VIPExpData vipExpData = DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
-		int nDiscount = vipExpData.Benefit[15];
+		int nDiscount = vipExpData.Benefit[(int)EVIPBenefitType.EVIPBenefitType_ShopPackage];
 		Transform[] componentsInChildren = pItem.pPanelRootObj.GetComponentsInChildren<Transform>(true);
 		// The VIP row is shown when the current level gives a discount; otherwise the plain row.
 		// The "other" tab always uses the plain row.

@@ -489,7 +489,7 @@ public class StageInstanceCompleteUI : ResultUI {
 				if(pVIPData != null)
 				{
                     SetColor(pCompo[i], Color.red);
-					pCompo[i].text = JCNetworkManager.Instance.GetEquipItemCount().ToString() + "/" + pVIPData.Benefit[6];
+					pCompo[i].text = JCNetworkManager.Instance.GetEquipItemCount().ToString() + "/" + pVIPData.Benefit[(int)EVIPBenefitType.EquipmentMax];
 					pCompo[i].gameObject.SetActive(true);
 				}
 			}
@@ -603,7 +603,7 @@ public class StageInstanceCompleteUI : ResultUI {
                     VIPExpData pVIPData = DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
                     // Benefit[6] is used as the equipment limit, both here and in the OnMaxEquip
                     // label.
-                    if (pVIPData != null && JCNetworkManager.Instance.GetEquipItemCount() > pVIPData.Benefit[6])
+                    if (pVIPData != null && JCNetworkManager.Instance.GetEquipItemCount() > pVIPData.Benefit[(int)EVIPBenefitType.EquipmentMax])
                     {
                         UIManager.Instance().OpenPopup(ReqMaxEquip, OnMaxEquip, DataManager.Instance().GetGameText("EErrorType_EquipmentFull"), ePopupType.ePopup_EquipFull, ePopupButtonType.eOKCancel, 0, 0, string.Empty);
                     }

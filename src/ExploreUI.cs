@@ -617,7 +617,7 @@ public class ExploreUI : UIBase
             {
                 pExploreRecordUI.SetActive(true);
                 pExploreRecordUI.Init();
-                pExploreRecordUI.Callback_SendExploreBattleRecordReq((short)sError);
+                pExploreRecordUI.Callback_SendExploreBattleRecordReq(sError);
             }
         }
     }

@@ -42,7 +42,7 @@ public class FilePatchManager : MonoBehaviour
     protected List<PatchFileInfo> m_pNeedPatchs = new List<PatchFileInfo>();
 
     int m_unzipfileCount = 0;
-    int m_unzipResult = (int)0;
+    int m_unzipResult = 0;
     int[] m_unzipprogress = new int[1];
     float m_fResultWaittime = RETRYPATCHSTARTTIME;
 
@@ -257,7 +257,7 @@ public class FilePatchManager : MonoBehaviour
 
                         long lNowSize = m_lNowPatchSize;
                         float fPer = (float)(m_iPatchPercent * 0.01f);
-                        lNowSize += (long)((float)m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
+                        lNowSize += (long)(m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
 
                         if (m_lTotalPatchSize >= (1024 * 1024))
                         {
@@ -316,7 +316,7 @@ public class FilePatchManager : MonoBehaviour
 
                 long lNowSize = m_lNowPatchSize;
                 float fPer = (float)1.0f;
-                lNowSize += (long)((float)m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
+                lNowSize += (long)(m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
 
                 m_NowPatchString = m_TotalPatchString + string.Format(comment, (m_lTotalPatchSize > 0 ? (lNowSize * 100) / m_lTotalPatchSize : 0));
                 
@@ -856,7 +856,7 @@ public class FilePatchManager : MonoBehaviour
 
         try
         {
-            if (Error == (int)0)
+            if (Error == 0)
             {
                 DataManager.Instance().ReadServerConfig(JCLoginNetworkManager.Instance.GetResponseString());
                 m_PatchStrs[(int)ePatchListStr.eServerV] = JCLoginNetworkManager.Instance.GetResponseString();
@@ -871,7 +871,7 @@ public class FilePatchManager : MonoBehaviour
             m_iError = 1;
         }
 
-        if (m_iError == (int)0)
+        if (m_iError == 0)
         {
             if (DataManager.Instance().m_bAppUpdate == true)
             {
@@ -969,7 +969,7 @@ public class FilePatchManager : MonoBehaviour
                 if (m_FilePatchWWW != null)
                 {
                     float fPer = (float)(m_iPatchPercent * 0.01f);
-                    lNowSize += (long)((float)m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
+                    lNowSize += (long)(m_pNeedPatchs[m_iNowPatchCount].lSize * fPer);
                 }
 
                 if (m_lTotalPatchSize >= (1024 * 1024))

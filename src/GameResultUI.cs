@@ -167,7 +167,7 @@ public class GameResultUI : ResultUI
 		m_fBeginExp	= new float[m_iMaxSlotCount + 1];
 		m_fLastExp	= new float[m_iMaxSlotCount + 1];
 		
-		UISprite[]		pUISprite	= m_pParent.GetComponentsInChildren<UISprite>(true) as UISprite[];
+		UISprite[]		pUISprite	= m_pParent.GetComponentsInChildren<UISprite>(true);
 		if(pUISprite == null)
 		{
 			return;
@@ -238,7 +238,7 @@ public class GameResultUI : ResultUI
 			}
 		}
 
-		UILabel[]		pUILabel	= m_pParent.GetComponentsInChildren<UILabel>(true) as UILabel[];
+		UILabel[]		pUILabel	= m_pParent.GetComponentsInChildren<UILabel>(true);
 		if(pUILabel == null)
 		{
 			return;
@@ -304,7 +304,7 @@ public class GameResultUI : ResultUI
 			}
 		}
 		
-		Transform[]		pTran	= m_pParent.GetComponentsInChildren<Transform>(true) as Transform[];
+		Transform[]		pTran	= m_pParent.GetComponentsInChildren<Transform>(true);
 		GameObject HeroIcon1	= null;
 		GameObject RewardButton1= null;
 				
@@ -428,12 +428,12 @@ public class GameResultUI : ResultUI
 			pInfo				= UIManager.Instance().GetUITex( "unit/icon_" + string.Format( "{0:0000}" ,((pData.iIconID * 10) + iIndex)) );		
 		}
 		
-		Transform[] pItemCardTrans	= m_pParent.GetComponentsInChildren<Transform>(true) as Transform[];
+		Transform[] pItemCardTrans	= m_pParent.GetComponentsInChildren<Transform>(true);
 		
 		//--UpDate정산결과바 캐릭터
 		for(i = 0; i < pItemCardTrans.Length; i++)
 		{			
-			UITexture[] pCardTexture = pItemCardTrans[i].gameObject.GetComponentsInChildren<UITexture>(true) as UITexture[];						
+			UITexture[] pCardTexture = pItemCardTrans[i].gameObject.GetComponentsInChildren<UITexture>(true);						
 
 			for(int iCnt = 0; iCnt < pCardTexture.Length; iCnt++)
 			{
@@ -538,10 +538,10 @@ public class GameResultUI : ResultUI
 			
 			m_pResultObjs[j].name	= "CharEXP" + (i + 1);
 				
-			pUILabel				= m_pResultObjs[j].GetComponentsInChildren<UILabel>(true) as UILabel[];
-			pUISprite				= m_pResultObjs[j].GetComponentsInChildren<UISprite>(true) as UISprite[];
+			pUILabel				= m_pResultObjs[j].GetComponentsInChildren<UILabel>(true);
+			pUISprite				= m_pResultObjs[j].GetComponentsInChildren<UISprite>(true);
 
-			pTran					= m_pResultObjs[j].GetComponentsInChildren<Transform>(true) as Transform[];			
+			pTran					= m_pResultObjs[j].GetComponentsInChildren<Transform>(true);			
 			for(int v = 0; v < pTran.Length; v++)
 			{
 				if(pTran[v].name == "UserLevel")
@@ -625,7 +625,7 @@ public class GameResultUI : ResultUI
 				}
 			}
 		
-			UITexture[]	pTexture		= m_pResultObjs[j].GetComponentsInChildren<UITexture>(true) as UITexture[];
+			UITexture[]	pTexture		= m_pResultObjs[j].GetComponentsInChildren<UITexture>(true);
 			for(int pCnt = 0; pCnt < pTexture.Length; pCnt++)
 			{
 				if(pTexture[pCnt].name == "ItemCard")
@@ -765,7 +765,7 @@ public class GameResultUI : ResultUI
 		SetScrollList(iRewardID, iRewardCount, m_pScrollList, UIManager.Instance().m_pReplayInfo.iSelItem, RewardButton1);
 		
 		m_pGridScroll.Reposition();
-		UILabel[] pLabel 	= m_pParent.GetComponentsInChildren<UILabel>(true) as UILabel[];
+		UILabel[] pLabel 	= m_pParent.GetComponentsInChildren<UILabel>(true);
 		for(i = 0; i < pLabel.Length; i++)	
 		{
 			if(pLabel[i].name == "NoneRewardLabel")
@@ -818,7 +818,7 @@ public class GameResultUI : ResultUI
 		}
 
 		int				i		= 0;
-		UILabel[]		pUI			= pObj.GetComponentsInChildren<UILabel>() as UILabel[];
+		UILabel[]		pUI			= pObj.GetComponentsInChildren<UILabel>();
 
 		if(pUI == null)
 		{

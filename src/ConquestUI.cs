@@ -305,15 +305,15 @@ public class ConquestUI : UIBase
             iTITM = DataManager.Instance().GetConquestDic().Count - m_pButtonFloor.Length + 1;
         }
 
-        int i2 = 0;
-        // Rows fill in dictionary enumeration order, so i2 matches TID iTITM+i2 only if values
-        // come out in ascending TID order. The row sprite compares against iTITM+i2, not
+        int iRow = 0;
+        // Rows fill in dictionary enumeration order, so iRow matches TID iTITM+iRow only if values
+        // come out in ascending TID order. The row sprite compares against iTITM+iRow, not
         // conquestInfo.TID.
         foreach (ConquestInfo conquestInfo in DataManager.Instance().GetConquestDic().Values)
         {
             if (conquestInfo.TID >= iTITM && conquestInfo.TID < iTITM + m_pButtonFloor.Length)
             {
-                UILabel[] labels = m_pButtonFloor[i2].GetComponentsInChildren<UILabel>(true);
+                UILabel[] labels = m_pButtonFloor[iRow].GetComponentsInChildren<UILabel>(true);
                 for (int j = 0; j < labels.Length; j++)
                 {
                     if (labels[j].name == "LayerLabel")
@@ -322,16 +322,16 @@ public class ConquestUI : UIBase
                         break;
                     }
                 }
-                UISprite[] sprs = m_pButtonFloor[i2].GetComponentsInChildren<UISprite>(true);
+                UISprite[] sprs = m_pButtonFloor[iRow].GetComponentsInChildren<UISprite>(true);
                 for (int j = 0; j < sprs.Length; j++)
                 {
                     if (sprs[j].name == "BoxSprite")
                     {
-                        if (iNumber == iTITM + i2)
+                        if (iNumber == iTITM + iRow)
                         {
                             sprs[j].spriteName = "ListActive";
                         }
-                        else if (iNumber < iTITM + i2)
+                        else if (iNumber < iTITM + iRow)
                         {
                             sprs[j].spriteName = "ListNone";
                         }
@@ -347,7 +347,7 @@ public class ConquestUI : UIBase
                 {
                     if (joFriend.m_ConquestTID == conquestInfo.TID)
                     {
-                        int j = i2;
+                        int j = iRow;
                         if (j >= 0 && j < m_pButtonFloor.Length)
                         {
                             m_pFriendList[j] = joFriend;
@@ -364,14 +364,14 @@ public class ConquestUI : UIBase
                     }
                 }
 
-                if (m_pFriendList[i2] != null)
+                if (m_pFriendList[iRow] != null)
                 {
-                    UITexture[] texs = m_pButtonFloor[i2].GetComponentsInChildren<UITexture>(true);
+                    UITexture[] texs = m_pButtonFloor[iRow].GetComponentsInChildren<UITexture>(true);
                     for (int j = 0; j < texs.Length; j++)
                     {
                         if (texs[j].name == "ItemCard")
                         {
-                            CharacterData pCharaData = DataManager.Instance().GetCharacterData(m_pFriendList[i2].m_LeaderSlot.m_TID);
+                            CharacterData pCharaData = DataManager.Instance().GetCharacterData(m_pFriendList[iRow].m_LeaderSlot.m_TID);
                             if (pCharaData != null)
                             {
                                 // Icon name is iIconID*10 + iDisplayID, zero-padded to four
@@ -385,7 +385,7 @@ public class ConquestUI : UIBase
                         }
                     }
                 }
-                i2++;
+                iRow++;
             }
         }
 

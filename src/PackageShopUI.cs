@@ -77,28 +77,28 @@ public class PackageShopUI : UIBase
 						{
 							if (name == "VatLabel")
 							{
-								UILabel component = transform.GetComponent<UILabel>();
-								if (component != null)
+								UILabel label = transform.GetComponent<UILabel>();
+								if (label != null)
 								{
-									this.m_VatLabel = component;
+									this.m_VatLabel = label;
 								}
 							}
 						}
 						else
 						{
-							UILabel component = transform.GetComponent<UILabel>();
-							if (component != null)
+							UILabel label = transform.GetComponent<UILabel>();
+							if (label != null)
 							{
-								this.m_InfoText2Label = component;
+								this.m_InfoText2Label = label;
 							}
 						}
 					}
 					else
 					{
-						UILabel component = transform.GetComponent<UILabel>();
-						if (component != null)
+						UILabel label = transform.GetComponent<UILabel>();
+						if (label != null)
 						{
-							this.m_InfoText1Label = component;
+							this.m_InfoText1Label = label;
 						}
 					}
 				}
@@ -900,40 +900,40 @@ public class PackageShopUI : UIBase
 			}
 			else
 			{
-				UILabel component = componentsInChildren[i].GetComponent<UILabel>();
-				if (!(component == null))
+				UILabel label = componentsInChildren[i].GetComponent<UILabel>();
+				if (!(label == null))
 				{
-					if (component.name == "DiscountLabel")
+					if (label.name == "DiscountLabel")
 					{
-						component.text = pPackageItem.m_iPer.ToString();
+						label.text = pPackageItem.m_iPer.ToString();
 					}
-					else if (component.name == "PriceLabel2")
+					else if (label.name == "PriceLabel2")
 					{
 						// Outside Android and iOS the price string stored with the bundle is
 						// always used; on those platforms 2281 bundles ask the store for a
 						// localised price.
 						if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
 						{
-							component.text = pPackageItem.m_PriceString;
+							label.text = pPackageItem.m_PriceString;
 						}
 						else if (pPackageItem.m_PriceItemID == 2281)
 						{
-							component.text = LineManager.Instance().GetProductPrice(pPackageItem.m_ProductID);
+							label.text = LineManager.Instance().GetProductPrice(pPackageItem.m_ProductID);
 						}
 						else
 						{
-							component.text = pPackageItem.m_PriceString;
+							label.text = pPackageItem.m_PriceString;
 						}
 					}
-					else if (component.name == "PriceLabel1")
+					else if (label.name == "PriceLabel1")
 					{
-						component.text = LimitedItemPanel.GetPrvPrice(pPackageItem.m_pLimitData);
+						label.text = LimitedItemPanel.GetPrvPrice(pPackageItem.m_pLimitData);
 					}
-					else if (component.name == "VipPointValueLabel")
+					else if (label.name == "VipPointValueLabel")
 					{
-						component.text = "+" + pPackageItem.m_VIPEXP;
+						label.text = "+" + pPackageItem.m_VIPEXP;
 					}
-					else if (component.name == "VipPointLabel")
+					else if (label.name == "VipPointLabel")
 					{
 						string gameText = DataManager.Instance().GetGameText("Totalshop_VIP_plus");
 						string text;
@@ -945,7 +945,7 @@ public class PackageShopUI : UIBase
 						{
 							text = string.Empty;
 						}
-						component.text = text;
+						label.text = text;
 					}
 				}
 			}
@@ -1043,10 +1043,10 @@ public class PackageShopUI : UIBase
 							}
 							else
 							{
-								UILabel component = transform.GetComponent<UILabel>();
-								if (component != null)
+								UILabel label = transform.GetComponent<UILabel>();
+								if (label != null)
 								{
-									component.text = pPackageItem.m_Name;
+									label.text = pPackageItem.m_Name;
 								}
 							}
 						}

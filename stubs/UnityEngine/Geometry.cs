@@ -186,14 +186,14 @@ namespace UnityEngine
 
 		public bool Raycast(Ray ray, out float enter)
 		{
-			float a = Vector3.Dot(ray.direction, m_Normal);
-			float num = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-			if (Mathf.Approximately(a, 0f))
+			float dirDotNormal = Vector3.Dot(ray.direction, m_Normal);
+			float originToPlane = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+			if (Mathf.Approximately(dirDotNormal, 0f))
 			{
 				enter = 0f;
 				return false;
 			}
-			enter = num / a;
+			enter = originToPlane / dirDotNormal;
 			return enter > 0f;
 		}
 	}

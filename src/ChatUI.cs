@@ -570,18 +570,18 @@ public class ChatUI : UIBase
 	public static string EncodeColor (Color c)
 	{
 		// Drops the alpha byte, leaving 24-bit RGB; for example, opaque white gives FFFFFF.
-		int num = NGUIMath.ColorToInt(c) >> 8 & 16777215;
-		return NGUIMath.DecimalToHex(num);
+		int rgb = NGUIMath.ColorToInt(c) >> 8 & 16777215;
+		return NGUIMath.DecimalToHex(rgb);
 	}
 
 	public static Color ParseColor (string text, int offset)
 	{
-		int num = NGUIMath.HexToDecimal(text[offset]) << 4 | NGUIMath.HexToDecimal(text[offset + 1]);
-		int num2 = NGUIMath.HexToDecimal(text[offset + 2]) << 4 | NGUIMath.HexToDecimal(text[offset + 3]);
-		int num3 = NGUIMath.HexToDecimal(text[offset + 4]) << 4 | NGUIMath.HexToDecimal(text[offset + 5]);
+		int r = NGUIMath.HexToDecimal(text[offset]) << 4 | NGUIMath.HexToDecimal(text[offset + 1]);
+		int g = NGUIMath.HexToDecimal(text[offset + 2]) << 4 | NGUIMath.HexToDecimal(text[offset + 3]);
+		int b = NGUIMath.HexToDecimal(text[offset + 4]) << 4 | NGUIMath.HexToDecimal(text[offset + 5]);
 		// 1/255, so each channel byte maps to 0..1: FF gives 1.0.
-		float num4 = 0.003921569f;
-		return new Color(num4 * (float)num, num4 * (float)num2, num4 * (float)num3);
+		float f = 0.003921569f;
+		return new Color(f * (float)r, f * (float)g, f * (float)b);
 	}
 	
 	public static void SetChatEnable(bool Enable)

@@ -581,7 +581,7 @@ public class ChatUI : UIBase
 		int b = NGUIMath.HexToDecimal(text[offset + 4]) << 4 | NGUIMath.HexToDecimal(text[offset + 5]);
 		// 1/255, so each channel byte maps to 0..1: FF gives 1.0.
 		float f = 0.003921569f;
-		return new Color(f * (float)r, f * (float)g, f * (float)b);
+		return new Color(f * r, f * g, f * b);
 	}
 	
 	public static void SetChatEnable(bool Enable)

@@ -409,8 +409,8 @@ public class GameUnitInfo
 
 	public void AddHP(long iAddHP)
 	{
-		long num = GetHP() + iAddHP;
-		SetHP(num);
+		long iHP = GetHP() + iAddHP;
+		SetHP(iHP);
 	}
 
 	public void SetMaxHP(long iHP)
@@ -422,14 +422,14 @@ public class GameUnitInfo
 	{
 		// Multiplies in double so large max-HP values keep their precision. For example, 0.5 ×
 		// 123457 gives 61728 after truncation.
-		double num = (double)fPercent * (double)GetMaxHP();
-		SetCompulsionHP((long)num);
+		double fHP = (double)fPercent * (double)GetMaxHP();
+		SetCompulsionHP((long)fHP);
 	}
 
 	public void SetHPByPercent(float fPercent)
 	{
-		double num = (double)fPercent * (double)GetMaxHP();
-		SetHP((long)num);
+		double fHP = (double)fPercent * (double)GetMaxHP();
+		SetHP((long)fHP);
 	}
 
 	public void SetStartHP()
@@ -440,25 +440,25 @@ public class GameUnitInfo
 
 	public void AddRagePoint(int iRagePoint)
 	{
-		float num = 0f;
+		float fBonus = 0f;
 		// The modifier is in basis points of the gain. A gain of 100 with a modifier of 5000 adds
 		// 50 more, so 150 in total; -10000 cancels the gain completely.
 		if (m_iAdnormalRageUpDown != 0f)
 		{
-			num = (float)iRagePoint * m_iAdnormalRageUpDown / 10000f;
+			fBonus = (float)iRagePoint * m_iAdnormalRageUpDown / 10000f;
 		}
-		m_iRagePoint += iRagePoint + (int)num;
+		m_iRagePoint += iRagePoint + (int)fBonus;
 	}
 
 	public void AddForcePoint(int iForcePoint)
 	{
-		float num = 0f;
+		float fBonus = 0f;
 		// Same basis-point rule as the rage gain: 100 points with a modifier of -2500 gives 75.
 		if (m_iAdnormalForceUpDown != 0f)
 		{
-			num = (float)iForcePoint * m_iAdnormalForceUpDown / 10000f;
+			fBonus = (float)iForcePoint * m_iAdnormalForceUpDown / 10000f;
 		}
-		m_iForcePoint += iForcePoint + (int)num;
+		m_iForcePoint += iForcePoint + (int)fBonus;
 	}
 
 	public void AddAdditivePassiveSkill(int iSkillID)
@@ -567,7 +567,7 @@ public class GameUnitInfo
 	/// </summary>
 	public int PlayDmg(int iDmg, GameUnitInfo pActor, SkillData pSkill, int iSkillLevel, int iDmgType, bool bFirstStrike, bool bRefrectionDmg = false, int iAbnoramlType = 1)
 	{
-		long hP = GetHP();
+		long iPrevHP = GetHP();
 		if (pSkill != null)
 		{
 			iAbnoramlType = pSkill.byAbnormalType;
@@ -593,43 +593,43 @@ public class GameUnitInfo
 				if (!bRefrectionDmg && pSkill != null)
 				{
 					int nDmg = 0;
-					int num = 0;
+					int iReflectType = 0;
 					if (m_iAbnormalDmgRefrection > 0)
 					{
 						// Reflection is a basis-point share of the hit, at least 1. A hit of -1000
 						// against 1500 reflects -150. The general reflection takes priority over
 						// the typed ones.
 						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalDmgRefrection * 0.0001f));
-						num = 0;
+						iReflectType = 0;
 					}
 					else if (m_iAbnormalPhysicalDmgRefrection > 0 && iAbnoramlType == 1)
 					{
 						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalPhysicalDmgRefrection * 0.0001f));
-						num = 1;
+						iReflectType = 1;
 					}
 					else if (m_iAbnormalMagicalDmgRefrection > 0 && iAbnoramlType == 2)
 					{
 						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalMagicalDmgRefrection * 0.0001f));
-						num = 2;
+						iReflectType = 2;
 					}
 					if (nDmg != 0 && pActor != null)
 					{
-						PlayRefrectionDmg(nDmg, pActor, num, iAbnoramlType);
+						PlayRefrectionDmg(nDmg, pActor, iReflectType, iAbnoramlType);
 					}
 				}
 				iDmg = CalDmgaboutBuf(iDmg, iAbnoramlType);
 				if (!bRefrectionDmg && iDmg != 0)
 				{
-					int num2 = 0;
+					int iBloodHeal = 0;
 					if (pActor.m_BuffFlg[0] && iDmg < 0 && pActor != null)
 					{
 						// Life steal returns a basis-point share of the damage dealt to the
 						// attacker as a positive value. For example, 2000 on a hit of -500 gives
 						// 100.
-						num2 = Math.Max(1, (int)((float)(-iDmg) * ((float)pActor.m_iAbnormalBlood * 0.0001f)));
-						if (num2 > 0 && pActor != null)
+						iBloodHeal = Math.Max(1, (int)((float)(-iDmg) * ((float)pActor.m_iAbnormalBlood * 0.0001f)));
+						if (iBloodHeal > 0 && pActor != null)
 						{
-							PlayBloodDmg(num2, pActor);
+							PlayBloodDmg(iBloodHeal, pActor);
 							m_pControlGameUnit.PlayBuffEffect(BuffType.BLOOD_BUFF);
 						}
 					}
@@ -637,10 +637,10 @@ public class GameUnitInfo
 					// second action parameter as the basis-point share.
 					if (pSkill.byAbnormalType == 44 && iDmg < 0 && pActor != null)
 					{
-						num2 = Math.Max(1, (int)((float)(-iDmg) * (pSkill.GetActionBaseParam2(iSkillLevel) * 0.0001f)));
-						if (num2 > 0 && pActor != null)
+						iBloodHeal = Math.Max(1, (int)((float)(-iDmg) * (pSkill.GetActionBaseParam2(iSkillLevel) * 0.0001f)));
+						if (iBloodHeal > 0 && pActor != null)
 						{
-							PlayBloodDmg(num2, pActor);
+							PlayBloodDmg(iBloodHeal, pActor);
 							m_pControlGameUnit.PlayBuffEffect(BuffType.BLOOD_BUFF);
 						}
 					}
@@ -682,14 +682,14 @@ public class GameUnitInfo
 				{
 					AddHP(iDmg);
 				}
-				long num3 = GetHP();
-				if (num3 > 0 && iDmg < 0 && hP != num3)
+				long iNowHP = GetHP();
+				if (iNowHP > 0 && iDmg < 0 && iPrevHP != iNowHP)
 				{
-					m_pSkillTrigger.Setting_HPPerDown(hP, num3, (pActor != null) ? pActor.m_iUID : -1);
+					m_pSkillTrigger.Setting_HPPerDown(iPrevHP, iNowHP, (pActor != null) ? pActor.m_iUID : -1);
 				}
 				// The Setting_HPPerDown call may change HP, so zero is written again to lock in
 				// the death.
-				if (hP > 0 && num3 <= 0)
+				if (iPrevHP > 0 && iNowHP <= 0)
 				{
 					SetHP(0L);
 				}
@@ -726,7 +726,7 @@ public class GameUnitInfo
 						// Death and kill triggers fire only on the hit that crossed from alive to
 						// dead. Hits landing on a body that is already at 0 do not fire them
 						// again.
-						if (hP > 0)
+						if (iPrevHP > 0)
 						{
 							m_pSkillTrigger.Setting_Dead((pActor != null) ? pActor.m_iUID : -1);
 							if (pActor != null && pActor.m_iUnitState != 5)
@@ -775,17 +775,17 @@ public class GameUnitInfo
 						{
 							// Threat is the damage as a whole-number percent of max HP. For
 							// example, 250 damage against 5000 max gives 5.
-							int num4 = (int)((float)(-iDmg) / (float)GetMaxHP() * 100f);
+							int iAggravation = (int)((float)(-iDmg) / (float)GetMaxHP() * 100f);
 							if (pActor.m_iAbnormalTaunt != 0)
 							{
 								// Taunt is divided by 100 in integer math, so taunt values below
 								// 100 add nothing. A taunt of 150 doubles the threat.
-								num4 += num4 * (pActor.m_iAbnormalTaunt / 100);
+								iAggravation += iAggravation * (pActor.m_iAbnormalTaunt / 100);
 							}
 							// Phase skills (type 7) and zero-threat hits do not raise threat.
-							if (num4 > 0 && (pSkill == null || pSkill.bySkillType != 7))
+							if (iAggravation > 0 && (pSkill == null || pSkill.bySkillType != 7))
 							{
-								AddAggravation(pActor.m_iUID, num4);
+								AddAggravation(pActor.m_iUID, iAggravation);
 							}
 						}
 					}
@@ -1145,10 +1145,10 @@ public class GameUnitInfo
 				// Places the revived unit beside the reviver, at the sum of both body sizes, on
 				// the reviver's facing side. Rotation minus 90 turns the facing into an angle
 				// measured from +X, with Z decreasing as the sine grows.
-				float num = m_pBattleMgr.AbsRot(pActor.m_pControlGameUnit.RotateTowardsPosition(new Vector3(m_fPosX, 0f, m_fPosZ)) - 90f);
-				float num2 = m_fBodySize + pActor.m_fBodySize;
-				m_fPosX = pActor.m_fPosX + Mathf.Cos(num * ((float)Math.PI / 180f)) * num2;
-				m_fPosZ = pActor.m_fPosZ - Mathf.Sin(num * ((float)Math.PI / 180f)) * num2;
+				float fAngle = m_pBattleMgr.AbsRot(pActor.m_pControlGameUnit.RotateTowardsPosition(new Vector3(m_fPosX, 0f, m_fPosZ)) - 90f);
+				float fDist = m_fBodySize + pActor.m_fBodySize;
+				m_fPosX = pActor.m_fPosX + Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fDist;
+				m_fPosZ = pActor.m_fPosZ - Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fDist;
 				m_pControlGameUnit.SetPosition(m_fPosX, 0f, m_fPosZ);
 				m_pControlGameUnit.PlaySkillHitEffect(pSkill);
 			}
@@ -1158,14 +1158,14 @@ public class GameUnitInfo
 			// The second parameter picks which skill type gets refunded. Skills paid with rage or
 			// force get back a basis-point share of their cost; cooldown-based skills get a share
 			// of their cooldown removed instead.
-			int num3 = (int)pSkill.GetActionBaseParam2(0);
+			int iSkillType = (int)pSkill.GetActionBaseParam2(0);
 			for (int i = 0; i < m_pUseSkill.Count; i++)
 			{
 				if (m_pUseSkill[i] == null)
 				{
 					continue;
 				}
-				if (num3 == m_pUseSkill[i].bySkillType)
+				if (iSkillType == m_pUseSkill[i].bySkillType)
 				{
 					if (m_pUseSkill[i].iUseRagePoint == 0 && m_pUseSkill[i].iUseForcePoint == 0)
 					{
@@ -1199,23 +1199,23 @@ public class GameUnitInfo
 	public void UpdateSkillCoolTime()
 	{
 		int i = 0;
-		float num = 0f;
+		float fCoolTimeAdjust = 0f;
 		if (m_iAdnormalSkillCooltime != 0)
 		{
 			// The per-frame countdown becomes deltaTime × (1 - rate / 10000). A positive rate
 			// slows cooldowns (5000 means half speed), and a negative rate speeds them up.
-			num = 0f - Time.deltaTime * (float)m_iAdnormalSkillCooltime / 10000f;
+			fCoolTimeAdjust = 0f - Time.deltaTime * (float)m_iAdnormalSkillCooltime / 10000f;
 		}
 		for (; i < m_pUseSkill.Count; i++)
 		{
 			if (!(m_fSkillUseTime[i] <= 0f))
 			{
-				m_fSkillUseTime[i] -= Time.deltaTime + num;
+				m_fSkillUseTime[i] -= Time.deltaTime + fCoolTimeAdjust;
 			}
 		}
 		if (m_iRaidBossSelectSkill != -1)
 		{
-			m_fRaidBossSkillTime -= Time.deltaTime + num;
+			m_fRaidBossSkillTime -= Time.deltaTime + fCoolTimeAdjust;
 		}
 	}
 
@@ -1282,11 +1282,11 @@ public class GameUnitInfo
 				m_fActionEndTime -= GetDeltaTime();
 				if (m_fActionEndTime < 0f)
 				{
-					bool flag = false;
+					bool bFindSkill = false;
 					// The action starts only when a skill was queued, and the unit then moves
 					// toward it or fires it in the same frame.
-					flag = ((!m_bRaidBoss) ? FindUseSkill() : FindUseRaidBossSkill());
-					if (flag)
+					bFindSkill = ((!m_bRaidBoss) ? FindUseSkill() : FindUseRaidBossSkill());
+					if (bFindSkill)
 					{
 						m_iActorMoveBefore = 0;
 						UpdateMove();
@@ -1307,21 +1307,21 @@ public class GameUnitInfo
 			}
 			if (m_pParentUnit != null)
 			{
-				bool flag2 = false;
+				bool bDie = false;
 				if (m_fSummerTime > 0f)
 				{
 					// The summon lifetime is in milliseconds, so seconds are scaled up by 1000.
 					m_fSummerTime -= Time.deltaTime * 1000f;
 					if (m_fSummerTime <= 0f)
 					{
-						flag2 = true;
+						bDie = true;
 					}
 				}
 				if (m_pParentUnit.m_pControlGameUnit.IsDead())
 				{
-					flag2 = true;
+					bDie = true;
 				}
-				if (flag2)
+				if (bDie)
 				{
 					Dead();
 				}
@@ -1362,10 +1362,10 @@ public class GameUnitInfo
 			return;
 		}
 		m_KnockbackInfo.fKnockbackRemainTime -= Time.deltaTime;
-		float num = 0f;
+		float fDist = 0f;
 		if (m_KnockbackInfo.fKnockbackRemainTime <= 0f)
 		{
-			num = m_KnockbackInfo.fKnockbackDist;
+			fDist = m_KnockbackInfo.fKnockbackDist;
 			m_KnockbackInfo.bKnockback = false;
 		}
 		else
@@ -1373,18 +1373,18 @@ public class GameUnitInfo
 			// Solves the acceleration so that motion starting at 9.8 units/s covers exactly
 			// fKnockbackDist in fKnockbackTime. For example, dist 2 and time 0.5 give a = (2 -
 			// 4.9) / 0.125 = -23.2, and at 0.25 s the unit has moved 2.45 - 0.725 = 1.725.
-			float num2 = (m_KnockbackInfo.fKnockbackDist - 9.8f * m_KnockbackInfo.fKnockbackTime) / 0.5f / (m_KnockbackInfo.fKnockbackTime * m_KnockbackInfo.fKnockbackTime);
-			float num3 = m_KnockbackInfo.fKnockbackTime - m_KnockbackInfo.fKnockbackRemainTime;
-			num = 9.8f * num3 + 0.5f * num2 * num3 * num3;
+			float fAccel = (m_KnockbackInfo.fKnockbackDist - 9.8f * m_KnockbackInfo.fKnockbackTime) / 0.5f / (m_KnockbackInfo.fKnockbackTime * m_KnockbackInfo.fKnockbackTime);
+			float fElapsed = m_KnockbackInfo.fKnockbackTime - m_KnockbackInfo.fKnockbackRemainTime;
+			fDist = 9.8f * fElapsed + 0.5f * fAccel * fElapsed * fElapsed;
 		}
 		// The distance is capped at the target so float error cannot overshoot. The position is
 		// then clamped to the battlefield bounds.
-		if (num > m_KnockbackInfo.fKnockbackDist)
+		if (fDist > m_KnockbackInfo.fKnockbackDist)
 		{
-			num = m_KnockbackInfo.fKnockbackDist;
+			fDist = m_KnockbackInfo.fKnockbackDist;
 		}
-		m_fPosX = m_KnockbackInfo.fPosX + Mathf.Cos(m_KnockbackInfo.fKnockbackRot * ((float)Math.PI / 180f)) * num;
-		m_fPosZ = m_KnockbackInfo.fPosZ - Mathf.Sin(m_KnockbackInfo.fKnockbackRot * ((float)Math.PI / 180f)) * num;
+		m_fPosX = m_KnockbackInfo.fPosX + Mathf.Cos(m_KnockbackInfo.fKnockbackRot * ((float)Math.PI / 180f)) * fDist;
+		m_fPosZ = m_KnockbackInfo.fPosZ - Mathf.Sin(m_KnockbackInfo.fKnockbackRot * ((float)Math.PI / 180f)) * fDist;
 		if (m_fPosZ < m_pBattleMgr.fLowZ)
 		{
 			m_fPosZ = m_pBattleMgr.fLowZ;
@@ -1412,49 +1412,49 @@ public class GameUnitInfo
 		}
 		// Elapsed time is taken before the decrement, so the first frame of the launch starts at
 		// height 0.
-		float num = m_AirBorneInfo.fAirBorneTime - m_AirBorneInfo.fAirBorneRemainTime;
+		float fElapsed = m_AirBorneInfo.fAirBorneTime - m_AirBorneInfo.fAirBorneRemainTime;
 		m_AirBorneInfo.fAirBorneRemainTime -= Time.deltaTime;
-		float num2 = 0f;
+		float fY = 0f;
 		if (m_AirBorneInfo.fAirBorneRemainTime <= 0f)
 		{
 			m_AirBorneInfo.bAirBorne = false;
 		}
-		else if (num < m_AirBorneInfo.fAirBorneUpTime)
+		else if (fElapsed < m_AirBorneInfo.fAirBorneUpTime)
 		{
 			// Same kinematics as knockback: start at 9.8 units/s and reach fAirBorneHighY at
 			// fAirBorneUpTime. For example, height 1 and up time 0.2 give a = -48, and the height
 			// at 0.1 s is 0.98 - 0.24 = 0.74.
-			float num3 = (m_AirBorneInfo.fAirBorneHighY - 9.8f * m_AirBorneInfo.fAirBorneUpTime) / 0.5f / (m_AirBorneInfo.fAirBorneUpTime * m_AirBorneInfo.fAirBorneUpTime);
-			num2 = 9.8f * num + 0.5f * num3 * num * num;
+			float fUpAccel = (m_AirBorneInfo.fAirBorneHighY - 9.8f * m_AirBorneInfo.fAirBorneUpTime) / 0.5f / (m_AirBorneInfo.fAirBorneUpTime * m_AirBorneInfo.fAirBorneUpTime);
+			fY = 9.8f * fElapsed + 0.5f * fUpAccel * fElapsed * fElapsed;
 			// Height never decreases during the rise, even if the curve peaks early.
-			if (m_AirBorneInfo.fY < num2)
+			if (m_AirBorneInfo.fY < fY)
 			{
-				m_AirBorneInfo.fY = num2;
+				m_AirBorneInfo.fY = fY;
 			}
 			else
 			{
-				num2 = m_AirBorneInfo.fY;
+				fY = m_AirBorneInfo.fY;
 			}
 		}
-		else if (m_AirBorneInfo.fAirBorneTime - m_AirBorneInfo.fAirBorneDownTime < num)
+		else if (m_AirBorneInfo.fAirBorneTime - m_AirBorneInfo.fAirBorneDownTime < fElapsed)
 		{
 			// The fall restarts from rest at the peak with a = 2H / Td², which reaches exactly 0
 			// at the end of the down time. Height is floored at 0.
-			num = m_AirBorneInfo.fAirBorneDownTime - m_AirBorneInfo.fAirBorneRemainTime;
-			float num4 = (m_AirBorneInfo.fAirBorneHighY - 0f * m_AirBorneInfo.fAirBorneDownTime) / 0.5f / (m_AirBorneInfo.fAirBorneDownTime * m_AirBorneInfo.fAirBorneDownTime);
-			num2 = m_AirBorneInfo.fAirBorneHighY - (0f * num + 0.5f * num4 * num * num);
-			if (num2 < 0f)
+			fElapsed = m_AirBorneInfo.fAirBorneDownTime - m_AirBorneInfo.fAirBorneRemainTime;
+			float fDownAccel = (m_AirBorneInfo.fAirBorneHighY - 0f * m_AirBorneInfo.fAirBorneDownTime) / 0.5f / (m_AirBorneInfo.fAirBorneDownTime * m_AirBorneInfo.fAirBorneDownTime);
+			fY = m_AirBorneInfo.fAirBorneHighY - (0f * fElapsed + 0.5f * fDownAccel * fElapsed * fElapsed);
+			if (fY < 0f)
 			{
-				num2 = 0f;
+				fY = 0f;
 			}
-			m_AirBorneInfo.fY = num2;
+			m_AirBorneInfo.fY = fY;
 		}
 		else
 		{
-			num2 = m_AirBorneInfo.fAirBorneHighY;
-			m_AirBorneInfo.fY = num2;
+			fY = m_AirBorneInfo.fAirBorneHighY;
+			m_AirBorneInfo.fY = fY;
 		}
-		m_pControlGameUnit.SetPosition(m_fPosX, num2, m_fPosZ);
+		m_pControlGameUnit.SetPosition(m_fPosX, fY, m_fPosZ);
 	}
 
 	public float GetDeltaTime()
@@ -1496,8 +1496,8 @@ public class GameUnitInfo
 				}
 				else
 				{
-					float num = (float)m_pUseSkill[i].iCoolingTime * 0.001f;
-					m_fSkillUseTime[i] = num - num * fPercent;
+					float fCoolTime = (float)m_pUseSkill[i].iCoolingTime * 0.001f;
+					m_fSkillUseTime[i] = fCoolTime - fCoolTime * fPercent;
 				}
 				break;
 			}
@@ -1775,61 +1775,61 @@ public class GameUnitInfo
 	/// </summary>
 	public void UpdateMove(float fMoveSpeed = 0f)
 	{
-		int num = ReserveInfo.RESERVEMAX;
-		int num2 = -1;
+		int iReserve = ReserveInfo.RESERVEMAX;
+		int iSkill = -1;
 		int iTarget = 0;
-		float num3 = 0f;
-		float num4 = 0f;
+		float fSkillX = 0f;
+		float fSkillZ = 0f;
 		float fTargetX = 0f;
 		float fTargetZ = 0f;
-		bool flag = false;
-		bool flag2 = IsFriendAttack();
+		bool bMove = false;
+		bool bAttackFriend = IsFriendAttack();
 		// A move order with target 0 is a plain ground point and is taken as the move goal
 		// directly.
 		if (m_ReserveInfos[ReserveInfo.RESERVEORDER].bActive && m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget == 0)
 		{
 			fTargetX = m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosX;
 			fTargetZ = m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosZ;
-			flag = true;
+			bMove = true;
 		}
 		else
 		{
-			GameUnitInfo gameUnitInfo = null;
-			GameUnitInfo gameUnitInfo2 = null;
+			GameUnitInfo pOrderTarget = null;
+			GameUnitInfo pHitter = null;
 			if (m_ReserveInfos[ReserveInfo.RESERVEORDER].bActive && m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget != 0)
 			{
-				gameUnitInfo = m_pBattleMgr.GetUnit(m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget);
+				pOrderTarget = m_pBattleMgr.GetUnit(m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget);
 				// An order aimed at a dead or missing unit is dropped, and targeting falls back to
 				// automatic.
-				if (gameUnitInfo == null || gameUnitInfo.m_iUnitState == 5)
+				if (pOrderTarget == null || pOrderTarget.m_iUnitState == 5)
 				{
 					m_ReserveInfos[ReserveInfo.RESERVEORDER].bActive = false;
-					gameUnitInfo = null;
+					pOrderTarget = null;
 				}
 			}
 			if (m_ReserveInfos[ReserveInfo.RESERVESUMMONSKILL].bActive)
 			{
-				num = ReserveInfo.RESERVESUMMONSKILL;
+				iReserve = ReserveInfo.RESERVESUMMONSKILL;
 				m_ReserveInfos[ReserveInfo.RESERVESKILL].bActive = false;
 			}
 			else if (m_ReserveInfos[ReserveInfo.RESERVESKILL].bActive)
 			{
-				num = ReserveInfo.RESERVESKILL;
+				iReserve = ReserveInfo.RESERVESKILL;
 			}
-			if (num != ReserveInfo.RESERVEMAX)
+			if (iReserve != ReserveInfo.RESERVEMAX)
 			{
-				num2 = m_ReserveInfos[num].m_iSkillID;
-				iTarget = m_ReserveInfos[num].m_iTarget;
-				num3 = m_ReserveInfos[num].m_fTargetPosX;
-				num4 = m_ReserveInfos[num].m_fTargetPosZ;
+				iSkill = m_ReserveInfos[iReserve].m_iSkillID;
+				iTarget = m_ReserveInfos[iReserve].m_iTarget;
+				fSkillX = m_ReserveInfos[iReserve].m_fTargetPosX;
+				fSkillZ = m_ReserveInfos[iReserve].m_fTargetPosZ;
 			}
-			ESKILLUSEWARNING eSKILLUSEWARNING = IsSkillUse(num2);
+			ESKILLUSEWARNING eSKILLUSEWARNING = IsSkillUse(iSkill);
 			// A queued skill that has become unusable stops the unit. A rejected summoner skill
 			// also clears its aim UI.
-			if (num != ReserveInfo.RESERVEMAX && eSKILLUSEWARNING != ESKILLUSEWARNING.E_USE && eSKILLUSEWARNING != ESKILLUSEWARNING.E_RESERVED)
+			if (iReserve != ReserveInfo.RESERVEMAX && eSKILLUSEWARNING != ESKILLUSEWARNING.E_USE && eSKILLUSEWARNING != ESKILLUSEWARNING.E_RESERVED)
 			{
 				PlayStop();
-				if (num == ReserveInfo.RESERVESUMMONSKILL)
+				if (iReserve == ReserveInfo.RESERVESUMMONSKILL)
 				{
 					m_ReserveInfos[ReserveInfo.RESERVESUMMONSKILL].bActive = false;
 					m_pControlGameUnit.ClearReserveSkill();
@@ -1843,78 +1843,78 @@ public class GameUnitInfo
 			}
 			// A ground-aimed summoner skill with range 0 or use type 3 is cast where it was aimed
 			// without moving. Ranged ones move into range of that point first.
-			if (num == ReserveInfo.RESERVESUMMONSKILL && m_ReserveInfos[ReserveInfo.RESERVESUMMONSKILL].m_bPosition && (m_pUseSkill[num2].byUseType == 2 || m_pUseSkill[num2].byUseType == 7 || m_pUseSkill[num2].byUseType == 5 || m_pUseSkill[num2].byUseType == 3 || m_pUseSkill[num2].byUseType == 6 || m_pUseSkill[num2].byUseType == 8 || m_pUseSkill[num2].byUseType == 9))
+			if (iReserve == ReserveInfo.RESERVESUMMONSKILL && m_ReserveInfos[ReserveInfo.RESERVESUMMONSKILL].m_bPosition && (m_pUseSkill[iSkill].byUseType == 2 || m_pUseSkill[iSkill].byUseType == 7 || m_pUseSkill[iSkill].byUseType == 5 || m_pUseSkill[iSkill].byUseType == 3 || m_pUseSkill[iSkill].byUseType == 6 || m_pUseSkill[iSkill].byUseType == 8 || m_pUseSkill[iSkill].byUseType == 9))
 			{
-				if (m_pUseSkill[num2].iUseDistance == 0 || m_pUseSkill[num2].byUseType == 3)
+				if (m_pUseSkill[iSkill].iUseDistance == 0 || m_pUseSkill[iSkill].byUseType == 3)
 				{
-					fTargetX = num3;
-					fTargetZ = num4;
-					flag = false;
+					fTargetX = fSkillX;
+					fTargetZ = fSkillZ;
+					bMove = false;
 				}
 				else
 				{
-					flag = IsSkillUseableByMove(gameUnitInfo2, num3, num4, out fTargetX, out fTargetZ, m_pUseSkill[num2], bAutoUse: false);
+					bMove = IsSkillUseableByMove(pHitter, fSkillX, fSkillZ, out fTargetX, out fTargetZ, m_pUseSkill[iSkill], bAutoUse: false);
 				}
 			}
-			else if (num != ReserveInfo.RESERVEMAX)
+			else if (iReserve != ReserveInfo.RESERVEMAX)
 			{
-				gameUnitInfo2 = HitTagetAutoSetting(m_pUseSkill[num2], this, gameUnitInfo, flag2, true);
-				if (gameUnitInfo2 == null)
+				pHitter = HitTagetAutoSetting(m_pUseSkill[iSkill], this, pOrderTarget, bAttackFriend, true);
+				if (pHitter == null)
 				{
 					PlayStop();
 					return;
 				}
 				// Self targets and revive skills (type 45) never require moving.
-				if (this == gameUnitInfo2 || (gameUnitInfo2 != null && m_pUseSkill[num2].byAbnormalType == 45))
+				if (this == pHitter || (pHitter != null && m_pUseSkill[iSkill].byAbnormalType == 45))
 				{
-					flag = false;
+					bMove = false;
 				}
 				else
 				{
-					flag = IsSkillUseableByMove(gameUnitInfo2, 0f, 0f, out fTargetX, out fTargetZ, m_pUseSkill[num2], bAutoUse: true);
+					bMove = IsSkillUseableByMove(pHitter, 0f, 0f, out fTargetX, out fTargetZ, m_pUseSkill[iSkill], bAutoUse: true);
 				}
-				iTarget = gameUnitInfo2.m_iUID;
-				num3 = gameUnitInfo2.m_fPosX;
-				num4 = gameUnitInfo2.m_fPosZ;
+				iTarget = pHitter.m_iUID;
+				fSkillX = pHitter.m_fPosX;
+				fSkillZ = pHitter.m_fPosZ;
 			}
 		}
-		if (flag)
+		if (bMove)
 		{
 			m_iUnitState = 2;
-			float num5 = m_pControlGameUnit.RotateTowardsPosition(new Vector3(fTargetX, 0f, fTargetZ));
-			float num6 = GetMoveSpeed() * GetDeltaTime();
+			float fRot = m_pControlGameUnit.RotateTowardsPosition(new Vector3(fTargetX, 0f, fTargetZ));
+			float fStep = GetMoveSpeed() * GetDeltaTime();
 			if (fMoveSpeed != 0f)
 			{
-				num6 = fMoveSpeed * GetDeltaTime();
+				fStep = fMoveSpeed * GetDeltaTime();
 			}
 			// A zero or NaN step, from rooting or bad stats, stops the unit rather than freezing
 			// it in the move state.
-			if (num6 <= 0f || float.IsNaN(num6))
+			if (fStep <= 0f || float.IsNaN(fStep))
 			{
 				PlayStop();
 				return;
 			}
-			float num7 = Vector2.Distance(new Vector2(m_fPosX, m_fPosZ), new Vector2(fTargetX, fTargetZ));
-			float num8 = m_pBattleMgr.AbsRot(num5 - 90f);
+			float fDist = Vector2.Distance(new Vector2(m_fPosX, m_fPosZ), new Vector2(fTargetX, fTargetZ));
+			float fAngle = m_pBattleMgr.AbsRot(fRot - 90f);
 			// When the step reaches the goal, it is shortened to land exactly on it, and the
 			// arrival then falls through to firing the skill this frame.
-			if (num6 > num7)
+			if (fStep > fDist)
 			{
-				num6 = num7;
-				flag = false;
+				fStep = fDist;
+				bMove = false;
 			}
-			if (m_pControlGameUnit != null && flag)
+			if (m_pControlGameUnit != null && bMove)
 			{
-				m_pControlGameUnit.PlayMove(num5);
+				m_pControlGameUnit.PlayMove(fRot);
 			}
-			if (num6 >= 0f)
+			if (fStep >= 0f)
 			{
-				m_fPosX += Mathf.Cos(num8 * ((float)Math.PI / 180f)) * num6;
-				m_fPosZ -= Mathf.Sin(num8 * ((float)Math.PI / 180f)) * num6;
+				m_fPosX += Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fStep;
+				m_fPosZ -= Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fStep;
 				m_pControlGameUnit.SetPosition(m_fPosX, 0f, m_fPosZ);
 			}
 		}
-		if (flag)
+		if (bMove)
 		{
 			return;
 		}
@@ -1924,13 +1924,13 @@ public class GameUnitInfo
 		// arrives.
 		if (m_DebuffFlag[10] && GetMoveSpeed() > 0.05f)
 		{
-			Vector3 vector = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(new Vector3(m_pNowGameScene.m_pMainCamera.transform.position.x, 0f, 3.5f));
-			float y = vector.y;
-			vector = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(new Vector3(m_pNowGameScene.m_pMainCamera.transform.position.x, 0f, -2f));
-			float y2 = vector.y;
-			Vector3 vector2 = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(m_vecAbnormalPanicStartPoint);
-			Vector3 vector3 = new Vector3(40f, y2);
-			Vector3 vector4 = new Vector3((float)Screen.width - 40f, y);
+			Vector3 vScreenPos = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(new Vector3(m_pNowGameScene.m_pMainCamera.transform.position.x, 0f, 3.5f));
+			float fMaxY = vScreenPos.y;
+			vScreenPos = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(new Vector3(m_pNowGameScene.m_pMainCamera.transform.position.x, 0f, -2f));
+			float fMinY = vScreenPos.y;
+			Vector3 vPanicStart = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(m_vecAbnormalPanicStartPoint);
+			Vector3 vMin = new Vector3(40f, fMinY);
+			Vector3 vMax = new Vector3((float)Screen.width - 40f, fMaxY);
 			List<int> list = new List<int>();
 			for (int i = 0; i < 4; i++)
 			{
@@ -1950,51 +1950,51 @@ public class GameUnitInfo
 			// The box is centred on where the panic started, with a half-size of 3/5 of the screen
 			// height between world z 3.5 and z -2. It is kept 40 px inside the screen sides.
 			// Random.Range(0,6)/5 picks one of six evenly spaced spots along the chosen edge.
-			float num10 = Mathf.Max(vector2.x - (y - y2) * 3f / 5f, vector3.x);
-			float num11 = Mathf.Max(vector2.y - (y - y2) * 3f / 5f, vector3.y);
-			float num12 = Mathf.Min(vector2.x + (y - y2) * 3f / 5f, vector4.x) - num10;
-			float num13 = Mathf.Min(vector2.y + (y - y2) * 3f / 5f, vector4.y) - num11;
-			Vector2 vector5 = new Vector2(0f, 0f);
+			float fBoxX = Mathf.Max(vPanicStart.x - (fMaxY - fMinY) * 3f / 5f, vMin.x);
+			float fBoxY = Mathf.Max(vPanicStart.y - (fMaxY - fMinY) * 3f / 5f, vMin.y);
+			float fBoxW = Mathf.Min(vPanicStart.x + (fMaxY - fMinY) * 3f / 5f, vMax.x) - fBoxX;
+			float fBoxH = Mathf.Min(vPanicStart.y + (fMaxY - fMinY) * 3f / 5f, vMax.y) - fBoxY;
+			Vector2 vScreenPt = new Vector2(0f, 0f);
 			switch (index)
 			{
 			case 0:
-				vector5 = new Vector2(num10, num11 + num13 * (float)UnityEngine.Random.Range(0, 6) / 5f);
+				vScreenPt = new Vector2(fBoxX, fBoxY + fBoxH * (float)UnityEngine.Random.Range(0, 6) / 5f);
 				break;
 			case 1:
-				vector5 = new Vector2(num10 + num12 * (float)UnityEngine.Random.Range(0, 6) / 5f, num11);
+				vScreenPt = new Vector2(fBoxX + fBoxW * (float)UnityEngine.Random.Range(0, 6) / 5f, fBoxY);
 				break;
 			case 2:
-				vector5 = new Vector2(num10 + num12, num11 + num13 * (float)UnityEngine.Random.Range(0, 6) / 5f);
+				vScreenPt = new Vector2(fBoxX + fBoxW, fBoxY + fBoxH * (float)UnityEngine.Random.Range(0, 6) / 5f);
 				break;
 			case 3:
-				vector5 = new Vector2(num10 + num12 * (float)UnityEngine.Random.Range(0, 6) / 5f, num11 + num13);
+				vScreenPt = new Vector2(fBoxX + fBoxW * (float)UnityEngine.Random.Range(0, 6) / 5f, fBoxY + fBoxH);
 				break;
 			}
 			m_iAbnormalPanicRandomPointIdx[m_iAbnormalPanicRandomPointCnt % 4] = index;
 			m_iAbnormalPanicRandomPointCnt++;
-			Vector3 vector6 = new Vector3();
-			vector6 = m_pNowGameScene.ScreenToWorld(m_pNowGameScene.m_pMainCamera, vector5, true);
+			Vector3 vRunPos = new Vector3();
+			vRunPos = m_pNowGameScene.ScreenToWorld(m_pNowGameScene.m_pMainCamera, vScreenPt, true);
 			m_ReserveInfos[ReserveInfo.RESERVEORDER].bActive = true;
 			m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget = 0;
-			m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosX = vector6.x;
-			m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosZ = vector6.z;
+			m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosX = vRunPos.x;
+			m_ReserveInfos[ReserveInfo.RESERVEORDER].m_fTargetPosZ = vRunPos.z;
 		}
-		else if (num2 != -1)
+		else if (iSkill != -1)
 		{
-			m_ReserveInfos[num].bActive = false;
+			m_ReserveInfos[iReserve].bActive = false;
 			// The cooldown starts when the skill fires, not when it ends, converted from ms to
 			// seconds.
-			m_fSkillUseTime[num2] = m_pUseSkill[num2].iCoolingTime * 0.001f;
-			if (m_pUseSkill[num2].byUseType == 3)
+			m_fSkillUseTime[iSkill] = m_pUseSkill[iSkill].iCoolingTime * 0.001f;
+			if (m_pUseSkill[iSkill].byUseType == 3)
 			{
 				// Use-type-3 skills always land at their full range in the aimed direction,
 				// however close the aim was.
-				float f = m_pBattleMgr.AbsRot(m_pControlGameUnit.RotateTowardsPosition(new Vector3(num3, 0f, num4)) - 90f);
-				float num14 = (float)m_pUseSkill[num2].iUseDistance * 0.01f;
-				num3 = m_fPosX + Mathf.Cos(f * ((float)Math.PI / 180f)) * num14;
-				num4 = m_fPosZ - Mathf.Sin(f * ((float)Math.PI / 180f)) * num14;
+				float fAngle = m_pBattleMgr.AbsRot(m_pControlGameUnit.RotateTowardsPosition(new Vector3(fSkillX, 0f, fSkillZ)) - 90f);
+				float fUseDist = (float)m_pUseSkill[iSkill].iUseDistance * 0.01f;
+				fSkillX = m_fPosX + Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fUseDist;
+				fSkillZ = m_fPosZ - Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fUseDist;
 			}
-			if (m_pUseSkill[num2].bySkillType == 3)
+			if (m_pUseSkill[iSkill].bySkillType == 3)
 			{
 				// Firing a summoner skill puts the whole team on a 1 s shared cooldown.
 				m_pTeam.m_fGlobalCoolTime = 1f;
@@ -2004,13 +2004,13 @@ public class GameUnitInfo
 					gameUI2.InitSkillAreaImagePostion();
 				}
 			}
-			if (m_pUseSkill[num2].iCastingTime > 0)
+			if (m_pUseSkill[iSkill].iCastingTime > 0)
 			{
-				PlayCasting(num2, iTarget, num3, num4);
+				PlayCasting(iSkill, iTarget, fSkillX, fSkillZ);
 			}
 			else
 			{
-				PlaySkill(num2, iTarget, num3, num4);
+				PlaySkill(iSkill, iTarget, fSkillX, fSkillZ);
 			}
 		}
 		else
@@ -2029,45 +2029,45 @@ public class GameUnitInfo
 	/// </summary>
 	public bool IsSkillUseableByMove(GameUnitInfo pHitter, float fPosX, float fPosZ, out float fTargetX, out float fTargetZ, SkillData pSkill, bool bAutoUse)
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float fDist = 0f;
+		float fBodySize = 0f;
 		EPlaySlotType nowStageType = m_pBattleMgr.m_NowStageType;
-		Vector2 vector = new Vector2(m_fPosX, m_fPosZ);
+		Vector2 vMyPos = new Vector2(m_fPosX, m_fPosZ);
 		if (pHitter != null)
 		{
 			fPosX = pHitter.m_fPosX;
 			fPosZ = pHitter.m_fPosZ;
-			num2 += pHitter.m_fBodySize;
+			fBodySize += pHitter.m_fBodySize;
 		}
-		num = Vector2.Distance(vector, new Vector2(fPosX, fPosZ));
-		float num3 = (float)pSkill.iUseDistance * 0.01f;
+		fDist = Vector2.Distance(vMyPos, new Vector2(fPosX, fPosZ));
+		float fUseDist = (float)pSkill.iUseDistance * 0.01f;
 		// The reach counts the target's body size plus the skill range in hundredths. For example,
 		// body 0.5 and range 150 give 2.0.
-		float num4 = num2 + num3;
+		float fReach = fBodySize + fUseDist;
 		if (pSkill.byUseType == 3)
 		{
-			num4 = num3;
+			fReach = fUseDist;
 		}
-		float num5 = m_pBattleMgr.AbsRot(m_pBattleMgr.RotateTowardsPosition(new Vector3(fPosX, 0f, fPosZ), new Vector3(m_fPosX, 0f, m_fPosZ)) - 90f);
+		float fAngle = m_pBattleMgr.AbsRot(m_pBattleMgr.RotateTowardsPosition(new Vector3(fPosX, 0f, fPosZ), new Vector3(m_fPosX, 0f, m_fPosZ)) - 90f);
 		if (pSkill.byAbnormalType == 92)
 		{
 			// For abnormal type 92, the goal runs straight through the target, body sizes past its
 			// centre, measured from where the move began.
-			Vector3 normalized = Vector3.Normalize(new Vector3(fPosX - m_BeginMovePos.x, 0f, fPosZ - m_BeginMovePos.y));
-			float num6 = Vector3.Distance(new Vector3(m_BeginMovePos.x, 0f, m_BeginMovePos.y), new Vector3(fPosX, 0f, fPosZ)) + pHitter.m_fBodySize + m_fBodySize;
-			Vector3 vector2 = new Vector3(m_BeginMovePos.x, 0f, m_BeginMovePos.y) + normalized * num6;
-			fTargetX = vector2.x;
-			fTargetZ = vector2.z;
+			Vector3 vDir = Vector3.Normalize(new Vector3(fPosX - m_BeginMovePos.x, 0f, fPosZ - m_BeginMovePos.y));
+			float fThroughDist = Vector3.Distance(new Vector3(m_BeginMovePos.x, 0f, m_BeginMovePos.y), new Vector3(fPosX, 0f, fPosZ)) + pHitter.m_fBodySize + m_fBodySize;
+			Vector3 vGoal = new Vector3(m_BeginMovePos.x, 0f, m_BeginMovePos.y) + vDir * fThroughDist;
+			fTargetX = vGoal.x;
+			fTargetZ = vGoal.z;
 			return false;
 		}
-		if (num4 > num)
+		if (fReach > fDist)
 		{
-			num4 = num;
-			if (!DataManager.Instance().IsRaidType(m_pBattleMgr.m_NowStageType) && nowStageType != EPlaySlotType.EPlaySlotType_ConquestRaid && num4 < num2)
+			fReach = fDist;
+			if (!DataManager.Instance().IsRaidType(m_pBattleMgr.m_NowStageType) && nowStageType != EPlaySlotType.EPlaySlotType_ConquestRaid && fReach < fBodySize)
 			{
-				num4 = num2;
+				fReach = fBodySize;
 			}
-			if (num > 2f)
+			if (fDist > 2f)
 			{
 				fTargetX = fPosX;
 				fTargetZ = fPosZ;
@@ -2081,8 +2081,8 @@ public class GameUnitInfo
 		}
 		else
 		{
-			fTargetX = fPosX + Mathf.Cos(num5 * ((float)Math.PI / 180f)) * num4;
-			fTargetZ = fPosZ - Mathf.Sin(num5 * ((float)Math.PI / 180f)) * num4;
+			fTargetX = fPosX + Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fReach;
+			fTargetZ = fPosZ - Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fReach;
 		}
 		// In raids, only team 1 moves to approach. Other teams attack from where they stand.
 		if ((DataManager.Instance().IsRaidType(m_pBattleMgr.m_NowStageType) || nowStageType == EPlaySlotType.EPlaySlotType_ConquestRaid) && m_pTeam.m_iTeamID != 1)
@@ -2091,60 +2091,60 @@ public class GameUnitInfo
 		}
 		if (!m_pBattleMgr.CheckEmptySpace(this, pHitter, fTargetX, fTargetZ))
 		{
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
+			bool bFound = false;
+			bool bPlusEmpty = false;
+			bool bMinusEmpty = false;
 			// When the ideal spot is occupied, the search tries 10° steps out to 180° on both
 			// sides of the target at the same reach, taking the first free side. If both sides are
 			// free at the same step, the one nearer the unit wins.
 			for (int i = 1; i <= 18; i++)
 			{
-				float num7 = fPosX + Mathf.Cos(m_pBattleMgr.AbsRot(num5 + 10 * i) * ((float)Math.PI / 180f)) * num4;
-				float num8 = fPosZ - Mathf.Sin(m_pBattleMgr.AbsRot(num5 + 10 * i) * ((float)Math.PI / 180f)) * num4;
-				if (m_pBattleMgr.CheckEmptySpace(this, pHitter, num7, num8))
+				float fPlusX = fPosX + Mathf.Cos(m_pBattleMgr.AbsRot(fAngle + 10 * i) * ((float)Math.PI / 180f)) * fReach;
+				float fPlusZ = fPosZ - Mathf.Sin(m_pBattleMgr.AbsRot(fAngle + 10 * i) * ((float)Math.PI / 180f)) * fReach;
+				if (m_pBattleMgr.CheckEmptySpace(this, pHitter, fPlusX, fPlusZ))
 				{
-					flag2 = true;
+					bPlusEmpty = true;
 				}
-				float num9 = fPosX + Mathf.Cos(m_pBattleMgr.AbsRot(num5 + -10 * i) * ((float)Math.PI / 180f)) * num4;
-				float num10 = fPosZ - Mathf.Sin(m_pBattleMgr.AbsRot(num5 + -10 * i) * ((float)Math.PI / 180f)) * num4;
-				if (m_pBattleMgr.CheckEmptySpace(this, pHitter, num9, num10))
+				float fMinusX = fPosX + Mathf.Cos(m_pBattleMgr.AbsRot(fAngle + -10 * i) * ((float)Math.PI / 180f)) * fReach;
+				float fMinusZ = fPosZ - Mathf.Sin(m_pBattleMgr.AbsRot(fAngle + -10 * i) * ((float)Math.PI / 180f)) * fReach;
+				if (m_pBattleMgr.CheckEmptySpace(this, pHitter, fMinusX, fMinusZ))
 				{
-					flag3 = true;
+					bMinusEmpty = true;
 				}
-				if (flag2 && flag3)
+				if (bPlusEmpty && bMinusEmpty)
 				{
-					if (Vector2.Distance(vector, new Vector2(num7, num8)) < Vector2.Distance(vector, new Vector2(num9, num10)))
+					if (Vector2.Distance(vMyPos, new Vector2(fPlusX, fPlusZ)) < Vector2.Distance(vMyPos, new Vector2(fMinusX, fMinusZ)))
 					{
-						fTargetX = num7;
-						fTargetZ = num8;
+						fTargetX = fPlusX;
+						fTargetZ = fPlusZ;
 					}
 					else
 					{
-						fTargetX = num9;
-						fTargetZ = num10;
+						fTargetX = fMinusX;
+						fTargetZ = fMinusZ;
 					}
-					flag = true;
+					bFound = true;
 					break;
 				}
-				if (flag2)
+				if (bPlusEmpty)
 				{
-					fTargetX = num7;
-					fTargetZ = num8;
-					flag = true;
+					fTargetX = fPlusX;
+					fTargetZ = fPlusZ;
+					bFound = true;
 					break;
 				}
-				if (flag3)
+				if (bMinusEmpty)
 				{
-					fTargetX = num9;
-					fTargetZ = num10;
-					flag = true;
+					fTargetX = fMinusX;
+					fTargetZ = fMinusZ;
+					bFound = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!bFound)
 			{
-				fTargetX = fPosX + Mathf.Cos(num5 * ((float)Math.PI / 180f)) * num4;
-				fTargetZ = fPosZ - Mathf.Sin(num5 * ((float)Math.PI / 180f)) * num4;
+				fTargetX = fPosX + Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fReach;
+				fTargetZ = fPosZ - Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fReach;
 				if (fTargetZ < m_pBattleMgr.fLowZ)
 				{
 					fTargetZ = m_pBattleMgr.fLowZ;
@@ -2164,20 +2164,20 @@ public class GameUnitInfo
 			}
 		}
 		// Within 0.05 units counts as arrived, which also resets the retarget timer.
-		if (Vector2.Distance(vector, new Vector2(fTargetX, fTargetZ)) < 0.05f)
+		if (Vector2.Distance(vMyPos, new Vector2(fTargetX, fTargetZ)) < 0.05f)
 		{
 			m_fMoveCheckTime = 0f;
 			return false;
 		}
-		bool flag4 = true;
+		bool bNewGoal = true;
 		// Chasing the same unit again within 0.3 s keeps the previous goal, so units do not jitter
 		// as positions shift slightly every frame.
 		if (pHitter == m_pMoveTargetUnit && Time.realtimeSinceStartup - m_fMoveCheckTime < 0.3f)
 		{
-			flag4 = false;
+			bNewGoal = false;
 		}
 		m_pMoveTargetUnit = pHitter;
-		if (flag4)
+		if (bNewGoal)
 		{
 			m_fMoveCheckTime = Time.realtimeSinceStartup;
 			m_BeginMovePos.x = fTargetX;
@@ -2244,7 +2244,7 @@ public class GameUnitInfo
 
 	public void PlaySkill(int iSkill, int iTargetID, float fX, float fZ)
 	{
-		bool flag = IsFriendAttack();
+		bool bAttackFriend = IsFriendAttack();
 		GetSkillanimTime(iSkill, out var fAniTime, out var fDelayTime);
 		// Non-looping skills end after animation plus delay. Looping skills add the delay only on
 		// the last loop, in UpdateSkill.
@@ -2266,7 +2266,7 @@ public class GameUnitInfo
 		m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_fTargetPosZ = fZ;
 		// The current target is remembered only when the skill's side matches who the unit is
 		// attacking. Charmed or panicked targets are not remembered.
-		if (m_pUseSkill[iSkill].byIdentityType == 1 != flag && iTargetID != 0)
+		if (m_pUseSkill[iSkill].byIdentityType == 1 != bAttackFriend && iTargetID != 0)
 		{
 			GameUnitInfo unit = m_pBattleMgr.GetUnit(iTargetID);
 			if (unit != null && !unit.m_DebuffFlag[9] && !unit.m_DebuffFlag[10])
@@ -2394,16 +2394,16 @@ public class GameUnitInfo
 		m_fActionEndTime -= deltaTime;
 		if (m_pUseSkill[m_iPlaySkillID] != null && m_pUseSkill[m_iPlaySkillID].byMoveFlag == 1 && m_fPlaySkillAnimTime > 0f)
 		{
-			float num = GetDeltaTime();
-			if (m_fPlaySkillAnimTime <= num)
+			float fMoveTime = GetDeltaTime();
+			if (m_fPlaySkillAnimTime <= fMoveTime)
 			{
-				num = m_fPlaySkillAnimTime;
+				fMoveTime = m_fPlaySkillAnimTime;
 				m_fPlaySkillAnimTime = 0f;
 			}
-			float num2 = m_pBattleMgr.AbsRot(m_pControlGameUnit.RotateTowardsPosition(new Vector3(m_fPlaySkillTargetX, 0f, m_fPlaySkillTargetZ)) - 90f);
-			float num3 = m_fPlaySkillMoveSpeed * num;
-			m_fPosX += Mathf.Cos(num2 * ((float)Math.PI / 180f)) * num3;
-			m_fPosZ -= Mathf.Sin(num2 * ((float)Math.PI / 180f)) * num3;
+			float fAngle = m_pBattleMgr.AbsRot(m_pControlGameUnit.RotateTowardsPosition(new Vector3(m_fPlaySkillTargetX, 0f, m_fPlaySkillTargetZ)) - 90f);
+			float fMoveDist = m_fPlaySkillMoveSpeed * fMoveTime;
+			m_fPosX += Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fMoveDist;
+			m_fPosZ -= Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fMoveDist;
 			if (m_fPosZ < m_pBattleMgr.fLowZ)
 			{
 				m_fPosZ = m_pBattleMgr.fLowZ;
@@ -2421,13 +2421,13 @@ public class GameUnitInfo
 				m_fPosX = m_pBattleMgr.fHighX;
 			}
 			m_pControlGameUnit.SetPosition(m_fPosX, 0f, m_fPosZ);
-			m_fPlaySkillAnimTime -= num;
+			m_fPlaySkillAnimTime -= fMoveTime;
 		}
 		if (!(m_fActionEndTime < 0f))
 		{
 			return;
 		}
-		bool flag = true;
+		bool bSkillEnd = true;
 		if (m_pUseSkill[m_iPlaySkillID].iIsLoop == 1)
 		{
 			m_iSkillLoopCount++;
@@ -2451,10 +2451,10 @@ public class GameUnitInfo
 						m_fActionEndTime = fChangeAnimTime;
 					}
 				}
-				flag = false;
+				bSkillEnd = false;
 			}
 		}
-		if (flag)
+		if (bSkillEnd)
 		{
 			if (m_pUseSkill[m_iPlaySkillID].bySkillType == 3)
 			{
@@ -2581,56 +2581,56 @@ public class GameUnitInfo
 
 	public void ClearMesDebuff(bool bClearAllMes = true)
 	{
-		bool flag = false;
-		byte b = 0;
+		bool bRemove = false;
+		byte byAbnormalType = 0;
 		for (int i = 0; i < m_Buffs.Count; i++)
 		{
-			flag = false;
+			bRemove = false;
 			// Knockback and airborne cannot be cleansed here, because their motion is already
 			// running.
 			if (m_Buffs[i].pBuffSkill.byisBuff == 1 || m_Buffs[i].pBuffSkill.bySkillType == 4 || m_Buffs[i].pBuffSkill.bySkillType == 9 || m_Buffs[i].pBuffSkill.byAbnormalType == 47 || m_Buffs[i].pBuffSkill.byAbnormalType == 60)
 			{
 				continue;
 			}
-			b = (byte)m_Buffs[i].pBuffSkill.byAbnormalType;
+			byAbnormalType = (byte)m_Buffs[i].pBuffSkill.byAbnormalType;
 			if (IsMesDebuff((byte)m_Buffs[i].pBuffSkill.byAbnormalType))
 			{
 				// A full cleanse removes every control debuff. Otherwise only the kinds the unit
 				// currently has an immunity buff for are removed.
 				if (bClearAllMes)
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 36 && m_BuffFlg[5])
+				else if (byAbnormalType == 36 && m_BuffFlg[5])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 37 && m_BuffFlg[6])
+				else if (byAbnormalType == 37 && m_BuffFlg[6])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 38 && m_BuffFlg[7])
+				else if (byAbnormalType == 38 && m_BuffFlg[7])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 40 && m_BuffFlg[11])
+				else if (byAbnormalType == 40 && m_BuffFlg[11])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 39 && m_BuffFlg[12])
+				else if (byAbnormalType == 39 && m_BuffFlg[12])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 49 && m_BuffFlg[17])
+				else if (byAbnormalType == 49 && m_BuffFlg[17])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 50 && m_BuffFlg[18])
+				else if (byAbnormalType == 50 && m_BuffFlg[18])
 				{
-					flag = true;
+					bRemove = true;
 				}
 			}
-			if (flag)
+			if (bRemove)
 			{
 				if (m_pControlGameUnit != null)
 				{
@@ -2644,44 +2644,44 @@ public class GameUnitInfo
 
 	public void ClearDmgDebuff(bool bClearAllDmg = true)
 	{
-		bool flag = false;
-		byte b = 0;
+		bool bRemove = false;
+		byte byAbnormalType = 0;
 		for (int i = 0; i < m_Buffs.Count; i++)
 		{
-			flag = false;
+			bRemove = false;
 			if (m_Buffs[i].pBuffSkill.byisBuff == 1 || m_Buffs[i].pBuffSkill.bySkillType == 4 || m_Buffs[i].pBuffSkill.bySkillType == 9)
 			{
 				continue;
 			}
-			b = (byte)m_Buffs[i].pBuffSkill.byAbnormalType;
+			byAbnormalType = (byte)m_Buffs[i].pBuffSkill.byAbnormalType;
 			if (IsDmgDebuff((byte)m_Buffs[i].pBuffSkill.byAbnormalType))
 			{
 				if (bClearAllDmg)
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 1 && m_BuffFlg[1])
+				else if (byAbnormalType == 1 && m_BuffFlg[1])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 2 && m_BuffFlg[2])
+				else if (byAbnormalType == 2 && m_BuffFlg[2])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 3 && m_BuffFlg[8])
+				else if (byAbnormalType == 3 && m_BuffFlg[8])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 4 && m_BuffFlg[9])
+				else if (byAbnormalType == 4 && m_BuffFlg[9])
 				{
-					flag = true;
+					bRemove = true;
 				}
-				else if (b == 5 && m_BuffFlg[10])
+				else if (byAbnormalType == 5 && m_BuffFlg[10])
 				{
-					flag = true;
+					bRemove = true;
 				}
 			}
-			if (flag)
+			if (bRemove)
 			{
 				if (m_pControlGameUnit != null)
 				{
@@ -2818,18 +2818,18 @@ public class GameUnitInfo
 		{
 			return;
 		}
-		bool flag = IsMesDebuff((byte)pBuffSkill.byAbnormalType);
-		bool flag2 = IsDmgDebuff((byte)pBuffSkill.byAbnormalType);
-		bool flag3 = false;
+		bool bMesDebuff = IsMesDebuff((byte)pBuffSkill.byAbnormalType);
+		bool bDmgDebuff = IsDmgDebuff((byte)pBuffSkill.byAbnormalType);
+		bool bAttackFriend = false;
 		if (IsFriendAttack())
 		{
-			flag3 = true;
+			bAttackFriend = true;
 		}
 		if (pBuffSkill.bySkillType != 4 && pBuffSkill.bySkillType != 9)
 		{
-			if (flag)
+			if (bMesDebuff)
 			{
-				byte byte5 = (byte)pBuffSkill.byAbnormalType;
+				byte byAbnormalType = (byte)pBuffSkill.byAbnormalType;
 				// Full control immunity blocks every control debuff before any resistance roll, so
 				// the roll is not spent.
 				if (m_BuffFlg[4])
@@ -2837,86 +2837,86 @@ public class GameUnitInfo
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MESIMU_BUFF);
 					return;
 				}
-				if (byte5 == 36 && (m_BuffFlg[5] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 36 && (m_BuffFlg[5] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 37 && (m_BuffFlg[6] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 37 && (m_BuffFlg[6] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 38 && (m_BuffFlg[7] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 38 && (m_BuffFlg[7] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 40 && (m_BuffFlg[11] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 40 && (m_BuffFlg[11] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 39 && (m_BuffFlg[12] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 39 && (m_BuffFlg[12] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 49 && (m_BuffFlg[17] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 49 && (m_BuffFlg[17] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 50 && (m_BuffFlg[18] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 50 && (m_BuffFlg[18] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte5 == 60 && (m_BuffFlg[19] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 60 && (m_BuffFlg[19] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.AIBORNEIMMU_BUFF);
 					return;
 				}
-				if (byte5 == 47 && (m_BuffFlg[20] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 47 && (m_BuffFlg[20] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.KNOCKBACKIMMU_BUFF);
 					return;
 				}
-				if (byte5 == 20 && GetDebuffMiss(pBuffSkill))
+				if (byAbnormalType == 20 && GetDebuffMiss(pBuffSkill))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
 			}
-			else if (flag2)
+			else if (bDmgDebuff)
 			{
-				byte byte6 = (byte)pBuffSkill.byAbnormalType;
+				byte byAbnormalType = (byte)pBuffSkill.byAbnormalType;
 				if (m_BuffFlg[3])
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.DMGIMU_BUFF);
 					return;
 				}
-				if (byte6 == 1 && (m_BuffFlg[1] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 1 && (m_BuffFlg[1] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.PDMGIMU_BUFF);
 					return;
 				}
-				if (byte6 == 2 && (m_BuffFlg[2] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 2 && (m_BuffFlg[2] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte6 == 3 && (m_BuffFlg[8] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 3 && (m_BuffFlg[8] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte6 == 4 && (m_BuffFlg[9] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 4 && (m_BuffFlg[9] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
 				}
-				if (byte6 == 5 && (m_BuffFlg[10] || GetDebuffMiss(pBuffSkill)))
+				if (byAbnormalType == 5 && (m_BuffFlg[10] || GetDebuffMiss(pBuffSkill)))
 				{
 					m_pControlGameUnit.PlayBuffEffect(BuffType.MDMGIMU_BUFF);
 					return;
@@ -2941,7 +2941,7 @@ public class GameUnitInfo
 				break;
 			}
 		}
-		if (flag)
+		if (bMesDebuff)
 		{
 			for (int j = 0; j < m_Buffs.Count; j++)
 			{
@@ -2952,7 +2952,7 @@ public class GameUnitInfo
 				}
 			}
 		}
-		if (flag)
+		if (bMesDebuff)
 		{
 			// A landed control debuff wipes this unit's threat and queued orders, so it re-targets
 			// from scratch afterward.
@@ -3021,7 +3021,7 @@ public class GameUnitInfo
 		}
 		// Taunt (type 46) adds the caster's parameter divided by 100 as threat. RemoveBuffByIndex
 		// subtracts the same amount when the taunt ends.
-		if (sBuffInfo.pBuffSkill.byAbnormalType == 46 && m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID) == flag3)
+		if (sBuffInfo.pBuffSkill.byAbnormalType == 46 && m_pTeam.IsFriend(pActor.m_pTeam.m_iTeamID) == bAttackFriend)
 		{
 			AddAggravation(sBuffInfo.pActor.m_iUID, (int)sBuffInfo.pBuffSkill.GetActionBaseParam(iSkillLevel) / 100);
 		}
@@ -3333,30 +3333,30 @@ public class GameUnitInfo
 				// The threshold is a basis-point share of max HP in long math. The bonus grows
 				// linearly with how far HP sits below it. For example, max 10000 and 3000 give a
 				// threshold of 3000; at 1500 HP the bonus is half of param4.
-				long num2 = GetMaxHP() * param3 / 10000;
-				if (!(GetHP() < num2))
+				long iThresholdHP = GetMaxHP() * param3 / 10000;
+				if (!(GetHP() < iThresholdHP))
 				{
 					break;
 				}
-				int num3 = (int)((num2 - GetHP()) * param4 / num2);
-				if (num3 < 0)
+				int iBonus = (int)((iThresholdHP - GetHP()) * param4 / iThresholdHP);
+				if (iBonus < 0)
 				{
-					num3 = 0;
+					iBonus = 0;
 				}
 				switch (sBuffInfo2.pBuffSkill.byAbnormalType)
 				{
 				case 85:
-					AddAbnomalStat(2, num3);
+					AddAbnomalStat(2, iBonus);
 					break;
 				case 86:
-					AddAbnomalStat(4, num3);
+					AddAbnomalStat(4, iBonus);
 					break;
 				case 87:
-					AddAbnomalStat(2, num3);
-					AddAbnomalStat(4, num3);
+					AddAbnomalStat(2, iBonus);
+					AddAbnomalStat(4, iBonus);
 					break;
 				case 88:
-					m_fAbnormalAttackSpeed += (float)num3 * 0.0001f;
+					m_fAbnormalAttackSpeed += (float)iBonus * 0.0001f;
 					break;
 				}
 				break;
@@ -3503,20 +3503,20 @@ public class GameUnitInfo
 		}
 		if (m_iAbnormalAddHP != iAbnormalAddHP)
 		{
-			bool flag = true;
+			bool bRescaleHP = true;
 			// In raids, non-player teams skip the HP-bonus rescale.
 			if ((DataManager.Instance().IsRaidType(m_pBattleMgr.m_NowStageType) || m_pBattleMgr.m_NowStageType == EPlaySlotType.EPlaySlotType_ConquestRaid) && m_pTeam.m_iTeamID != 1)
 			{
-				flag = false;
+				bRescaleHP = false;
 			}
-			if (flag)
+			if (bRescaleHP)
 			{
 				SettingAbnormalAddHP(m_iAbnormalAddHP);
 			}
 		}
-		for (int num4 = 0; num4 < m_Buffs.Count; num4++)
+		for (int iBuff = 0; iBuff < m_Buffs.Count; iBuff++)
 		{
-			SBuffInfo sBuffInfo3 = m_Buffs[num4];
+			SBuffInfo sBuffInfo3 = m_Buffs[iBuff];
 			// Damage-over-time ticks run on type 6 and the battle's damage types. Each effect
 			// ticks iHoldingCount times.
 			if (sBuffInfo3.pBuffSkill.byAbnormalType != 6 && !m_pBattleMgr.IsDmgAbnormalType(sBuffInfo3.pBuffSkill.byAbnormalType))
@@ -3528,27 +3528,27 @@ public class GameUnitInfo
 			{
 				continue;
 			}
-			int num = 0;
+			int iDmg = 0;
 			if (sBuffInfo3.pActor != null)
 			{
-				num = m_pBattleMgr.ProcSkillDmgValue(sBuffInfo3.pActor, this, sBuffInfo3.pBuffSkill, sBuffInfo3.iSkillLevel, 0);
+				iDmg = m_pBattleMgr.ProcSkillDmgValue(sBuffInfo3.pActor, this, sBuffInfo3.pBuffSkill, sBuffInfo3.iSkillLevel, 0);
 			}
 			else if (sBuffInfo3.pBuffSkill.bySkillType == 5 || sBuffInfo3.pBuffSkill.bySkillType == 6)
 			{
-				num = m_pBattleMgr.CalcGlobalSkillDmg(this, sBuffInfo3.pBuffSkill);
+				iDmg = m_pBattleMgr.CalcGlobalSkillDmg(this, sBuffInfo3.pBuffSkill);
 			}
-			if (num != 0)
+			if (iDmg != 0)
 			{
 				if (sBuffInfo3.pBuffSkill.iHoldingCount > 0)
 				{
 					// Total damage is split evenly over the ticks. For example, -900 over 3 ticks
 					// gives -300 per tick.
-					num /= sBuffInfo3.pBuffSkill.iHoldingCount;
+					iDmg /= sBuffInfo3.pBuffSkill.iHoldingCount;
 				}
-				num = PlayDmg(num, sBuffInfo3.pActor, sBuffInfo3.pBuffSkill, sBuffInfo3.iSkillLevel, 0, bFirstStrike: false, bRefrectionDmg: true);
+				iDmg = PlayDmg(iDmg, sBuffInfo3.pActor, sBuffInfo3.pBuffSkill, sBuffInfo3.iSkillLevel, 0, bFirstStrike: false, bRefrectionDmg: true);
 				if (m_pControlGameUnit != null)
 				{
-					m_pControlGameUnit.PlayDmg(num, sBuffInfo3.pBuffSkill, 0, false);
+					m_pControlGameUnit.PlayDmg(iDmg, sBuffInfo3.pBuffSkill, 0, false);
 				}
 			}
 			// The tick interval is holding time divided by tick count. For example, 5000 ms over 5
@@ -3565,7 +3565,7 @@ public class GameUnitInfo
 	/// </summary>
 	public bool FindUseSkill()
 	{
-		bool flag = IsFriendAttack();
+		bool bAttackFriend = IsFriendAttack();
 		if (m_ReserveInfos[ReserveInfo.RESERVEORDER].bActive && m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget != 0)
 		{
 			GameUnitInfo unit = m_pBattleMgr.GetUnit(m_ReserveInfos[ReserveInfo.RESERVEORDER].m_iTarget);
@@ -3633,9 +3633,9 @@ public class GameUnitInfo
 				}
 				if (m_pUseSkill[i].byAbnormalType != 51 && m_pUseSkill[i].bySkillType != 7 && m_pUseSkill[i].byIdentityType == 2)
 				{
-					GameUnitInfo gameUnitInfo = null;
-					gameUnitInfo = SerchTaget_SearchType(m_pUseSkill[i], flag);
-					if (gameUnitInfo == null)
+					GameUnitInfo pTarget = null;
+					pTarget = SerchTaget_SearchType(m_pUseSkill[i], bAttackFriend);
+					if (pTarget == null)
 					{
 						continue;
 					}
@@ -3655,57 +3655,57 @@ public class GameUnitInfo
 	/// </summary>
 	public bool FindUseRaidBossSkill()
 	{
-		bool flag = IsFriendAttack();
+		bool bAttackFriend = IsFriendAttack();
 		ESKILLUSEWARNING eSKILLUSEWARNING = ESKILLUSEWARNING.E_USE;
-		int num = 0;
+		int iSkill = 0;
 		if (m_iRaidBossSelectSkill == -1)
 		{
 			if (m_iBeforeRaidBossSkill < 0 || m_iBeforeRaidBossSkill >= m_pUseSkill.Count)
 			{
 				m_iBeforeRaidBossSkill = 0;
 			}
-			num = m_iBeforeRaidBossSkill;
+			iSkill = m_iBeforeRaidBossSkill;
 			int iCheckCount = 0;
 			// The count guard stops the search after one full lap, even when no active or summoner
 			// skill exists.
-			while (num < m_pUseSkill.Count && iCheckCount++ < m_pUseSkill.Count)
+			while (iSkill < m_pUseSkill.Count && iCheckCount++ < m_pUseSkill.Count)
 			{
-				if (m_pUseSkill[num] != null && (m_pUseSkill[num].bySkillType == 2 || m_pUseSkill[num].bySkillType == 3))
+				if (m_pUseSkill[iSkill] != null && (m_pUseSkill[iSkill].bySkillType == 2 || m_pUseSkill[iSkill].bySkillType == 3))
 				{
-					m_iRaidBossSelectSkill = num;
-					m_fRaidBossSkillTime = (float)m_pUseSkill[num].iCoolingTime * 0.001f;
-					m_fSkillUseTime[num] = (float)m_pUseSkill[num].iCoolingTime * 0.001f;
+					m_iRaidBossSelectSkill = iSkill;
+					m_fRaidBossSkillTime = (float)m_pUseSkill[iSkill].iCoolingTime * 0.001f;
+					m_fSkillUseTime[iSkill] = (float)m_pUseSkill[iSkill].iCoolingTime * 0.001f;
 					break;
 				}
-				num++;
-				if (num >= m_pUseSkill.Count)
+				iSkill++;
+				if (iSkill >= m_pUseSkill.Count)
 				{
-					num = 0;
+					iSkill = 0;
 				}
 			}
 		}
 		if (m_fRaidBossSkillTime <= 0f && m_iRaidBossSelectSkill != -1)
 		{
-			bool flag2 = true;
+			bool bUse = true;
 			if (m_pUseSkill[m_iRaidBossSelectSkill] == null || m_pUseSkill[m_iRaidBossSelectSkill].bySkillType == 4 || m_pUseSkill[m_iRaidBossSelectSkill].bySkillType == 9)
 			{
-				flag2 = false;
+				bUse = false;
 			}
 			eSKILLUSEWARNING = IsSkillUse(m_iRaidBossSelectSkill);
 			if (eSKILLUSEWARNING != ESKILLUSEWARNING.E_USE && eSKILLUSEWARNING != ESKILLUSEWARNING.E_RESERVED)
 			{
-				flag2 = false;
+				bUse = false;
 			}
 			if (m_pUseSkill[m_iRaidBossSelectSkill].byIdentityType == 2)
 			{
-				GameUnitInfo gameUnitInfo = null;
-				gameUnitInfo = SerchTaget_SearchType(m_pUseSkill[m_iRaidBossSelectSkill], flag);
-				if (gameUnitInfo == null)
+				GameUnitInfo pTarget = null;
+				pTarget = SerchTaget_SearchType(m_pUseSkill[m_iRaidBossSelectSkill], bAttackFriend);
+				if (pTarget == null)
 				{
-					flag2 = false;
+					bUse = false;
 				}
 			}
-			if (flag2)
+			if (bUse)
 			{
 				m_ReserveInfos[ReserveInfo.RESERVESKILL].bActive = true;
 				m_ReserveInfos[ReserveInfo.RESERVESKILL].m_iSkillID = m_iRaidBossSelectSkill;
@@ -3714,55 +3714,55 @@ public class GameUnitInfo
 			// waits and retries on a later frame.
 			return true;
 		}
-		for (num = 0; num < m_pUseSkill.Count; num++)
+		for (iSkill = 0; iSkill < m_pUseSkill.Count; iSkill++)
 		{
-			if (m_pUseSkill[num] == null || m_pUseSkill[num].bySkillType == 4 || m_pUseSkill[num].bySkillType == 9)
+			if (m_pUseSkill[iSkill] == null || m_pUseSkill[iSkill].bySkillType == 4 || m_pUseSkill[iSkill].bySkillType == 9)
 			{
 				continue;
 			}
-			eSKILLUSEWARNING = IsSkillUse(num);
+			eSKILLUSEWARNING = IsSkillUse(iSkill);
 			switch (eSKILLUSEWARNING)
 			{
 			default:
 				continue;
 			case ESKILLUSEWARNING.E_USE:
 			case ESKILLUSEWARNING.E_RESERVED:
-				if (m_pUseSkill[num].bySkillType == 2 || m_pUseSkill[num].bySkillType == 3)
+				if (m_pUseSkill[iSkill].bySkillType == 2 || m_pUseSkill[iSkill].bySkillType == 3)
 				{
 					continue;
 				}
-				if (m_pUseSkill[num].bySkillType == 1)
+				if (m_pUseSkill[iSkill].bySkillType == 1)
 				{
 					if (m_iHaveBaseAttackCount == 2)
 					{
-						if (m_iPlayBaseAttackCount == 2 && m_iUseBaseAttackSkillID[1] != num)
+						if (m_iPlayBaseAttackCount == 2 && m_iUseBaseAttackSkillID[1] != iSkill)
 						{
 							continue;
 						}
 					}
 					else if (m_iHaveBaseAttackCount == 3)
 					{
-						if (m_iPlayBaseAttackCount == 1 && m_iUseBaseAttackSkillID[1] != num)
+						if (m_iPlayBaseAttackCount == 1 && m_iUseBaseAttackSkillID[1] != iSkill)
 						{
 							continue;
 						}
-						if (m_iPlayBaseAttackCount == 2 && m_iUseBaseAttackSkillID[2] != num)
+						if (m_iPlayBaseAttackCount == 2 && m_iUseBaseAttackSkillID[2] != iSkill)
 						{
 							continue;
 						}
 					}
 				}
-				if (m_pUseSkill[num].byAbnormalType != 51 && m_pUseSkill[num].bySkillType != 7 && m_pUseSkill[num].byIdentityType == 2)
+				if (m_pUseSkill[iSkill].byAbnormalType != 51 && m_pUseSkill[iSkill].bySkillType != 7 && m_pUseSkill[iSkill].byIdentityType == 2)
 				{
-					GameUnitInfo gameUnitInfo2 = null;
-					gameUnitInfo2 = SerchTaget_SearchType(m_pUseSkill[num], flag);
-					if (gameUnitInfo2 == null)
+					GameUnitInfo pTarget = null;
+					pTarget = SerchTaget_SearchType(m_pUseSkill[iSkill], bAttackFriend);
+					if (pTarget == null)
 					{
 						continue;
 					}
 				}
 				m_ReserveInfos[ReserveInfo.RESERVESKILL].bActive = true;
-				m_ReserveInfos[ReserveInfo.RESERVESKILL].m_iSkillID = num;
+				m_ReserveInfos[ReserveInfo.RESERVESKILL].m_iSkillID = iSkill;
 				return true;
 			}
 		}
@@ -3778,9 +3778,9 @@ public class GameUnitInfo
 			pSkill = m_pUseSkill[m_iRaidBossSelectSkill];
 			if (pSkill != null)
 			{
-				float num = (float)pSkill.iCoolingTime * 0.001f;
+				float fCoolTime = (float)pSkill.iCoolingTime * 0.001f;
 				// Progress toward the committed skill: 0 right after the pick, 1 when due.
-				fSkillPercent = (num - m_fRaidBossSkillTime) / num;
+				fSkillPercent = (fCoolTime - m_fRaidBossSkillTime) / fCoolTime;
 			}
 		}
 	}
@@ -3833,8 +3833,8 @@ public class GameUnitInfo
 	{
 		int abnormalStat = GetAbnormalStat(1);
 		GetMaxHP();
-		long num = GetHP();
-		long hp = 10000 * num / (10000 + abnormalStat);
+		long iHP = GetHP();
+		long hp = 10000 * iHP / (10000 + abnormalStat);
 		SetCompulsionHP(hp);
 	}
 
@@ -3843,9 +3843,9 @@ public class GameUnitInfo
 		// Applies the new bonus. For example, 1000 HP with +2000 becomes 1200, clamped to max.
 		int abnormalStat = GetAbnormalStat(1);
 		GetMaxHP();
-		long num = GetHP();
-		long num2 = num + num * abnormalStat / 10000;
-		SetHP(num2);
+		long iHP = GetHP();
+		long iNewHP = iHP + iHP * abnormalStat / 10000;
+		SetHP(iNewHP);
 	}
 
 	public int GetPowerStatus(int iStatusType)
@@ -3905,14 +3905,14 @@ public class GameUnitInfo
 			return 0;
 		}
 		int abnormalStat = GetAbnormalStat(iStatusType);
-		int num = m_iOriginStats[iStatusType - 1] ^ m_pBattleMgr.m_iXorKeys[iStatusType - 1];
+		int iBaseStat = m_iOriginStats[iStatusType - 1] ^ m_pBattleMgr.m_iXorKeys[iStatusType - 1];
 		if (abnormalStat == 0)
 		{
-			return num;
+			return iBaseStat;
 		}
 		// The buff change is in basis points of the base. For example, base 500 with +2000 gives
 		// 600.
-		return num + (int)((float)num * ((float)abnormalStat * 0.0001f));
+		return iBaseStat + (int)((float)iBaseStat * ((float)abnormalStat * 0.0001f));
 	}
 
 	public void SetOriginStatus(int iStatusType, int iStat)
@@ -3945,16 +3945,16 @@ public class GameUnitInfo
 		}
 		// The move bonus is a fraction, and any non-positive or NaN result floors at 0.1. Panic
 		// runs 30% faster, but only when some move change is active.
-		float num = m_fMoveSpeed + m_fMoveSpeed * m_fAbnormalMoveSpeed;
-		if (num <= 0f || float.IsNaN(num))
+		float fSpeed = m_fMoveSpeed + m_fMoveSpeed * m_fAbnormalMoveSpeed;
+		if (fSpeed <= 0f || float.IsNaN(fSpeed))
 		{
-			num = 0.1f;
+			fSpeed = 0.1f;
 		}
 		if (m_DebuffFlag[10])
 		{
-			return num * 1.3f;
+			return fSpeed * 1.3f;
 		}
-		return num;
+		return fSpeed;
 	}
 
 	public int GetNowTarget()
@@ -3968,19 +3968,19 @@ public class GameUnitInfo
 		{
 			return;
 		}
-		float num = 0f;
-		float num2 = 0f;
+		float fDist = 0f;
+		float fTime = 0f;
 		if (pSkillAdditional == null)
 		{
 			// Without additional data, distance is the action parameter in hundredths and time is
 			// holding time in ms. Up and down phases each get 33% of the total.
-			num = pSkill.GetActionBaseParam(iSkillLevel) * 0.01f;
-			num2 = (float)pSkill.GetHoldingTime(iSkillLevel) * 0.001f;
+			fDist = pSkill.GetActionBaseParam(iSkillLevel) * 0.01f;
+			fTime = (float)pSkill.GetHoldingTime(iSkillLevel) * 0.001f;
 		}
 		else
 		{
-			num = pSkillAdditional.fDist;
-			num2 = pSkillAdditional.fTime;
+			fDist = pSkillAdditional.fDist;
+			fTime = pSkillAdditional.fTime;
 		}
 		if (pSkill.byAbnormalType == 47)
 		{
@@ -3990,8 +3990,8 @@ public class GameUnitInfo
 			{
 				m_KnockbackInfo.bKnockback = true;
 				m_KnockbackInfo.fKnockbackRot = m_pBattleMgr.AbsRot(pActor.m_pControlGameUnit.RotateTowardsPosition(new Vector3(m_fPosX, 0f, m_fPosZ)) - 90f);
-				m_KnockbackInfo.fKnockbackDist = num;
-				m_KnockbackInfo.fKnockbackTime = num2;
+				m_KnockbackInfo.fKnockbackDist = fDist;
+				m_KnockbackInfo.fKnockbackTime = fTime;
 				m_KnockbackInfo.fKnockbackRemainTime = m_KnockbackInfo.fKnockbackTime;
 				m_KnockbackInfo.fPosX = m_fPosX;
 				m_KnockbackInfo.fPosZ = m_fPosZ;
@@ -4000,8 +4000,8 @@ public class GameUnitInfo
 		else if (pSkill.byAbnormalType == 60 && !m_BuffFlg[4] && !m_BuffFlg[19])
 		{
 			m_AirBorneInfo.bAirBorne = true;
-			m_AirBorneInfo.fAirBorneHighY = num;
-			m_AirBorneInfo.fAirBorneTime = num2;
+			m_AirBorneInfo.fAirBorneHighY = fDist;
+			m_AirBorneInfo.fAirBorneTime = fTime;
 			if (pSkillAdditional == null)
 			{
 				m_AirBorneInfo.fAirBorneUpTime = m_AirBorneInfo.fAirBorneTime * 0.33f;

@@ -422,13 +422,13 @@ public class GameUnitInfo
 	{
 		// Multiplies in double so large max-HP values keep their precision. For example, 0.5 ×
 		// 123457 gives 61728 after truncation.
-		double fHP = (double)fPercent * (double)GetMaxHP();
+		double fHP = (double)fPercent * GetMaxHP();
 		SetCompulsionHP((long)fHP);
 	}
 
 	public void SetHPByPercent(float fPercent)
 	{
-		double fHP = (double)fPercent * (double)GetMaxHP();
+		double fHP = (double)fPercent * GetMaxHP();
 		SetHP((long)fHP);
 	}
 
@@ -599,17 +599,17 @@ public class GameUnitInfo
 						// Reflection is a basis-point share of the hit, at least 1. A hit of -1000
 						// against 1500 reflects -150. The general reflection takes priority over
 						// the typed ones.
-						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalDmgRefrection * 0.0001f));
+						nDmg = -Math.Max(1, (int)((float)(-iDmg) * m_iAbnormalDmgRefrection * 0.0001f));
 						iReflectType = 0;
 					}
 					else if (m_iAbnormalPhysicalDmgRefrection > 0 && iAbnoramlType == 1)
 					{
-						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalPhysicalDmgRefrection * 0.0001f));
+						nDmg = -Math.Max(1, (int)((float)(-iDmg) * m_iAbnormalPhysicalDmgRefrection * 0.0001f));
 						iReflectType = 1;
 					}
 					else if (m_iAbnormalMagicalDmgRefrection > 0 && iAbnoramlType == 2)
 					{
-						nDmg = -Math.Max(1, (int)((float)(-iDmg) * (float)m_iAbnormalMagicalDmgRefrection * 0.0001f));
+						nDmg = -Math.Max(1, (int)((float)(-iDmg) * m_iAbnormalMagicalDmgRefrection * 0.0001f));
 						iReflectType = 2;
 					}
 					if (nDmg != 0 && pActor != null)
@@ -626,7 +626,7 @@ public class GameUnitInfo
 						// Life steal returns a basis-point share of the damage dealt to the
 						// attacker as a positive value. For example, 2000 on a hit of -500 gives
 						// 100.
-						iBloodHeal = Math.Max(1, (int)((float)(-iDmg) * ((float)pActor.m_iAbnormalBlood * 0.0001f)));
+						iBloodHeal = Math.Max(1, (int)((float)(-iDmg) * (pActor.m_iAbnormalBlood * 0.0001f)));
 						if (iBloodHeal > 0 && pActor != null)
 						{
 							PlayBloodDmg(iBloodHeal, pActor);
@@ -775,7 +775,7 @@ public class GameUnitInfo
 						{
 							// Threat is the damage as a whole-number percent of max HP. For
 							// example, 250 damage against 5000 max gives 5.
-							int iAggravation = (int)((float)(-iDmg) / (float)GetMaxHP() * 100f);
+							int iAggravation = (int)((float)(-iDmg) / GetMaxHP() * 100f);
 							if (pActor.m_iAbnormalTaunt != 0)
 							{
 								// Taunt is divided by 100 in integer math, so taunt values below
@@ -1128,7 +1128,7 @@ public class GameUnitInfo
 			{
 				// Revive HP is a basis-point share of the HP stat. For example, 10000 HP with 3000
 				// gives 3000, capped at max HP and never below 1.
-				int iStat = (int)((float)GetStatus(1) * (pSkill.GetActionBaseParam(iSkillLevel) * 0.0001f));
+				int iStat = (int)(GetStatus(1) * (pSkill.GetActionBaseParam(iSkillLevel) * 0.0001f));
 				if (iStat > GetMaxHP())
 				{
 					SetHP(GetMaxHP());
@@ -1171,7 +1171,7 @@ public class GameUnitInfo
 					{
 						// For example, a 10000 ms cooldown with 2000 takes 2 seconds off, floored
 						// at 0.
-						m_fSkillUseTime[i] -= (float)m_pUseSkill[i].iCoolingTime * 0.001f * pSkill.GetActionBaseParam(iSkillLevel) / 10000f;
+						m_fSkillUseTime[i] -= m_pUseSkill[i].iCoolingTime * 0.001f * pSkill.GetActionBaseParam(iSkillLevel) / 10000f;
 						if (m_fSkillUseTime[i] <= 0f)
 						{
 							m_fSkillUseTime[i] = 0f;
@@ -1181,11 +1181,11 @@ public class GameUnitInfo
 					{
 						if (m_pUseSkill[i].iUseRagePoint > 0)
 						{
-							m_iRagePoint += (int)((float)m_pUseSkill[i].iUseRagePoint * pSkill.GetActionBaseParam(iSkillLevel) / 10000f);
+							m_iRagePoint += (int)(m_pUseSkill[i].iUseRagePoint * pSkill.GetActionBaseParam(iSkillLevel) / 10000f);
 						}
 						if (m_pUseSkill[i].iUseForcePoint > 0)
 						{
-							m_iForcePoint += (int)((float)m_pUseSkill[i].iUseForcePoint * pSkill.GetActionBaseParam(iSkillLevel) / 10000f);
+							m_iForcePoint += (int)(m_pUseSkill[i].iUseForcePoint * pSkill.GetActionBaseParam(iSkillLevel) / 10000f);
 						}
 					}
 				}
@@ -1204,7 +1204,7 @@ public class GameUnitInfo
 		{
 			// The per-frame countdown becomes deltaTime × (1 - rate / 10000). A positive rate
 			// slows cooldowns (5000 means half speed), and a negative rate speeds them up.
-			fCoolTimeAdjust = 0f - Time.deltaTime * (float)m_iAdnormalSkillCooltime / 10000f;
+			fCoolTimeAdjust = 0f - Time.deltaTime * m_iAdnormalSkillCooltime / 10000f;
 		}
 		for (; i < m_pUseSkill.Count; i++)
 		{
@@ -1488,15 +1488,15 @@ public class GameUnitInfo
 			{
 				if (m_pUseSkill[i].iUseRagePoint > 0)
 				{
-					m_iRagePoint = (int)((float)m_pUseSkill[i].iUseRagePoint * fPercent);
+					m_iRagePoint = (int)(m_pUseSkill[i].iUseRagePoint * fPercent);
 				}
 				else if (m_pUseSkill[i].iUseForcePoint > 0)
 				{
-					m_iForcePoint = (int)((float)m_pUseSkill[i].iUseForcePoint * fPercent);
+					m_iForcePoint = (int)(m_pUseSkill[i].iUseForcePoint * fPercent);
 				}
 				else
 				{
-					float fCoolTime = (float)m_pUseSkill[i].iCoolingTime * 0.001f;
+					float fCoolTime = m_pUseSkill[i].iCoolingTime * 0.001f;
 					m_fSkillUseTime[i] = fCoolTime - fCoolTime * fPercent;
 				}
 				break;
@@ -1515,15 +1515,15 @@ public class GameUnitInfo
 			if (m_pUseSkill[i].iUseRagePoint > 0)
 			{
 				// Returns the fraction still missing, from 0 (ready) to 1 (empty).
-				return 1f - Mathf.Min(1f, (float)m_iRagePoint / (float)m_pUseSkill[i].iUseRagePoint);
+				return 1f - Mathf.Min(1f, (float)m_iRagePoint / m_pUseSkill[i].iUseRagePoint);
 			}
 			if (m_pUseSkill[i].iUseForcePoint > 0)
 			{
-				return 1f - Mathf.Min(1f, (float)m_iForcePoint / (float)m_pUseSkill[i].iUseForcePoint);
+				return 1f - Mathf.Min(1f, (float)m_iForcePoint / m_pUseSkill[i].iUseForcePoint);
 			}
 			if (m_fSkillUseTime[i] > 0f)
 			{
-				return m_fSkillUseTime[i] / ((float)m_pUseSkill[i].iCoolingTime * 0.001f);
+				return m_fSkillUseTime[i] / (m_pUseSkill[i].iCoolingTime * 0.001f);
 			}
 			return 0f;
 		}
@@ -1930,7 +1930,7 @@ public class GameUnitInfo
 			float fMinY = vScreenPos.y;
 			Vector3 vPanicStart = m_pNowGameScene.m_pMainCamera.WorldToScreenPoint(m_vecAbnormalPanicStartPoint);
 			Vector3 vMin = new Vector3(40f, fMinY);
-			Vector3 vMax = new Vector3((float)Screen.width - 40f, fMaxY);
+			Vector3 vMax = new Vector3(Screen.width - 40f, fMaxY);
 			List<int> list = new List<int>();
 			for (int i = 0; i < 4; i++)
 			{
@@ -1958,16 +1958,16 @@ public class GameUnitInfo
 			switch (index)
 			{
 			case 0:
-				vScreenPt = new Vector2(fBoxX, fBoxY + fBoxH * (float)UnityEngine.Random.Range(0, 6) / 5f);
+				vScreenPt = new Vector2(fBoxX, fBoxY + fBoxH * UnityEngine.Random.Range(0, 6) / 5f);
 				break;
 			case 1:
-				vScreenPt = new Vector2(fBoxX + fBoxW * (float)UnityEngine.Random.Range(0, 6) / 5f, fBoxY);
+				vScreenPt = new Vector2(fBoxX + fBoxW * UnityEngine.Random.Range(0, 6) / 5f, fBoxY);
 				break;
 			case 2:
-				vScreenPt = new Vector2(fBoxX + fBoxW, fBoxY + fBoxH * (float)UnityEngine.Random.Range(0, 6) / 5f);
+				vScreenPt = new Vector2(fBoxX + fBoxW, fBoxY + fBoxH * UnityEngine.Random.Range(0, 6) / 5f);
 				break;
 			case 3:
-				vScreenPt = new Vector2(fBoxX + fBoxW * (float)UnityEngine.Random.Range(0, 6) / 5f, fBoxY + fBoxH);
+				vScreenPt = new Vector2(fBoxX + fBoxW * UnityEngine.Random.Range(0, 6) / 5f, fBoxY + fBoxH);
 				break;
 			}
 			m_iAbnormalPanicRandomPointIdx[m_iAbnormalPanicRandomPointCnt % 4] = index;
@@ -1990,7 +1990,7 @@ public class GameUnitInfo
 				// Use-type-3 skills always land at their full range in the aimed direction,
 				// however close the aim was.
 				float fAngle = m_pBattleMgr.AbsRot(m_pControlGameUnit.RotateTowardsPosition(new Vector3(fSkillX, 0f, fSkillZ)) - 90f);
-				float fUseDist = (float)m_pUseSkill[iSkill].iUseDistance * 0.01f;
+				float fUseDist = m_pUseSkill[iSkill].iUseDistance * 0.01f;
 				fSkillX = m_fPosX + Mathf.Cos(fAngle * ((float)Math.PI / 180f)) * fUseDist;
 				fSkillZ = m_fPosZ - Mathf.Sin(fAngle * ((float)Math.PI / 180f)) * fUseDist;
 			}
@@ -2040,7 +2040,7 @@ public class GameUnitInfo
 			fBodySize += pHitter.m_fBodySize;
 		}
 		fDist = Vector2.Distance(vMyPos, new Vector2(fPosX, fPosZ));
-		float fUseDist = (float)pSkill.iUseDistance * 0.01f;
+		float fUseDist = pSkill.iUseDistance * 0.01f;
 		// The reach counts the target's body size plus the skill range in hundredths. For example,
 		// body 0.5 and range 150 give 2.0.
 		float fReach = fBodySize + fUseDist;
@@ -2209,7 +2209,7 @@ public class GameUnitInfo
 		m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_iTarget = iTargetID;
 		m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_fTargetPosX = fX;
 		m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_fTargetPosZ = fZ;
-		m_fActionEndTime = (float)m_pUseSkill[iSkill].iCastingTime * 0.001f;
+		m_fActionEndTime = m_pUseSkill[iSkill].iCastingTime * 0.001f;
 		if (m_pControlGameUnit != null)
 		{
 			m_pControlGameUnit.PlayCasting(m_pUseSkill[iSkill], iTargetID, fX, fZ);
@@ -2356,8 +2356,8 @@ public class GameUnitInfo
 
 	public bool GetSkillanimTime(int iSkill, out float fAniTime, out float fDelayTime)
 	{
-		fAniTime = (float)m_pUseSkill[iSkill].iAnimationTime * 0.001f;
-		fDelayTime = (float)m_pUseSkill[iSkill].iDelayTime * 0.001f;
+		fAniTime = m_pUseSkill[iSkill].iAnimationTime * 0.001f;
+		fDelayTime = m_pUseSkill[iSkill].iDelayTime * 0.001f;
 		if (m_fAbnormalAttackSpeed != 0f)
 		{
 			// Attack speed is a fraction that shortens both times. For example, 0.25 turns 1.0 s
@@ -2988,7 +2988,7 @@ public class GameUnitInfo
 		{
 			// Duration comes from the skill's holding time in ms. Additional data gives the time
 			// in seconds instead.
-			sBuffInfo.fBuffRemainTime = (float)sBuffInfo.pBuffSkill.GetHoldingTime(iSkillLevel) * 0.001f;
+			sBuffInfo.fBuffRemainTime = sBuffInfo.pBuffSkill.GetHoldingTime(iSkillLevel) * 0.001f;
 		}
 		else
 		{
@@ -3266,7 +3266,7 @@ public class GameUnitInfo
 			case 49:
 				AddAbnomalStat(2, param3);
 				AddAbnomalStat(4, param3);
-				m_fAbnormalAttackSpeed += (float)param4 * 0.0001f;
+				m_fAbnormalAttackSpeed += param4 * 0.0001f;
 				m_DebuffFlag[9] = true;
 				break;
 			case 20:
@@ -3356,7 +3356,7 @@ public class GameUnitInfo
 					AddAbnomalStat(4, iBonus);
 					break;
 				case 88:
-					m_fAbnormalAttackSpeed += (float)iBonus * 0.0001f;
+					m_fAbnormalAttackSpeed += iBonus * 0.0001f;
 					break;
 				}
 				break;
@@ -3376,10 +3376,10 @@ public class GameUnitInfo
 				m_iAbnormalDoubleEdgedeSwordMagicalDefence = param4;
 				break;
 			case 18:
-				m_fAbnormalAttackSpeed += (float)param3 * 0.0001f;
+				m_fAbnormalAttackSpeed += param3 * 0.0001f;
 				break;
 			case 19:
-				m_fAbnormalMoveSpeed += (float)param3 * 0.0001f;
+				m_fAbnormalMoveSpeed += param3 * 0.0001f;
 				break;
 			case 17:
 				m_iAbnormalAutoSkillUseRate += param3;
@@ -3553,7 +3553,7 @@ public class GameUnitInfo
 			}
 			// The tick interval is holding time divided by tick count. For example, 5000 ms over 5
 			// ticks is 1 s.
-			sBuffInfo3.fBuffPlayTime = (float)sBuffInfo3.pBuffSkill.GetHoldingTime(sBuffInfo3.iSkillLevel) * 0.001f / (float)sBuffInfo3.pBuffSkill.iHoldingCount;
+			sBuffInfo3.fBuffPlayTime = sBuffInfo3.pBuffSkill.GetHoldingTime(sBuffInfo3.iSkillLevel) * 0.001f / sBuffInfo3.pBuffSkill.iHoldingCount;
 			sBuffInfo3.iBuffHoldingCount++;
 		}
 	}
@@ -3673,8 +3673,8 @@ public class GameUnitInfo
 				if (m_pUseSkill[iSkill] != null && (m_pUseSkill[iSkill].bySkillType == 2 || m_pUseSkill[iSkill].bySkillType == 3))
 				{
 					m_iRaidBossSelectSkill = iSkill;
-					m_fRaidBossSkillTime = (float)m_pUseSkill[iSkill].iCoolingTime * 0.001f;
-					m_fSkillUseTime[iSkill] = (float)m_pUseSkill[iSkill].iCoolingTime * 0.001f;
+					m_fRaidBossSkillTime = m_pUseSkill[iSkill].iCoolingTime * 0.001f;
+					m_fSkillUseTime[iSkill] = m_pUseSkill[iSkill].iCoolingTime * 0.001f;
 					break;
 				}
 				iSkill++;
@@ -3778,7 +3778,7 @@ public class GameUnitInfo
 			pSkill = m_pUseSkill[m_iRaidBossSelectSkill];
 			if (pSkill != null)
 			{
-				float fCoolTime = (float)pSkill.iCoolingTime * 0.001f;
+				float fCoolTime = pSkill.iCoolingTime * 0.001f;
 				// Progress toward the committed skill: 0 right after the pick, 1 when due.
 				fSkillPercent = (fCoolTime - m_fRaidBossSkillTime) / fCoolTime;
 			}
@@ -3912,7 +3912,7 @@ public class GameUnitInfo
 		}
 		// The buff change is in basis points of the base. For example, base 500 with +2000 gives
 		// 600.
-		return iBaseStat + (int)((float)iBaseStat * ((float)abnormalStat * 0.0001f));
+		return iBaseStat + (int)(iBaseStat * (abnormalStat * 0.0001f));
 	}
 
 	public void SetOriginStatus(int iStatusType, int iStat)
@@ -3975,7 +3975,7 @@ public class GameUnitInfo
 			// Without additional data, distance is the action parameter in hundredths and time is
 			// holding time in ms. Up and down phases each get 33% of the total.
 			fDist = pSkill.GetActionBaseParam(iSkillLevel) * 0.01f;
-			fTime = (float)pSkill.GetHoldingTime(iSkillLevel) * 0.001f;
+			fTime = pSkill.GetHoldingTime(iSkillLevel) * 0.001f;
 		}
 		else
 		{

@@ -23,7 +23,7 @@ public class JPPacketInviteLineFriendListReq : JPPacket
     //Set
     public void Set(JPPacketInviteLineFriendListReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
 
 
     }
@@ -97,7 +97,7 @@ public class JPPacketInviteLineFriendListAck : JPPacket
         int i = 0;
 
 
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_Flag = pIn.m_Flag;
         this.m_DataCount = pIn.m_DataCount;
         if (m_Data == null) { m_Data = new LINE_FRIEND_DATA[10]; }

@@ -26,7 +26,7 @@ public class JPPacketInviteLineFriendReq : JPPacket
     //Set
     public void Set(JPPacketInviteLineFriendReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_FriendAccountID = pIn.m_FriendAccountID;
 
 
@@ -98,7 +98,7 @@ public class JPPacketInviteLineFriendAck : JPPacket
     //Set
     public void Set(JPPacketInviteLineFriendAck pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_FriendAccountID = pIn.m_FriendAccountID;
         this.m_Reward = pIn.m_Reward;
 

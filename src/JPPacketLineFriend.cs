@@ -23,7 +23,7 @@ public class JPPacketLineFriendListReq : JPPacket
     //Set
     public void Set(JPPacketLineFriendListReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
 
 
     }
@@ -100,7 +100,7 @@ public class JPPacketLineFriendListAck : JPPacket
         int i = 0;
 
 
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_Flag = pIn.m_Flag;
         this.m_DataCount = pIn.m_DataCount;
         if (m_Data == null) { m_Data = new LINE_FRIEND_DATA[10]; }

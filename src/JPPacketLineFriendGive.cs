@@ -25,7 +25,7 @@ public class JPPacketLineFriendGiveReq : JPPacket
     //Set
     public void Set(JPPacketLineFriendGiveReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_FriendAccountID = pIn.m_FriendAccountID;
 
 
@@ -94,7 +94,7 @@ public class JPPacketLineFriendGiveAck : JPPacket
     //Set
     public void Set(JPPacketLineFriendGiveAck pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_FriendAccountID = pIn.m_FriendAccountID;
         this.m_GiveFlag = pIn.m_GiveFlag;
 

@@ -48,7 +48,7 @@ public class JPPacketMissionPackageDataAck : JPPacket
         int i = 0;
 
 
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_DataCount = pIn.m_DataCount;
         if (m_Data == null) { m_Data = new MISSION_PACKAGE_DATA[50]; }
         for (i = 0; i < 50; i++)
@@ -141,7 +141,7 @@ public class JPPacketMissionPackageReceiveReq : JPPacket
     //Set
     public void Set(JPPacketMissionPackageReceiveReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_Group = pIn.m_Group;
         this.m_Index = pIn.m_Index;
 
@@ -226,7 +226,7 @@ public class JPPacketMissionPackageReceiveAck : JPPacket
         int i = 0;
 
 
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_DataCount = pIn.m_DataCount;
         if (m_Data == null) { m_Data = new ITEM_BASE_DATA[50]; }
         for (i = 0; i < 50; i++)

@@ -42,7 +42,7 @@ public class JPPacketTimeLineReq : JPPacket
     //Set
     public void Set(JPPacketTimeLineReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_FeedNo = pIn.m_FeedNo;
         this.m_Object = pIn.m_Object;
         this.m_Title = pIn.m_Title;
@@ -122,7 +122,7 @@ public class JPPacketTimeLineAck : JPPacket
     //Set
     public void Set(JPPacketTimeLineAck pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
 
 
     }

@@ -1221,7 +1221,7 @@ public class	JPPacketWorldArenaBanReq : JPPacket
 			m_CharacterTID = new int[3];
 		for( i_cnt = 0 ; i_cnt < 3 ; ++i_cnt )
 		{
-			MUtil.Write ( Write, (( i_cnt < m_CharacterTID.Length ) ? m_CharacterTID[i_cnt] : (int)0), iOffset );
+			MUtil.Write ( Write, (( i_cnt < m_CharacterTID.Length ) ? m_CharacterTID[i_cnt] : 0), iOffset );
 			iOffset += 4;
 		}
 
@@ -1239,7 +1239,7 @@ public class	JPPacketWorldArenaBanReq : JPPacket
 			m_CharacterTID = new int[3];
 		for( i_cnt = 0 ; i_cnt < 3 ; ++i_cnt )
 		{
-			m_CharacterTID[i_cnt] = ( i_cnt < pIn.m_CharacterTID.Length ) ? pIn.m_CharacterTID[i_cnt] : (int)0;
+			m_CharacterTID[i_cnt] = ( i_cnt < pIn.m_CharacterTID.Length ) ? pIn.m_CharacterTID[i_cnt] : 0;
 		}
 	}
 

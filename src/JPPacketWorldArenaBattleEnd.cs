@@ -24,7 +24,7 @@ public class JPPacketWorldArenaBattleEndReq : JPPacket
     //Set
     public void Set(JPPacketWorldArenaBattleEndReq pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
 
 
     }
@@ -115,7 +115,7 @@ public class JPPacketWorldArenaBattleEndAck : JPPacket
     //Set
     public void Set(JPPacketWorldArenaBattleEndAck pIn)
     {
-        base.Set((JPPacket)pIn);
+        base.Set(pIn);
         this.m_Score = pIn.m_Score;
         this.m_Rank = pIn.m_Rank;
         this.m_Grade = pIn.m_Grade;

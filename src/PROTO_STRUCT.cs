@@ -10,9 +10,9 @@ public struct PRICE_DATA
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_Type,iOffset);
+		MUtil.Write(Write,m_Type,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_Amount,iOffset);
+		MUtil.Write(Write,m_Amount,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -53,9 +53,9 @@ public struct DB_LIMITPACKAGE_DATA
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_Type,iOffset);
+		MUtil.Write(Write,m_Type,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_PackageID,iOffset);
+		MUtil.Write(Write,m_PackageID,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -93,9 +93,9 @@ public struct DB_DAILYPACKAGE_DATA
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_PackageID,iOffset);
+		MUtil.Write(Write,m_PackageID,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_BuyCount,iOffset);
+		MUtil.Write(Write,m_BuyCount,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -143,9 +143,9 @@ public struct DB_FRIEND_DATA
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(long)m_FriendAccountUID,iOffset);
+		MUtil.Write(Write,m_FriendAccountUID,iOffset);
 		iOffset += sizeof(long);
-		MUtil.Write(Write,(int)m_FriendUserLevel,iOffset);
+		MUtil.Write(Write,m_FriendUserLevel,iOffset);
 		iOffset += sizeof(int);
 		// The offset moves a full 64 bytes even for a short or empty nickname.
 		MUtil.WriteString(Write,m_FriendNickName,iOffset,64);
@@ -154,20 +154,20 @@ public struct DB_FRIEND_DATA
 		// must equal what its Write produces.
 		m_LeaderSlot.Write(Write,iOffset);
 		iOffset += m_LeaderSlot.Size();
-		MUtil.Write(Write,(int)m_ConquestTID,iOffset);
+		MUtil.Write(Write,m_ConquestTID,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_RecvGivePoint,iOffset);
+		MUtil.Write(Write,m_RecvGivePoint,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_RecvHelpPoint,iOffset);
+		MUtil.Write(Write,m_RecvHelpPoint,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(long)m_GiveTime,iOffset);
+		MUtil.Write(Write,m_GiveTime,iOffset);
 		iOffset += sizeof(long);
-		MUtil.Write(Write,(long)m_HelpTime,iOffset);
+		MUtil.Write(Write,m_HelpTime,iOffset);
 		iOffset += sizeof(long);
-		MUtil.Write(Write,(long)m_LoginTime,iOffset);
+		MUtil.Write(Write,m_LoginTime,iOffset);
 		iOffset += sizeof(long);
 		// A single raw byte with no conversion. This is the last byte of the record.
-		Write[iOffset] = (byte)m_State;
+		Write[iOffset] = m_State;
 		iOffset += sizeof(byte);
 		return iOffset;
 	}
@@ -193,7 +193,7 @@ public struct DB_FRIEND_DATA
 		iOffset += sizeof(long);
 		m_FriendUserLevel = System.BitConverter.ToInt32(Read,iOffset);
 		iOffset += sizeof(int);
-		m_FriendNickName= MUtil.ReadString(Read,(int)iOffset,64);
+		m_FriendNickName= MUtil.ReadString(Read,iOffset,64);
 		iOffset += 64;
 		m_LeaderSlot.Read(Read,iOffset);
 		iOffset += m_LeaderSlot.Size();
@@ -245,9 +245,9 @@ public struct DB_GUARDIAN_DATA
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		Write[iOffset] = (byte)m_Level;
+		Write[iOffset] = m_Level;
 		iOffset += sizeof(byte);
-		Write[iOffset] = (byte)m_SlotNumber;
+		Write[iOffset] = m_SlotNumber;
 		iOffset += sizeof(byte);
 		return iOffset;
 	}
@@ -294,9 +294,9 @@ public struct DB_POST_DATA
 	{
 		int i = 0;
 
-		MUtil.Write(Write,(long)m_UID,iOffset);
+		MUtil.Write(Write,m_UID,iOffset);
 		iOffset += sizeof(long);
-		Write[iOffset] = (byte)m_Tag;
+		Write[iOffset] = m_Tag;
 		iOffset += sizeof(byte);
 		MUtil.WriteString(Write,m_SenderNickName,iOffset,64);
 		iOffset += 64;
@@ -311,7 +311,7 @@ public struct DB_POST_DATA
 		// Exactly nine ids are written. An array shorter than nine throws, and entries past nine
 		// are ignored.
 		for(i = 0;i < 9;++i) {
-			MUtil.Write(Write,(int)m_ItemTID[i],iOffset);
+			MUtil.Write(Write,m_ItemTID[i],iOffset);
 			iOffset += sizeof(int);
 		}
 
@@ -321,12 +321,12 @@ public struct DB_POST_DATA
 		// The counts follow all nine ids rather than alternating with them. Index i here pairs
 		// with m_ItemTID[i].
 		for(i = 0;i < 9;++i) {
-			MUtil.Write(Write,(int)m_ItemCount[i],iOffset);
+			MUtil.Write(Write,m_ItemCount[i],iOffset);
 			iOffset += sizeof(int);
 		}
-		MUtil.Write(Write,(long)m_RemoveTime,iOffset);
+		MUtil.Write(Write,m_RemoveTime,iOffset);
 		iOffset += sizeof(long);
-		Write[iOffset] = (byte)m_State;
+		Write[iOffset] = m_State;
 		iOffset += sizeof(byte);
 		return iOffset;
 	}
@@ -363,9 +363,9 @@ public struct DB_POST_DATA
 		iOffset += sizeof(long);
 		m_Tag =Read[iOffset];
 		iOffset += sizeof(byte);
-		m_SenderNickName= MUtil.ReadString(Read,(int)iOffset,64);
+		m_SenderNickName= MUtil.ReadString(Read,iOffset,64);
 		iOffset += 64;
-		m_Text= MUtil.ReadString(Read,(int)iOffset,256);
+		m_Text= MUtil.ReadString(Read,iOffset,256);
 		iOffset += 256;
 
 		// Reusing an existing array means a struct read twice keeps the same array instance.
@@ -428,9 +428,9 @@ public struct DB_SHOP_POST_DATA
 	{
 		int i = 0;
 
-		MUtil.Write(Write,(long)m_UID,iOffset);
+		MUtil.Write(Write,m_UID,iOffset);
 		iOffset += sizeof(long);
-		Write[iOffset] = (byte)m_Tag;
+		Write[iOffset] = m_Tag;
 		iOffset += sizeof(byte);
 		MUtil.WriteString(Write,m_SenderNickName,iOffset,64);
 		iOffset += 64;
@@ -441,7 +441,7 @@ public struct DB_SHOP_POST_DATA
 			m_ItemTID = new int[9];
 		}
 		for(i = 0;i < 9;++i) {
-			MUtil.Write(Write,(int)m_ItemTID[i],iOffset);
+			MUtil.Write(Write,m_ItemTID[i],iOffset);
 			iOffset += sizeof(int);
 		}
 
@@ -449,12 +449,12 @@ public struct DB_SHOP_POST_DATA
 			m_ItemCount = new int[9];
 		}
 		for(i = 0;i < 9;++i) {
-			MUtil.Write(Write,(int)m_ItemCount[i],iOffset);
+			MUtil.Write(Write,m_ItemCount[i],iOffset);
 			iOffset += sizeof(int);
 		}
-		MUtil.Write(Write,(long)m_RemoveTime,iOffset);
+		MUtil.Write(Write,m_RemoveTime,iOffset);
 		iOffset += sizeof(long);
-		Write[iOffset] = (byte)m_State;
+		Write[iOffset] = m_State;
 		iOffset += sizeof(byte);
 		return iOffset;
 	}
@@ -489,9 +489,9 @@ public struct DB_SHOP_POST_DATA
 		iOffset += sizeof(long);
 		m_Tag =Read[iOffset];
 		iOffset += sizeof(byte);
-		m_SenderNickName= MUtil.ReadString(Read,(int)iOffset,64);
+		m_SenderNickName= MUtil.ReadString(Read,iOffset,64);
 		iOffset += 64;
-		m_Text= MUtil.ReadString(Read,(int)iOffset,256);
+		m_Text= MUtil.ReadString(Read,iOffset,256);
 		iOffset += 256;
 
 		if( m_ItemTID == null ) {
@@ -545,15 +545,15 @@ public struct LINE_COIN
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_TotalCoin,iOffset);
+		MUtil.Write(Write,m_TotalCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_RealCoin,iOffset);
+		MUtil.Write(Write,m_RealCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_BonusCoin,iOffset);
+		MUtil.Write(Write,m_BonusCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_CpFreeCoin,iOffset);
+		MUtil.Write(Write,m_CpFreeCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_FreeCoin,iOffset);
+		MUtil.Write(Write,m_FreeCoin,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -606,13 +606,13 @@ public struct LINE_COIN_DESC
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_RealCoin,iOffset);
+		MUtil.Write(Write,m_RealCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_BonusCoin,iOffset);
+		MUtil.Write(Write,m_BonusCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_CpFreeCoin,iOffset);
+		MUtil.Write(Write,m_CpFreeCoin,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_NotUsedCoin,iOffset);
+		MUtil.Write(Write,m_NotUsedCoin,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -658,9 +658,9 @@ public struct CONTENTS_DESC
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_Contents,iOffset);
+		MUtil.Write(Write,m_Contents,iOffset);
 		iOffset += sizeof(int);
-		MUtil.Write(Write,(int)m_OnOff,iOffset);
+		MUtil.Write(Write,m_OnOff,iOffset);
 		iOffset += sizeof(int);
 		return iOffset;
 	}
@@ -698,7 +698,7 @@ public struct LINE_INVITEFRIEND
 	//==================================
 	public int Write(byte[] Write,int iOffset)
 	{
-		MUtil.Write(Write,(int)m_Idx,iOffset);
+		MUtil.Write(Write,m_Idx,iOffset);
 		iOffset += sizeof(int);
 		MUtil.WriteString(Write,m_UserID,iOffset,40);
 		iOffset += 40;
@@ -713,7 +713,7 @@ public struct LINE_INVITEFRIEND
 	{
 		m_Idx = System.BitConverter.ToInt32(Read,iOffset);
 		iOffset += sizeof(int);
-		m_UserID= MUtil.ReadString(Read,(int)iOffset,40);
+		m_UserID= MUtil.ReadString(Read,iOffset,40);
 		iOffset += 40;
 		return iOffset;
 	}
@@ -766,13 +766,13 @@ public struct GROWTHY
 	}
 	public int Read(byte[] Read,int iOffset)
 	{
-		m_ItemID= MUtil.ReadString(Read,(int)iOffset,20);
+		m_ItemID= MUtil.ReadString(Read,iOffset,20);
 		iOffset += 20;
-		m_GrowthyCoinType= MUtil.ReadString(Read,(int)iOffset,6);
+		m_GrowthyCoinType= MUtil.ReadString(Read,iOffset,6);
 		iOffset += 6;
-		m_GrowthyMoneyCode= MUtil.ReadString(Read,(int)iOffset,30);
+		m_GrowthyMoneyCode= MUtil.ReadString(Read,iOffset,30);
 		iOffset += 30;
-		m_GrowthyCodeDetail= MUtil.ReadString(Read,(int)iOffset,20);
+		m_GrowthyCodeDetail= MUtil.ReadString(Read,iOffset,20);
 		iOffset += 20;
 		m_UseCoin.Read(Read,iOffset);
 		iOffset += m_UseCoin.Size();

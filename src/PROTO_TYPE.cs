@@ -64,7 +64,7 @@ public class JPPacketAccountTokenReq : JPPacket
 	{
 		iOffset += base.Read(Read,iOffset);
 
-		m_AccountToken= MUtil.ReadString(Read,(int)iOffset,512);
+		m_AccountToken= MUtil.ReadString(Read,iOffset,512);
 		iOffset += 512;
 
 		return iOffset;
@@ -99,7 +99,7 @@ public class JPPacketAccountTokenAck : JPPacket
 		iOffset += base.Write(Write,iOffset);
 		MUtil.WriteString(Write,m_AccountID,iOffset,40);
 		iOffset += 40;
-		Write[iOffset] = (byte)m_UserType;
+		Write[iOffset] = m_UserType;
 		iOffset += sizeof(byte);
 		MUtil.WriteString(Write,m_UserID,iOffset,40);
 		iOffset += 40;
@@ -118,11 +118,11 @@ public class JPPacketAccountTokenAck : JPPacket
 	{
 		iOffset += base.Read(Read,iOffset);
 
-		m_AccountID= MUtil.ReadString(Read,(int)iOffset,40);
+		m_AccountID= MUtil.ReadString(Read,iOffset,40);
 		iOffset += 40;
 		m_UserType =Read[iOffset];
 		iOffset += sizeof(byte);
-		m_UserID= MUtil.ReadString(Read,(int)iOffset,40);
+		m_UserID= MUtil.ReadString(Read,iOffset,40);
 		iOffset += 40;
 
 		return iOffset;

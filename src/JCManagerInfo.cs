@@ -36,7 +36,7 @@ public class JCItemCharacter
 	/// <summary> 플레이 슬롯 배치의 유닛넘버 반환 </summary>
 	public int GetSlotUnitNumber(EPlaySlotType eType)
 	{
-		return (int)m_PlaySlot[(int)eType];
+		return m_PlaySlot[(int)eType];
 	}
 };
 

@@ -912,7 +912,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
         JPPacketEventDungeonDataAck pPacket = ((JPPacketEventDungeonDataAck)Packet);
 
-        m_EventStageID = (Int16)pPacket.m_EventDungeonStage;
+        m_EventStageID = pPacket.m_EventDungeonStage;
         // The remaining time becomes an absolute tick deadline at the moment of receipt.
         m_EventStageLeaveTime = JCNetworkManager.Instance.GetNowTicks() + pPacket.m_EventDungeonTime;
     }
@@ -968,7 +968,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         }
 
         // The server reports the highest opened stage, and the next start request builds on it.
-        m_EventStageID = (Int16)pPacket.m_OpenEventDungeonStage;
+        m_EventStageID = pPacket.m_OpenEventDungeonStage;
 
         m_iEndGameScore = pPacket.m_Score;
 

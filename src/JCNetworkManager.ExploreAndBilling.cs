@@ -250,7 +250,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     public void SendExploreStatusReq(JCCallbackFunc pFunc)
     {
         JPPacketExploreStatusReq PktReq = new JPPacketExploreStatusReq();
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
 
         // Ensures all five ship entries exist before the reply arrives, so UI reading them
         // meanwhile does not hit null.
@@ -309,7 +309,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
         JPPacketExploreBattleRecordReq PktReq = new JPPacketExploreBattleRecordReq();
         PktReq.m_Page = iPage;
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
     }
 
     public void RecvExploreBattleRecordAck(JPPacket Packet)
@@ -331,7 +331,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
         JPPacketExploreBattleRecordDetailReq PktReq = new JPPacketExploreBattleRecordDetailReq();
         PktReq.m_RecordIndex    = iIndex;
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
     }
 
     public void RecvExploreBattleRecordDetailAck(JPPacket Packet)
@@ -356,7 +356,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         // retire battle read this state to pick the battle type.
         m_pExploreSearchData.eNowSeach = ExploreSearchData.eSearchType.SearchNone;
         PktReq.m_AreaType = AreaType;
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
     }
 
     public void RecvExploreSearchAck(JPPacket Packet)
@@ -441,7 +441,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         PktReq.m_HourType = HourType;
         PktReq.m_FriendAccountUID = FriendAccountUID;
         PktReq.m_BattlePower = BattlePower;
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
 
     }
 
@@ -460,7 +460,7 @@ public partial class JCNetworkManager : JCNetworkSocket
 
         m_pExploreEndReward = null;
 
-        this.Send(pFunc, (JPPacket)PktReq, false);
+        this.Send(pFunc, PktReq, false);
     }
 
     public void RecvExploreEndVoyageAck(JPPacket Packet)
@@ -531,7 +531,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             PktReq.m_Slot[character_slot - 1] = pCharacter.m_TID;
         }
 
-        this.Send(Func, (JPPacket)PktReq, false);
+        this.Send(Func, PktReq, false);
     }
 
     public void RecvExploreShipSlotAck(JPPacket Packet)
@@ -583,7 +583,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             PktReq.m_BattleType = 1;
         }
 
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 
     public void RecvExploreStartBattleAck(JPPacket Packet)
@@ -606,7 +606,7 @@ public partial class JCNetworkManager : JCNetworkSocket
     public void SendRechargeExplorePointReq(JCCallbackFunc Func)
     {
         JPPacketRechargeExplorePointReq PktReq = new JPPacketRechargeExplorePointReq();
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 
     public void RecvRechargeExplorePointAck(JPPacket Packet)
@@ -630,7 +630,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             PktReq.m_BattleType = 1;
         }
 
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 
     public void RecvExploreEndBattleAck(JPPacket Packet)
@@ -679,7 +679,7 @@ public partial class JCNetworkManager : JCNetworkSocket
             PktReq.m_BattleType = 1;
         }
 
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 
     public void RecvExploreRetireBattleAck(JPPacket Packet)
@@ -696,7 +696,7 @@ public partial class JCNetworkManager : JCNetworkSocket
         JPPacketRankRecordReq PktReq = new JPPacketRankRecordReq();
         PktReq.m_RankType = iRankType;
         PktReq.m_Page = iPage;
-        this.Send(Func, (JPPacket)PktReq, false);       
+        this.Send(Func, PktReq, false);       
     }
 
     public void RecvRankRecordAck(JPPacket Packet)
@@ -786,14 +786,14 @@ public partial class JCNetworkManager : JCNetworkSocket
     {
         JPPacketDailyConnectionRewardReq PktReq = new JPPacketDailyConnectionRewardReq();
         PktReq.m_ConnectionRewardIndex = iIndex;
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 
     public void SendEventAchievementCompleteReq(int iTID, JCCallbackFunc Func)
     {
         JPPacketEventAchievementCompleteReq PktReq = new JPPacketEventAchievementCompleteReq();
         PktReq.m_EventAchievementTID    = iTID;
-        this.Send(Func, (JPPacket)PktReq, false);
+        this.Send(Func, PktReq, false);
     }
 
     public void RecvEventAchievementCompleteAck(JPPacket Packet)
@@ -840,6 +840,6 @@ public partial class JCNetworkManager : JCNetworkSocket
         JPPacketEventItemBuyReq PktReq = new JPPacketEventItemBuyReq();
         PktReq.m_EventID = iEventID;
         PktReq.m_ItemIdx = iItemIdx;
-        this.Send(Func, (JPPacket)PktReq, false);        
+        this.Send(Func, PktReq, false);        
     }
 }

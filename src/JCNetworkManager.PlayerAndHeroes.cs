@@ -94,11 +94,11 @@ public partial class JCNetworkManager : JCNetworkSocket
 		// Bit 0 of the option flags holds the push alarm setting.
 		if ((m_GameOption & 1) == 0)
 		{
-			return (byte)0;
+			return 0;
 		}
 		else
 		{
-			return (byte)1;
+			return 1;
 		}
 	}
 	public void RecvTutorialDataAck(JPPacket Packet)

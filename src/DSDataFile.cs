@@ -45,7 +45,7 @@ public class DSDataFile
     public void SetData(byte[] bytes)
     {
         this.m_ReadSuccess = true;
-        this.iFileSize = (int)bytes.Length;
+        this.iFileSize = bytes.Length;
         this.bAcessSuccess = true;
         this.byTempArray = new byte[this.iFileSize];
         for (int i = 0; i < this.iFileSize; i++)
@@ -97,7 +97,7 @@ public class DSDataFile
 
     public void ReadNumber(out long iResult)
     {
-        iResult = (long)0;
+        iResult = 0;
         if (!this.m_ReadSuccess)
         {
             return;
@@ -185,7 +185,7 @@ public class DSDataFile
             return null;
         }
         this.byTempArray = this.byWriteTempList.ToArray();
-        this.iFileSize = (int)this.byTempArray.Length;
+        this.iFileSize = this.byTempArray.Length;
         return this.byTempArray;
     }
 }

@@ -86,7 +86,7 @@ public class JCEquipmentLevelData {
     /// </summary>
     public int GetExp(EItemRankType id) {
         short heroType = (short)id;
-        if ((int)this.iExpMax.Length > heroType) {
+        if (this.iExpMax.Length > heroType) {
             return this.iExpMax[heroType];
         }
         return 0;
@@ -97,7 +97,7 @@ public class JCEquipmentLevelData {
             return 0;
         }
         // Items with no required level use the per-rarity table, while the rest use iExpLagacy.
-        if (pData.iReqLevel <= (short)0) {
+        if (pData.iReqLevel <= 0) {
             return this.GetExp((EItemRankType)pData.iRare);
         }
         return this.iExpLagacy;
@@ -250,8 +250,8 @@ public class ItemBase {
         int num = DataManager.Instance().GetGradeIconIndex(grade);
         // An index past the table is clamped to the last color; an index of 0 or below would read
         // out of range.
-        if (num - 1 >= (int)strArray.Length) {
-            num = (int)strArray.Length;
+        if (num - 1 >= strArray.Length) {
+            num = strArray.Length;
         }
         return string.Concat(strArray[num - 1], itemDatas.pItemName);
     }

@@ -564,7 +564,7 @@ public partial class DataManager : MonoBehaviour
 		{
 			// A value of 1 in m_Requirement marks a slot that is already filled; only empty slots
 			// are checked for a usable material.
-			if( pServer.m_Requirement[j] == (byte)1 )
+			if( pServer.m_Requirement[j] == 1 )
 				continue;
 
 			if( pServer.m_Grade-1 < 0 || pServer.m_Grade > 21 )
@@ -608,7 +608,7 @@ public partial class DataManager : MonoBehaviour
 		int j = 0;
 		for( j = 0 ; j < 6 ; ++j )
 		{
-			if( pServer.m_Requirement[j] == (byte)1 )
+			if( pServer.m_Requirement[j] == 1 )
 				continue;
 			
 			JCItemMaterial pMaterial = null;
@@ -647,7 +647,7 @@ public partial class DataManager : MonoBehaviour
 			// The required count is indexed by current rarity; rarity 5 and above cannot go
 			// higher, so the method returns false.
 			if( pServer.m_Rare < 5 )
-				iUpRareCount =  pReq.m_ReqCount[(int)pServer.m_Rare];
+				iUpRareCount =  pReq.m_ReqCount[pServer.m_Rare];
 			else
 				return false;
 		}
@@ -1117,7 +1117,7 @@ public partial class DataManager : MonoBehaviour
             }
             else
             {
-                codepoint = (int)str[i];
+                codepoint = str[i];
             }
 
             /* Check the codepoint */

@@ -831,12 +831,12 @@ public partial class DataManager : MonoBehaviour{
 			
 			// Extended stat must be zero index based.
             // 캐릭터의 그 확장 스탯은 0 index 부터 시작
-			if (iAttackExtend > 0) { if (ii == 1 || ii == 3) { iStat[ii] = (int)((float)iStat[ii] * (float)iAttackExtend * 0.0001f); } }
-			if (iDefExtend    > 0) { if (ii == 2 || ii == 4) { iStat[ii] = (int)((float)iStat[ii] * (float)iDefExtend    * 0.0001f); } }
+			if (iAttackExtend > 0) { if (ii == 1 || ii == 3) { iStat[ii] = (int)((float)iStat[ii] * iAttackExtend * 0.0001f); } }
+			if (iDefExtend    > 0) { if (ii == 2 || ii == 4) { iStat[ii] = (int)((float)iStat[ii] * iDefExtend    * 0.0001f); } }
 		}
 		if (iHPExtend > 0) 
 		{
-			iStat[0] = (int)((float)iStat[0] * (float)iHPExtend * 0.0001f);
+			iStat[0] = (int)((float)iStat[0] * iHPExtend * 0.0001f);
 			// HP is kept at least 1 after scaling, so a small extend value cannot leave a
 			// character with zero HP.
 			if (iStat[0] <= 0) { iStat[0] = 1; }
@@ -856,12 +856,12 @@ public partial class DataManager : MonoBehaviour{
 			// item id comes from the row for this grade.
 			for (ii = 0; ii < 6; ii++)
 			{
-    			if (pReqItemHave[ii] == (byte)0)
+    			if (pReqItemHave[ii] == 0)
     			{
         			continue;
     			}
     
-    			pItemReqData = Instance().GetItemUpgradeRequirementData((int)pReq.m_iItems[iGrade - 1, ii]);
+    			pItemReqData = Instance().GetItemUpgradeRequirementData(pReq.m_iItems[iGrade - 1, ii]);
     			if (pItemReqData != null)
     			{							
     				// Requirement items add their base values only. The expand values are null and
@@ -1021,7 +1021,7 @@ public partial class DataManager : MonoBehaviour{
 				{
 					// The expand value is in units of 1/10000 per level. For example, base 200
 					// with expand 500 at level 3 adds (int)(200 × 500 × 0.0001 × 3) = 30.
-					iStat[type - 1] += (int)((float)iStatBaseValue[ii] * (float)iStatExpandValue[ii] * 0.0001f * iLevel);
+					iStat[type - 1] += (int)((float)iStatBaseValue[ii] * iStatExpandValue[ii] * 0.0001f * iLevel);
 				}
 
 				if (iXorKeys != null)
@@ -1046,7 +1046,7 @@ public partial class DataManager : MonoBehaviour{
         int[] temExtendStat = new int[9];
 		
 		// Retrieve a stat of character that depended on the player level-P.Value up component.
-		SetOriginStat(temOriginStat, chData, pData.m_Requirement, (int)pData.m_Grade, (int)pData.m_Rare,  (int)pData.m_Level, 0, 0, 0);
+		SetOriginStat(temOriginStat, chData, pData.m_Requirement, pData.m_Grade, pData.m_Rare,  pData.m_Level, 0, 0, 0);
          
         int ii;
 		ItemEquipData pEquipData = null;
@@ -1095,7 +1095,7 @@ public partial class DataManager : MonoBehaviour{
         int[] temExtendStat = new int[9];
 		
 		// Retrieve a stat of character that depended on the player level-P.Value up component.
-		SetOriginStat(temOriginStat, chData, pServer.m_Requirement, (int)pServer.m_Grade, (int)pServer.m_Rare, (int)pServer.m_Level, 0, 0, 0);
+		SetOriginStat(temOriginStat, chData, pServer.m_Requirement, pServer.m_Grade, pServer.m_Rare, pServer.m_Level, 0, 0, 0);
 		
         int ii;
 		ItemEquipData pEquipData = null;

@@ -576,7 +576,7 @@ public class ModelInfo
 		m_pClones[iDisplayID] = new ModelCloneData();
 		// The template is a hidden copy, never the loaded prefab itself, so later changes to the
 		// template leave the shared asset untouched.
-		m_pClones[iDisplayID].m_pDraw = GameObject.Instantiate(pObj) as GameObject;
+		m_pClones[iDisplayID].m_pDraw = GameObject.Instantiate(pObj);
 		m_pClones[iDisplayID].m_pDraw.SetActive(false);
 		m_pClones[iDisplayID].m_pDraw.name = "Clone_" + m_pStrFile + "_" + ( iDisplayID + 1 );
 

@@ -22,7 +22,7 @@ public class Bunshin : MonoBehaviour
 		if (pModel == null)
 			return;
 
-		GameObject pCopy = Object.Instantiate(pModel) as GameObject;
+		GameObject pCopy = Object.Instantiate(pModel);
 		if (pCopy == null)
 			return;
 

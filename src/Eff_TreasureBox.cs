@@ -232,8 +232,8 @@ public class Eff_TreasureBox : MonoBehaviour
 
         // Example: on a 1920x1080 screen, screen point (960, 540) becomes (640, -360). The origin
         // is top left and y is negative going down.
-        float x_Rate = 1280f / (float)Screen.width;
-        float y_Rate = 720f / (float)Screen.height;
+        float x_Rate = 1280f / Screen.width;
+        float y_Rate = 720f / Screen.height;
         float x = vScenePt.x * x_Rate;
         float y = -(Screen.height - vScenePt.y) * y_Rate;
 
@@ -246,8 +246,8 @@ public class Eff_TreasureBox : MonoBehaviour
         if (m_pScene == null)
             return Vector3.zero;
 
-        float x_Rate = (float)Screen.width / 1280f;
-        float y_Rate = (float)Screen.height / 720f;
+        float x_Rate = Screen.width / 1280f;
+        float y_Rate = Screen.height / 720f;
         float x = pVec.x * x_Rate;
         // This is the inverse of D2DPoint. (640, -360) on 1920x1080 gives screen (960, 540), and
         // pVec.z is passed through as the distance from the camera.

@@ -135,7 +135,7 @@ class Eff_TreasureBox_Manager
 
                     for (int j = 0; j < n_count; j++)
                     {
-                        pInstance = GameObject.Instantiate(pEffectData.m_pEffectData) as GameObject;
+                        pInstance = GameObject.Instantiate(pEffectData.m_pEffectData);
                         if (pInstance == null) break;
 
                         //최대값 넘어가면 밑으로 내려가서 계산되도록 함.
@@ -172,7 +172,7 @@ class Eff_TreasureBox_Manager
                 if (pEffectData == null) continue;
                 if (!pEffectData.m_bLoad) continue;
 
-                pInstance = GameObject.Instantiate(pEffectData.m_pEffectData) as GameObject;
+                pInstance = GameObject.Instantiate(pEffectData.m_pEffectData);
                 if (pInstance)
                 {
                     pInstance.name = obj_name;

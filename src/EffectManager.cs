@@ -199,7 +199,7 @@ public class EffectManager
 		{
 			return null;
 		}
-		GameObject pObj = Object.Instantiate(pData.m_pEffectData) as GameObject;
+		GameObject pObj = Object.Instantiate(pData.m_pEffectData);
 		if (pObj == null)
 		{
 			return null;

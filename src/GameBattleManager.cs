@@ -196,7 +196,7 @@ public class GameBattleManager
 
 		// iMoveTime is the time in ms to cross one unit of ground; iBodySize is the body width in
 		// hundredths, and the unit keeps its radius.
-		pUnit.m_fMoveSpeed = (pChData.iMoveTime > 0) ? 1000f / (float)pChData.iMoveTime : 1f;
+		pUnit.m_fMoveSpeed = (pChData.iMoveTime > 0) ? 1000f / pChData.iMoveTime : 1f;
 		pUnit.m_fBodySize = ((pChData.iBodySize > 0) ? pChData.iBodySize : 100) * 0.01f * 0.5f;
 		pUnit.m_fScaleRate = 1f;
 
@@ -552,7 +552,7 @@ public class GameBattleManager
 		float fBest = float.MaxValue;
 		for (int i = 0; i < lst.Count; ++i)
 		{
-			float fPer = (lst[i].GetMaxHP() > 0) ? (float)lst[i].GetHP() / (float)lst[i].GetMaxHP() : 0f;
+			float fPer = (lst[i].GetMaxHP() > 0) ? (float)lst[i].GetHP() / lst[i].GetMaxHP() : 0f;
 			if (fPer < fBest)
 			{
 				fBest = fPer;
@@ -708,7 +708,7 @@ public class GameBattleManager
 		{
 			return 0f;
 		}
-		return (float)pSkill.GetUseRange(Math.Max(1, iSkillLevel)) * 0.01f;
+		return pSkill.GetUseRange(Math.Max(1, iSkillLevel)) * 0.01f;
 	}
 
 	/// <summary>
@@ -727,7 +727,7 @@ public class GameBattleManager
 		{
 			lstOut.Add(pTarget);
 		}
-		float fRange = (float)pSkill.GetUseRange(iTargetType) * 0.01f;
+		float fRange = pSkill.GetUseRange(iTargetType) * 0.01f;
 		if (fRange <= 0f)
 		{
 			fRange = fRadius;

@@ -206,7 +206,7 @@ public class GameModelDraw
 		
 		if(m_pOwnerModel != null)
 		{
-			pCollider = (CapsuleCollider)m_pOwnerModel.GetComponent<CapsuleCollider>();
+			pCollider = m_pOwnerModel.GetComponent<CapsuleCollider>();
 			if(pCollider == null)
 			{
 				pCollider = m_pOwnerModel.AddComponent<CapsuleCollider>() ;
@@ -406,7 +406,7 @@ public class GameModelDraw
 					// The instantiated template already holds the clone's parts and weapons as
 					// children. The calls below only find them by name and fill in the
 					// bookkeeping.
-					m_pOwnerModel = GameObject.Instantiate(cloneData.m_pDraw) as GameObject;
+					m_pOwnerModel = GameObject.Instantiate(cloneData.m_pDraw);
 					m_pOwnerAnim = m_pOwnerModel.GetComponent<Animation>();
 					pBiped.m_pLinkModel = m_pOwnerModel;
 					pBiped.m_bLoadModel = true;
@@ -1811,7 +1811,7 @@ public class GameModelDraw
 		m_ModelDic.Remove(ePart) ;
 
 		// 바이패드일 경우 오너모델 null
-		if((int)ePart == (int)eModelPartType.eModelPartBiped)
+		if(ePart == (int)eModelPartType.eModelPartBiped)
 		{
 			m_pOwnerModel = null ;
 		}
@@ -1918,7 +1918,7 @@ public class GameModelDraw
 		}
 
 		// Created at the owner's position. SetWeaponAttach below resets and re-places it.
-		GameObject pcObject = GameObject.Instantiate((UnityEngine.Object)pWeaponObj, m_pOwnerModel.transform.position, m_pOwnerModel.transform.rotation) as GameObject;
+		GameObject pcObject = GameObject.Instantiate(pWeaponObj, m_pOwnerModel.transform.position, m_pOwnerModel.transform.rotation) as GameObject;
 
 		if (pcObject == null)
 		{
@@ -2286,7 +2286,7 @@ public class GameModelDraw
 		}
 		
 		// 모델 생성
-		m_pOwnerModel =  GameObject.Instantiate(pcBiped) as GameObject ;
+		m_pOwnerModel =  GameObject.Instantiate(pcBiped);
 		m_pOwnerAnim = m_pOwnerModel.GetComponent<Animation>();
 		// The biped part's model is the owner model itself, so RemovePart on the biped destroys
 		// the whole character.
@@ -2413,7 +2413,7 @@ public class GameModelDraw
 		{
 			// The shadow is a separate root object, not a child, so SetShadowInfo repositions it
 			// on every Update.
-			m_pShadow = GameObject.Instantiate(prefabObj) as GameObject;
+			m_pShadow = GameObject.Instantiate(prefabObj);
 			m_pShadow.AddComponent<GameModel>();
 
 			// FindChild looks only at direct children, so Bip001 must sit right under the model

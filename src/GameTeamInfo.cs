@@ -93,6 +93,6 @@ public class GameTeamInfo
 				iHP += pUnit.GetHP();
 			}
 		}
-		m_fTeamHPPer = (iMaxHP > 0) ? (float)iHP / (float)iMaxHP : 0f;
+		m_fTeamHPPer = (iMaxHP > 0) ? (float)iHP / iMaxHP : 0f;
 	}
 }

@@ -951,7 +951,7 @@ public class LoadingScene : SceneBase
 			}
 			else
 			fResult += (float)((float)(AssetManager.Instance().m_iTotalLoadCount - AssetManager.Instance().m_iRemainLoadCount) 
-							 / (float)AssetManager.Instance().m_iTotalLoadCount);
+							 / AssetManager.Instance().m_iTotalLoadCount);
 		}
 		if(fResult <0.0f) fResult = 0.0f;
 		else if(fResult >= 1.0f) fResult = 1.0f;

@@ -332,8 +332,8 @@ public class LobbyScene : SceneBase
 				// Screen positions are scaled to a 1280x720 UI space with a top-left origin and y
 				// growing downward. Example: on a 1920x1080 screen, screen point (960, 540) maps
 				// to (640, -340), which includes the +20 offset.
-				float fAutosizeRatio = 1280.0f / (float)Screen.width;  
-				float fAutosizeRatioY = 720.0f / (float)Screen.height;  
+				float fAutosizeRatio = 1280.0f / Screen.width;  
+				float fAutosizeRatioY = 720.0f / Screen.height;  
 				
 				float fxpos = vConPos.x*fAutosizeRatio;
 				float fypos = -(Screen.height-vConPos.y)*fAutosizeRatioY+20;
@@ -1196,7 +1196,7 @@ public class LobbyScene : SceneBase
 			
 			// The UI index counts only filled slots that have data, so it can differ from the slot
 			// index when slots are empty.
-			pLobbyUI.SetSlotUnitInfo(iStage,cData.pItemName, pSlotChar.m_Level, (int)pSlotChar.m_Rare);
+			pLobbyUI.SetSlotUnitInfo(iStage,cData.pItemName, pSlotChar.m_Level, pSlotChar.m_Rare);
 			iStage++;
 		}
 	}

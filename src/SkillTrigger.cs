@@ -100,7 +100,7 @@ public class SkillTrigger
 		// scale turns 1500 into 1.5.
 		bool		bEnemyAttack	= m_pOrderUnit.IsFriendAttack();
 		// Init cooling time
-		m_pOrderUnit.m_fSkillUseTime[pSkillIdx[nListIdx]] = (float)pSkill.iCoolingTime*0.001f;
+		m_pOrderUnit.m_fSkillUseTime[pSkillIdx[nListIdx]] = pSkill.iCoolingTime*0.001f;
 		// Hit Target Check
 		if( pSkill.byUseType == (int)eAUTOSKILLUSETYPE.eUseA || pSkill.byUseType == (int)eAUTOSKILLUSETYPE.eUseSelf )
 			nTagetID	= m_pOrderUnit.m_iUID;

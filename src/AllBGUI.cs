@@ -1195,7 +1195,7 @@ public class AllBGUI : UIBase
 		// 125.
 		float fRatio = (m_fChangeTime - m_fChangeTimes[iType]) / m_fChangeTime;
 
-		return m_iBeginPoints[iType] + (int)((float)m_iChangePoints[iType] * fRatio);
+		return m_iBeginPoints[iType] + (int)(m_iChangePoints[iType] * fRatio);
 	}
 
 	public void OnEnterShop(short sError)

@@ -111,7 +111,7 @@ public class ArenaRankingUI : UIBase
         {
             return;
         }
-        UIManager.Instance().AddUI("VisitUI", (UICallback)null, 0);
+        UIManager.Instance().AddUI("VisitUI", null, 0);
     }
 
     public override bool Update()

@@ -134,7 +134,7 @@ public class ArenaRecordUI : UIBase
         // Each shown time is the elapsed ticks since the records arrived plus the record's
         // m_BattleTime. For example, received at 1000, now 1600, battle time 200 gives 800.
         int iRecordCount = JCNetworkManager.Instance.m_pArenaInfo.m_RecordCount;
-        long lDaetaTime = (long)JCNetworkManager.Instance.GetNowTicks();
+        long lDaetaTime = JCNetworkManager.Instance.GetNowTicks();
         long lLeftTime = 0;
 
         for (int i = 0; i < iRecordCount; ++i)

@@ -283,7 +283,7 @@ public class ArenaUI : UIBase
                 {
                     ItemCostumeData _data = DataManager.Instance().GetItemCostumeData(pData.m_LeaderSlot.m_CostumeTID);
                     if (_data != null)
-                        icon = (int)_data.iDisplayID;
+                        icon = _data.iDisplayID;
                 }
 
                 // The icon id is iIconID * 10 + the costume display id, with a default of 1,
@@ -637,7 +637,7 @@ public class ArenaUI : UIBase
         }
 
         m_VisitUser = JCNetworkManager.Instance.m_pArenaInfo.m_TopData;
-        UIManager.Instance().AddUI("VisitUI", (UICallback)null, 0);
+        UIManager.Instance().AddUI("VisitUI", null, 0);
     }
 
     public override void SetActive(bool bActive)

@@ -121,7 +121,7 @@ public class BenefitPanel
                 {
                     a.text = ptext[inx];
                     nHalfSize = (int)a.relativeSize.y;
-                    temp = (float)nHalfSize * 24.0f + 7.0f;
+                    temp = nHalfSize * 24.0f + 7.0f;
                     if(temp > m_pNoticePanel.m_pOwnerGrid.cellHeight)
                     {
                         temp -= m_pNoticePanel.m_pOwnerGrid.cellHeight;

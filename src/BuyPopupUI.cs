@@ -70,7 +70,7 @@ public class BuyPopupUI : UIBase
 							case EPackageProductType.EPackageProductType_Limit:
 									{
                                         VIPExpData pVipExpData				= DataManager.Instance().GetVIPExpData(JCNetworkManager.Instance.m_VIPLevel);
-                                        VIPExpData pNextVipExpData			= PurchaseUI.GetNextVipData((int)JCNetworkManager.Instance.m_VIPLevel, EVIPBenefitType.EVIPBenefitType_ShopPackage);
+                                        VIPExpData pNextVipExpData			= PurchaseUI.GetNextVipData(JCNetworkManager.Instance.m_VIPLevel, EVIPBenefitType.EVIPBenefitType_ShopPackage);
 
                                         if (pNextVipExpData != null)
                                         {

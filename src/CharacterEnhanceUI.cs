@@ -243,7 +243,7 @@ public class CharacterEnhanceUI : UIBase
 
         // Stats at the current values are computed first, then rarity or grade is stepped back by
         // one to get the stats from before the change.
-        DataManager.Instance().SetOriginStat(m_UpStat, pData, pServerUnit.m_Requirement, iUpGrade, iUpRare, (int)pServerUnit.m_Level, 0, 0, 0);
+        DataManager.Instance().SetOriginStat(m_UpStat, pData, pServerUnit.m_Requirement, iUpGrade, iUpRare, pServerUnit.m_Level, 0, 0, 0);
         if (bUpRare)
         {
             iUpRare--;
@@ -253,7 +253,7 @@ public class CharacterEnhanceUI : UIBase
             iUpGrade--;
         }
 
-        DataManager.Instance().SetOriginStat(m_OriginStat, pData, pServerUnit.m_Requirement, iUpGrade, iUpRare, (int)pServerUnit.m_Level, 0, 0, 0);
+        DataManager.Instance().SetOriginStat(m_OriginStat, pData, pServerUnit.m_Requirement, iUpGrade, iUpRare, pServerUnit.m_Level, 0, 0, 0);
 
 
 		// Maps the eight on-screen stat rows, in order, to status types.
@@ -352,7 +352,7 @@ public class CharacterEnhanceUI : UIBase
                     {
                         // Shows the gain as the difference between stats after and before the
                         // change.
-                        pLabelList[i].text = "+" + (m_UpStat[(int)iMask[j] -1] - m_OriginStat[(int)iMask[j] -1]);
+                        pLabelList[i].text = "+" + (m_UpStat[iMask[j] -1] - m_OriginStat[iMask[j] -1]);
                     }
                 }
             }

@@ -221,7 +221,7 @@ public class CharacterUI : UIBase
 						if(j != 0)
 						{
 							m_pEffetLists[j] = new EffectListInfo();
-							m_pEffetLists[j].pParent = GameObject.Instantiate (m_pEffetLists[0].pParent) as GameObject;
+							m_pEffetLists[j].pParent = GameObject.Instantiate (m_pEffetLists[0].pParent);
 						}
 
 						if(m_pEffetLists[j] == null)
@@ -395,7 +395,7 @@ public class CharacterUI : UIBase
 		// becomes EventButton0. The positions set here are replaced by ReCountButtonPos.
 		for(int i = 0; i < AniEventInfo.MAXANIEVENT - 1; i++)
 		{
-			GameObject temp = UnityEngine.Object.Instantiate (obj) as GameObject;
+			GameObject temp = UnityEngine.Object.Instantiate (obj);
 			if(temp == null)
 				continue;
 
@@ -464,7 +464,7 @@ public class CharacterUI : UIBase
 				// The timeline is laid out on a 1280-wide reference. The strip from x 150 to x
 				// 1150 maps linearly to event time 0..1. For example, fx 650 gives time 0.5, and
 				// anything left of 150 or right of 1150 is clamped to 0 or 1.
-				float fx = (Input.mousePosition.x / (float)Screen.width) * 1280.0f;
+				float fx = (Input.mousePosition.x / Screen.width) * 1280.0f;
 				float fTime = 0;
 
 				if(150.0f > fx)
@@ -2828,7 +2828,7 @@ public class CharacterUI : UIBase
 				if( filename == null || filename == string.Empty)
 					continue;
 
-				strWrite = strWrite + "       " + "<Ani Name =" + "\"" + GameModelDraw.PlayAniNames[(int)j] + "\">" + filename + "</Ani>\n";
+				strWrite = strWrite + "       " + "<Ani Name =" + "\"" + GameModelDraw.PlayAniNames[j] + "\">" + filename + "</Ani>\n";
 			}
 
 			strWrite += "</AniGroup>\n\n";
@@ -2908,7 +2908,7 @@ public class CharacterUI : UIBase
 					continue;
 				}
 
-				strWrite = strWrite + "       " + "<Mesh Part=" + "\"" + GameModelDraw.PartNames[(int)j] + "\"" + " File =" + "\"" + filename + "\"></Mesh>\n";
+				strWrite = strWrite + "       " + "<Mesh Part=" + "\"" + GameModelDraw.PartNames[j] + "\"" + " File =" + "\"" + filename + "\"></Mesh>\n";
 			}
 
 			WeaponInfo pMainWeapon = pInfo.GetWeaponInfo(true);

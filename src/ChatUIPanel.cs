@@ -234,7 +234,7 @@ public class ChatUIPanel
 
     public GameObject LineMake( int idx )
     {
-        GameObject obj = GameObject.Instantiate(m_pChatUIS[0]) as GameObject;
+        GameObject obj = GameObject.Instantiate(m_pChatUIS[0]);
         obj.name = "Item" + ( idx + 1 );
         obj.transform.parent = m_pChatUIS[0].gameObject.transform.parent;
         // Rows are placed at z -1 and scale 1; the grid sets the real position.

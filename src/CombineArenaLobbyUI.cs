@@ -241,7 +241,7 @@ public class CombineArenaLobbyUI_MyInfoView
 		{
 			// Two decimal places, truncated rather than rounded: 7 wins of 9 gives 0.7777 * 10000
 			// = 7777, then 77.77.
-			fWinPer = (int)(((float)pMyData.m_WeeklyWin/(float)pMyData.m_WeeklyTotal)*10000.0f)/100.0f;
+			fWinPer = (int)(((float)pMyData.m_WeeklyWin/pMyData.m_WeeklyTotal)*10000.0f)/100.0f;
 		}
 		
 		strText = DataManager.Instance().GetGameText("Warofhonor_winningrate");
@@ -329,7 +329,7 @@ public class CombineArenaLobbyUI_BanVolePresentView
 			{
 				// Same truncation to two decimals as the win rate: 3 of 8 votes gives 3750 / 100 =
 				// 37.5.
-				fPer = (int)(((float)pBanData.m_Count/(float)iTotalCnt)*10000.0f)/100.0f;
+				fPer = (int)(((float)pBanData.m_Count/iTotalCnt)*10000.0f)/100.0f;
 			}
 
 
@@ -789,7 +789,7 @@ public class CombineArenaLobbyUI_GameUnitView
 
 			if (m_pTop3Data[i]!=null)
 			{
-				RemoveModel( (int)m_pTop3Data[i].m_LeaderSlot.m_TID );
+				RemoveModel( m_pTop3Data[i].m_LeaderSlot.m_TID );
 			}
 			
 			m_pUnits[ i ].Release();

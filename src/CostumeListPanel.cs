@@ -559,9 +559,9 @@ public class CostumeListPanel
 								iDestOption,
 								pSour.pClientData,
 								pSour.pServerData.m_Requirement,
-								(int)pSour.pServerData.m_Grade,
-								(int)pSour.pServerData.m_Rare,
-								(int)pSour.pServerData.m_Level, 0, 0, 0 );
+								pSour.pServerData.m_Grade,
+								pSour.pServerData.m_Rare,
+								pSour.pServerData.m_Level, 0, 0, 0 );
 
 							for ( int i = 0; i < 4; i++ )
 							{
@@ -594,9 +594,9 @@ public class CostumeListPanel
 								iDestOption,
 								pDest.pClientData,
 								pDest.pServerData.m_Requirement,
-								(int)pDest.pServerData.m_Grade,
-								(int)pDest.pServerData.m_Rare,
-								(int)pDest.pServerData.m_Level, 0, 0, 0 );
+								pDest.pServerData.m_Grade,
+								pDest.pServerData.m_Rare,
+								pDest.pServerData.m_Level, 0, 0, 0 );
 
 							for ( int i = 0; i < 4; i++ )
 							{

@@ -261,7 +261,7 @@ public class CostumeShopUI : UIBase
 				m_pUnit.CreateModelDrawData(m_pClientData.iID, 0.9f , iLodCount);
 
 				Vector3 v = new Vector3(50.0f, 50.0f, 50.0f);
-				m_pUnit.SetPosition((float)v.x, (float)v.y, (float)v.z);
+				m_pUnit.SetPosition(v.x, v.y, v.z);
 				m_pUnit.SetRotation(180);
 
 				m_pUnit.SetActive(false);

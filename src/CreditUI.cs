@@ -285,7 +285,7 @@ public class CreditUI : UIBase
         // The counter is bumped before the clone is made, so a failed clone still uses up a number
         // and names stay unique.
         m_iWordCount++;
-        GameObject newObj = GameObject.Instantiate(m_pOriginLabel.gameObject) as GameObject;
+        GameObject newObj = GameObject.Instantiate(m_pOriginLabel.gameObject);
         if (newObj == null)
         {
             return;
@@ -371,7 +371,7 @@ public class CreditUI : UIBase
         // Scrolling stops once the panel has risen past lastPosition - 670. For example,
         // lastPosition 940 stops near y=270, and the screen then waits the end delay before
         // closing.
-        if (fOriginPos > ((float)m_iLastPosition - 670.0f))
+        if (fOriginPos > (m_iLastPosition - 670.0f))
         {
             m_fBeginScrollEndTime += Time.deltaTime;
             if (m_fBeginScrollEndTime > m_fCloseWaitTime)

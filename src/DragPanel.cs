@@ -171,7 +171,7 @@ public class DragPanel
 		{
 			return;
 		}
-		GameObject pRow = Object.Instantiate(m_pTemplate) as GameObject;
+		GameObject pRow = Object.Instantiate(m_pTemplate);
 		if (pRow == null)
 		{
 			return;

@@ -98,8 +98,8 @@ public class DropItemUI : UIBase
 		// Maps screen pixels onto a 1280x720 UI space. For example, on a 1920x1080 screen, a box
 		// at screen (960, 540) becomes (640, -360). Y is negative because it is measured down from
 		// the top edge.
-		float fWidthRatio = 1280f / (float)Screen.width;
-		float fHeightRatio = 720f / (float)Screen.height;
+		float fWidthRatio = 1280f / Screen.width;
+		float fHeightRatio = 720f / Screen.height;
 		int nPosX = (int)(vScreenP.x * fWidthRatio);
 		int nPosY = (int)(-(Screen.height - vScreenP.y) * fHeightRatio);
 		
@@ -187,7 +187,7 @@ public class DropItemUI : UIBase
 						}
 					}
 
-					m_arrTresureBoxItemEff[i].pItemObj.transform.localPosition = new Vector3((float)nPosX, (float)nPosY, 1);
+					m_arrTresureBoxItemEff[i].pItemObj.transform.localPosition = new Vector3(nPosX, nPosY, 1);
 					m_arrTresureBoxItemEff[i].pItemObj.transform.localScale = new Vector3(1, 1, 1);
 					
 					if(m_arrTresureBoxItemEff[i].pItemObj.GetComponent<Eff_TreasureBox2D>() == null)

@@ -42,11 +42,11 @@ public class DungeonStartUI : UIBase
 			// Each dungeon group has its own slot type, offset from the base value by the group
 			// number. Daily dungeons use a different base, so the same group maps to different
 			// parties in the two modes.
-			this.m_eSlot = EPlaySlotType.EStage_System + (int)pInfo.m_Group;
+			this.m_eSlot = EPlaySlotType.EStage_System + pInfo.m_Group;
 		}
 		else
 		{
-			this.m_eSlot = EPlaySlotType.EPartLimit_System + (int)pInfo.m_Group;
+			this.m_eSlot = EPlaySlotType.EPartLimit_System + pInfo.m_Group;
 		}
 		this.m_pModeStart.SetSlotType(this.m_eSlot, false);
 		AllBGUI allBGUI = UIManager.Instance().GetUI("ALLBG") as AllBGUI;

@@ -21,7 +21,7 @@ public class ExploreUIShopSlot
 		if (pTemplate == null)
 			return;
 
-		GameObject pObj = Object.Instantiate(pTemplate.gameObject) as GameObject;
+		GameObject pObj = Object.Instantiate(pTemplate.gameObject);
 		if (pObj == null)
 			return;
 

@@ -234,12 +234,12 @@ public class ForgeEquipSelectUI : UIBase
                 if (pExpandOption[i].m_Type == 0)
                 {
                     m_pLabelEnchantSlot[i].text = DataManager.Instance().GetGameText("EnchantSlot") + (i + 1);
-                    SetColor(m_pLabelEnchantSlot[i], new Color32((byte)255, (byte)189, (byte)41, (byte)128));
+                    SetColor(m_pLabelEnchantSlot[i], new Color32(255, 189, 41, 128));
                 }
                 else
                 {
                     m_pLabelEnchantSlot[i].text = DataManager.Instance().GetStatString(pExpandOption[i].m_Type) + " : " + pExpandOption[i].m_Base;
-                    SetColor(m_pLabelEnchantSlot[i], new Color32((byte)255, (byte)189, (byte)41, (byte)255));
+                    SetColor(m_pLabelEnchantSlot[i], new Color32(255, 189, 41, 255));
                 }
             }
             else

@@ -915,7 +915,7 @@ public class ForgeUI : UIBase
 					{
 						// The bonus is Base * Expand * level / 10000, truncated to int. Base 200,
 						// Expand 500, level 3 gives 200*500*3*0.0001 = 30, shown as "+30".
-						m_pResultStatLabel[k].text = "[FFFFFF]" + DataManager.Instance().GetStatString(defaultOption[k].m_Type) + " : " + defaultOption[k].m_Base + " [1FFFFC]+" + (int)((float)defaultOption[k].m_Base * (float)(int)defaultOption[k].m_Expand * 0.0001f * (float)(int)level);
+						m_pResultStatLabel[k].text = "[FFFFFF]" + DataManager.Instance().GetStatString(defaultOption[k].m_Type) + " : " + defaultOption[k].m_Base + " [1FFFFC]+" + (int)((float)defaultOption[k].m_Base * defaultOption[k].m_Expand * 0.0001f * level);
 					}
 					SetActive(m_pResultStatLabel[k], true);
 				}

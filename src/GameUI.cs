@@ -1253,7 +1253,7 @@ public class GameUI : UIBase
             }
             // Clones share the template's parent and get unit scale so they lay out like the
             // template.
-            pClone = (UnityEngine.GameObject)GameObject.Instantiate(pSampleObj);
+            pClone = GameObject.Instantiate(pSampleObj);
             pClone.transform.parent = pSampleObj.transform.parent;
             pClone.transform.localScale = new Vector3(1, 1, 1);
         }
@@ -1428,7 +1428,7 @@ public class GameUI : UIBase
 
         if (nMaxHP > 0)
         {
-            fPercent = (double)nHP / (double)nMaxHP;
+            fPercent = (double)nHP / nMaxHP;
         }
             
 
@@ -1530,8 +1530,8 @@ public class GameUI : UIBase
 
 
         //계산
-        float modifyWidth = 1280f / (float)Screen.width;
-        float modifyHeight = 720f / (float)Screen.height;
+        float modifyWidth = 1280f / Screen.width;
+        float modifyHeight = 720f / Screen.height;
         int Width = (int)((vPos.x) * modifyWidth);
         int Height = (int)(-(Screen.height - vPos.y) * modifyHeight);
 
@@ -1844,7 +1844,7 @@ public class GameUI : UIBase
 
 
             // The play log is ended with result None for every mode when the player quits.
-            LogManager.m_pPlayEndData.End((int)0, EBattleResultType.EBattleResultType_None);
+            LogManager.m_pPlayEndData.End(0, EBattleResultType.EBattleResultType_None);
         }
         else
         {
@@ -2328,8 +2328,8 @@ public class GameUI : UIBase
         Vector3 vScreenPos = m_pMainCamera.WorldToScreenPoint(vPos);
 
         //Screen to UI resolution
-        float modifyWidth = 1280f / (float)Screen.width;
-        float modifyHeight = 720f / (float)Screen.height;
+        float modifyWidth = 1280f / Screen.width;
+        float modifyHeight = 720f / Screen.height;
         int Width = (int)((vScreenPos.x) * modifyWidth);
         int Height = (int)(-(Screen.height - vScreenPos.y - fPosYAdd) * modifyHeight);
 
@@ -2367,8 +2367,8 @@ public class GameUI : UIBase
         }
 
         pNewDmgEffect.bEnemy = bEnemy;
-        pNewDmgEffect.pDmgObj_Num = (UnityEngine.GameObject)GameObject.Instantiate(HPDmgEffect.pDmgObj_Num);
-        pNewDmgEffect.pDmgObj_Fx = (UnityEngine.GameObject)GameObject.Instantiate(HPDmgEffect.pDmgObj_Fx);
+        pNewDmgEffect.pDmgObj_Num = GameObject.Instantiate(HPDmgEffect.pDmgObj_Num);
+        pNewDmgEffect.pDmgObj_Fx = GameObject.Instantiate(HPDmgEffect.pDmgObj_Fx);
 
 
 
@@ -2433,7 +2433,7 @@ public class GameUI : UIBase
         pNewDmgEffect.fRemainTime = 0.0f;
         pNewDmgEffect.bUse = true;
         pNewDmgEffect.nDmgType = byDmgType;
-        pNewDmgEffect.nState = (int)0;
+        pNewDmgEffect.nState = 0;
     }
 
     /// <summary>
@@ -2549,7 +2549,7 @@ public class GameUI : UIBase
             // Digits are 18 wide, 27 for criticals. For 3 digits nHalf is 0, placed at -18; higher
             // digits then go right from 0. For 4 digits nHalf is 1 at -9, digit 0 at -27, and the
             // higher digits start at +9.
-            nHalf = (int)(iCount / 2) - 1;
+            nHalf = (iCount / 2) - 1;
 
             float fScale = 18.0f;
             if (pDmgEffect.nDmgType == 2)
@@ -2898,7 +2898,7 @@ public class GameUI : UIBase
                         double fPercent;
                         if (nMaxHp > 0)
                         {
-                            fPercent = (float)(nHp) / (float)(nMaxHp);
+                            fPercent = (float)(nHp) / nMaxHp;
                         }
                         else
                         {
@@ -3790,8 +3790,8 @@ public class GameUI : UIBase
         Vector3 vPos = pDmgE.pDmgObj_Num.transform.position;
         Vector3 vPos2 = pDmgE.pDmgObj_Fx.transform.position;
 
-        float modifyWidth = 1280f / (float)Screen.width;
-        float modifyHeight = 720f / (float)Screen.height;
+        float modifyWidth = 1280f / Screen.width;
+        float modifyHeight = 720f / Screen.height;
         float width = 0;
         float realWidth = 0f;
         float alpha = 1f;
@@ -4073,7 +4073,7 @@ public class GameUI : UIBase
 
         if (m_iUnitCount > 0)
         {
-            m_pSkillUIs[m_iUnitCount].pCard = (UnityEngine.GameObject)GameObject.Instantiate(m_pSkillUIs[0].pCard);
+            m_pSkillUIs[m_iUnitCount].pCard = GameObject.Instantiate(m_pSkillUIs[0].pCard);
             m_pSkillUIs[m_iUnitCount].pCard.transform.parent = m_pSkillUIs[0].pCard.transform.parent;
             m_pSkillUIs[m_iUnitCount].pCard.transform.localPosition = new Vector3(0, 0, 0);
             m_pSkillUIs[m_iUnitCount].pCard.transform.localScale = new Vector3(0.8f, 0.8f, 1f);

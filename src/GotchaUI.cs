@@ -446,7 +446,7 @@ public class GotchaUI : UIBase
 		}
 
 		// Assumes m_Data holds at least m_DataCount entries.
-		m_pNowGotchaData.pRewardInfo = new RewardInfo[(int)Ack.m_DataCount];
+		m_pNowGotchaData.pRewardInfo = new RewardInfo[Ack.m_DataCount];
 		for(int i=0;i<m_pNowGotchaData.pRewardInfo.Length;++i)
 		{
 			m_pNowGotchaData.pRewardInfo[i] = new RewardInfo();
@@ -531,8 +531,8 @@ public class GotchaUI : UIBase
 	{
 		Vector3 vScenePt = pCamera.WorldToScreenPoint(pVec);
 
-		float x_Rate = 1280f / (float)Screen.width;
-		float y_Rate = 720f / (float)Screen.height;
+		float x_Rate = 1280f / Screen.width;
+		float y_Rate = 720f / Screen.height;
 		float x = vScenePt.x * x_Rate;
 		float y = -(Screen.height - vScenePt.y) * y_Rate;
 

@@ -26,7 +26,7 @@ public class GuildFormationUI : UIBase
 
 	public override void Create()
 	{
-		GuildWarUIManager.Instance().AddGuildSubUI((UIBase)this);
+		GuildWarUIManager.Instance().AddGuildSubUI(this);
 		
 		base.Create();
 		
@@ -68,27 +68,27 @@ public class GuildFormationUI : UIBase
 					{
 						// HeroIcon1 to HeroIcon5 map to slot indexes 0 to 4, so HeroIcon3 shows
 						// slot 2 of the first party.
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 0 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 0 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon2" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 1 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 1 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon3" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 2 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 2 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon4" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 3 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 3 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon5" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 4 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar1, 4 );
 						continue;
 					}
 				}
@@ -112,27 +112,27 @@ public class GuildFormationUI : UIBase
 					}
 					if( btn[j].name == "HeroIcon1" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 0);
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 0);
 						continue;
 					}
 					if( btn[j].name == "HeroIcon2" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 1 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 1 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon3" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 2 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 2 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon4" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 3 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 3 );
 						continue;
 					}
 					if( btn[j].name == "HeroIcon5" )
 					{
-						m_pModeStart.RefreshSlotGuildWar( (GameObject)btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 4 );
+						m_pModeStart.RefreshSlotGuildWar( btn[j].gameObject, EPlaySlotType.EPlaySlotType_GuildWar2, 4 );
 						continue;
 					}
 				}
@@ -392,7 +392,7 @@ public class GuildFormationUI : UIBase
 		}
 		
 		UIManager.Instance().RemoveUI("GuildFormationUI");
-		GuildWarUIManager.Instance().RemoveGuildSubUI((UIBase)this);
+		GuildWarUIManager.Instance().RemoveGuildSubUI(this);
 	}
 	
 	/// <summary>

@@ -18,7 +18,7 @@ public class GuildRewardPopupUI : UIBase
 	{
 		base.Create();
 	
-		Transform[] t = (Transform[]) m_pParent.GetComponentsInChildren<Transform>(true);
+		Transform[] t = m_pParent.GetComponentsInChildren<Transform>(true);
 		
 		for (int i = 0; i < t.Length; i++)		
 		{
@@ -83,7 +83,7 @@ public class GuildRewardPopupUI : UIBase
 					break;
 				}
 				
-				childTr = (Transform[]) pPanel.pButtons[k].GetComponentsInChildren<Transform>(true);
+				childTr = pPanel.pButtons[k].GetComponentsInChildren<Transform>(true);
 				
 				for(int q = 0; q < childTr.Length; q++)
 				{

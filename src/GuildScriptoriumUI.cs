@@ -53,7 +53,7 @@ public class GuildScriptoriumUI : UIBase
 	
 	public override void Create()
 	{
-		Transform[] pChild = (Transform[]) m_pParent.GetComponentsInChildren<Transform>(true);
+		Transform[] pChild = m_pParent.GetComponentsInChildren<Transform>(true);
 		Transform tr = null;
 		UICheckbox check = null;
 		UILabel lablel = null;

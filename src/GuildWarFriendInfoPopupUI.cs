@@ -280,7 +280,7 @@ public class GuildWarFriendInfoPopupui : UIBase
             // The divisor is fixed at 500 whatever the head count, so the ratio is the summed
             // bytes over five full slots; e.g. hp bytes 100,100,50,0,0 give 250/500 = 0.5. Slots
             // with no character data add nothing but still count in the divisor.
-            fRatio = (float)((float)totalHP / (float)500);
+            fRatio = (float)((float)totalHP / 500);
         }
         return fRatio;
     }

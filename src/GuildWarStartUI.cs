@@ -79,7 +79,7 @@ public class GuildWarStartUI : UIBase
                         JCNetworkManager.Instance.m_PlayStageType = EPlaySlotType.EPlaySlotType_GuildWar2;
                     // The play type and selected stage are set before the request goes out, so the
                     // battle scene loaded in OnEnterGuildWar finds them already in place.
-                    JCNetworkManager.Instance.SetSelStage((int)m_iSelSlot);
+                    JCNetworkManager.Instance.SetSelStage(m_iSelSlot);
                     // The server takes 1-based numbers for both my team and the enemy team, so the
                     // 0-based indices are shifted by one here.
                     JCNetworkManager.Instance.SendSetGuildWarStartBattleAck(OnEnterGuildWar ,JCNetworkManager.Instance .m_GuildWarPlayerData.m_BattleFieldIndex ,(short)(i + 1), (short)(m_iSelSlot + 1));

@@ -316,7 +316,7 @@ public class HeroUI : UIBase
                     // opening details.
                     if (pInfo.pClientData != null && pInfo.pServerData == null)
                     {
-                        UpRareCharacterRequirement pCharReqTable = DataManager.Instance().GetCharacterUpRareRequirement((int)pInfo.pClientData.iTear);
+                        UpRareCharacterRequirement pCharReqTable = DataManager.Instance().GetCharacterUpRareRequirement(pInfo.pClientData.iTear);
                         JCItemMaterial pMaterInfo = JCNetworkManager.Instance.GetItemMaterialInfo(pInfo.pClientData.iID);
 
                         if (pCharReqTable != null && pMaterInfo != null && pCharReqTable.m_ReqCount[0] <= pMaterInfo.m_Count)

@@ -482,7 +482,7 @@ public class IntroUI : UIBase
 			}
 			// Background alpha falls from 255 to 0 over BACK_FADE_TIME; only at exactly 1 does the
 			// page change.
-			m_iAlphaBack = (int)((float)0xff*(1f - delta));
+			m_iAlphaBack = (int)(0xff*(1f - delta));
 			
 			if(delta == 1f)
 			{
@@ -537,7 +537,7 @@ public class IntroUI : UIBase
             {
                 delta = 1f;
             }
-            m_iAlphaBack = (int)((float)0xff * delta);
+            m_iAlphaBack = (int)(0xff * delta);
 
             if (delta == 1f)
             {
@@ -567,17 +567,17 @@ public class IntroUI : UIBase
                 // out.
                 if (delta < 0.1f)
                 {
-                    m_iAlphaText = (int)((float)0xff * delta * 10f);
+                    m_iAlphaText = (int)(0xff * delta * 10f);
                 }
                 else if (0.1f <= delta && delta < 0.9f)
                 {
-                    m_iAlphaText = (int)(0xff);
+                    m_iAlphaText = 0xff;
                 }
                 else
                 {
                     // Near delta 1 this reaches 0, which advances to the next caption triplet and
                     // restarts its timer.
-                    m_iAlphaText = (int)((float)0xff * (1f - delta) * 10f);
+                    m_iAlphaText = (int)(0xff * (1f - delta) * 10f);
                     if (0 >= m_iAlphaText)
                     {
                         m_iAlphaText = 0;

@@ -69,7 +69,7 @@ public class InvenBreakAllUI : UIBase
 				{
 					// Integer math before the cast: with 386 px full width, 3 of 7 items gives
 					// 1158/7 = 165 px.
-					s.transform.localScale = new Vector3((float)(386*m_iCurrCount/m_iItemCount), 18f, 1.0f);
+					s.transform.localScale = new Vector3(386*m_iCurrCount/m_iItemCount, 18f, 1.0f);
 				}
 			}
 		}

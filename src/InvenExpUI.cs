@@ -562,7 +562,7 @@ class InvenExpUI : UIBase
                     // (현재경험 - 레벨하한) / (레벨상한 - 레벨하한)
                     m_pExpChanges[i].fNowPercent =
                         (float)(m_pExpChanges[i].iBeforeExp - m_pExpChanges[i].iBeforeLevelExp) /
-                        (float)(m_pExpChanges[i].iBeforeNextLevelExp - m_pExpChanges[i].iBeforeLevelExp);
+                        (m_pExpChanges[i].iBeforeNextLevelExp - m_pExpChanges[i].iBeforeLevelExp);
 
                     m_pExpChanges[i].iNowLevel = m_pExpChanges[i].iBeforeLevel;
                 }
@@ -571,7 +571,7 @@ class InvenExpUI : UIBase
                 // iBeforeExp this divides by zero in float and gives NaN or infinity.
                 m_pExpChanges[i].fTargetPercent = 
                     (float)(m_pExpChanges[i].pServer.m_EXP - m_pExpChanges[i].pServer.iBeforeExp) / 
-                    (float)(m_pExpChanges[i].pServer.iNextExp - m_pExpChanges[i].pServer.iBeforeExp);
+                    (m_pExpChanges[i].pServer.iNextExp - m_pExpChanges[i].pServer.iBeforeExp);
 
                 m_pExpChanges[i].iTargetLevel = m_pExpChanges[i].pServer.m_Level;
 

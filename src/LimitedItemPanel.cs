@@ -77,7 +77,7 @@ public class LimitedItemPanel
 		
 		for (int i = 0; i < pArrayTexture.Length; i++)
 		{
-			UITexture pTexture = pArrayTexture[i] as UITexture;
+			UITexture pTexture = pArrayTexture[i];
 			if (pTexture.name == "packageimg")
 			{
 				pParentUI.m_pPackageTexture 	= pTexture;
@@ -126,7 +126,7 @@ public class LimitedItemPanel
 						if(m_pviewLimitMonthItem.pMonthItem[j] == null) continue;
 						
 						UILabel[] monthLimitLabel = 
-							pchild[i].transform.parent.GetComponentsInChildren<UILabel>(true) as UILabel[];
+							pchild[i].transform.parent.GetComponentsInChildren<UILabel>(true);
 						
 						for (int k = 0; k < monthLimitLabel.Length; k++)
 						{
@@ -145,7 +145,7 @@ public class LimitedItemPanel
 						}
 						
 						UIButton[] monthLimitButton =
-						    pchild[i].transform.parent.GetComponentsInChildren<UIButton>(true) as UIButton[];
+						    pchild[i].transform.parent.GetComponentsInChildren<UIButton>(true);
 						
 						for (int k = 0; k < monthLimitButton.Length; k++)
 					    {
@@ -165,7 +165,7 @@ public class LimitedItemPanel
 						}
 						
 						UISprite[] monthLimitSprite =
-						    pchild[i].transform.parent.GetComponentsInChildren<UISprite>(true) as UISprite[];
+						    pchild[i].transform.parent.GetComponentsInChildren<UISprite>(true);
 						
 						for (int k = 0; k < monthLimitSprite.Length; k++)
 					    {							
@@ -289,7 +289,7 @@ public class LimitedItemPanel
 		
 		for(int i = 0; i < pArrayTexture.Length;i++)
 		{
-			UITexture pTexture = pArrayTexture[i] as UITexture;
+			UITexture pTexture = pArrayTexture[i];
 			if(pTexture.name == "packageimg")
 			{
 				pParentUI.m_pPackageTexture 	= pTexture;
@@ -310,7 +310,7 @@ public class LimitedItemPanel
 		
 		for(int i = 0; i < pArrayLabel.Length;i++)
 		{
-			UILabel pLabel = pArrayLabel[i] as UILabel;
+			UILabel pLabel = pArrayLabel[i];
 			if(pLabel.name == "DiscountLabel")
 			{
 				pLabel.text	= m_pviewLimitItem.pData.m_pBillingInfo.m_iPer.ToString();
@@ -345,7 +345,7 @@ public class LimitedItemPanel
 		m_pBuyBtn = new UIButton[3];
 		for(int i = 0; i < pArrayButton.Length;i++)
 		{
-			UIButton pBtn = pArrayButton[i] as UIButton;
+			UIButton pBtn = pArrayButton[i];
 			if(pBtn.name == "VipBuyButton"){m_pBuyBtn[0] = pBtn; break;}
 		}
 		

@@ -251,7 +251,7 @@ public class ListPanelItem : DragPanel
                             // Equipment and zero quantities show no count, and a summoned hero
                             // always shows x1.
                             if (iItemNumber == 0 ||
-                                        pItemData.iItemGroup == (int)ITEM_GROUP.EQUIP)
+                                        pItemData.iItemGroup == ITEM_GROUP.EQUIP)
                             {
                                 pLabels[k].text = string.Empty;
                             }
@@ -275,7 +275,7 @@ public class ListPanelItem : DragPanel
                         }
                         else if (pLabels[k].name == "EnhanceLabel")
                         {
-                            if (pItemData.iItemGroup == (int)ITEM_GROUP.EQUIP &&
+                            if (pItemData.iItemGroup == ITEM_GROUP.EQUIP &&
                                         this.m_pItemInfo[i].iLevel[iIndex] > 0)
                             {
                                 pLabels[k].text = "+" + this.m_pItemInfo[i].iLevel[iIndex];
@@ -297,7 +297,7 @@ public class ListPanelItem : DragPanel
                     {
                         if (pSprite[k].name == "BoxSprite")
                         {
-                            if (pItemData.iItemGroup == (int)ITEM_GROUP.SOURCE)
+                            if (pItemData.iItemGroup == ITEM_GROUP.SOURCE)
                             {
                                 ItemUpgradeRequirementData      pSource = pItemData as ItemUpgradeRequirementData;
                                 if (pSource != null)
@@ -310,7 +310,7 @@ public class ListPanelItem : DragPanel
                                 }
                             }
                              
-                            else if (pItemData.iItemGroup == (int)ITEM_GROUP.EQUIP)
+                            else if (pItemData.iItemGroup == ITEM_GROUP.EQUIP)
                             {
                                 ItemEquipData       pEquip = pItemData as ItemEquipData;
                                 if (pEquip != null)
@@ -323,7 +323,7 @@ public class ListPanelItem : DragPanel
                                 }
                             }
                              
-                            else if (pItemData.iItemGroup == (int)ITEM_GROUP.ETCS)
+                            else if (pItemData.iItemGroup == ITEM_GROUP.ETCS)
                             {
                                 ItemEtcData     pEtc = pItemData as ItemEtcData;
                                 if (pEtc != null)
@@ -342,7 +342,7 @@ public class ListPanelItem : DragPanel
                                     pSprite[k].spriteName = "SourceIcon1";
                                 }
                             }
-                            else if (pItemData.iItemGroup == (int)ITEM_GROUP.CHAR)
+                            else if (pItemData.iItemGroup == ITEM_GROUP.CHAR)
                             {
                                 // The 999 threshold here must match the one in SetIcon so the
                                 // frame agrees with the icon variant.
@@ -358,7 +358,7 @@ public class ListPanelItem : DragPanel
                         }
                         else if (pSprite[k].name == "RareImg")
                         {
-                            if (pItemData.iItemGroup == (int)ITEM_GROUP.CHAR &&
+                            if (pItemData.iItemGroup == ITEM_GROUP.CHAR &&
                                 iItemNumber >= 999)
                             {
                                 // A rarity of 0 is drawn as one star; the bar is 16 units wide per
@@ -453,7 +453,7 @@ public class ListPanelItem : DragPanel
 
                                 // Summoned hero icons are raised by 4 units; all other icons are
                                 // reset to the origin because slots are reused.
-                                if (pItemData.iItemGroup == (int)ITEM_GROUP.CHAR)
+                                if (pItemData.iItemGroup == ITEM_GROUP.CHAR)
                                 {
                                     if (iItemNumber >= 999)
                                     {

@@ -86,7 +86,7 @@ public class ListPanelRanking : DragPanel
 				// from the local player.
 				pData.m_Count = 0;
 
-				pData.m_Level = (int)JCNetworkManager.Instance.GetLV();
+				pData.m_Level = JCNetworkManager.Instance.GetLV();
 				pData.m_NickName = JCNetworkManager.Instance.GetNickName();
 				pData.m_Rank = 0;
 				JCItemCharacter pLeaderItem = JCNetworkManager.Instance.FindSlotCharacter(EPlaySlotType.EPlaySlotType_Leader, 0);

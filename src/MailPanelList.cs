@@ -142,10 +142,10 @@ public class MailPanelList
 			// lDay and lHour both count whole units of the full remainder, so lHour is not reduced
 			// modulo 24; this only matters when lDay is 0, where lHour is below 24. Example: 90061
 			// seconds gives lDay 1, lHour 25, lMin 1, lSec 1, and the day branch shows "1".
-			long lDay = (long)lCurrntTime / (24*3600);
-			long lHour = (long)lCurrntTime / 3600;
-			long lMin = (long)((lCurrntTime % 3600) / 60);
-			long lSec = (long)lCurrntTime % 60;
+			long lDay = lCurrntTime / (24*3600);
+			long lHour = lCurrntTime / 3600;
+			long lMin = (lCurrntTime % 3600) / 60;
+			long lSec = lCurrntTime % 60;
 
 			// A ToTime of zero or below is treated as a mail that never expires, whatever
 			// GetRemainTime returned for it.

@@ -139,7 +139,7 @@ public class MapStartUI : UIBase
 
     public void OnMaxEquip(UIBase pUI, int iSel)
     {
-        GameObject pUIParent = (GameObject)pUI.GetParentUI();
+        GameObject pUIParent = pUI.GetParentUI();
         UILabel[] labels = pUIParent.GetComponentsInChildren<UILabel>(true);
 
         for (int i = 0; i < labels.Length; i++)
@@ -1247,7 +1247,7 @@ public class MapStartUI : UIBase
     //
     public void UICallback_Err_VipShortage(UIBase pUi, int nSel)
     {
-        GameObject pParent = (GameObject)pUi.GetParentUI();
+        GameObject pParent = pUi.GetParentUI();
 
         UILabel[] labels = pParent.GetComponentsInChildren<UILabel>(true);
         for (int i = 0; i < labels.Length; i++)

@@ -59,9 +59,9 @@ public class ModeStart
 	/// Upper bound for the slot buttons. m_iSlotCount comes from the server per mode and is indexed
 	/// against these arrays.
 	/// </summary>
-	static protected int POSITION_MAX = (int)10;
-	static protected int REWARD_MAX = (int)9;
-    static protected int SPAWNUNIT_MAX = (int)8;
+	static protected int POSITION_MAX = 10;
+	static protected int REWARD_MAX = 9;
+    static protected int SPAWNUNIT_MAX = 8;
 
 	protected EPlaySlotType			m_eSlotType = EPlaySlotType.EPlaySlotType_Stage;
 	protected int					m_iPowerPoint;

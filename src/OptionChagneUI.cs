@@ -510,7 +510,7 @@ public class OptionChagneUI : UIBase
 			priceType = (int)EPriceItemType.GOLD;
 			ticketIconStr = "GoldIcon";
 			// Without a ticket the price is the user action's amount.
-			iColumnCount = (int)m_pCurruntData.m_Amount;
+			iColumnCount = m_pCurruntData.m_Amount;
 		}
 
 		m_pSpriteTicket.spriteName = ticketIconStr;
@@ -620,7 +620,7 @@ public class OptionChagneUI : UIBase
 		if (pOriginal == null) return null;
 		// Effects are cloned under the same parent so the originals stay in place for later
 		// rerolls.
-		GameObject clone = GameObject.Instantiate(pOriginal) as GameObject;
+		GameObject clone = GameObject.Instantiate(pOriginal);
 		clone.transform.parent = pOriginal.transform.parent;
 		clone.transform.localPosition = pOriginal.transform.localPosition;
 		clone.transform.localScale = pOriginal.transform.localScale;

@@ -1220,7 +1220,7 @@ public class CostumeShopInfoUI : UIBase
 
                 if (i == 0)
                 {
-                    ChangeDisplayID((ItemCostumeData)null);
+                    ChangeDisplayID(null);
                 }
                 else
                 {

@@ -265,7 +265,7 @@ public class PurchaseGemUI : UIBase {
         }
 
         //¹ÙVIP Scale
-        float fBarValue = (float)(JCNetworkManager.Instance.m_VIPEXP - nPrevVip) / (float)(nNextVip - nPrevVip);
+        float fBarValue = (float)(JCNetworkManager.Instance.m_VIPEXP - nPrevVip) / (nNextVip - nPrevVip);
 
         if (pVipExpData == null) {
             fBarValue = 1.0f;

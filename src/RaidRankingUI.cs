@@ -127,7 +127,7 @@ public class RaidRankingUI : UIBase
         {
             return;
         }
-        UIManager.Instance().AddUI("VisitUI", (UICallback)null, 0);
+        UIManager.Instance().AddUI("VisitUI", null, 0);
     }
 
     public override bool Update()

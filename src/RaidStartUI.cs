@@ -196,11 +196,11 @@ public class RaidStartUI : UIBase
     {
         if (JCNetworkManager.Instance.IsAllEmptyPlaySlot( JCNetworkManager.Instance.m_PlayStageType ) )
         {
-            UIManager.Instance().OpenPopup(null, (UICallback)null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
+            UIManager.Instance().OpenPopup(null, null, DataManager.Instance().GetGameText("NeedOneParty"), ePopupType.ePopup_Basic, ePopupButtonType.eOK);
         }
         else if (JCNetworkManager.Instance.IsEmptyPlaySlot(JCNetworkManager.Instance.m_PlayStageType))
         {
-            UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), (UICallback)null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel);
+            UIManager.Instance().OpenPopup(new PopupCallBack(PopupNeedMoreUnit), null, DataManager.Instance().GetGameText("notenoughparty"), ePopupType.ePopup_Basic, ePopupButtonType.eOKCancel);
         }
         else if (!SendStartRaid())
         {
@@ -597,7 +597,7 @@ public class RaidStartUI : UIBase
 
         if (m_pSelRaid.pData.m_HPMax > 0 && m_pSelRaid.pData.m_HP > 0)
         {
-            m_fBossHpRate = (float)((double)m_pSelRaid.pData.m_HP / (double)m_pSelRaid.pData.m_HPMax);
+            m_fBossHpRate = (float)((double)m_pSelRaid.pData.m_HP / m_pSelRaid.pData.m_HPMax);
 
             if (m_fBossHpRate > 1.0f)
             {
@@ -929,13 +929,13 @@ public class RaidStartUI : UIBase
                             // Scroll target as a fraction of the list. For example, row 3 of 8
                             // tiers gives 0.375. A match on row 0 gives 0, which the check after
                             // Refresh treats as "no scroll".
-                            fChangeValue = (float)i / (float)pInfo.m_pRaidRewards.Count;
+                            fChangeValue = (float)i / pInfo.m_pRaidRewards.Count;
                         }
                     }
                     else if (m_pSelRaid.m_MyDamage > 0 && pReward.iType == 2 && pReward.iMin <= m_pSelRaid.m_MyDamagePercent && m_pSelRaid.m_MyDamagePercent <= pReward.iMax)
                     {
                         pTempSprite[j].gameObject.SetActive(true);
-                        fChangeValue = (float)i / (float)pInfo.m_pRaidRewards.Count;
+                        fChangeValue = (float)i / pInfo.m_pRaidRewards.Count;
                     }
                 }
             }

@@ -176,7 +176,7 @@ public class RankingUI : UIBase
 				m_pMenuPanel.Create(pChild[i].gameObject);
 				m_pMenuPanel.SettingButtonCnt(1);
 				m_pMenuPanel.SettingButtonInfo(0, "ItemButton1");
-				m_pMenuPanel.ResetUICount((int)MENU_NUMBER, true);
+				m_pMenuPanel.ResetUICount(MENU_NUMBER, true);
 
 				for(int j=0; j<m_pMenuPanel.GetPanelCount(); ++j)
 				{
@@ -252,7 +252,7 @@ public class RankingUI : UIBase
 
 		// The menu is created with arena live standings. This sends the first request and requires
 		// the record, power and empty panels and the Daily checkbox to be found above.
-		SetMenu((int)MENU_ARENA, SUB_ARENA_REAL);
+		SetMenu(MENU_ARENA, SUB_ARENA_REAL);
 	}
 
 	public override void Release()
@@ -272,7 +272,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_ARENA:
+			case MENU_ARENA:
 				switch(m_iSub)
 				{
 				case SUB_ARENA_WIN:
@@ -292,7 +292,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_ARENA:
+			case MENU_ARENA:
 				switch(m_iSub)
 				{
 				case SUB_ARENA_WIN:
@@ -312,7 +312,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_ARENA:
+			case MENU_ARENA:
 				switch(m_iSub)
 				{
 				case SUB_ARENA_WIN:
@@ -332,7 +332,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),40,1);
 				break;
@@ -342,7 +342,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),41,1);
 				break;
@@ -352,7 +352,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),42,1);
 				break;
@@ -362,7 +362,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),43,1);
 				break;
@@ -372,7 +372,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),44,1);
 				break;
@@ -382,7 +382,7 @@ public class RankingUI : UIBase
 		{
 			switch(m_iMenu)
 			{
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_bServerWait = true;
 				JCNetworkManager.Instance.SendRankRecordReq(new JCCallbackFunc(OnRecv),45,1);
 				break;
@@ -476,7 +476,7 @@ public class RankingUI : UIBase
 				{
 					switch(m_iMenu)
 					{
-					case (int)MENU_ARENA:
+					case MENU_ARENA:
 						switch(m_iSub)
 						{
 						case SUB_ARENA_REAL:
@@ -507,7 +507,7 @@ public class RankingUI : UIBase
 							break;
 						}
 						break;
-					case (int)MENU_POWER:
+					case MENU_POWER:
 						switch(m_iSub)
 						{
 						case SUB_POWER_ALL:
@@ -630,7 +630,7 @@ public class RankingUI : UIBase
 		{
 			switch(iMenu)
 			{
-			case (int)MENU_ARENA:
+			case MENU_ARENA:
 				m_pPanelPower.gameObject.SetActive(false);
 				switch(iSub)
 				{
@@ -664,7 +664,7 @@ public class RankingUI : UIBase
 					break;
 				}
 				break;
-			case (int)MENU_POWER:
+			case MENU_POWER:
 				m_pPanelPower.gameObject.SetActive(true);
 				switch(iSub)
 				{

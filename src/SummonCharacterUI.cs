@@ -43,7 +43,7 @@ public class SummonCharacterUI : UIBase
 
         // Looks children up by name, so renaming "Info", "InfoLabel" or "TwoButtons" in the prefab
         // silently leaves these fields unset.
-        Transform[] pChildren = (Transform[])m_pParent.GetComponentsInChildren<Transform>(true);
+        Transform[] pChildren = m_pParent.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < pChildren.Length; i++)
         {            
             if (pChildren[i].name == "Info")

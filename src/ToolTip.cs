@@ -190,7 +190,7 @@ public class ToolTip : MonoBehaviour {
 			
 			for(int i = 0 ; i < m_lststrExLabel.Count ; i++)
 			{
-				UILabel obj = (UILabel)UILabel.Instantiate(m_pExLabel);
+				UILabel obj = UILabel.Instantiate(m_pExLabel);
 				obj.transform.parent = m_pExLabel.transform.parent;
 				obj.transform.localScale = m_pExLabel.transform.localScale;
 				obj.text = m_lststrExLabel[i];

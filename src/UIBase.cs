@@ -377,7 +377,7 @@ public class UIBase
 		{
 			return null;
 		}
-		GameObject pObj = Object.Instantiate(src) as GameObject;
+		GameObject pObj = Object.Instantiate(src);
 		if (pObj == null)
 		{
 			return null;
@@ -593,7 +593,7 @@ public class UIBase
 		{
 			return 1.0f;
 		}
-		float fPercent = (float)(iExp - pData.iBeginExp) / (float)(pData.iNextExp - pData.iBeginExp);
+		float fPercent = (float)(iExp - pData.iBeginExp) / (pData.iNextExp - pData.iBeginExp);
 		return Mathf.Clamp01(fPercent);
 	}
 
@@ -738,7 +738,7 @@ public class UIBase
 				{
 					pSprites[i].spriteName = bHero ? "HeroIcon" : "CharIcon";
 				}
-				else if (pItem.iItemGroup == (int)ITEM_GROUP.EQUIP)
+				else if (pItem.iItemGroup == ITEM_GROUP.EQUIP)
 				{
 					pSprites[i].spriteName = "EquipIcon" + DataManager.Instance().GetGradeIconIndex(iRare > 0 ? iRare : 1);
 				}
@@ -790,7 +790,7 @@ public class UIBase
 			}
 			else if (pLabels[i].name == "EnhanceLabel")
 			{
-				pLabels[i].text = (iLevel > 0 && pItem.iItemGroup == (int)ITEM_GROUP.EQUIP) ? ("+" + iLevel) : string.Empty;
+				pLabels[i].text = (iLevel > 0 && pItem.iItemGroup == ITEM_GROUP.EQUIP) ? ("+" + iLevel) : string.Empty;
 			}
 			else if (pLabels[i].name == "LevelLabel" && pChar != null)
 			{

@@ -2001,7 +2001,7 @@ public class UIManager : MonoBehaviour
 
 			// The prefab in m_UIObjDics stays untouched and each panel gets its own instance. That
 			// instance survives scene loads and is destroyed only through RemoveUI.
-			GameObject pObj = (GameObject)Instantiate(m_CreateUIs[i].pUIObj);
+			GameObject pObj = Instantiate(m_CreateUIs[i].pUIObj);
 			if(pObj == null)
 			{
 				continue;
@@ -2385,7 +2385,7 @@ public class UIManager : MonoBehaviour
 	public  static float Get2DEffectPosX(int iPos)
 	{
 		// 360 units map to 1, for example 180 gives 0.5. The Y axis is flipped.
-		return (float)iPos / 360f;
+		return iPos / 360f;
 	}
 
 	public static float Get2DEffectPosY(int iPos)
@@ -2568,7 +2568,7 @@ public class UIManager : MonoBehaviour
 
 		if (pData.m_pObj != null)
 		{
-			pEffect.m_pEffect = (GameObject)Instantiate(pData.m_pObj);
+			pEffect.m_pEffect = Instantiate(pData.m_pObj);
 			SetEffectData(pEffect);
 		}
 
@@ -2773,7 +2773,7 @@ public class UIManager : MonoBehaviour
 				}
 				else if (m_UI2DEffects[i].m_pLinkEffect.m_pObj != null)
 				{
-					m_UI2DEffects[i].m_pEffect = Instantiate(m_UI2DEffects[i].m_pLinkEffect.m_pObj) as GameObject;
+					m_UI2DEffects[i].m_pEffect = Instantiate(m_UI2DEffects[i].m_pLinkEffect.m_pObj);
 					SetEffectData(m_UI2DEffects[i]);
 				}
 			}
@@ -3075,7 +3075,7 @@ public class UIManager : MonoBehaviour
     {
 		// A height-to-width ratio within 0.1 of 0.75 counts as a tablet, for example 1536 by 2048
 		// gives exactly 0.75.
-		if(Mathf.Abs((float)Screen.height / (float)Screen.width - 0.75f) < Mathf.Abs(0.1f))
+		if(Mathf.Abs((float)Screen.height / Screen.width - 0.75f) < Mathf.Abs(0.1f))
         {
             return true;
         }

@@ -372,7 +372,7 @@ public class UnitListPanel
 			}
 			else if (pSprites[i].name == "BoxSprite")
 			{
-				pSprites[i].spriteName = "HeroIcon" + (pServer != null ? (int)pServer.m_Grade : 1);
+				pSprites[i].spriteName = "HeroIcon" + (pServer != null ? pServer.m_Grade : 1);
 			}
 			else if (pSprites[i].name == "RareImg")
 			{

@@ -36,7 +36,7 @@ public class VisitPartySlotList
 		// used without a null check.
 		for(int i = 1; i <= 2; ++i)
 		{
-			oRaid[i] = (GameObject)Object.Instantiate(oRaid[0]);
+			oRaid[i] = Object.Instantiate(oRaid[0]);
 			oRaid[i].transform.parent = oRaid[0].transform.parent;
 			oRaid[i].transform.localPosition = Vector3.zero;
 			oRaid[i].transform.localScale = Vector3.one;

@@ -49,7 +49,7 @@ namespace GameHost
 
 			// The logo screen: its prefab carries the CIUI script.
 			GameObject prefab = Resources.Load("ui/common/ciui") as GameObject;
-			GameObject logo = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			GameObject logo = UnityEngine.Object.Instantiate(prefab);
 			if (logo.GetComponent<CIUI>() == null)
 				logo.AddComponent<CIUI>();
 

@@ -133,7 +133,7 @@ namespace StandInServer
 				if (roll < 0)
 					return o;
 			}
-			return list.GetArrayLength() > 0 ? list[0] : (JsonElement?)null;
+			return list.GetArrayLength() > 0 ? list[0] : null;
 		}
 	}
 }

@@ -24,6 +24,6 @@ public class ItemsTests
 
 		pRanked.iRare = 40;
 		Assert.Equal(0, pLevel.GetExp(pRanked));
-		Assert.Equal(0, pLevel.GetExp((ItemEquipData)null));
+		Assert.Equal(0, pLevel.GetExp(null));
 	}
 }

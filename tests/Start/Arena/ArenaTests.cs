@@ -133,7 +133,7 @@ public class ArenaTests
 		Click("RecordButton");
 		WaitUI("ExploreRecordUI");
 		Assert.Equal(1, pNet.m_pExploreRecord.m_DataCount);
-		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pNet.m_pExploreRecord.m_BattleRecord[0].m_Win);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 0, pNet.m_pExploreRecord.m_BattleRecord[0].m_Win);
 		Click("CloseButton");
 		Assert.True(m_pHost.RunUntil(() => UIManager.Instance().GetUI("ExploreRecordUI") == null && UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 
@@ -314,8 +314,8 @@ public class ArenaTests
 			&& UIManager.Instance().IsInputPossible(), 3000), m_pHost.Show());
 		ARENA_USER_DATA pMine = pArena.m_MyData;
 		Assert.Equal(1, pMine.m_ArenaCount);
-		Assert.Equal(pGame.IsGameWin() ? 1 : 0, (int)pMine.m_WinCount);
-		Assert.Equal(pGame.IsGameWin() ? 0 : 1, (int)pMine.m_LoseCount);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 0, pMine.m_WinCount);
+		Assert.Equal(pGame.IsGameWin() ? 0 : 1, pMine.m_LoseCount);
 		// A new account stands last (800 below the rivals' 850 to 1000): a win passes the last.
 		Assert.Equal(ModeState.ARENA_SCORE + (pGame.IsGameWin() ? ModeState.ARENA_WIN_SCORE : -ModeState.ARENA_LOSE_SCORE), pMine.m_ArenaScore);
 		Assert.Equal(pGame.IsGameWin() ? 4 : 5, pMine.m_ArenaRank);
@@ -327,8 +327,8 @@ public class ArenaTests
 		WaitUI("ArenaRecordUI");
 		Assert.Equal(1, pArena.m_RecordCount);
 		Assert.Equal(strRival, pArena.m_pRecordData[0].m_NickName);
-		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
-		Assert.Equal(pGame.IsGameWin() ? 1 : 2, (int)pArena.m_pRecordData[0].m_Win);
+		Assert.Equal(1, pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(pGame.IsGameWin() ? 1 : 2, pArena.m_pRecordData[0].m_Win);
 		Assert.Equal(pArena.m_BattleUser.m_DefenseSlot.Sum(h => DataManager.Instance().CalcPower(h)), pArena.m_pRecordData[0].m_BattlePower);
 		// The record's row shows the rival's leader card.
 		Assert.Equal(1, ActiveCards("ArenaRecordUI"));
@@ -359,8 +359,8 @@ public class ArenaTests
 		WaitUI("ArenaRecordUI");
 		Assert.Equal(2, pArena.m_RecordCount);
 		Assert.Equal("Bravo", pArena.m_pRecordData[0].m_NickName);
-		Assert.Equal(2, (int)pArena.m_pRecordData[0].m_Attack);
-		Assert.Equal(2, (int)pArena.m_pRecordData[0].m_Win);
+		Assert.Equal(2, pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(2, pArena.m_pRecordData[0].m_Win);
 		Click("RevengeButton");
 		WaitUI("ArenaStartUI");
 		Fight("ArenaResultUI");
@@ -371,8 +371,8 @@ public class ArenaTests
 		WaitUI("ArenaRecordUI");
 		Assert.Equal(3, pArena.m_RecordCount);
 		Assert.Equal("Bravo", pArena.m_pRecordData[0].m_NickName);
-		Assert.Equal(1, (int)pArena.m_pRecordData[0].m_Attack);
-		Assert.Equal(1, (int)pArena.m_pRecordData[1].m_Revenge);
+		Assert.Equal(1, pArena.m_pRecordData[0].m_Attack);
+		Assert.Equal(1, pArena.m_pRecordData[1].m_Revenge);
 		Click("CloseButton");
 
 		// The day's other three entries, each after its wait is bought; then a fight is refused

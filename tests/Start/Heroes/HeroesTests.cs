@@ -400,7 +400,7 @@ public class HeroesTests : IClassFixture<HeroesRun>
 		m_pRun.Tap(strElka);
 		Assert.True(m_pRun.Until(() => Count(POTION) == iPotions - 1), m_pRun.m_pHost.Show());
 		JCItemCharacter pElka = Net.GetCharacterItemTID(HeroesRun.ELKA);
-		Assert.Equal(40, (int)pElka.m_Level);
+		Assert.Equal(40, pElka.m_Level);
 		Assert.Equal(50800, pElka.m_EXP);
 		m_pRun.m_pHost.RunFrames(60);
 		m_pRun.Tap(strElka);

@@ -26,8 +26,7 @@ public class JPPacketArenaMainReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -57,8 +56,7 @@ public class JPPacketArenaMainAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -310,8 +308,7 @@ public class JPPacketArenaRecommendListReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -479,8 +476,7 @@ public class JPPacketArenaSetDefenseSlotAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -553,8 +549,7 @@ public class JPPacketArenaReservedBattleAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -785,8 +780,7 @@ public class JPPacketArenaStartRevengeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -859,8 +853,7 @@ public class JPPacketArenaFinishRevengeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -933,8 +926,7 @@ public class JPPacketArenaStartBattleAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1181,8 +1173,7 @@ public class JPPacketArenaRecordReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1368,8 +1359,7 @@ public class JPPacketBuyArenaEnterTicketReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1399,8 +1389,7 @@ public class JPPacketBuyArenaEnterTicketAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1430,8 +1419,7 @@ public class JPPacketBuyArenaCoolTimeReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1461,8 +1449,7 @@ public class JPPacketBuyArenaCoolTimeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1492,8 +1479,7 @@ public class JPPacketArenaPaymentInfoReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

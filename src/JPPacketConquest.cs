@@ -185,8 +185,7 @@ public class JPPacketConquestEnterReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -216,8 +215,7 @@ public class JPPacketConquestEnterAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -306,8 +304,7 @@ public class JPPacketConquestStartReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -337,8 +334,7 @@ public class JPPacketConquestStartAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -368,8 +364,7 @@ public class JPPacketConquestEndReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -479,8 +474,7 @@ public class JPPacketConquestRefreshReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -553,8 +547,7 @@ public class JPPacketConquestRaidRankerReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -729,8 +722,7 @@ public class JPPacketConquestRaidEndReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

@@ -116,8 +116,7 @@ public class JPPacketDailyDungeonEnterReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -147,8 +146,7 @@ public class JPPacketDailyDungeonEnterAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -246,8 +244,7 @@ public class JPPacketDailyDungeonSlotAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -405,8 +402,7 @@ public class JPPacketDailyDungeonEndReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

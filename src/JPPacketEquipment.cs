@@ -32,8 +32,7 @@ public class JPPacketEquipmentLevelAck : JPPacket
 
     public override int Size()
     {
-        int _refInt = base.Size();
-		return _refInt;
+		return base.Size();
     }
 }
 // EquipmentDismantleReq
@@ -388,8 +387,7 @@ public class JPPacketEquipmentCancelAck : JPPacket
 
     public override int Size()
     {
-        int _refInt = base.Size();
-		return _refInt;
+		return base.Size();
     }
 }
 // EquipmentTranscendReq

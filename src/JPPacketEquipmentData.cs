@@ -236,8 +236,7 @@ public class JPPacketEquipmentSellAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

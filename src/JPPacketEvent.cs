@@ -26,8 +26,7 @@ public class JPPacketAttendanceReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -433,8 +432,7 @@ public class JPPacketEventAchievementCompleteAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -812,8 +810,7 @@ public class JPPacketEventDungeonStartAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -843,8 +840,7 @@ public class JPPacketEventDungeonEndReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

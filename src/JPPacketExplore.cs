@@ -382,10 +382,7 @@ public class	JPPacketExploreShipSlotAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -789,10 +786,7 @@ public class	JPPacketExploreStartBattleAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1035,10 +1029,7 @@ public class	JPPacketExploreRetireBattleAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1127,10 +1118,7 @@ public class	JPPacketRechargeExplorePointReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1169,10 +1157,7 @@ public class	JPPacketRechargeExplorePointAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 

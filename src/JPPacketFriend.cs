@@ -270,10 +270,7 @@ public class	JPPacketFriendInviteAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -797,10 +794,7 @@ public class	JPPacketFriendRecommendListReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 

@@ -28,7 +28,6 @@ public class JPPacketGetCoinBalanceReq : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		return num;
+		return base.Size();
 	}
 }

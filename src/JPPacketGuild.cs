@@ -263,10 +263,7 @@ public class	JPPacketRecommendGuildReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -305,10 +302,7 @@ public class	JPPacketRecommendGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -347,10 +341,7 @@ public class	JPPacketGetMyGuildReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -717,10 +708,7 @@ public class	JPPacketGuildLevelUpReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -869,10 +857,7 @@ public class	JPPacketSearchGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -961,10 +946,7 @@ public class	JPPacketSearchUserAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1110,10 +1092,7 @@ public class	JPPacketLeaveGuildReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1373,10 +1352,7 @@ public class	JPPacketManageGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1465,10 +1441,7 @@ public class	JPPacketInviteGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1781,10 +1754,7 @@ public class	JPPacketReplyInviteGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1873,10 +1843,7 @@ public class	JPPacketGuildMemberAllAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1965,10 +1932,7 @@ public class	JPPacketGuildMemberDetailAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -2007,10 +1971,7 @@ public class	JPPacketRecommendUserReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -2049,10 +2010,7 @@ public class	JPPacketRecommendUserAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -2091,10 +2049,7 @@ public class	JPPacketGetMyGuildRecordReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -2370,10 +2325,7 @@ public class	JPPacketCancelJoinGuildAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 

@@ -271,10 +271,7 @@ public class	JPPacketSetGuildWarSlotAck : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -1256,10 +1253,7 @@ public class	JPPacketGetGuildWarRecordReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 

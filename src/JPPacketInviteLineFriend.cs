@@ -43,10 +43,7 @@ public class JPPacketInviteLineFriendListReq : JPPacket
     //Size
     public override int Size()
     {
-        int size = base.Size();
-
-
-        return size;
+        return base.Size();
     }
 
 

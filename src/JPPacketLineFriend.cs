@@ -43,10 +43,7 @@ public class JPPacketLineFriendListReq : JPPacket
     //Size
     public override int Size()
     {
-        int size = base.Size();
-
-
-        return size;
+        return base.Size();
     }
 
 

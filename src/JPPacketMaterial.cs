@@ -174,8 +174,7 @@ public class JPPacketMaterialSellAck : JPPacket
 
     public override int Size()
     {
-        int _refInt = base.Size();
-		return _refInt;
+		return base.Size();
     }
 }
 // MakingRequirementReq
@@ -246,8 +245,7 @@ public class JPPacketMakingRequirementAck : JPPacket
 
     public override int Size()
     {
-        int _refInt = base.Size();
-		return _refInt;
+		return base.Size();
     }
 }
 // MakingHeroesScrollReq

@@ -95,10 +95,7 @@ public class	JPPacketMiniGameEnterReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 
@@ -137,10 +134,7 @@ public class	JPPacketMiniGameThrowReq : JPPacket
 
 	public override int Size( ) 
 	{
-		int iSum = base.Size( );
-
-
-		return iSum;
+		return base.Size( );
 	}
 };
 

@@ -27,8 +27,7 @@ public class JPPacketAliveReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -344,8 +343,7 @@ public class JPPacketEnergyRechargeReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -375,8 +373,7 @@ public class JPPacketEnergyRechargeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -468,8 +465,7 @@ public class JPPacketSkillPointRechargeReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -499,8 +495,7 @@ public class JPPacketSkillPointRechargeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -530,8 +525,7 @@ public class JPPacketGamePointRechargeReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

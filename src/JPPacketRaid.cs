@@ -373,8 +373,7 @@ public class JPPacketRaidRefreshAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -447,8 +446,7 @@ public class JPPacketRaidEnterAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -521,8 +519,7 @@ public class JPPacketRaidTimeResetAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -595,8 +592,7 @@ public class JPPacketRaidRechargeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -694,8 +690,7 @@ public class JPPacketRaidSlotAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -768,8 +763,7 @@ public class JPPacketRaidStartAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -799,8 +793,7 @@ public class JPPacketRaidEndReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

@@ -331,8 +331,7 @@ public class JPPacketStageSlotAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1079,8 +1078,7 @@ public class JPPacketMineRechargeReq : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1110,8 +1108,7 @@ public class JPPacketMineRechargeAck : JPPacket
 
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

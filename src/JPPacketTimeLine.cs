@@ -142,10 +142,7 @@ public class JPPacketTimeLineAck : JPPacket
     //Size
     public override int Size()
     {
-        int size = base.Size();
-
-
-        return size;
+        return base.Size();
     }
 
 

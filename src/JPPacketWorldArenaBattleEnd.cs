@@ -44,9 +44,7 @@ public class JPPacketWorldArenaBattleEndReq : JPPacket
     //Size
     public override int Size()
     {
-        int size = base.Size();
-
-        return size;
+        return base.Size();
     }
 }
 

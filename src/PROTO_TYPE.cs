@@ -29,8 +29,7 @@ public class JPPacketErrorAck : JPPacket
  
 	public override int Size() 
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 };
 public class JPPacketAccountTokenReq : JPPacket

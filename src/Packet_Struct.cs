@@ -1064,8 +1064,7 @@ public class JPPacketLimitPeriodListReq : JPPacket
 	
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1100,8 +1099,7 @@ public class JPPacketLimitPeriodListAck : JPPacket
 	
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1136,8 +1134,7 @@ public class JPPacketConquestOpenReq : JPPacket
 	
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1301,8 +1298,7 @@ public class JPPacketBillingCheckAck : JPPacket
 	
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 
@@ -1383,8 +1379,7 @@ public class JPPacketPackageBillingCheckAck : JPPacket
 	
 	public override int Size()
 	{
-		int iSize = base.Size();
-		return iSize;
+		return base.Size();
 	}
 }
 

@@ -605,8 +605,7 @@ public class JPPacketPlayerLogoutReq : JPPacket
 	public override int Size()
 	{
 		
-		int size = base.Size();
-		return size;
+		return base.Size();
 	}
 };
 
@@ -641,8 +640,7 @@ public class JPPacketPlayerLogoutAck : JPPacket
 	public override int Size()
 	{
 		
-		int size = base.Size();
-		return size;
+		return base.Size();
 	}
 };
 
@@ -731,8 +729,7 @@ public class JPPacketPlayerRegisterAck : JPPacket
 	public override int Size()
 	{
 		
-		int size = base.Size();
-		return size;
+		return base.Size();
 	}
 };
 
@@ -974,8 +971,7 @@ public class JPPacketGameOptionAck : JPPacket
 	public override int Size()
 	{
 		
-		int size = base.Size();
-		return size;
+		return base.Size();
 	}
 };
 
@@ -1111,8 +1107,7 @@ public class JPPacketTutorialClearAck : JPPacket
 	public override int Size()
 	{
 		
-		int size = base.Size();
-		return size;
+		return base.Size();
 	}
 };
 

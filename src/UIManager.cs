@@ -411,788 +411,631 @@ public class UIManager : MonoBehaviour
     {
         if (strPanelName == "GameUI")
         {
-            GameUI create = new GameUI();
-            return create;
+            return new GameUI();
         }
         else if (strPanelName == "DropItemUI")
         {
-            DropItemUI create = new DropItemUI();
-            return create;
+            return new DropItemUI();
         }
         else if (strPanelName == "ALLBG")
         {
-            AllBGUI create = new AllBGUI();
-            return create;
+            return new AllBGUI();
         }
         else if (strPanelName == "LobbyUI")
         {
-            LobbyUI create = new LobbyUI();
-            return create;
+            return new LobbyUI();
         }
         else if (strPanelName == "HeroUI")
         {
-            HeroUI create = new HeroUI();
-            return create;
+            return new HeroUI();
         }
         else if (strPanelName == "LoadingUI")
         {
-            LoadingUI create = new LoadingUI();
-            return create;
+            return new LoadingUI();
         }
         else if (strPanelName == "CharacterInfoUI")
         {
-            CharacterInfoUI create = new CharacterInfoUI();
-            return create;
+            return new CharacterInfoUI();
         }
         else if (strPanelName == "CreditUI")
         {
-            CreditUI create = new CreditUI();
-            return create;
+            return new CreditUI();
         }
         else if (strPanelName == "OptionUI")
         {
-            OptionUI create = new OptionUI();
-            return create;
+            return new OptionUI();
         }
         else if (strPanelName == "OptionChangeUI")
         {
-            OptionChagneUI create = new OptionChagneUI();
-            return create;
+            return new OptionChagneUI();
         }
         else if (strPanelName == "AttendUI")
         {
-            AttendUI create = new AttendUI();
-            return create;
+            return new AttendUI();
         }
         else if (strPanelName == "AchievementUI")
         {
-            AchievementUI create = new AchievementUI();
-            return create;
+            return new AchievementUI();
         }
         else if (strPanelName == "AchievementAceptAllUI")
         {
-            AchievementAceptAllUI create = new AchievementAceptAllUI();
-            return create;
+            return new AchievementAceptAllUI();
         }
         else if (strPanelName == "AcheiveCompleteUI")
         {
-            AcheiveCompleteUI create = new AcheiveCompleteUI();
-            return create;
+            return new AcheiveCompleteUI();
         }
         else if (strPanelName == "RaidUI")
         {
-            RaidUI create = new RaidUI();
-            return create;
+            return new RaidUI();
         }
         else if (strPanelName == "RaidRankingUI")
         {
-            RaidRankingUI create = new RaidRankingUI();
-            return create;
+            return new RaidRankingUI();
         }
         else if (strPanelName == "MyInfoUI")
         {
-            MyInfoUI create = new MyInfoUI();
-            return create;
+            return new MyInfoUI();
         }
         else if (strPanelName == "GotchaResultUI")
         {
-            GotchaResultUI create = new GotchaResultUI();
-            return create;
+            return new GotchaResultUI();
         }
 		else if (strPanelName == "GotchaSelectUI")
 		{
-			GotchaSelectUI create = new GotchaSelectUI();
-			return create;
+			return new GotchaSelectUI();
 		}
         else if (strPanelName == "GotchaUI")
         {
-            GotchaUI create = new GotchaUI();
-            return create;
+            return new GotchaUI();
         }
         else if (strPanelName == "MapSelUI")
         {
-            MapSelUI create = new MapSelUI();
-            return create;
+            return new MapSelUI();
         }
         else if (strPanelName == "InvenUI")
         {
-            InvenUI create = new InvenUI();
-            return create;
+            return new InvenUI();
         }
 		else if (strPanelName == "InvenBreakAllUI")
 		{
-			InvenBreakAllUI create = new InvenBreakAllUI();
-			return create;
+			return new InvenBreakAllUI();
 		}
         else if (strPanelName == "ConquestFriendUI")
         {
-            ConquestFriendUI create = new ConquestFriendUI();
-            return create;
+            return new ConquestFriendUI();
         }
         else if (strPanelName == "DungeonUI")
         {
-            DungeonUI create = new DungeonUI();
-            return create;
+            return new DungeonUI();
         }
         else if (strPanelName == "DungeonSelUI")
         {
-            DungeonSelUI create = new DungeonSelUI();
-            return create;
+            return new DungeonSelUI();
         }
         else if (strPanelName == "DailyDungeonUI")
         {
-            DailyDungeonUI create = new DailyDungeonUI();
-            return create;
+            return new DailyDungeonUI();
         }
         else if (strPanelName == "DailyDungeonSelUI")
         {
-            DailyDungeonSelUI create = new DailyDungeonSelUI();
-            return create;
+            return new DailyDungeonSelUI();
         }
         else if (strPanelName == "GuildCreatePopupUI")
         {
-            GuildCreatePopupUI create = new GuildCreatePopupUI();
-            return create;
+            return new GuildCreatePopupUI();
         }
 		else if (strPanelName == "GuildNameChangeUI")
         {
-			GuildNameChangeUI create = new GuildNameChangeUI();
-            return create;
+            return new GuildNameChangeUI();
         }
         else if (strPanelName == "GuildWarFriendInfoPopupUI")
         {
-            GuildWarFriendInfoPopupui create = new GuildWarFriendInfoPopupui();
-            return create;
+            return new GuildWarFriendInfoPopupui();
         }
         else if (strPanelName == "GuildUI")
         {
-            GuildUI create = new GuildUI();
-            return create;
+            return new GuildUI();
         }
         else if (strPanelName == "GuildInfoUI")
         {
-            GuildInfoUI create = new GuildInfoUI();
-            return create;
+            return new GuildInfoUI();
         }
         else if (strPanelName == "GuildShopUI")
         {
-            GuildShopUI create = new GuildShopUI();
-            return create;
+            return new GuildShopUI();
         }
         else if (strPanelName == "GuildManagePopupUI")
         {
-            GuildManagePopupUI create = new GuildManagePopupUI();
-            return create;
+            return new GuildManagePopupUI();
         }
         else if (strPanelName == "GuildWarUI")
         {
-            GuildWarUI create = new GuildWarUI();
-            return create;
+            return new GuildWarUI();
         }
 		else if (strPanelName == "GuildWarStartUI")
 		{
-			GuildWarStartUI create = new GuildWarStartUI();
-			return create;
+			return new GuildWarStartUI();
 		}
         else if (strPanelName == "GuildWarResultUI")
         {
-            GuildWarResultUI create = new GuildWarResultUI();
-            return create;
+            return new GuildWarResultUI();
         }
         else if (strPanelName == "GuildWarReadyUI")
         {
-            GuildWarReadyUI create = new GuildWarReadyUI();
-            return create;
+            return new GuildWarReadyUI();
         }
         else if (strPanelName == "GuildWarLobbyUI")
         {
-            GuildWarLobbyUI create = new GuildWarLobbyUI();
-            return create;
+            return new GuildWarLobbyUI();
         }
         else if (strPanelName == "GuildRewardPopupUI")
         {
-            GuildRewardPopupUI create = new GuildRewardPopupUI();
-            return create;
+            return new GuildRewardPopupUI();
         }
         else if (strPanelName == "MailUI")
         {
-            MailUI create = new MailUI();
-            return create;
+            return new MailUI();
         }
         else if (strPanelName == "AcceptAllUI")
         {
-            AcceptAllUI create = new AcceptAllUI();
-            return create;
+            return new AcceptAllUI();
         }
         else if (strPanelName == "VipAccepAlltUI")
         {
-            VipAccepAlltUI create = new VipAccepAlltUI();
-            return create;
+            return new VipAccepAlltUI();
         }
 		else if (strPanelName == "CharacterEnhanceUI")
 		{
-			CharacterEnhanceUI create = new CharacterEnhanceUI();
-			return create;
+			return new CharacterEnhanceUI();
 		}
         else if (strPanelName == "FriendUI")
         {
-            FriendUI create = new FriendUI();
-            return create;
+            return new FriendUI();
         }
         else if (strPanelName == "FriendGiftAllUi")
         {
-            FriendGiftAllUi create = new FriendGiftAllUi();
-            return create;
+            return new FriendGiftAllUi();
         }
         else if (strPanelName == "ArenaUI")
         {
-            ArenaUI create = new ArenaUI();
-            return create;
+            return new ArenaUI();
         }
         else if (strPanelName == "ArenaRecordUI")
         {
-            ArenaRecordUI create = new ArenaRecordUI();
-            return create;
+            return new ArenaRecordUI();
         }
         else if (strPanelName == "ArenaRankingUI")
         {
-            ArenaRankingUI create = new ArenaRankingUI();
-            return create;
+            return new ArenaRankingUI();
         }
         else if (strPanelName == "ShopItemUI")
         {
-            ShopItemUI create = new ShopItemUI();
-            return create;
+            return new ShopItemUI();
         }
 		else if (strPanelName == "CombineUI")
 		{
-			CombineUI create = new CombineUI();
-			return create;
+			return new CombineUI();
 		}
         else if (strPanelName == "RaidResultUI")
         {
-            RaidResultUI create = new RaidResultUI();
-            return create;
+            return new RaidResultUI();
         }
         else if (strPanelName == "ConquestResultUI")
         {
-            ConquestResultUI create = new ConquestResultUI();
-            return create;
+            return new ConquestResultUI();
         }
         else if (strPanelName == "ArenaResultUI")
         {
-            ArenaResultUI create = new ArenaResultUI();
-            return create;
+            return new ArenaResultUI();
         }
         else if (strPanelName == "DungeonResultUI")
         {
-            DungeonResultUI create = new DungeonResultUI();
-            return create;
+            return new DungeonResultUI();
         }
         else if (strPanelName == "GameResultUI")
         {
-            GameResultUI create = new GameResultUI();
-            return create;
+            return new GameResultUI();
         }
         else if (strPanelName == "MapStartUI")
         {
-            MapStartUI create = new MapStartUI();
-            return create;
+            return new MapStartUI();
         }
         else if (strPanelName == "EventStartUI")
         {
-            EventStartUI create = new EventStartUI();
-            return create;
+            return new EventStartUI();
         }
         else if (strPanelName == "SMissionUI")
         {
-            SMissionUI create = new SMissionUI();
-            return create;
+            return new SMissionUI();
         }
         else if (strPanelName == "HaienBlessUI")
         {
-            HaienBlessUI create = new HaienBlessUI();
-            return create;
+            return new HaienBlessUI();
         }
         else if (strPanelName == "ServerSelUI")
         {
-            ServerSelUI create = new ServerSelUI();
-            return create;
+            return new ServerSelUI();
         }
         else if (strPanelName == "NickRegisterUI")
         {
-            NickRegisterUI create = new NickRegisterUI();
-            return create;
+            return new NickRegisterUI();
         }
         else if (strPanelName == "NickChangeUI")
         {
-            NickChangeUI create = new NickChangeUI();
-            return create;
+            return new NickChangeUI();
         }
         else if (strPanelName == "TitleUI")
         {
-            TitleUI create = new TitleUI();
-            return create;
+            return new TitleUI();
         }
 		else if (strPanelName == "ServerReconnectUI")
 		{
-			ServerReconnectUI create = new ServerReconnectUI();
-			return create;
+			return new ServerReconnectUI();
 		}
         else if (strPanelName == "ForgeUI")
         {
-            ForgeUI create = new ForgeUI();
-            return create;
+            return new ForgeUI();
         }
         else if (strPanelName == "ContinueUI")
         {
-            ContinueUI create = new ContinueUI();
-            return create;
+            return new ContinueUI();
         }
         else if (strPanelName == "SynthesisUI")
         {
-            SynthesisUI create = new SynthesisUI();
-            return create;
+            return new SynthesisUI();
         }
         else if (strPanelName == "EvolutionUI")
         {
-            EvolutionUI create = new EvolutionUI();
-            return create;
+            return new EvolutionUI();
         }
         else if (strPanelName == "PurchaseUI")
         {
-            PurchaseUI create = new PurchaseUI();
-            return create;
+            return new PurchaseUI();
         }
         else if (strPanelName == "PurchaseGemUI")
         {
-            PurchaseGemUI create = new PurchaseGemUI();
-            return create;
+            return new PurchaseGemUI();
         }
         else if (strPanelName == "ChatUI")
         {
-            ChatUI create = new ChatUI();
-            return create;
+            return new ChatUI();
         }
 		else if (strPanelName == "SummonCharacterUI")
 		{
-			SummonCharacterUI create = new SummonCharacterUI();
-			return create;
+			return new SummonCharacterUI();
 		}
         else if (strPanelName == "VisitUI")
         {
-            VisitUI create = new VisitUI();
-            return create;
+            return new VisitUI();
         }
         else if (strPanelName == "VisitPartyInfoUI")
         {
-            VisitPartyInfoUI create = new VisitPartyInfoUI();
-            return create;
+            return new VisitPartyInfoUI();
         }
         else if (strPanelName == "LoginUI")
         {
-            LoginUI create = new LoginUI();
-            return create;
+            return new LoginUI();
         }
         else if (strPanelName == "FriendSelUI")
         {
-            FriendSelUI create = new FriendSelUI();
-            return create;
+            return new FriendSelUI();
         }
         else if (strPanelName == "ShopUI")
         {
-            ShopUI create = new ShopUI();
-            return create;
+            return new ShopUI();
         }
 		else if (strPanelName == "ConquestShopUI")
 		{
-			ConquestShopUI create = new ConquestShopUI();
-			return create;
+			return new ConquestShopUI();
 		}
 		else if (strPanelName == "ArenaShopUI")
 		{
-			ArenaShopUI create = new ArenaShopUI();
-			return create;
+			return new ArenaShopUI();
 		}
         else if (strPanelName == "RaidShopUI")
         {
-            RaidShopUI create = new RaidShopUI();
-            return create;
+            return new RaidShopUI();
         }
 		else if (strPanelName == "EquipCombineUI")
 		{
-			EquipCombineUI create = new EquipCombineUI();
-			return create;
+			return new EquipCombineUI();
 		}
         else if (strPanelName == "StageInstanceCompleteUI")
         {
-            StageInstanceCompleteUI create = new StageInstanceCompleteUI();
-            return create;
+            return new StageInstanceCompleteUI();
         }
         else if (strPanelName == "ConquestStartUI")
         {
-            ConquestStartUI create = new ConquestStartUI();
-            return create;
+            return new ConquestStartUI();
         }
         else if (strPanelName == "ConquestRewardUI")
         {
-            ConquestRewardUI create = new ConquestRewardUI();
-            return create;
+            return new ConquestRewardUI();
         }
         else if (strPanelName == "RaidPartyUI")
         {
-            RaidPartyUI create = new RaidPartyUI();
-            return create;
+            return new RaidPartyUI();
         }
         else if (strPanelName == "DungeonStartUI")
         {
-            DungeonStartUI create = new DungeonStartUI();
-            return create;
+            return new DungeonStartUI();
         }
         else if (strPanelName == "RaidStartUI")
         {
-            RaidStartUI create = new RaidStartUI();
-            return create;
+            return new RaidStartUI();
         }
         else if (strPanelName == "FormationUI")
         {
-            FormationUI create = new FormationUI();
-            return create;
+            return new FormationUI();
         }
         else if (strPanelName == "PopupUI")
         {
-            PopupUI create = new PopupUI();
-            return create;
+            return new PopupUI();
         }
         else if (strPanelName == "CharacterPopupUI")
         {
-            CharacterPopupUI create = new CharacterPopupUI();
-            return create;
+            return new CharacterPopupUI();
         }
         else if (strPanelName == "LocationUI")
         {
-            LocationUI create = new LocationUI();
-            return create;
+            return new LocationUI();
         }
         else if (strPanelName == "ItemUI")
         {
-            ItemUI create = new ItemUI();
-            return create;
+            return new ItemUI();
         }
         else if (strPanelName == "ArenaStartUI")
         {
-            ArenaStartUI create = new ArenaStartUI();
-            return create;
+            return new ArenaStartUI();
         }
         else if (strPanelName == "InvenSellUI")
         {
-            InvenSellUI create = new InvenSellUI();
-            return create;
+            return new InvenSellUI();
         }
         else if (strPanelName == "InvenPopupUI")
         {
-            InvenPopupUI create = new InvenPopupUI();
-            return create;
+            return new InvenPopupUI();
         }
         else if (strPanelName == "ArenaRecordUI")
         {
-            ArenaRecordUI create = new ArenaRecordUI();
-            return create;
+            return new ArenaRecordUI();
         }
         else if (strPanelName == "ArenaRankingUI")
         {
-            ArenaRankingUI create = new ArenaRankingUI();
-            return create;
+            return new ArenaRankingUI();
         }
         else if (strPanelName == "ArenaPartyUI")
         {
-            ArenaPartyUI create = new ArenaPartyUI();
-            return create;
+            return new ArenaPartyUI();
         }
         else if (strPanelName == "UserLevelUpUI")
         {
-            UserLevelUpUI create = new UserLevelUpUI();
-            return create;
+            return new UserLevelUpUI();
         }
         else if (strPanelName == "InvenExpUI")
         {
-            InvenExpUI create = new InvenExpUI();
-            return create;
+            return new InvenExpUI();
         }
         else if (strPanelName == "NoInput")
         {
-            NoInput create = new NoInput();
-            return create;
+            return new NoInput();
         }
         else if (strPanelName == "FloatingNoInput")
         {
-            FloatingNoInput create = new FloatingNoInput();
-            return create;
+            return new FloatingNoInput();
         }
         else if (strPanelName == "GuildMemberSettingUI")
         {
-            GuildMemberSettingUI create = new GuildMemberSettingUI();
-            return create;
+            return new GuildMemberSettingUI();
         }
         else if (strPanelName == "GuildPopupUI")
         {
-            GuildPopupUI create = new GuildPopupUI();
-            return create;
+            return new GuildPopupUI();
         }
         else if (strPanelName == "GuildScriptoriumUI")
         {
-            GuildScriptoriumUI create = new GuildScriptoriumUI();
-            return create;
+            return new GuildScriptoriumUI();
         }
         else if (strPanelName == "TutorialUI")
         {
-            TutorialUI create = new TutorialUI();
-            return create;
+            return new TutorialUI();
         }
         else if (strPanelName == "GuildOptionUI")
         {
-            GuildOptionUI create = new GuildOptionUI();
-            return create;
+            return new GuildOptionUI();
         }
         else if (strPanelName == "GuildFormationUI")
         {
-            GuildFormationUI create = new GuildFormationUI();
-            return create;
+            return new GuildFormationUI();
         }
         else if(strPanelName == "ArenaReadyUI")
         {
-            ArenaReadyUI create = new ArenaReadyUI();
-            return create;
+            return new ArenaReadyUI();
         }
         else if (strPanelName == "EnchantPopupUI")
         {
-            EnchantPopupUI create = new EnchantPopupUI();
-            return create;
+            return new EnchantPopupUI();
         }
         else if (strPanelName == "ExploreUI")
         {
-            ExploreUI create = new ExploreUI();
-            return create;
+            return new ExploreUI();
         }
         else if (strPanelName == "ExplorePopupUI")
         {
-            ExplorePopupUI create = new ExplorePopupUI();
-            return create;
+            return new ExplorePopupUI();
         }
         else if (strPanelName == "ExploreStartUI")
         {
-            ExploreStartUI create = new ExploreStartUI();
-            return create;
+            return new ExploreStartUI();
         }
         else if (strPanelName == "RewardUI")
         {
-            RewardUI create = new RewardUI();
-            return create;
+            return new RewardUI();
         }
         else if (strPanelName == "EventUI")
         {
-            EventUI create = new EventUI();
-            return create;
+            return new EventUI();
         }
         else if (strPanelName == "SearchStartUI")
         {
-            SearchStartUI create = new SearchStartUI();
-            return create;
+            return new SearchStartUI();
         }
         else if (strPanelName == "SearchPopupUI")
         {
-            SearchPopupUI create = new SearchPopupUI();
-            return create;
+            return new SearchPopupUI();
         }
         else if (strPanelName == "ExploreRewardUI")
         {
-            ExploreRewardUI create = new ExploreRewardUI();
-            return create;
+            return new ExploreRewardUI();
         }
         else if (strPanelName == "ShipInfoUI")
         {
-            ShipInfoUI create = new ShipInfoUI();
-            return create;
+            return new ShipInfoUI();
         }
         else if (strPanelName == "ExploreRecordUI")
         {
-            ExploreRecordUI create = new ExploreRecordUI();
-            return create;
+            return new ExploreRecordUI();
         }
         else if (strPanelName == "ExploreResultUI")
         {
-            ExploreResultUI create = new ExploreResultUI();
-            return create;
+            return new ExploreResultUI();
         }
         else if (strPanelName == "IntroUI")
         {
-            IntroUI create = new IntroUI();
-            return create;
+            return new IntroUI();
         }
         else if (strPanelName == "RuleUI")
         {
-            RuleUI create = new RuleUI();
-            return create;
+            return new RuleUI();
         }
         else if(strPanelName == "ConnectionRewardUI")
         {
-            ConnectionRewardUI create = new ConnectionRewardUI();
-            return create;
+            return new ConnectionRewardUI();
         }
         else if (strPanelName == "RankingUI")
         {
-            RankingUI create = new RankingUI();
-            return create;
+            return new RankingUI();
         }
         else if (strPanelName == "DailyResetUI")
         {
-            DailyResetUI create = new DailyResetUI();
-            return create;
+            return new DailyResetUI();
         }
         else if (strPanelName == "PackageShopUI")
         {
-            PackageShopUI create = new PackageShopUI();
-            return create;
+            return new PackageShopUI();
         }
         else if (strPanelName == "BuyPopupUI")
         {
-            BuyPopupUI create = new BuyPopupUI();
-            return create;
+            return new BuyPopupUI();
         }
         else if (strPanelName == "LimitedEdition")
         {
-            LimitedEdition create = new LimitedEdition();
-            return create;
+            return new LimitedEdition();
         }
         else if (strPanelName == "PackageResultUI")
         {
-            PackageResultUI create = new PackageResultUI();
-            return create;
+            return new PackageResultUI();
         }
         else if (strPanelName == "LanguageUI")
         {
-            LanguageUI create = new LanguageUI();
-            return create;
+            return new LanguageUI();
         }
 		else if (strPanelName == "PurchaseEventUI")
 		{
-			PurchaseEventUI create = new PurchaseEventUI();
-			return create;
+			return new PurchaseEventUI();
 		}
         else if (strPanelName == "ChatPopupUI")
         {
-            ChatPopupUI create = new ChatPopupUI();
-            return create;
+            return new ChatPopupUI();
         }
         else if (strPanelName == "MineResultUI")
         {
-            MineResultUI create = new MineResultUI();
-            return create;
+            return new MineResultUI();
         }
         else if (strPanelName == "ForgeEquipSelectUI")
         {
-            ForgeEquipSelectUI create = new ForgeEquipSelectUI();
-            return create;
+            return new ForgeEquipSelectUI();
         }
         else if (strPanelName == "ForgeMaterialSelectUI")
         {
-            ForgeMaterialSelectUI create = new ForgeMaterialSelectUI();
-            return create;
+            return new ForgeMaterialSelectUI();
         }
         else if (strPanelName == "EquipEnhanceMagicUI")
         {
-            EquipEnhanceMagicUI create = new EquipEnhanceMagicUI();
-            return create;
+            return new EquipEnhanceMagicUI();
         }
         else if (strPanelName == "EquipEnhanceTranscendUI")
         {
-            EquipEnhanceTranscendUI create = new EquipEnhanceTranscendUI();
-            return create;
+            return new EquipEnhanceTranscendUI();
         }
         else if (strPanelName == "EquipEnhanceNormalUI")
         {
-            EquipEnhanceNormalUI create = new EquipEnhanceNormalUI();
-            return create;
+            return new EquipEnhanceNormalUI();
         }
         else if (strPanelName == "EventNewYearUI")
         {
-            EventNewyearUI create = new EventNewyearUI();
-            return create;
+            return new EventNewyearUI();
         }
         else if (strPanelName == "NewconquestUI")
         {
-            NewconquestUI create = new NewconquestUI();
-            return create;
+            return new NewconquestUI();
         }
         else if (strPanelName == "ConquestRaidStartUI")
         {
-            NewconquestRaidStartUI create = new NewconquestRaidStartUI();
-            return create;
+            return new NewconquestRaidStartUI();
         }
         else if (strPanelName == "ConquestPopupUI")
         {
-            NewconquestPopupUI create = new NewconquestPopupUI();
-            return create;
+            return new NewconquestPopupUI();
         }
         else if (strPanelName == "CombineArenaLobbyUI")
         {
-            CombineArenaLobbyUI create = new CombineArenaLobbyUI();
-            return create;
+            return new CombineArenaLobbyUI();
         }
         else if (strPanelName == "CombineArenaStartUI")
         {
-            CombineArenaStartUI create = new CombineArenaStartUI();
-            return create;
+            return new CombineArenaStartUI();
         }
         else if (strPanelName == "CombineArenaReadyUI")
         {
-            CombineArenaReadyUI create = new CombineArenaReadyUI();
-            return create;
+            return new CombineArenaReadyUI();
         }
         else if (strPanelName == "CombineArenaResultUI")
         {
-            CombineArenaResultUI create = new CombineArenaResultUI();
-            return create;
+            return new CombineArenaResultUI();
         }
         else if (strPanelName == "CombineArenaPopupUI")
         {
-            CombineArenaPopupUI create = new CombineArenaPopupUI();
-            return create;
+            return new CombineArenaPopupUI();
         }
         else if (strPanelName == "CombineArenaPartyUI")
         {
-            CombineArenaPartyUI create = new CombineArenaPartyUI();
-            return create;
+            return new CombineArenaPartyUI();
         }
         else if (strPanelName == "VotePopupUI")
         {
-            VotePopupUI create = new VotePopupUI();
-            return create;
+            return new VotePopupUI();
         }
         else if (strPanelName == "AddCoinPopupUI")
         {
-            AddCoinPopupUI create = new AddCoinPopupUI();
-            return create;
+            return new AddCoinPopupUI();
         }
         else if (strPanelName == "CostumeShopUI")
         {
-            CostumeShopUI create = new CostumeShopUI();
-            return create;
+            return new CostumeShopUI();
         }
         else if (strPanelName == "CostumeShopInfoUI")
         {
-            CostumeShopInfoUI create = new CostumeShopInfoUI();
-            return create;
+            return new CostumeShopInfoUI();
         }
         else if(strPanelName == "ItemConfigUI")
         {
-            ItemConfigUI create = new ItemConfigUI();
-            return create;
+            return new ItemConfigUI();
         }
 		else if (strPanelName == "ForgePopupUI")
 		{
-			ForgePopupUI create = new ForgePopupUI();
-			return create;
+			return new ForgePopupUI();
 		}
         print("Err : [" + strPanelName + "] UIBase CreateUI(string UIName)");
         return null;

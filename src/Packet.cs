@@ -117,8 +117,7 @@ public class Packet
         byte[] retBytes = buffer.GetRange(bufferIndex, size).ToArray();
         bufferIndex += size;
 
-        string str = Encoding.UTF8.GetString(retBytes);
-        return str;
+        return Encoding.UTF8.GetString(retBytes);
     }
 
     public bool ReadBool()

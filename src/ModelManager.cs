@@ -888,8 +888,7 @@ class ModelManager : MonoBehaviour
 			return string.Empty;
 		}
 
-		string strPath = "cv/" + pInfo.m_pStrFile.ToLower() + DataManager.Instance().GetLocalCVPath();
-		return strPath;
+		return "cv/" + pInfo.m_pStrFile.ToLower() + DataManager.Instance().GetLocalCVPath();
 	}
 
 

@@ -125,19 +125,19 @@ public class DSDataFile
         }
         // Strings are a two-byte length followed by that many UTF-8 bytes; a length of zero or
         // less yields an empty string.
-        short num = BitConverter.ToInt16(this.byTempArray, this.iFileOffset);
+        short sLength = BitConverter.ToInt16(this.byTempArray, this.iFileOffset);
         this.iFileOffset += 2;
-        if (num > 0)
+        if (sLength > 0)
         {
-            if (this.iFileOffset + num > this.iFileSize)
+            if (this.iFileOffset + sLength > this.iFileSize)
             {
                 this.m_ReadSuccess = false;
                 return;
             }
             // Splits on the NUL character and keeps the first non-empty piece, so trailing zero
             // padding is dropped.
-            string[] strArrays = Encoding.UTF8.GetString(this.byTempArray, this.iFileOffset, num).Split(new char[1], StringSplitOptions.RemoveEmptyEntries);
-            this.iFileOffset += num;
+            string[] strArrays = Encoding.UTF8.GetString(this.byTempArray, this.iFileOffset, sLength).Split(new char[1], StringSplitOptions.RemoveEmptyEntries);
+            this.iFileOffset += sLength;
             if (strArrays.Length > 0)
             {
                 pString = strArrays[0];

@@ -247,13 +247,13 @@ public class ItemBase {
         if (grade <= 0) {
             return string.Concat("[ffffff]", itemDatas.pItemName);
         }
-        int num = DataManager.Instance().GetGradeIconIndex(grade);
+        int iIconIndex = DataManager.Instance().GetGradeIconIndex(grade);
         // An index past the table is clamped to the last color; an index of 0 or below would read
         // out of range.
-        if (num - 1 >= strArray.Length) {
-            num = strArray.Length;
+        if (iIconIndex - 1 >= strArray.Length) {
+            iIconIndex = strArray.Length;
         }
-        return string.Concat(strArray[num - 1], itemDatas.pItemName);
+        return string.Concat(strArray[iIconIndex - 1], itemDatas.pItemName);
     }
 }
 

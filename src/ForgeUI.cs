@@ -321,11 +321,11 @@ public class ForgeUI : UIBase
 			m_pUnit.Create();
 			// The same draw-data index is used for preparing the model and for creating the unit's
 			// draw data.
-			int num = 1;
+			int iDataIndex = 1;
 			model.PrepareLoadAniData(false);
-			model.PrepareLoadData(num);
-			model.PrepareDataDefAni(num);
-			m_pUnit.CreateModelDrawData(m_pClientData.iID, 0.9f, num);
+			model.PrepareLoadData(iDataIndex);
+			model.PrepareDataDefAni(iDataIndex);
+			m_pUnit.CreateModelDrawData(m_pClientData.iID, 0.9f, iDataIndex);
 			UnityEngine.Vector3 vector = new UnityEngine.Vector3(-1995.52f, -1031.4f, 10f);
 			m_pUnit.SetPosition(vector.x, vector.y, vector.z);
 			m_pUnit.SetRotation(180);
@@ -346,7 +346,7 @@ public class ForgeUI : UIBase
 	}
 	public bool IsExistEquipment()
 	{
-		int num = 0;
+		int iCount = 0;
 		System.Collections.Generic.Dictionary<int, JCItemEquip> equipItemMaterialDic = JCNetworkManager.Instance.GetEquipItemMaterialDic();
 		foreach (JCItemEquip value in equipItemMaterialDic.Values)
 		{
@@ -358,11 +358,11 @@ public class ForgeUI : UIBase
 				ForgeBase equipForgeUpgradeInfo = DataManager.Instance().GetEquipForgeUpgradeInfo(itemEquipData);
 				if (equipForgeUpgradeInfo != null)
 				{
-					num++;
+					iCount++;
 				}
 			}
 		}
-		return num > 0;
+		return iCount > 0;
 	}
 	public void SetResultEquipUID(int iUID)
 	{
@@ -507,14 +507,14 @@ public class ForgeUI : UIBase
 			invenUI.SetActive(true);
 			invenUI.RefreshEquip(false);
 			int selectItemUID = invenUI.GetSelectItemUID();
-			int num = invenUI.GetFindSlot(selectItemUID);
+			int iSlot = invenUI.GetFindSlot(selectItemUID);
 			// Falls back to the first slot when the previously selected item is no longer in the
 			// inventory.
-			if (num < 0)
+			if (iSlot < 0)
 			{
-				num = 0;
+				iSlot = 0;
 			}
-			invenUI.SelectEquipSlot(num);
+			invenUI.SelectEquipSlot(iSlot);
 		}
 		CharacterInfoUI characterInfoUI = (CharacterInfoUI)UIManager.Instance().GetUI("CharacterInfoUI");
 		if (characterInfoUI != null)
@@ -541,20 +541,20 @@ public class ForgeUI : UIBase
 			// Produces a triangle wave for the material cube's pulse. The raw value ramps
 			// 0.00..0.57 over a 0.58 s period, then is folded around 0.29 so the result runs 0.29
 			// down to 0 and back up to 0.28. For example, t=1.20 gives 0.04, which folds to 0.25.
-			float num = (int)(UnityEngine.Time.time * 100f % 58f) / 100f;
-			if (num > 0.29f)
+			float fBias = (int)(UnityEngine.Time.time * 100f % 58f) / 100f;
+			if (fBias > 0.29f)
 			{
-				num -= 0.29f;
+				fBias -= 0.29f;
 			}
 			else
 			{
-				num = System.Math.Abs(num - 0.29f);
+				fBias = System.Math.Abs(fBias - 0.29f);
 			}
-			m_pMeshCube.material.SetFloat("_Bias", num);
+			m_pMeshCube.material.SetFloat("_Bias", fBias);
 			// Scale follows the same wave at half strength, so the cube breathes between 1.0 and
 			// about 1.145. This runs only while an equipment is selected and no result effect is
 			// playing.
-			m_pButtonCube.transform.localScale = new UnityEngine.Vector3(1f + num / 2f, 1f + num / 2f, 1f + num / 2f);
+			m_pButtonCube.transform.localScale = new UnityEngine.Vector3(1f + fBias / 2f, 1f + fBias / 2f, 1f + fBias / 2f);
 		}
 		// The result popup appears 2.8 s after ShowResultEffect stamps m_fResultTimer.
 		// HideResultEffect clears m_bResultEffectMode, so this fires once per forge.
@@ -595,7 +595,7 @@ public class ForgeUI : UIBase
 		{
 			JCItemMaterial itemMaterialInfo = JCNetworkManager.Instance.GetItemMaterialInfo(m_iMaterialTID);
 			// A material the player has never owned counts as zero.
-			int num = ((itemMaterialInfo != null) ? itemMaterialInfo.m_Count : 0);
+			int iHaveCount = ((itemMaterialInfo != null) ? itemMaterialInfo.m_Count : 0);
 			m_pItem = JCNetworkManager.Instance.GetEquipItemInfo(m_iEquipUID);
 			if (m_pItem != null)
 			{
@@ -613,7 +613,7 @@ public class ForgeUI : UIBase
 					m_pLabelGaugePercent.text = "100%";
 					// Create becomes available only when the owned count covers the required
 					// count. Zero required always passes.
-					if (num >= m_iMaterialCount)
+					if (iHaveCount >= m_iMaterialCount)
 					{
 						SetEnabled(m_pButtonCreate, true);
 						SetActive(m_pEffectStep2, true);
@@ -1007,10 +1007,10 @@ public class ForgeUI : UIBase
 		{
 			return;
 		}
-		int num = forgeEquipSelectUI.GetFindSlot(m_iEquipUID);
-		if (num >= 0)
+		int iSlot = forgeEquipSelectUI.GetFindSlot(m_iEquipUID);
+		if (iSlot >= 0)
 		{
-			((ForgeEquipSelectUI)pUI).SelectEquipSlot(num);
+			((ForgeEquipSelectUI)pUI).SelectEquipSlot(iSlot);
 		}
 		// Hidden while a selector is open. The selector returns through SelectEquipComplete or
 		// SelectMaterialComplete, which reactivate this screen.

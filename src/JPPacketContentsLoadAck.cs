@@ -69,8 +69,8 @@ public class JPPacketContentsLoadAck : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		num += 4;
+		int iSize = base.Size();
+		iSize += 4;
 		// Size() may allocate the array as a side effect.
 		if (this.m_Contents == null)
 		{
@@ -78,6 +78,6 @@ public class JPPacketContentsLoadAck : JPPacket
 		}
 		// Assumes every entry is as large as the first; a 20-byte entry gives 4 + 200 bytes after
 		// the base.
-		return num + this.m_Contents[0].Size() * 10;
+		return iSize + this.m_Contents[0].Size() * 10;
 	}
 }

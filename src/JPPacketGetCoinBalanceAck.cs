@@ -42,8 +42,8 @@ public class JPPacketGetCoinBalanceAck : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		num += this.m_CashCoin.Size();
-		return num + this.m_GameCoin.Size();
+		int iSize = base.Size();
+		iSize += this.m_CashCoin.Size();
+		return iSize + this.m_GameCoin.Size();
 	}
 }

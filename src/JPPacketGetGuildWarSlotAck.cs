@@ -64,7 +64,7 @@ public class JPPacketGetGuildWarSlotAck : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		return num + 8;
+		int iSize = base.Size();
+		return iSize + 8;
 	}
 }

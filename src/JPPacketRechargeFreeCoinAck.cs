@@ -52,9 +52,9 @@ public class JPPacketRechargeFreeCoinAck : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		num += 4;
-		num += this.m_UseCoin.Size();
-		return num + this.m_BalanceCoin.Size();
+		int iSize = base.Size();
+		iSize += 4;
+		iSize += this.m_UseCoin.Size();
+		return iSize + this.m_BalanceCoin.Size();
 	}
 }

@@ -44,8 +44,8 @@ public class JPPacketRechargeFreeCoinReq : JPPacket
 
 	public override int Size()
 	{
-		int num = base.Size();
-		num += 4;
-		return num + 4;
+		int iSize = base.Size();
+		iSize += 4;
+		return iSize + 4;
 	}
 }

@@ -83,43 +83,43 @@ public class DungeonUI : UIBase
 			return;
 		}
 		DungeonGroupInfo dungeonGroupInfo = DataManager.Instance().GetDungeonGroupInfo(iDungeonCount);
-		Transform[] componentsInChildren = pUI.GetComponentsInChildren<Transform>(true);
-		UILabel[] componentsInChildren3 = pUI.GetComponentsInChildren<UILabel>(true);
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Transform[] pTransforms = pUI.GetComponentsInChildren<Transform>(true);
+		UILabel[] pLabels = pUI.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < pTransforms.Length; i++)
 		{
-			if (componentsInChildren[i].name == "DungeonInfoActive")
+			if (pTransforms[i].name == "DungeonInfoActive")
 			{
 				if (JCNetworkManager.Instance.m_DungeonData.m_DungeonState[iDungeonCount] == 1)
 				{
-					componentsInChildren[i].gameObject.SetActive(true);
+					pTransforms[i].gameObject.SetActive(true);
 				}
 				else
 				{
-					componentsInChildren[i].gameObject.SetActive(false);
+					pTransforms[i].gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				if (componentsInChildren[i].name == "DungeonInfoDeactive")
+				if (pTransforms[i].name == "DungeonInfoDeactive")
 				{
 					if (JCNetworkManager.Instance.m_DungeonData.m_DungeonState[iDungeonCount] != 1)
 					{
-						componentsInChildren[i].gameObject.SetActive(true);
+						pTransforms[i].gameObject.SetActive(true);
 					}
 					else
 					{
-						componentsInChildren[i].gameObject.SetActive(false);
+						pTransforms[i].gameObject.SetActive(false);
 					}
 				}
 			}
 		}
-		for (int i = 0; i < componentsInChildren3.Length; i++)
+		for (int i = 0; i < pLabels.Length; i++)
 		{
-			if (componentsInChildren3[i].name == "PlayCountLabel")
+			if (pLabels[i].name == "PlayCountLabel")
 			{
 				// Only open dungeons get text here, but the label is stored for every dungeon.
 				// Update then refreshes each stored label every frame.
-				this.m_pPlayCountLabel[iDungeonCount] = componentsInChildren3[i];
+				this.m_pPlayCountLabel[iDungeonCount] = pLabels[i];
 				if (JCNetworkManager.Instance.m_DungeonData.m_DungeonState[iDungeonCount] == 1)
 				{
 					this.SetPlayCountLabel(iDungeonCount);
@@ -127,27 +127,27 @@ public class DungeonUI : UIBase
 			}
 			else
 			{
-				if (componentsInChildren3[i].name == "DungeonTimeLabel")
+				if (pLabels[i].name == "DungeonTimeLabel")
 				{
-					this.m_pRemainTimeLabel[iDungeonCount] = componentsInChildren3[i];
+					this.m_pRemainTimeLabel[iDungeonCount] = pLabels[i];
 				}
 				else
 				{
-					if (componentsInChildren3[i].name == "DungeonNameLabel" && dungeonGroupInfo != null)
+					if (pLabels[i].name == "DungeonNameLabel" && dungeonGroupInfo != null)
 					{
-						componentsInChildren3[i].text = dungeonGroupInfo.m_Name;
+						pLabels[i].text = dungeonGroupInfo.m_Name;
 					}
 					else
 					{
-						if (componentsInChildren3[i].name == "DungeonEnemyLabel" && dungeonGroupInfo != null)
+						if (pLabels[i].name == "DungeonEnemyLabel" && dungeonGroupInfo != null)
 						{
-							componentsInChildren3[i].text = dungeonGroupInfo.m_EnemyDesc;
+							pLabels[i].text = dungeonGroupInfo.m_EnemyDesc;
 						}
 						else
 						{
-							if (componentsInChildren3[i].name == "DungeonInfoLabel" && dungeonGroupInfo != null)
+							if (pLabels[i].name == "DungeonInfoLabel" && dungeonGroupInfo != null)
 							{
-								componentsInChildren3[i].text = dungeonGroupInfo.m_Desc;
+								pLabels[i].text = dungeonGroupInfo.m_Desc;
 							}
 						}
 					}

@@ -80,109 +80,109 @@ public class ForgeUI : UIBase
 		{
 			return;
 		}
-		UnityEngine.Transform[] componentsInChildren = null;
-		UIButton[] componentsInChildren2 = null;
-		UILabel[] componentsInChildren3 = null;
-		componentsInChildren = m_pParent.GetComponentsInChildren<UnityEngine.Transform>(true);
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		UnityEngine.Transform[] pTransforms = null;
+		UIButton[] pButtons = null;
+		UILabel[] pLabels = null;
+		pTransforms = m_pParent.GetComponentsInChildren<UnityEngine.Transform>(true);
+		for (int i = 0; i < pTransforms.Length; i++)
 		{
-			if (componentsInChildren[i].name == "eff_forge_fire")
+			if (pTransforms[i].name == "eff_forge_fire")
 			{
-				m_pEffectSelectFire = componentsInChildren[i].gameObject;
+				m_pEffectSelectFire = pTransforms[i].gameObject;
 				SetActive(m_pEffectSelectFire, false);
 				continue;
 			}
-			if (componentsInChildren[i].name == "eff_forge_create_fire")
+			if (pTransforms[i].name == "eff_forge_create_fire")
 			{
-				m_pEffectCreateFire = componentsInChildren[i].gameObject;
+				m_pEffectCreateFire = pTransforms[i].gameObject;
 				SetActive(m_pEffectCreateFire, false);
 				continue;
 			}
-			if (componentsInChildren[i].name == "eff_forge_result")
+			if (pTransforms[i].name == "eff_forge_result")
 			{
-				m_pEffectResult = componentsInChildren[i].gameObject;
+				m_pEffectResult = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "EffBg")
+			if (pTransforms[i].name == "EffBg")
 			{
-				m_pObjectResultBG = componentsInChildren[i].gameObject;
+				m_pObjectResultBG = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "CompleteItemInfo")
+			if (pTransforms[i].name == "CompleteItemInfo")
 			{
-				m_pObjectResultPanel = componentsInChildren[i].gameObject;
+				m_pObjectResultPanel = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "GetItemIcon")
+			if (pTransforms[i].name == "GetItemIcon")
 			{
-				m_pObjectResultIcon = componentsInChildren[i].gameObject;
+				m_pObjectResultIcon = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "Material ItemBox")
+			if (pTransforms[i].name == "Material ItemBox")
 			{
-				m_pObjectCube = componentsInChildren[i].gameObject;
+				m_pObjectCube = pTransforms[i].gameObject;
 				m_pMeshCube = m_pObjectCube.GetComponent<UnityEngine.MeshRenderer>();
 				continue;
 			}
-			if (componentsInChildren[i].name == "Gauge")
+			if (pTransforms[i].name == "Gauge")
 			{
-				m_pObjectGaugeBox = componentsInChildren[i].gameObject;
+				m_pObjectGaugeBox = pTransforms[i].gameObject;
 				SetActive(m_pObjectGaugeBox, false);
 				continue;
 			}
-			if (componentsInChildren[i].name == "EnhanceBar")
+			if (pTransforms[i].name == "EnhanceBar")
 			{
-				m_pObjectGaugeBar = componentsInChildren[i].gameObject;
+				m_pObjectGaugeBar = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "messege")
+			if (pTransforms[i].name == "messege")
 			{
-				m_pObjectMessage = componentsInChildren[i].gameObject;
+				m_pObjectMessage = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "TableBackSprite")
+			if (pTransforms[i].name == "TableBackSprite")
 			{
-				m_pObjectTable = componentsInChildren[i].gameObject;
+				m_pObjectTable = pTransforms[i].gameObject;
 				SetActive(m_pObjectTable, true);
 				continue;
 			}
-			if (componentsInChildren[i].name == "eff_forge_item_select")
+			if (pTransforms[i].name == "eff_forge_item_select")
 			{
-				m_pEffectStep1_1 = componentsInChildren[i].gameObject;
+				m_pEffectStep1_1 = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "eff_forge_item_arrow")
+			if (pTransforms[i].name == "eff_forge_item_arrow")
 			{
-				m_pEffectStep1_2 = componentsInChildren[i].gameObject;
+				m_pEffectStep1_2 = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "eff_forge_item_make")
+			if (pTransforms[i].name == "eff_forge_item_make")
 			{
-				m_pEffectStep2 = componentsInChildren[i].gameObject;
+				m_pEffectStep2 = pTransforms[i].gameObject;
 				continue;
 			}
-			if (componentsInChildren[i].name == "CautionLabel")
+			if (pTransforms[i].name == "CautionLabel")
 			{
-				m_pObjectCaution = componentsInChildren[i].gameObject;
+				m_pObjectCaution = pTransforms[i].gameObject;
 				SetActive(m_pObjectCaution, false);
 			}
 		}
-		componentsInChildren2 = m_pParent.GetComponentsInChildren<UIButton>(true);
-		for (int i = 0; i < componentsInChildren2.Length; i++)
+		pButtons = m_pParent.GetComponentsInChildren<UIButton>(true);
+		for (int i = 0; i < pButtons.Length; i++)
 		{
-			if (componentsInChildren2[i].name == "EquipItem")
+			if (pButtons[i].name == "EquipItem")
 			{
-				m_pButtonEquip = componentsInChildren2[i];
-				UnityEngine.Transform[] componentsInChildren4 = componentsInChildren2[i].GetComponentsInChildren<UnityEngine.Transform>(true);
-				foreach (UnityEngine.Transform transform in componentsInChildren4)
+				m_pButtonEquip = pButtons[i];
+				UnityEngine.Transform[] pChildTransforms = pButtons[i].GetComponentsInChildren<UnityEngine.Transform>(true);
+				foreach (UnityEngine.Transform transform in pChildTransforms)
 				{
 					if (transform.name == "ItemIcon")
 					{
 						m_pObjectSelectEquip = transform.gameObject;
 					}
 				}
-				UISprite[] componentsInChildren5 = componentsInChildren2[i].GetComponentsInChildren<UISprite>(true);
-				foreach (UISprite uISprite in componentsInChildren5)
+				UISprite[] pChildSprites = pButtons[i].GetComponentsInChildren<UISprite>(true);
+				foreach (UISprite uISprite in pChildSprites)
 				{
 					if (uISprite.name == "EmptySlot")
 					{
@@ -190,19 +190,19 @@ public class ForgeUI : UIBase
 					}
 				}
 			}
-			else if (componentsInChildren2[i].name == "StoneItemIcon")
+			else if (pButtons[i].name == "StoneItemIcon")
 			{
-				m_pButtonStone = componentsInChildren2[i];
-				UnityEngine.Transform[] componentsInChildren4 = componentsInChildren2[i].GetComponentsInChildren<UnityEngine.Transform>(true);
-				foreach (UnityEngine.Transform transform2 in componentsInChildren4)
+				m_pButtonStone = pButtons[i];
+				UnityEngine.Transform[] pChildTransforms = pButtons[i].GetComponentsInChildren<UnityEngine.Transform>(true);
+				foreach (UnityEngine.Transform transform2 in pChildTransforms)
 				{
 					if (transform2.name == "StoneIcon")
 					{
 						m_pObjectSelectStone = transform2.gameObject;
 					}
 				}
-				UISprite[] componentsInChildren5 = componentsInChildren2[i].GetComponentsInChildren<UISprite>(true);
-				foreach (UISprite uISprite2 in componentsInChildren5)
+				UISprite[] pChildSprites = pButtons[i].GetComponentsInChildren<UISprite>(true);
+				foreach (UISprite uISprite2 in pChildSprites)
 				{
 					if (uISprite2.name == "EmptyStone")
 					{
@@ -217,8 +217,8 @@ public class ForgeUI : UIBase
 						SetActive(uISprite2, false);
 					}
 				}
-				UILabel[] componentsInChildren6 = componentsInChildren2[i].GetComponentsInChildren<UILabel>(true);
-				foreach (UILabel uILabel in componentsInChildren6)
+				UILabel[] pChildLabels = pButtons[i].GetComponentsInChildren<UILabel>(true);
+				foreach (UILabel uILabel in pChildLabels)
 				{
 					if (uILabel.name == "QuantityLabel")
 					{
@@ -226,47 +226,47 @@ public class ForgeUI : UIBase
 					}
 				}
 			}
-			else if (componentsInChildren2[i].name == "CreatButton")
+			else if (pButtons[i].name == "CreatButton")
 			{
-				m_pButtonCreate = componentsInChildren2[i];
+				m_pButtonCreate = pButtons[i];
 				SetEnabled(m_pButtonCreate, false);
 			}
-			else if (componentsInChildren2[i].name == "OKButton")
+			else if (pButtons[i].name == "OKButton")
 			{
-				m_pButtonOk = componentsInChildren2[i];
+				m_pButtonOk = pButtons[i];
 			}
-			else if (componentsInChildren2[i].name == "Material ItemButton")
+			else if (pButtons[i].name == "Material ItemButton")
 			{
-				m_pButtonCube = componentsInChildren2[i];
+				m_pButtonCube = pButtons[i];
 			}
 		}
-		componentsInChildren3 = m_pParent.GetComponentsInChildren<UILabel>(true);
-		for (int i = 0; i < componentsInChildren3.Length; i++)
+		pLabels = m_pParent.GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < pLabels.Length; i++)
 		{
-			if (componentsInChildren3[i].name == "PriceLabel")
+			if (pLabels[i].name == "PriceLabel")
 			{
-				m_pLabelPrice = componentsInChildren3[i];
+				m_pLabelPrice = pLabels[i];
 				continue;
 			}
-			if (componentsInChildren3[i].name == "Step0Label")
+			if (pLabels[i].name == "Step0Label")
 			{
-				m_pLabelStep0 = componentsInChildren3[i];
+				m_pLabelStep0 = pLabels[i];
 				continue;
 			}
-			if (componentsInChildren3[i].name == "Step1Label")
+			if (pLabels[i].name == "Step1Label")
 			{
-				m_pLabelStep1 = componentsInChildren3[i];
+				m_pLabelStep1 = pLabels[i];
 				continue;
 			}
-			if (componentsInChildren3[i].name == "GaugeLabel")
+			if (pLabels[i].name == "GaugeLabel")
 			{
-				m_pLabelGaugePercent = componentsInChildren3[i];
+				m_pLabelGaugePercent = pLabels[i];
 				m_pLabelGaugePercent.text = "0%";
 				continue;
 			}
-			if (componentsInChildren3[i].name == "SkillLabel1")
+			if (pLabels[i].name == "SkillLabel1")
 			{
-				m_pLabelAccSkill = componentsInChildren3[i];
+				m_pLabelAccSkill = pLabels[i];
 				continue;
 			}
 		}
@@ -837,56 +837,56 @@ public class ForgeUI : UIBase
 				m_pResultStatLabel = new UILabel[3];
 				m_pResultEnchantLabel = new UILabel[3];
 				m_pResultSpriteEnchant = new UISprite[3];
-				UILabel[] componentsInChildren = m_pObjectResultPanel.GetComponentsInChildren<UILabel>(true);
-				for (int i = 0; i < componentsInChildren.Length; i++)
+				UILabel[] pLabels = m_pObjectResultPanel.GetComponentsInChildren<UILabel>(true);
+				for (int i = 0; i < pLabels.Length; i++)
 				{
-					if (componentsInChildren[i].name == "ItemNameLabel")
+					if (pLabels[i].name == "ItemNameLabel")
 					{
-						m_pResultNameLabel = componentsInChildren[i];
+						m_pResultNameLabel = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "StatLabel1")
+					else if (pLabels[i].name == "StatLabel1")
 					{
-						m_pResultStatLabel[0] = componentsInChildren[i];
+						m_pResultStatLabel[0] = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "StatLabel2")
+					else if (pLabels[i].name == "StatLabel2")
 					{
-						m_pResultStatLabel[1] = componentsInChildren[i];
+						m_pResultStatLabel[1] = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "StatLabel3")
+					else if (pLabels[i].name == "StatLabel3")
 					{
-						m_pResultStatLabel[2] = componentsInChildren[i];
+						m_pResultStatLabel[2] = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "EnchantStatLabel1")
+					else if (pLabels[i].name == "EnchantStatLabel1")
 					{
-						m_pResultEnchantLabel[0] = componentsInChildren[i];
+						m_pResultEnchantLabel[0] = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "EnchantStatLabel2")
+					else if (pLabels[i].name == "EnchantStatLabel2")
 					{
-						m_pResultEnchantLabel[1] = componentsInChildren[i];
+						m_pResultEnchantLabel[1] = pLabels[i];
 					}
-					else if (componentsInChildren[i].name == "EnchantStatLabel3")
+					else if (pLabels[i].name == "EnchantStatLabel3")
 					{
-						m_pResultEnchantLabel[2] = componentsInChildren[i];
+						m_pResultEnchantLabel[2] = pLabels[i];
 					}
 				}
-				UISprite[] componentsInChildren2 = m_pObjectResultPanel.GetComponentsInChildren<UISprite>(true);
-				for (int j = 0; j < componentsInChildren2.Length; j++)
+				UISprite[] pSprites = m_pObjectResultPanel.GetComponentsInChildren<UISprite>(true);
+				for (int j = 0; j < pSprites.Length; j++)
 				{
-					if (componentsInChildren2[j].name == "BoxSprite")
+					if (pSprites[j].name == "BoxSprite")
 					{
-						m_pResultSpriteRare = componentsInChildren2[j];
+						m_pResultSpriteRare = pSprites[j];
 					}
-					else if (componentsInChildren2[j].name == "EnchantSlot1")
+					else if (pSprites[j].name == "EnchantSlot1")
 					{
-						m_pResultSpriteEnchant[0] = componentsInChildren2[j];
+						m_pResultSpriteEnchant[0] = pSprites[j];
 					}
-					else if (componentsInChildren2[j].name == "EnchantSlot2")
+					else if (pSprites[j].name == "EnchantSlot2")
 					{
-						m_pResultSpriteEnchant[1] = componentsInChildren2[j];
+						m_pResultSpriteEnchant[1] = pSprites[j];
 					}
-					else if (componentsInChildren2[j].name == "EnchantSlot3")
+					else if (pSprites[j].name == "EnchantSlot3")
 					{
-						m_pResultSpriteEnchant[2] = componentsInChildren2[j];
+						m_pResultSpriteEnchant[2] = pSprites[j];
 					}
 				}
 				m_bResultPopupCreate = true;

@@ -377,8 +377,7 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 		m_pHost.RunFrames(10);
 		Assert.Contains(Labels("ChatUI", "Label"), s => s.Contains(string.Format(DataManager.Instance().GetGameText("Chat_Alert1"), 60)));
 		Assert.DoesNotContain(Labels("ChatUI", "Label"), s => s.EndsWith("six"));
-		m_pHost.RunUntil(() => Labels("ChatUI", "Label").Any(s => s.EndsWith("Tester:[ffffff] five")), 3000);
-		Assert.Contains(Labels("ChatUI", "Label"), s => s.EndsWith("Tester:[ffffff] five"));
+		WaitFor(() => Labels("ChatUI", "Label").Any(s => s.EndsWith("Tester:[ffffff] five")));
 	}
 
 	[Fact]

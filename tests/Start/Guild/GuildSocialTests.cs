@@ -225,7 +225,7 @@ public class GuildSocialTests : IClassFixture<GuildSocialRun>
 
 		// A member's guild points are the guild's experience: enough for the next level.
 		Wallet.Give(m_pRun.Me(), 3394, 1000);
-		WaitFor(() => UIManager.Instance().IsInputPossible());
+		WaitForUI("GuildManagePopupUI", "LevelUpButton");
 		Click("LevelUpButton");
 		WaitFor(() => m_pRun.Me().Guild.Level == 2);
 		BackToLobby();

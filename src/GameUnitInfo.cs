@@ -2439,17 +2439,14 @@ public class GameUnitInfo
 				{
 					m_pControlGameUnit.PlaySkill(m_pUseSkill[m_iPlaySkillID], bFirst: false, m_pUseSkillLevel[m_iPlaySkillID], fAniTime, m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_iTarget, m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_fTargetPosX, m_ReserveInfos[ReserveInfo.MEMORYSKILLINFO].m_fTargetPosZ, out fChangeAnimTime);
 				}
-				if (fChangeAnimTime != fAniTime)
+				// Only the final loop adds the delay on top of the animation.
+				if (m_pUseSkill[m_iPlaySkillID].iLoopCount == m_iSkillLoopCount + 1)
 				{
-					// Only the final loop adds the delay on top of the animation.
-					if (m_pUseSkill[m_iPlaySkillID].iLoopCount == m_iSkillLoopCount + 1)
-					{
-						m_fActionEndTime = fChangeAnimTime + fDelayTime;
-					}
-					else
-					{
-						m_fActionEndTime = fChangeAnimTime;
-					}
+					m_fActionEndTime = fChangeAnimTime + fDelayTime;
+				}
+				else
+				{
+					m_fActionEndTime = fChangeAnimTime;
 				}
 				bSkillEnd = false;
 			}
@@ -3233,10 +3230,10 @@ public class GameUnitInfo
 		}
 		else
 		{
-			// Debuff 4 (silence) here triggers a full control cleanse, and debuff 3 triggers a
-			// full damage cleanse. Otherwise only the kinds the unit has an immunity buff for are
-			// removed.
-			if (m_DebuffFlag[4])
+			// Buff 4 (full control immunity) here triggers a full control cleanse, and buff 3
+			// (full damage immunity) a full damage cleanse. Otherwise only the kinds the unit has
+			// an immunity buff for are removed.
+			if (m_BuffFlg[4])
 			{
 				ClearMesDebuff();
 			}
@@ -3244,7 +3241,7 @@ public class GameUnitInfo
 			{
 				ClearMesDebuff(bClearAllMes: false);
 			}
-			if (m_DebuffFlag[3])
+			if (m_BuffFlg[3])
 			{
 				ClearDmgDebuff();
 			}

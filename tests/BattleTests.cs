@@ -284,6 +284,65 @@ public class BattleTests
 	}
 
 	/// <summary>
+	/// A looping skill holds each loop for its animation (0.6 s; the last adds the 0.2 s delay), so
+	/// three loops keep the unit in its skill for 2 s, and then it stops.
+	/// </summary>
+	[Fact]
+	public void LoopingSkillHoldsEachLoopForItsAnimation()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pLoop = MakeSkill(900901, 2, 1, 10000);
+		pLoop.iIsLoop = 1;
+		pLoop.iLoopCount = 3;
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9020, 900901), 2000, 300, 100, -1f);
+		GameUnitInfo pEnemy = MakeUnit(pMgr, 2, MakeCharacter(9021), 2000, 100, 100, 1f);
+		pMgr.StartGame();
+		pHero.PlaySkill(0, pEnemy.m_iUID, pEnemy.m_fPosX, pEnemy.m_fPosZ);
+		for (int i = 0; i < 50; ++i)
+		{
+			EngineLoop.RunFrame(0.05f);
+			pHero.UpdateSkill();
+			if (i == 29)
+			{
+				Assert.Equal(4, pHero.m_iUnitState);
+			}
+		}
+		Assert.Equal(1, pHero.m_iUnitState);
+	}
+
+	/// <summary>
+	/// The buff rebuild's cleanse: a full control immunity takes off every control debuff (a stun
+	/// here, which no partial immunity covers), and a full damage immunity every damage debuff.
+	/// </summary>
+	[Fact]
+	public void FullImmunityBuffsCleanseEveryDebuffOfTheirKind()
+	{
+		GameBattleManager pMgr = NewBattle();
+		SkillData pStun = MakeSkill(900911, 2, 36, 0);
+		SkillData pBleed = MakeSkill(900912, 2, 1, 0);
+		SkillData pControlImmunity = MakeSkill(900913, 2, 24, 0);
+		SkillData pDamageImmunity = MakeSkill(900914, 2, 23, 0);
+		foreach (SkillData pSkill in new[] { pStun, pBleed, pControlImmunity, pDamageImmunity })
+		{
+			pSkill.SetHoldingTime(5000);
+		}
+		pControlImmunity.byisBuff = 1;
+		pDamageImmunity.byisBuff = 1;
+		GameUnitInfo pHero = MakeUnit(pMgr, 1, MakeCharacter(9022), 2000, 300, 100, -1f);
+		pMgr.StartGame();
+		pHero.AddBuff(null, pStun, 1);
+		pHero.AddBuff(null, pBleed, 1);
+		pHero.UpdateBuff();
+		Assert.True(pHero.m_DebuffFlag[0]);
+
+		pHero.AddBuff(null, pControlImmunity, 1);
+		pHero.AddBuff(null, pDamageImmunity, 1);
+		pHero.UpdateBuff();
+		Assert.False(pHero.m_DebuffFlag[0]);
+		Assert.DoesNotContain(pHero.m_Buffs, b => b.pBuffSkill == pStun || b.pBuffSkill == pBleed);
+	}
+
+	/// <summary>
 	/// Stage 1-1 through GameScene, frame by frame, with the shipped tables and the party of a new
 	/// account: both waves fall, and the win's stars become the score the end request carries.
 	/// </summary>

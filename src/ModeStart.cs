@@ -362,6 +362,7 @@ public class ModeStart
                         m_StageStory = DataManager.Instance().GetGameText("Beholder_StoryContent" + iRand);
                         m_StageThumbnail = pInfo.m_RaidThumbnail;
                         m_SpawnList = pInfo.m_SpawnList;
+                        ExtractSpawnList(false);
 
                         ExtractRewordInfo(pInfo.m_RaidBasicReward);
                     }

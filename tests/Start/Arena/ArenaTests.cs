@@ -6,11 +6,11 @@ using Xunit;
 
 /// <summary>
 /// The modes outside the story, one after another from the lobby of one new account (the program
-/// starts once per process): the sky tower's treasure floor and the fight floor after it, explore
-/// (voyages, the sea search, a fight, the explore point purchase), the world arena (ranking, the
-/// day's five fights and the purchase of more), the arena (ranking, top player, a fight, its
-/// record, a revenge, the day's five entries and the purchase of more) and the raid (its three
-/// entries and the purchase of more). Each part ends back in the lobby.
+/// starts once per process): the sky tower's treasure floor, the fight floor after it and its
+/// raid's start screen, explore (voyages, the sea search, a fight, the explore point purchase), the
+/// world arena (ranking, the day's five fights and the purchase of more), the arena (ranking, top
+/// player, a fight, its record, a revenge, the day's five entries and the purchase of more) and the
+/// raid (its three entries and the purchase of more). Each part ends back in the lobby.
 /// </summary>
 public class ArenaTests
 {
@@ -193,6 +193,15 @@ public class ArenaTests
 		Assert.Equal(iPoints + 40, pNet.m_ConquestPoint);
 		Assert.Equal(iGold + 2000, GameMoney.Instance().GamePoint);
 		Click("NextButton");
+		WaitUI("NewconquestUI");
+
+		// The tower raid's start screen shows the boss of its sheet in the enemy slot.
+		Click("RaidButton");
+		WaitUI("ConquestRaidStartUI");
+		Assert.True(m_pHost.RunUntil(() => pNet.m_ConquestData.m_RaidRank != null, 3000), m_pHost.Show());
+		Assert.Equal("Lv." + DataManager.Instance().GetConquestRaidInfo(1).m_SpawnList[0].m_ItemLevel,
+			Host.FindWidget("EnemyIcon1").GetComponentsInChildren<UILabel>(true).First(l => l.name == "LevelLabel").text);
+		Click("CloseButton");
 		WaitUI("NewconquestUI");
 		Click("CloseButton");
 		BackToLobby();

@@ -671,8 +671,8 @@ public class ExploreUI : UIBase
         {
             return;
         }
-        UIManager.Instance().AddUI("ExploreRewardUI", new UICallback(Callback_ExploreRewardUI), 0);
         m_bExploreNetComplete = false;
+        UIManager.Instance().AddUI("ExploreRewardUI", new UICallback(Callback_ExploreRewardUI), 0);
         JCNetworkManager.Instance.SendExploreStatusReq(new JCCallbackFunc(Callback_SendExploreStatusReq));
     }
 

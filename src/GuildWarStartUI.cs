@@ -464,11 +464,9 @@ public class GuildWarStartUI : UIBase
                 pSPs = pPlayerData.m_EnemySP2;
             }
 
-            // This runs before the null check below, so a missing PowerLabel throws here instead
-            // of being skipped.
-            m_pEnemyPower[i].text = string.Empty;
             if (m_pEnemyPower[i] != null)
 			{
+				m_pEnemyPower[i].text = string.Empty;
 				int iSlotPower = 0;
 				for (j = 0; j < 5; j++)
 				{

@@ -593,8 +593,8 @@ public partial class DataManager : MonoBehaviour
 	
 	/// <summary>
 	/// This is the stricter form of IsHaveUpgradeItem: every empty slot has to be suppliable.
-	/// Unlike that method, it does no null or grade-range checks on the character data, the
-	/// requirement data or the grade.
+	/// A character without table data or requirement data, or with a grade outside 1..21, is not
+	/// upgradable.
 	/// </summary>
 	public bool IsUpgradePossibleUnit( JCItemCharacter pServer )
 	{
@@ -602,7 +602,15 @@ public partial class DataManager : MonoBehaviour
 			return false;
 
 		CharacterData pData = Instance().GetCharacterData(pServer.m_TID);
+		if( null == pData )
+			return false;
+
 		UpgradeCharacterRequirement pReq = Instance().GetCharacterGradeRequirement(pData.iSubJobType);
+		if( null == pReq )
+			return false;
+
+		if( pServer.m_Grade-1 < 0 || pServer.m_Grade > 21 )
+			return false;
 
 		// 사용가능 목록
 		int j = 0;

@@ -198,6 +198,7 @@ public class ArenaTests
 		// The tower raid's start screen shows the boss of its sheet in the enemy slot.
 		Click("RaidButton");
 		WaitUI("ConquestRaidStartUI");
+		// Until the ranking's answer the screen ignores taps, so its close waits for it.
 		Assert.True(m_pHost.RunUntil(() => pNet.m_ConquestData.m_RaidRank != null, 3000), m_pHost.Show());
 		Assert.Equal("Lv." + DataManager.Instance().GetConquestRaidInfo(1).m_SpawnList[0].m_ItemLevel,
 			Host.FindWidget("EnemyIcon1").GetComponentsInChildren<UILabel>(true).First(l => l.name == "LevelLabel").text);
